@@ -1,0 +1,905 @@
+using System;
+using UnityEngine;
+using java.util;
+using main;
+
+namespace form
+{
+	public partial class GameForm : MyFormBase, java.lang.JRunnable
+	{
+		/// <summary>
+		/// Per-frame step of the expedition: advances every object's frame counter, then runs the
+		/// logic of the current ExploreMode. Modes change only through SetExploreMode, and several
+		/// branches below rely on exploreFrame_ counting from the moment of that change.
+		/// </summary>
+		private void UpdateExplore()
+		{
+			// ゲームをしていない状態なので動かさない
+			if (apdat_.exploreMode_ == (int)ExploreMode.NON)
+			{
+				return;
+			}
+
+			// 探検モードのフレーム数はここでカウントするフレーム数に連動しているため、
+			// フレーム経過時間が変更されると対象オフセットの値も調整が必要となる。
+			int befFrame = apdat_.exploreFrame_;
+			// befFrame keeps the value before this frame's increment, so OPEN can detect crossing
+			// a threshold even when the counter jumps by more than one.
+			apdat_.exploreFrame_++;
+			if (apdat_.exploreMode_ == (int)ExploreMode.OPEN)
+			{
+				// When save_.ints[77] is 4 or more the opening runs three times as fast, so later
+				// checks in OPEN use >= or a crossing test rather than equality.
+				if (apdat_.save_.ints[77] >= 4)
+				{
+					apdat_.exploreFrame_ += 2;
+				}
+			}
+
+			// オブジェクトを動かす
+			for (int i = apdat_.exploreObjects_.Size() - 1; i >= 0; i--)
+			{
+				int[] obj = (int[])apdat_.exploreObjects_.ElementAt(i);
+				// オブジェクトの蓄積時間をカウント
+				if (obj[0] != (int)ExploreObject.WALL)
+				{
+					// Walls never accumulate time, so their slot 5 stays put unless it is set
+					// below.
+					obj[5]++;
+				}
+
+				if (obj[0] == (int)ExploreObject.EVENT)
+				{
+					data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[obj[1]];
+					if (evd.type_ == (int)ExploreEventType.WALL)
+					{
+						// In state 1 the wall shows a hit, and it returns to state 0 after
+						// TOWNLAND_XNUM frames. In state 2 it is broken and is removed once
+						// PINCH_SACLE_PADDING frames have passed.
+						if (obj[6] == 1)
+						{
+							if (obj[5] >= TOWNLAND_XNUM)
+							{
+								obj[6] = 0;
+								obj[5] = 0;
+							}
+						}
+						else if (obj[6] == 2)
+						{
+							if (obj[5] >= PINCH_SACLE_PADDING)
+							{
+								apdat_.exploreObjects_.RemoveElementAt(i);
+							}
+						}
+					}
+
+					if (evd.chara_ != -1)
+					{
+						if (obj[6] == 1)
+						{
+							// Slot 3 is decremented before the comparison, so the object rises one
+							// unit per frame until it reaches -15, then goes back to state 0.
+							if ((obj[3] -= 1) <= -15)
+							{
+								obj[6] = 0;
+								obj[5] = 0;
+							}
+						}
+					}
+				}
+				else if (obj[0] == (int)ExploreObject.CHARA)
+				{
+					if (obj[13] > 0)
+					{
+						obj[13]--;
+					}
+
+					if (obj[6] == (int)ExploreCharaState.EVENT_START)
+					{
+						// The equality fires exactly once, on the frame the counter reaches
+						// TOWNLAND_XNUM. Example: difficulty 10 and difficultyRatio_ 150 give ap =
+						// 1200, diffiz = 200, and 1200*200/100/100 = 24 points.
+						if (obj[5] == TOWNLAND_XNUM)
+						{
+							data.AreaData area = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+							int diffi = area.GetDifficulty(apdat_.exploreStage_);
+							int ap = 500 + (diffi * 70);
+							int diffiz = 100 + (apdat_.exploreEvent_.difficultyRatio_ - 100) * 2;
+							ap = ap * diffiz / 100 / 100;
+							apdat_.AddPoint(ap);
+							StartPointEffect();
+						}
+
+						if (obj[5] == TOWNLAND_XNUM)
+						{
+							obj[12] = 0;
+							obj[13] = TOWNLAND_H;
+						}
+
+						// Movement resumes only after frame 46, and that is the sole exit from
+						// EVENT_START for a character.
+						if (obj[5] >= 46)
+						{
+							SetExploreCharaState(ExploreCharaState.IDLE);
+							SetExploreMode(ExploreMode.MOVE);
+						}
+					}
+					else if (obj[6] == (int)ExploreCharaState.EVENT_END)
+					{
+						if (obj[5] >= TOWNLAND_H)
+						{
+							// Clearing slot 1 of the matching member marks that party member as
+							// gone, before its object is removed.
+							for (int m = 0; m < apdat_.exploreMembers_.Length; m++)
+							{
+								if (apdat_.exploreMembers_[m][0] == obj[1])
+								{
+									apdat_.exploreMembers_[m][1] = 0;
+								}
+							}
+
+							apdat_.exploreObjects_.RemoveElementAt(i);
+							// Setting -10 pushes the frame-based mode checks back ten frames. This
+							// includes the OUT wait, which then takes 40 frames.
+							apdat_.exploreFrame_ = -10;
+
+							int restCharaNum = 0;
+							for (int ac = 0; ac < apdat_.exploreObjects_.Size(); ac++)
+							{
+								int[] objs = (int[])apdat_.exploreObjects_.ElementAt(ac);
+								if (objs[0] == (int)ExploreObject.CHARA)
+								{
+									restCharaNum++;
+								}
+							}
+
+							// When the last character leaves, the run ends as lost. Finish info is
+							// {1, event id, 0}, the same shape that a failed event produces.
+							if (restCharaNum <= 0)
+							{
+								apdat_.exploreFinishInfo_ = new int[] { 1, apdat_.exploreEvent_.id_, 0 };
+								SetExploreMode(ExploreMode.OUT);
+								
+							}
+						}
+					}
+				}
+				else if (obj[0] == (int)ExploreObject.EFFECT)
+				{
+					if (obj[5] >= apdat_.resExplore_.seb[obj[1]].GetMaxFrame())
+					{
+						apdat_.exploreObjects_.RemoveElementAt(i);
+					}
+				}
+				else if (obj[0] == (int)ExploreObject.MONEY
+					|| obj[0] == (int)ExploreObject.POINT
+					|| obj[0] == (int)ExploreObject.THEME)
+				{
+					if (obj[6] == (int)ExploreGiftBoxState.OPENING)
+					{
+						// The reward is granted only on frame 5 of the opening animation. OPENING
+						// resets the frame to 0, so each box pays out exactly once.
+						if (obj[5] == 5)
+						{
+							if (obj[0] == (int)ExploreObject.MONEY)
+							{
+								apdat_.AddMoney(obj[9], 2);
+							}
+							else if (obj[0] == (int)ExploreObject.POINT)
+							{
+								apdat_.AddPoint(obj[9]);
+								StartPointEffect(10);
+							}
+							else if (obj[0] == (int)ExploreObject.THEME)
+							{
+								data.ThemeData td = apdat_.themeData_[obj[1]];
+								int nextExp = td.GetNextExp();
+								if (nextExp != -1)
+								{
+									// Gain is capped at what is needed for the next level, so one
+									// box raises the theme by at most one level. Example: exp 80,
+									// next 100, box 50 gives 20 and a level-up. A nextExp of -1
+									// means no further level, and nothing is added.
+									int up = AppData.ClampMax(obj[9], nextExp - td.exp_);
+									if (up > 0)
+									{
+										td.exp_ += up;
+										if (td.exp_ >= nextExp)
+										{
+											td.LevelUp();
+										}
+										else
+										{
+											apdat_.AddPopupMessage(0, MyFormBase.LT("ﾃｰﾏ『<co=60,100,200><0></co>』の知識が上昇", td.name_.Trim()));
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+				else if (obj[0] == (int)ExploreObject.BANK)
+				{
+					if (obj[6] == 1)
+					{
+						// The bank event is chosen on frame TOWNLAND_H. Event 328 runs when the
+						// last bank entry has debt, otherwise 329.
+						if (obj[5] == TOWNLAND_H)
+						{
+							data.BankData bd = (data.BankData)apdat_.bankData_[apdat_.bankData_.Length - 1];
+							if (bd.CheckDebt())
+							{
+								apdat_.ExecEvent(328);
+							}
+							else
+							{
+								apdat_.ExecEvent(329);
+							}
+						}
+
+						if (obj[5] == PINCH_SACLE_PADDING)
+						{
+							SetExploreCharaState(ExploreCharaState.IDLE);
+							SetExploreMode(ExploreMode.MOVE);
+						}
+					}
+				}
+			}
+
+			// START waits until every member exists and is in state 6. Members not yet there are
+			// sent once to the first building and put into state 6, unless their script 4 already
+			// targets state 6.
+			if (apdat_.exploreMode_ == (int)ExploreMode.START)
+			{
+				bool allArrived = true;
+				for (int n = 0; n < apdat_.exploreMembers_.Length; n++)
+				{
+					int humanId = apdat_.exploreMembers_[n][0];
+					game.Human human = apdat_.SearchHuman(humanId);
+					if (human == null || human.state_ != 6) // 6 == StateSleepFree
+					{
+						allArrived = false;
+					}
+
+					if (human != null && human.state_ != 6) // 6 == StateSleepFree
+					{
+						int[] currentScript = human.GetScript(4);
+						if (currentScript == null || currentScript[1] != 6)
+						{
+							game.Building bd2 = (game.Building)((Vector)apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING]).ElementAt(0);
+							human.ClearScript();
+							human.ChangeState(0);
+							human.AddCommandMoveRoute(bd2.mapchip_.GetCenter(), (int)(human.GetMoveSpeed() * 2f), 0);
+							// 6 == StateSleepFree
+							human.AddCommandState(6);
+
+							int sleepFukidashiType = 14;
+							// The sleep bubble shows on about half the checks, and only if that
+							// bubble type has been hidden for more than 200 frames.
+							if (main.Util.Random(2) == 0 && apdat_.fukidashiHideFrame_[sleepFukidashiType] > 200)
+							{
+								human.SetFukidashi(sleepFukidashiType, TOWNLAND_H, 3);
+							}
+						}
+					}
+				}
+
+				if (allArrived)
+				{
+					apdat_.explorePos_ = apdat_.exploreBegin_;
+					// Starting after the beginning backs the party up 4 units so it visibly walks
+					// forward.
+					if (apdat_.exploreBegin_ > 0)
+					{
+						apdat_.explorePos_ -= 4;
+					}
+
+					data.AreaData ad = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+					ad.exploreCount_[apdat_.exploreStage_]++;
+					SetExploreMode(ExploreMode.OPEN);
+					SetExploreCharaState(ExploreCharaState.APPEAR);
+					FocusInfo(3);
+				}
+			}
+			else if (apdat_.exploreMode_ == (int)ExploreMode.OPEN)
+			{
+				int fr = 90;
+				// The crossing test fires once even when the frame skips past 90 in steps of 3.
+				if (befFrame < fr && fr <= apdat_.exploreFrame_)
+				{
+					SetExploreCharaState(ExploreCharaState.IDLE);
+				}
+
+				if (apdat_.exploreFrame_ >= DLGID_TESTLIMIT)
+				{
+					SetExploreMode(ExploreMode.MOVE);
+				}
+			}
+			else if (apdat_.exploreMode_ == (int)ExploreMode.MOVE)
+			{
+				data.AreaData area = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+				int mpos = apdat_.explorePos_;
+				for (int o = 0; o < apdat_.exploreObjects_.Size(); o++)
+				{
+					int[] ooo = (int[])apdat_.exploreObjects_.ElementAt(o);
+					// The target is the first character object's x. With no character the target
+					// is the current position.
+					if (ooo[0] == 3)
+					{
+						mpos = ooo[2];
+						break;
+					}
+				}
+
+				// Half the remaining gap with a floor of 4, so the party always advances at least
+				// 4 per frame. Example: a gap of 30 gives 15, a gap of 5 gives 4.
+				int step = main.AppData.ClampMin((mpos - apdat_.explorePos_) / 2, 4);
+				int npos = apdat_.explorePos_ + step;
+				if (step > 0)
+				{
+					int[] movedObj = null;
+
+					// まず各イベントを探す
+					for (int p = 0; p < apdat_.exploreObjects_.Size(); p++)
+					{
+						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(p);
+						// Only idle event objects with a nonzero stop position can halt the party.
+						// Events with state_ 2 are already done and are passed over.
+						if (obj2[6] != 0 || obj2[(int)ExploreObjectIndex.MOVING_X] == 0 || obj2[0] != (int)ExploreObject.EVENT)
+						{
+							continue;
+						}
+						
+						data.ExploreEventData eved = (data.ExploreEventData)apdat_.exploreEventData_[obj2[1]];
+						
+						if (eved.state_ == 2)
+						{
+							// 完了済みの採掘場だったら通らない
+							continue;
+						}
+						if (apdat_.explorePos_ < obj2[(int)ExploreObjectIndex.MOVING_X] && obj2[(int)ExploreObjectIndex.MOVING_X] <= npos)
+						{
+							// 街以降で、移動開始座標より採掘場がホント少し手前に出てきてたら、制限をかける
+							if (movedObj == null || obj2[(int)ExploreObjectIndex.MOVING_X] < movedObj[(int)ExploreObjectIndex.MOVING_X])
+							{
+								// When neither Check(4) nor the event's project condition holds,
+								// the party does not stop there and event 314 plays once.
+								// Otherwise the nearest qualifying event inside the step becomes
+								// the stopping point.
+								if (!(apdat_.Check(4) || !eved.CheckProject()))
+								{
+									if (!apdat_.CheckAlreadyEvent(314))
+									{
+										apdat_.ExecEvent(314);
+									}
+								}
+								else
+								{
+									movedObj = obj2;
+								}
+							}
+						}
+					}
+
+					// オブジェクトを探してここで移動させる
+					if (movedObj != null)
+					{
+						// Clamping npos to the event's x keeps objects beyond it from being
+						// triggered in this frame.
+						npos = movedObj[(int)ExploreObjectIndex.MOVING_X];
+					}
+
+					for (int q = 0; q < apdat_.exploreObjects_.Size(); q++)
+					{
+						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(q);
+						if (obj2[6] != 0 || obj2[(int)ExploreObjectIndex.MOVING_X] == 0)
+						{
+							continue;
+						}
+
+						if (apdat_.explorePos_ < obj2[(int)ExploreObjectIndex.MOVING_X] && obj2[(int)ExploreObjectIndex.MOVING_X] <= npos)
+						{
+							if (obj2[0] == (int)ExploreObject.EVENT)
+							{
+								data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[obj2[1]];
+								if( evd.state_ == 2 ){
+									continue;
+								}
+								if (!(apdat_.Check(4) || !evd.CheckProject()))
+								{
+									continue;
+								}
+								SetExploreMode(ExploreMode.EVENT_START);
+								apdat_.exploreEvent_ = evd;
+								apdat_.exploreEventResult_ = -1;
+								SetExploreCharaState(ExploreCharaState.EVENT_WAIT);
+								apdat_.exploreEventObject_ = obj2;
+								apdat_.exploreEventChara_ = null;
+								apdat_.PlaySe(24);
+							}
+							else if (obj2[0] == (int)ExploreObject.MONEY)
+							{
+								obj2[6] = (int)ExploreGiftBoxState.OPENING;
+								obj2[(int)ExploreObjectIndex.FRAME] = 0;
+								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(obj2));
+								apdat_.PlaySe(10);
+							}
+							else if (obj2[0] == (int)ExploreObject.POINT)
+							{
+								// Point boxes are capped so save_.ints[COMMENT_LINE_HEIGHT] plus
+								// the gain stays within 999. A box with nothing left to give
+								// becomes a money box (type 5) with the area's gift money.
+								int px = AppData.ClampMax(obj2[9], 999 - apdat_.save_.ints[COMMENT_LINE_HEIGHT]);
+								if (px <= 0)
+								{
+									int[] pdata = area.GetExploreGiftMoney(obj2[11]);
+									obj2[0] = 5;
+									obj2[9] = pdata[0];
+								}
+								else
+								{
+									obj2[9] = px;
+								}
+
+								obj2[6] = (int)ExploreGiftBoxState.OPENING;
+								obj2[(int)ExploreObjectIndex.FRAME] = 0;
+								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(obj2));
+								apdat_.PlaySe(10);
+							}
+							else if (obj2[0] == (int)ExploreObject.THEME)
+							{
+								data.ThemeData td = apdat_.themeData_[obj2[1]];
+								// A theme box whose theme is already at max level also turns into
+								// money.
+								if (td.CheckLevelMax())
+								{
+									int[] pdata = area.GetExploreGiftMoney(obj2[11]);
+									obj2[0] = 5;
+									obj2[9] = pdata[0];
+								}
+
+								obj2[6] = (int)ExploreGiftBoxState.OPENING;
+								obj2[(int)ExploreObjectIndex.FRAME] = 0;
+								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(obj2));
+								apdat_.PlaySe(10);
+							}
+							else if (obj2[0] == (int)ExploreObject.BANK)
+							{
+								obj2[6] = 1;
+								obj2[5] = 0;
+								SetExploreMode(ExploreMode.BANK_BREAK);
+								SetExploreCharaState(ExploreCharaState.IDLE);
+								apdat_.exploreEventObject_ = obj2;
+								apdat_.exploreEventChara_ = null;
+								apdat_.PlaySe(10);
+								// A bank stops the party at its current position for this frame.
+								npos = apdat_.explorePos_;
+							}
+						}
+					}
+				}
+
+				apdat_.explorePos_ = npos;
+
+				int bikeCnt = 0;
+				for (int r = 0; r < apdat_.exploreObjects_.Size(); r++)
+				{
+					int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(r);
+					if (obj2[0] != (int)ExploreObject.CHARA)
+					{
+						continue;
+					}
+
+					// Each following character trails TOWNLAND_W further behind and moves at most
+					// 8 per frame, never overshooting its slot.
+					mpos = apdat_.explorePos_ - bikeCnt * TOWNLAND_W;
+					int prevx = obj2[2];
+					if (obj2[2] < mpos)
+					{
+						obj2[2] = main.AppData.ClampMax(obj2[2] + 8, mpos);
+					}
+					if (prevx != obj2[2] && obj2[6] == 0)
+					{
+						obj2[6] = (int)ExploreCharaState.MOVE;
+						obj2[(int)ExploreObjectIndex.FRAME] = main.AppData.BODY_PARAMS[7][1] * 1;
+					}
+
+					if (prevx == obj2[2] && obj2[6] == 1)
+					{
+						obj2[6] = 0;
+						obj2[5] = 0;
+					}
+
+					bikeCnt++;
+				}
+
+				// Reaching the stage length ends the run as a win. Finish info is the single
+				// element 0.
+				if (apdat_.explorePos_ >= area.GetExploreLength(apdat_.exploreStage_))
+				{
+					apdat_.exploreFinishInfo_ = new int[1];
+					SetExploreMode(ExploreMode.CLOSE);
+					SetExploreCharaState(ExploreCharaState.WIN);
+					for (int s = 0; s < apdat_.exploreObjects_.Size(); s++)
+					{
+						int[] sooo = (int[])apdat_.exploreObjects_.ElementAt(s);
+						if (sooo[0] == 3)
+						{
+							sooo[(int)ExploreObjectIndex.EMOTION_X] = 27;
+							sooo[(int)ExploreObjectIndex.EMOTION_Y] = 20;
+							break;
+						}
+					}
+				}
+			}
+			else if (apdat_.exploreMode_ == (int)ExploreMode.EVENT_START)
+			{
+				// 行けるイベント
+				data.AreaData ad = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+				data.ExploreEventData eved = apdat_.exploreEvent_;
+				// A result of -1 means the event is not yet resolved; the dialog or wall flow sets
+				// it, and then resets the frame. Steps happen on exact frames 1, 5, 6 and 8 after
+				// that reset.
+				if (apdat_.exploreEventResult_ == -1)
+				{
+					if (apdat_.exploreFrame_ >= 10)
+					{
+						if (eved.state_ == 0)
+						{
+							eved.ChangeState(1);
+						}
+
+						if (eved.type_ == (int)ExploreEventType.WALL)
+						{
+							if (!apdat_.CheckAlreadyEvent(172))
+							{
+								apdat_.ExecEvent(172);
+							}
+						}
+
+						if (eved.type_ == (int)ExploreEventType.HIDDEN)
+						{
+							if (!apdat_.CheckAlreadyEvent(173))
+							{
+								apdat_.ExecEvent(173);
+							}
+						}
+
+						apdat_.ExecuteScript(eved.findsScript_, true, ad.GetName(apdat_.exploreStage_), null, 0);
+						if (eved.type_ == (int)ExploreEventType.HIDDEN)
+						{
+							dialog_ = new SubForm(74);
+							dialog_.object_ = apdat_.exploreEventObject_;
+							dialog_.area_ = ad;
+							dialog_.exploreEvent_ = eved;
+							Push(dialog_);
+						}
+						else if (eved.type_ == (int)ExploreEventType.WALL)
+						{
+							SetExploreMode(ExploreMode.EVENT_BREAK);
+							exploreWallDamage_ = null;
+							// Slot 78 counts break attempts for this wall. Slot 79 holds the last
+							// animation chosen, with -1 meaning none.
+							apdat_.save_.ints[78] = 0;
+							apdat_.save_.ints[79] = -1;
+						}
+						else if(eved.type_ == (int)ExploreEventType.LOG)
+						{
+							bririlin.unity.util.Log.Info("代入", null);
+							apdat_.exploreEventResult_ = 1;
+							apdat_.exploreFrame_ = 0;
+						}
+					}
+				}
+				else
+				{
+					bririlin.unity.util.Log.Info("後半", null);
+					if (apdat_.exploreFrame_ == 1)
+					{
+						bririlin.unity.util.Log.Info("ろぐ", null);
+						int[] evob = apdat_.exploreEventObject_;
+						if (apdat_.exploreEventResult_ == 1)
+						{
+							bririlin.unity.util.Log.Info("成功", null);
+							eved.ChangeState(2);
+
+							if (eved.type_ != (int)ExploreEventType.LOG)
+							{
+								SetExploreCharaState(ExploreCharaState.IDLE);
+							}
+
+							apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(evob));
+						}
+						else if (apdat_.exploreEventResult_ == 0)
+						{
+							bririlin.unity.util.Log.Info("失敗", null);
+							apdat_.exploreFinishInfo_ = new int[] { 1, apdat_.exploreEvent_.id_, 0 };
+							SetExploreMode(ExploreMode.OUT);
+							SetExploreCharaState(ExploreCharaState.IDLE);
+						}
+						else if (apdat_.exploreEventResult_ == -99)
+						{
+							SetExploreMode(ExploreMode.MOVE);
+							SetExploreCharaState(ExploreCharaState.MOVE);
+
+							// 銀行イベント発動の場合はここでイベント終了
+							for (int u = 0; u < apdat_.exploreObjects_.Size(); u++)
+							{
+								int[] fobj = (int[])apdat_.exploreObjects_.ElementAt(u);
+								if (fobj[0] == (int)ExploreObject.BANK)
+								{
+									// When the bank path is taken, every bank object is turned
+									// into a money box placed 16 units before it.
+									int[] pdata = ad.GetExploreGiftMoney(1);
+									fobj[0] = 5;
+									fobj[9] = pdata[0];
+									fobj[11] = pdata[1];
+									fobj[10] = fobj[2] - 16;
+								}
+							}
+						}
+					}
+
+					if (apdat_.exploreFrame_ == 5)
+					{
+						if (apdat_.exploreEventResult_ == 1)
+						{
+							int[] evob = apdat_.exploreEventObject_;
+							evob[6] = 1;
+							evob[5] = 0;
+							apdat_.save_.ints[6] = eved.chara_;
+							apdat_.ExecuteScript(eved.execsScript_, true, apdat_.characters_[eved.chara_].name_, null, 0);
+						}
+					}
+
+					if (apdat_.exploreFrame_ == 6)
+					{
+						if (apdat_.exploreEventResult_ == 1)
+						{
+							if (eved.type_ == (int)ExploreEventType.LOG)
+							{
+								SetExploreCharaState(ExploreCharaState.IDLE);
+							}
+						}
+					}
+
+					if (apdat_.exploreFrame_ == 8)
+					{
+						if (apdat_.exploreEventResult_ == 1)
+						{
+							exploreWallDamage_ = null;
+							SetExploreMode(ExploreMode.MOVE);
+						}
+					}
+				}
+			}
+			else if (apdat_.exploreMode_ == (int)ExploreMode.EVENT_BREAK)
+			{
+				if (apdat_.exploreFrame_ == 5)
+				{
+					int charaNum = 0;
+					for (int t = 0; t < apdat_.exploreObjects_.Size(); t++)
+					{
+						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(t);
+						if (obj2[0] == 3)
+						{
+							charaNum++;
+						}
+					}
+			
+					for (int v = 0; v < apdat_.exploreObjects_.Size(); v++)
+					{
+						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(v);
+						if (obj2[0] == 3)
+						{
+							apdat_.exploreEventChara_ = obj2;
+							obj2[6] = 5;
+							obj2[5] = 0;
+							Vector ibreakList = new Vector();
+							
+							const int BREAK_SUCCESS = 22;
+							const int BREAK_MISS_SELF = 24;
+							const int BREAK_MISS_FRIEND = 25;
+							const int BREAK_MISS_OTHERS = 26;
+							
+							// Gauge is remaining durability as a percent. A max value of 0 in slot
+							// 8 would divide by zero.
+							int gauge = apdat_.exploreEventObject_[7] * 100 / apdat_.exploreEventObject_[8];
+
+							if (apdat_.save_.ints[78] == 0 && charaNum > 1)
+							{
+								ibreakList.AddElement(new int[] { BREAK_MISS_OTHERS, AWARDAUDIENCE_INTERVAL });
+							}
+
+							if (apdat_.save_.ints[78] > 0 && charaNum == 1)
+							{
+								// 後ろだけ
+								ibreakList.AddElement(new int[] { BREAK_MISS_FRIEND, 100 });
+							}
+
+							if (apdat_.save_.ints[78] >= 1)
+							{
+								if (gauge > 80)
+								{
+									ibreakList.AddElement(new int[] { BREAK_SUCCESS, 30 });
+								}
+							}
+
+							if (gauge < 30)
+							{
+								ibreakList.AddElement(new int[] { 15, AWARDAUDIENCE_INTERVAL });
+							}
+
+							if (apdat_.save_.ints[78] > 0)
+							{
+								ibreakList.AddElement(new int[] { BREAK_MISS_SELF, TOWNLAND_H });
+							}
+
+							// 普通の
+							ibreakList.AddElement(new int[] { 14, TOWNLAND_XNUM });
+							ibreakList.AddElement(new int[] { 21, TOWNLAND_XNUM });
+							ibreakList.AddElement(new int[] { 23, TOWNLAND_XNUM });
+							int total = 0;
+							for (int u = 0; u < ibreakList.Size(); u++)
+							{
+								int[] breakData = (int[])ibreakList.ElementAt(u);
+								// The animation picked last time gets weight 0, so it never
+								// repeats twice in a row. The three plain entries keep total above
+								// zero.
+								if (breakData[0] == apdat_.save_.ints[79])
+								{
+									breakData[1] = 0;
+								}
+								total += breakData[1];
+							}
+
+							// Weighted pick: dice in [0,total) falls into the first entry whose
+							// running sum exceeds it.
+							int dice = main.Util.Random(total);
+							int total2 = 0;
+							for (int w = 0; w < ibreakList.Size(); w++)
+							{
+								int[] breakData = (int[])ibreakList.ElementAt(w);
+								total2 += breakData[1];
+								if (dice < total2)
+								{
+									obj2[12] = breakData[0];
+									apdat_.save_.ints[79] = breakData[0];
+									break;
+								}
+							}
+
+						    obj2[13] = TOWNLAND_XNUM;
+
+							apdat_.save_.ints[78]++;
+							// Only the first character attacks each round.
+							break;
+						}
+					}
+				}
+				
+				if (apdat_.exploreEventChara_ != null)
+				{
+					int[] toki = apdat_.exploreEventChara_;
+					if (toki[6] == 6)
+					{
+						// ぼっこーん移動中
+						int add = 0;
+						if (toki[5] < 1)
+						{
+							add = 8;
+						}
+						else if (toki[5] < 2)
+						{
+							add = 3;
+						}
+
+						toki[2] += add;
+					}
+					else if (toki[6] == 5)
+					{
+						// 準備中
+						int add = 0;
+						// Wind-up curve: back off for 7 frames, hold, then accelerate into the
+						// wall.
+						if (toki[5] < 7)
+						{
+							add = -1;
+						}
+						else if (toki[5] < 15)
+						{
+							add = 0;
+						}
+						else if (toki[5] < 16)
+						{
+							add = 2;
+						}
+						else if (toki[5] < 17)
+						{
+							add = 3;
+						}
+						else if (toki[5] < 18)
+						{
+							add = 4;
+						}
+						else if (toki[5] < 19)
+						{
+							add = 8;
+						}
+						else
+						{
+							add = 15;
+						}
+
+						toki[2] += add;
+						if (toki[2] >= apdat_.exploreEventObject_[2])
+						{
+							// Damage is capped at the wall's remaining durability, so it never
+							// goes below 0. The character's power in slot 7 drops by the damage
+							// dealt.
+							int dmg = AppData.ClampMax(toki[7], apdat_.exploreEventObject_[7]);
+							exploreWallDamage_ = new int[] { dmg, 0 };
+							apdat_.exploreEventObject_[7] -= dmg;
+							if (apdat_.exploreEventObject_[7] <= 0)
+							{
+								apdat_.exploreEventObject_[6] = 2;
+								apdat_.exploreEventObject_[5] = 0;
+								apdat_.exploreEventObject_[9] = dmg;
+								apdat_.PlaySe(14);
+								apdat_.exploreEvent_.ChangeState(2);
+								toki[6] = 6;
+								toki[5] = 0;
+								// 爆発エフェクト
+								int[] effectObj = new int[14];
+								effectObj[0] = 4;
+								effectObj[1] = 14;
+								effectObj[(int)ExploreObjectIndex.EVENT_X] = apdat_.exploreEventObject_[2];
+								effectObj[(int)ExploreObjectIndex.EVENT_Y] = apdat_.exploreEventObject_[3];
+								effectObj[4] = 22;
+								apdat_.exploreObjects_.AddElement(effectObj);
+							}
+							else
+							{
+								apdat_.exploreEventObject_[6] = 1;
+								apdat_.exploreEventObject_[5] = 0;
+								apdat_.exploreEventObject_[9] = dmg;
+								apdat_.PlaySe(23);
+								toki[7] -= dmg;
+								toki[6] = 7;
+								toki[5] = 0;
+								toki[2] = apdat_.exploreEventObject_[2];
+								// ボロボロエフェクト
+								int[] effectObj = new int[14];
+								effectObj[0] = 4;
+								effectObj[1] = 13;
+								effectObj[(int)ExploreObjectIndex.EVENT_X] = toki[2];
+								effectObj[(int)ExploreObjectIndex.EVENT_Y] = toki[3];
+								effectObj[4] = TOWNLAND_XNUM;
+								apdat_.exploreObjects_.AddElement(effectObj);
+							}
+						}
+					}
+				}
+			}
+			else if (apdat_.exploreMode_ == (int)ExploreMode.CLOSE)
+			{
+				if (apdat_.exploreFrame_ >= 54)
+				{
+					// 動けないので、探検終了画面をポップ
+					Push(new SubForm(75));
+				}
+			}
+			else if (apdat_.exploreMode_ == (int)ExploreMode.OUT)
+			{
+				if (apdat_.exploreFrame_ >= 30)
+				{
+					// 脱出完了
+					Push(new SubForm(75));
+				}
+			}
+			else if (apdat_.exploreMode_ == (int)ExploreMode.BANK_BREAK)
+			{
+			}
+		}
+	}
+}
