@@ -1,24 +1,12 @@
 using System;
-using UnityEngine.UI;
 
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.unity.storage;
-using bririlin.unity.task;
-using bririlin.unity.m3d4.graph3d;
-using bririlin.unity.m3d4.mat;
-using bririlin.unity.m3d4.util3d;
 using bririlin.unity.graph;
-using bririlin.unity.channel;
-using bririlin.unity.form;
-using bririlin.unity.surface;
 using bririlin.unity.sound;
 
-using bririlin.common.file;
 using bririlin.common.cfg;
-using bririlin.common.stream;
 
-using bririlin.unity.chan;
 
 using game;
 using data;

@@ -1,31 +1,15 @@
 using game;
-using bririlin.common.uil;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using main;
 using System;
 using form;
-using uil.view;
 using java.lang;
 using java.util;
 using bririlin;
-using bririlin.unity.graph.c2a;
 using bririlin.unity;
 using bririlin.unity.graph;
 using bririlin.common.cfg;
-using bririlin.unity.audio;
-using bririlin.unity.graph.d3;
-using bririlin.unity.io;
-using UMP;
-using bririlin.common.android;
-using uil;
-using bririlin.unity.compress;
-using bririlin.unity.geom;
-using bririlin.unity.input;
-using bririlin.unity.ui.menu;
-using bririlin.unity.ui.path;
-using bririlin.unity.ui.spot;
-using UnityEngine;
 
 namespace form
 {

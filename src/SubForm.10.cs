@@ -2,7 +2,6 @@ using System;
 
 using bririlin.unity.ui;
 using bririlin.unity.graph;
-using bririlin.unity.surface;
 using bririlin.unity.util;
 
 using java.util;

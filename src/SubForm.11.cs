@@ -1,9 +1,6 @@
 using bririlin.unity.ui;
 using data;
 using game;
-using UnityEngine;
-using UnityEngine.EventSystems;
-using bririlin;
 
 
 namespace form

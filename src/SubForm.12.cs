@@ -7,7 +7,6 @@ using java.lang;
 using java.util;
 using bririlin.common.cfg;
 using bririlin.unity.ui;
-using bririlin.unity;
 
 namespace form
 {

@@ -4,9 +4,7 @@ namespace form {
 	using bririlin.common.cfg;
 	using main;
 	using bririlin.unity.ui;
-	using bririlin.unity.surface;
 	using bririlin.unity.graph;
-	using bririlin.unity.form;
 	using bririlin.unity.util;
 	using data;
 

@@ -1,20 +1,10 @@
-using bririlin.lib;
-using bririlin.unity;
-using bririlin.unity.audio;
 using bririlin.unity.graph;
-using bririlin.unity.input;
-using bririlin.unity.middle;
-using bririlin.unity.surface;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using data;
 using main;
 using form;
 using game;
-using html;
-using html.util;
-using net;
-using sys;
 using surface;
 
 using java.lang;

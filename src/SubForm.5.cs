@@ -6,7 +6,6 @@ using main;
 using surface;
 using data;
 using bririlin.unity.graph;
-using bririlin.unity.surface;
 
 namespace form
 {

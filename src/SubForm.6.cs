@@ -1,8 +1,6 @@
 using System.Linq;
-using bririlin.unity;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.unity.surface;
 using data;
 using surface;
 using main;

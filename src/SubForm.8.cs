@@ -1,14 +1,9 @@
 using main;
 using data;
 using surface;
-using bririlin.unity;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using bririlin.unity.graph;
-using bririlin.unity.sound;
-using bririlin.unity.surface;
-using bririlin.unity.m3d4;
-using bririlin.unity.m3d4.util3d;
 
 namespace form
 {

@@ -1,13 +1,11 @@
 using System;
 using main;
-using data = main.data;
-using game = main.game;
+using data;
+using game;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.unity.surface;
 using java.lang;
 using Object = java.lang.Object;
-using bririlin.unity.res;
 
 namespace form
 {

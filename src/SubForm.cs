@@ -3,7 +3,6 @@ namespace form
     using java.lang;
     using java.util;
     using bririlin.common.cfg;
-    using bririlin.unity.io;
     using bririlin.unity.ui;
     using bririlin.unity.util;
     using System;

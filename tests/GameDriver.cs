@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using bririlin.unity.ui;
+using bririlin.unity.util;
+using Xunit;
+
+// The game keeps its state in singletons (FormManager, Canvas, AppData): one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+	/// <summary>
+	/// Runs the game like stubs/UnityHost: one main.GameMain.Frame per frame on a SCREEN_W x SCREEN_H image,
+	/// with the keys, taps and typed text given before. Saves go into a fresh temp directory.
+	/// </summary>
+	public sealed class GameDriver
+	{
+		readonly Image screen_ = new Image(main.GameMain.SCREEN_W, main.GameMain.SCREEN_H);
+		readonly Graphics g_;
+		readonly List<int> keys_ = new List<int>();
+		bool touched_;
+		int touchX_, touchY_;
+
+		public GameDriver()
+		{
+			RecordStore.Directory = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			g_ = screen_.GetGraphics();
+			Restart();
+		}
+
+		/// <summary>The program starts again (the saves stay).</summary>
+		public void Restart()
+		{
+			FormManager.GetInstance().RemoveAllForms();
+		}
+
+		public void Frames(int n)
+		{
+			for (; n > 0; n--) {
+				Canvas.GetInstance().BeginFrame(keys_, touched_, touchX_, touchY_);
+				keys_.Clear();
+				touched_ = false;
+				Graphics.ClearDrawn();
+				g_.Reset();
+				main.GameMain.Frame(g_);
+			}
+		}
+
+		/// <summary>Presses the key (Canvas.KEY_*) in the next frame and runs a few frames.</summary>
+		public void Key(int code, int frames = 5)
+		{
+			keys_.Add(code);
+			Frames(frames);
+		}
+
+		/// <summary>Taps at screen coordinates in the next frame and runs a few frames.</summary>
+		public void Touch(int x, int y, int frames = 5)
+		{
+			touched_ = true;
+			touchX_ = x;
+			touchY_ = y;
+			Frames(frames);
+		}
+
+		/// <summary>The answer to the next text-input panel (null = cancel).</summary>
+		public void Type(string text)
+		{
+			Canvas.GetInstance().TypeText(text);
+		}
+
+		public FormBase Top => FormManager.GetInstance().GetTopForm();
+
+		/// <summary>The strings drawn in the last frame.</summary>
+		public List<string> Strings => Graphics.drawn_.Select(d => d.text_).ToList();
+	}
+}
