@@ -1,8 +1,5 @@
 using System;
-using bririlin.unity;
 using bririlin.unity.ui;
-using bririlin.unity.util;
-using bririlin.common;
 using bririlin.common.cfg;
 
 namespace form

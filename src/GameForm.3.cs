@@ -3,7 +3,6 @@ using System;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using bririlin.unity.graph;
-using bririlin.unity.sound;
 
 using bririlin.common.cfg;
 

@@ -188,7 +188,12 @@ namespace form
 			}
 			for (int i = 0; i < speed; i++)
 			{
-				if (!_update(i))
+				bool next = _update(i);
+				if (state_ == 0 || state_ == 1)
+				{
+					UpdateExploreBreak();
+				}
+				if (!next)
 				{
 					break;
 				}
@@ -198,6 +203,43 @@ namespace form
 				SetGameSoftLabel();
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// 壁を壊す番（ExploreMode.EVENT_BREAK）の続き：ぶつかった後 TOWNLAND_H フレームで、
+		/// 壊れたら調査成功として EVENT_START の後半へ、跳ね返されたら次の番（力が尽きたらその人は帰る）
+		/// </summary>
+		private void UpdateExploreBreak()
+		{
+			if (apdat_.exploreMode_ != (int)ExploreMode.EVENT_BREAK || apdat_.exploreEventChara_ == null)
+			{
+				return;
+			}
+			int[] toki = apdat_.exploreEventChara_;
+			if (toki[AppData.EOBJP_FRAME] < TOWNLAND_H)
+			{
+				return;
+			}
+			if (toki[AppData.EOBJP_STATE] == 6)
+			{
+				apdat_.exploreEventChara_ = null;
+				apdat_.exploreEventResult_ = 1;
+				SetExploreMode(ExploreMode.EVENT_START);
+			}
+			else if (toki[AppData.EOBJP_STATE] == 7)
+			{
+				if (toki[AppData.EOBJP_DURABIL] <= 0)
+				{
+					toki[AppData.EOBJP_STATE] = (int)ExploreCharaState.EVENT_END;
+				}
+				else
+				{
+					toki[AppData.EOBJP_STATE] = (int)ExploreCharaState.IDLE;
+				}
+				toki[AppData.EOBJP_FRAME] = 0;
+				apdat_.exploreEventChara_ = null;
+				apdat_.exploreFrame_ = 0;
+			}
 		}
 
 		// java.lang.JRunnable：画面の写しを作り直す
@@ -744,7 +786,7 @@ namespace form
 			if (index < 0)
 			{
 				g.SetColor(255, 255, 255);
-				g.DrawString(LT("<0>年目の表彰式を始めます", (long)apdat_.save_.ints[AppData.SAVEI_YEAR]), width / 2, top + 120, 2);
+				g.DrawString(LT("<0>年目の表彰式を始めます", (long)apdat_.save_.ints[AppData.SAVEI_YEAR] + 1), width / 2, top + 120, 2);
 				return;
 			}
 			if (index >= awardTable_.Length)
@@ -966,7 +1008,7 @@ namespace form
 				int percent = ints[AppData.SAVEI_RECRUIT_TIMEMAX] > 0 ? ints[AppData.SAVEI_RECRUIT_TIME] * DLGID_TESTLIMIT / ints[AppData.SAVEI_RECRUIT_TIMEMAX] : 0;
 				return LT("求人中 <0> <1>%", recruit.name_ + "\t" + percent);
 			}
-			string text = LT("<0>年目 <1>月 <2>週", ints[AppData.SAVEI_YEAR] + "\t" + (ints[AppData.SAVEI_MONTH] + 1) + "\t" + (ints[AppData.SAVEI_WEEK] + 1));
+			string text = LT("<0>年目 <1>月 <2>週", (ints[AppData.SAVEI_YEAR] + 1) + "\t" + (ints[AppData.SAVEI_MONTH] + 1) + "\t" + (ints[AppData.SAVEI_WEEK] + 1));
 			if (apdat_.newsTitles_ != null)
 			{
 				for (int i = apdat_.newsTitles_.Length - 1; i >= 0; i--)
@@ -1083,9 +1125,9 @@ namespace form
 						continue;
 					}
 					g.FillRect(x, y, game.Map.CHIP_W, game.Map.CHIP_H);
-					if (chip.type_ == game.Map.CHIPKIND_WALL)
+					if (chip.type_ == game.Map.CHIPKIND_WALL && yi + 1 < map.height_ && map.mapchips_[yi + 1][xi].type_ == game.Map.CHIPKIND_FLOOR)
 					{
-						// 壁は高さを付ける
+						// 奥の壁（手前が床）は高さを付ける
 						g.SetColor(120 - night, 100 - night, 90 - night);
 						g.FillRect(x, y - game.Map.CHIP_H * 3, game.Map.CHIP_W, game.Map.CHIP_H * 3);
 					}
@@ -1194,6 +1236,11 @@ namespace form
 				else if (type == (int)ExploreObject.EVENT)
 				{
 					ExploreEventData evd = apdat_.exploreEventData_[obj[AppData.EOBJP_ID]];
+					if (evd.type_ == (int)ExploreEventType.WALL && evd.state_ == 2 && obj[AppData.EOBJP_STATE] != 2)
+					{
+						// 壊した後の壁は描かない
+						continue;
+					}
 					int seb = evd.type_ == (int)ExploreEventType.WALL ? AppData.RESEXPLORE_WALL00 + AppData.Clamp(obj[AppData.EOBJP_STATE], 0, 3) : AppData.RESEXPLORE_MYSTERY;
 					int objType = evd.type_ == (int)ExploreEventType.WALL && obj[AppData.EOBJP_STATE] == 1 ? AppData.GOBJTYPE_DAMAGE_WALL1 : AppData.GOBJTYPE_EXPLORE;
 					apdat_.InsertGameObject(1, objType, obj[AppData.EOBJP_ID], depth, seb, obj[AppData.EOBJP_FRAME] / 4, x, y - 24);
@@ -1265,7 +1312,7 @@ namespace form
 			int[] ints = apdat_.save_.ints;
 			apdat_.resGame_.DrawSeb(g, 2, 2, AppData.RESGAME_CALENDER, ints[AppData.SAVEI_MONTH]);
 			g.SetColor(255, 255, 255);
-			g.DrawString(LT("<0>年<1>月<2>週", ints[AppData.SAVEI_YEAR] + "\t" + (ints[AppData.SAVEI_MONTH] + 1) + "\t" + (ints[AppData.SAVEI_WEEK] + 1)), 4, 5);
+			g.DrawString(LT("<0>年<1>月<2>週", (ints[AppData.SAVEI_YEAR] + 1) + "\t" + (ints[AppData.SAVEI_MONTH] + 1) + "\t" + (ints[AppData.SAVEI_WEEK] + 1)), 4, 5);
 			g.DrawString(apdat_.save_.strs[0], 72, 5);
 			offGameScreen_.Capture(g);
 		}

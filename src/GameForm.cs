@@ -1,13 +1,8 @@
-using game;
-using bririlin.unity.ui;
 using bririlin.unity.util;
 using main;
 using System;
 using form;
 using java.lang;
-using java.util;
-using bririlin;
-using bririlin.unity;
 using bririlin.unity.graph;
 using bririlin.common.cfg;
 

@@ -178,9 +178,7 @@ namespace form
 		public int dialogId_;								// ダイアログの識別
 		public int arg1_;									// 引数
 		public int arg2_;
-		public int frame_;									// フレーム
-		public int frame2_;
-		public int loopCounter_;
+		public int frame2_;								// frame_ と loopCounter_ は MyFormBase
 		public int wait_;									// 表示待ち
 		public bool untilActiveHide_;						// アクティブになるまで隠す
 		public bool invalidKey_;							// キー入力の無効
@@ -516,6 +514,7 @@ namespace form
 			softLabels_[1] = right;
 			canvas_.SetSoftLabel(0, LT(SOFT_NAMES[left]));
 			canvas_.SetSoftLabel(1, LT(SOFT_NAMES[right]));
+			canvas_.UpdateSoftLabel();
 		}
 
 		//--- ダイアログ ---------------------------------------------------------

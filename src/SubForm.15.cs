@@ -286,7 +286,8 @@ namespace form
 				if (bd.mapchip_.drawX_ + game.Map.CHIP_W < minx || x > maxx || bottom < miny || y - 40 > maxy) {
 					continue;
 				}
-				bd.zobjId_ = apdat_.InsertGameObject(3, AppData.GOBJTYPE_RESCHIP, i, (oy + bottom) * 100 - 50, bd.model_.seb_, bd.GetRotateDirect(), ox + x, oy + y);
+				// 家具は足元の y で並べる (人物より少し奥)
+				bd.zobjId_ = apdat_.InsertGameObject(3, AppData.GOBJTYPE_MAPCHIP, i, (oy + bottom) * 100 - 1, bd.model_.seb_, bd.GetRotateDirect(), ox + x, oy + bottom);
 			}
 		}
 

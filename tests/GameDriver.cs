@@ -34,19 +34,25 @@ namespace Tests
 		public void Restart()
 		{
 			FormManager.GetInstance().RemoveAllForms();
+			Ended = false;
 		}
 
+		/// <summary>Runs n frames; stops early when the program has ended (no form left), as the host does.</summary>
 		public void Frames(int n)
 		{
-			for (; n > 0; n--) {
+			for (; n > 0 && !Ended; n--) {
 				Canvas.GetInstance().BeginFrame(keys_, touched_, touchX_, touchY_);
 				keys_.Clear();
 				touched_ = false;
 				Graphics.ClearDrawn();
 				g_.Reset();
 				main.GameMain.Frame(g_);
+				Ended = FormManager.GetInstance().GetFormsNum() == 0;
 			}
 		}
+
+		/// <summary>The program has ended (quit); Restart() starts it again.</summary>
+		public bool Ended { get; private set; }
 
 		/// <summary>Presses the key (Canvas.KEY_*) in the next frame and runs a few frames.</summary>
 		public void Key(int code, int frames = 5)
@@ -71,6 +77,35 @@ namespace Tests
 		}
 
 		public FormBase Top => FormManager.GetInstance().GetTopForm();
+
+		/// <summary>The SubForm type on top, -1 if the top form is no SubForm.</summary>
+		public int TopType => Top is form.SubForm f ? f.type_ : -1;
+
+		public main.AppData Apdat => main.AppData.GetInstance();
+
+		/// <summary>From the title (no save yet): new game with the two names, up to the play screen.</summary>
+		public void NewGame(string town, string magazine)
+		{
+			Frames(60);
+			Key(Canvas.KEY_ENTER);				// はじめから
+			Key(Canvas.KEY_ENTER, 1);			// あなたの町
+			Type(town);
+			Frames(5);
+			Key(Canvas.KEY_DOWN);
+			Key(Canvas.KEY_ENTER, 1);			// 雑誌の名前
+			Type(magazine);
+			Frames(5);
+			Key(Canvas.KEY_DOWN);
+			Key(Canvas.KEY_ENTER, 30);			// ゲームをスタートする
+		}
+
+		/// <summary>Pages through talk and message windows (SubForm 0 and 1) until none is on top.</summary>
+		public void CloseTalks(int max = 100)
+		{
+			for (; max > 0 && (TopType == 0 || TopType == 1); max--) {
+				Key(Canvas.KEY_ENTER);
+			}
+		}
 
 		/// <summary>The strings drawn in the last frame.</summary>
 		public List<string> Strings => Graphics.drawn_.Select(d => d.text_).ToList();

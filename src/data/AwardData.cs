@@ -28,7 +28,7 @@ namespace data
 		public int[] prizeYear_ = { -1, -1, -1, -1, -1 };	// 受賞した年
 
 		// この号の審査の値
-		public int GetScore(game.Magazine magazine)
+		private int GetScore(game.Magazine magazine)
 		{
 			if (kind_ == 0)
 			{

@@ -17,11 +17,8 @@ namespace data
 		public static readonly String[] CHARGENAMES = { "特集", "広告" };
 		public const int STATUS_MAX = 999;
 
-		// フラグ
+		// フラグ（ほかに 8:雇わずに依頼できる 16:交流先へ出かける 0x80:探検で体力が伸びやすい）
 		public const int FLAG_COMMON = 2;				// 町の顔ぶれ
-		public const int FLAG_ORDER = 8;				// 雇わずに依頼できる
-		public const int FLAG_VISITOR = 16;			// 交流先へ出かける人
-		public const int FLAG_TOUGH = 0x80;			// 探検で体力が伸びやすい
 		public const int FLAG_BRIRILIN = 0x1000;		// ほら貝で呼ばれる人
 
 		public int[] status_ = new int[STATUS_NUM];				// 素のステータス
@@ -76,9 +73,17 @@ namespace data
 			{
 				energy_ = GetStatus(0);
 				energyDecimal_ = 0;
-				charge_ = -1;
 				reserveFire_ = false;
 				reserveFireWait_ = 0;
+				// 雇ったら空きのある班に入る（特集班が先）
+				charge_ = -1;
+				for (int charge = 0; charge < CHARGENAMES.Length && charge_ == -1; charge++)
+				{
+					if (app_.GetChargers(charge).Length < app_.GetChargeMax())
+					{
+						charge_ = charge;
+					}
+				}
 			}
 			else if (state != 2)
 			{

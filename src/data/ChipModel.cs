@@ -11,8 +11,6 @@ namespace data
 	{
 		public int seb_;								// スプライト
 		public int type_;								// 種類（Map の modelTypeTable_ の添字）
-		public int width_ = 1;							// 幅（チップ数）
-		public int height_ = 1;							// 奥行き（チップ数）
 		public int[] onHeights_ = { 0, 0, 0, 0 };		// 向きごとの乗る高さ
 		public int[][] deskTools_ = new int[0][];		// 向きごとの机の道具の位置 {x, y}
 

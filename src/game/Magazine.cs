@@ -356,7 +356,7 @@ namespace game
 			// 印刷：運ぶ人（種類 0）が印刷機（種類 2）まで歩いて刷る
 			objects_ = new Vector();
 			AddObject(2, 0, 20, 0, 0, 0);
-			int[] walker = AddObject(0, 0, 110, 0, AppData.RESBODY_WALK_L, 0);
+			int[] walker = AddObject(0, 0, 40, 0, AppData.RESBODY_WALK_L, 0);
 			walker[6] = 3;
 			time_ = 0;
 			timeMax_ = PRINT_FRAME;

@@ -44,6 +44,8 @@ namespace game
 			height_ = layout.Length;
 			width_ = layout[0].Length;
 			mapchips_ = new MapChip[height_][];
+			// １行目：GameForm のカメラの上（camY_ = 表示幅 / 4 + 28）から壁の高さ分下
+			int top = surface.GameView.GetInstance().GetGameWidth() / 4 + 28 + CHIP_H * 4;
 			for (int y = 0; y < height_; y++)
 			{
 				mapchips_[y] = new MapChip[width_];
@@ -51,14 +53,14 @@ namespace game
 				{
 					MapChip chip = new MapChip(x, y);
 					chip.drawX_ = x * CHIP_W;
-					chip.drawY_ = y * CHIP_H;
+					chip.drawY_ = top + y * CHIP_H;
 					char c = layout[y][x];
 					chip.type_ = c == '#' ? CHIPKIND_WALL : c == 'D' ? CHIPKIND_DOOR : c == '.' ? CHIPKIND_FLOOR : CHIPKIND_OUTSIDE;
 					mapchips_[y][x] = chip;
 				}
 			}
 			viewX_ = 0;
-			viewY_ = -CHIP_H * 4;
+			viewY_ = top - CHIP_H * 4;
 			viewW_ = width_ * CHIP_W;
 			viewH_ = height_ * CHIP_H + CHIP_H * 4;
 
@@ -174,7 +176,7 @@ namespace game
 		public int[] GetChipIndex(int x, int y)
 		{
 			int xi = JMathClamp(x / CHIP_W, 0, width_ - 1);
-			int yi = JMathClamp(y / CHIP_H, 0, height_ - 1);
+			int yi = JMathClamp((y - mapchips_[0][0].drawY_) / CHIP_H, 0, height_ - 1);
 			return new int[] { xi, yi };
 		}
 

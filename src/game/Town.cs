@@ -19,6 +19,12 @@ namespace game
 		public static readonly int[] TAX_TABLE = { 20, 40, 70, 110, 160, 220 };
 		// お店の文化のランク（SpotData.GetCultureRank）ごとの文化への貢献
 		public static readonly int[] CULTURE_TABLE = { 5, 10, 20, 35, 55, 80 };
+		// 事業の効果（data.ProjectData.GetVisibleEffect の効果ＩＤ）
+		public const int EFFECT_POPULATION = 0;		// 人口
+		public const int EFFECT_LAND = 1;			// 土地
+		public const int EFFECT_TAX = 2;			// 税収（万円／年）
+		public const int EFFECT_BUDGET = 3;			// 予算（万円／年）
+		public const int EFFECT_CULTURE = 1000;		// 1000+n 文化 n
 
 		public string name_;						// 町の名前
 		public int population_;						// 人口
@@ -27,6 +33,7 @@ namespace game
 		public Vector spots_;						// お店
 		public int buildLand_;						// 使っている土地
 		public int totalLand_;						// 使える土地
+		public int baseLand_;						// 事業の効果を除いた土地
 		public long money_;							// 町の予算（万円）
 		public long tax_;							// 法人税（万円／年）
 		public long[][] balanceSheet_;				// 収支 [0 昨年 1 今年][0 収入 1 支出]
@@ -41,6 +48,7 @@ namespace game
 			culture_ = new int[apdat.cultureData_.Length];
 			landMap_ = new TownSpot[LAND_MAX];
 			spots_ = new Vector();
+			baseLand_ = START_LAND;
 			totalLand_ = START_LAND;
 			money_ = START_MONEY;
 			balanceSheet_ = new long[][] { new long[2], new long[2] };
@@ -63,14 +71,14 @@ namespace game
 		{
 			TownSpot spot = new TownSpot(spotId, chara);
 			int size = AppData.ClampMin(spot.GetData().buildLand_, 1);
-			int start = SearchFreeLand(size);
-			if (start == -1)
+			int[] cells = SearchFreeLand(size);
+			if (cells == null)
 			{
 				return null;
 			}
 			for (int i = 0; i < size; i++)
 			{
-				landMap_[start + i] = spot;
+				landMap_[cells[i]] = spot;
 			}
 			buildLand_ += size;
 			spots_.AddElement(spot);
@@ -78,26 +86,46 @@ namespace game
 			return spot;
 		}
 
-		/// <summary>size マス続いた空き地の先頭（同じ行の中）。なければ -1</summary>
-		private int SearchFreeLand(int size)
+		/// <summary>
+		/// size マスの空き地。同じ行で続いたマスを探し、なければ行をまたいで続いたマス、
+		/// それもなければ空いているマスを前から。足りなければ null
+		/// </summary>
+		private int[] SearchFreeLand(int size)
 		{
-			for (int start = 0; start + size <= totalLand_; start++)
+			for (int pass = 0; pass < 2; pass++)
 			{
-				if (start / LAND_XNUM != (start + size - 1) / LAND_XNUM)
+				for (int start = 0; start + size <= totalLand_; start++)
 				{
-					continue;
-				}
-				bool free = true;
-				for (int i = 0; i < size && free; i++)
-				{
-					free = landMap_[start + i] == null;
-				}
-				if (free)
-				{
-					return start;
+					if (pass == 0 && start / LAND_XNUM != (start + size - 1) / LAND_XNUM)
+					{
+						continue;
+					}
+					bool free = true;
+					for (int i = 0; i < size && free; i++)
+					{
+						free = landMap_[start + i] == null;
+					}
+					if (free)
+					{
+						int[] run = new int[size];
+						for (int i = 0; i < size; i++)
+						{
+							run[i] = start + i;
+						}
+						return run;
+					}
 				}
 			}
-			return -1;
+			int[] cells = new int[size];
+			int found = 0;
+			for (int i = 0; i < totalLand_ && found < size; i++)
+			{
+				if (landMap_[i] == null)
+				{
+					cells[found++] = i;
+				}
+			}
+			return found < size ? null : cells;
 		}
 
 		/// <summary>お店の立ち退きを始める（time フレームで立ち退く）</summary>
@@ -127,7 +155,14 @@ namespace game
 		/// <summary>土地を land マス広げる（合併）</summary>
 		public void ExpandLand(int land)
 		{
-			totalLand_ = AppData.ClampMax(totalLand_ + land, LAND_MAX);
+			baseLand_ += land;
+			UpdateLand();
+		}
+
+		/// <summary>使える土地 = もとの土地 + 事業の効果（最大 LAND_MAX）</summary>
+		private void UpdateLand()
+		{
+			totalLand_ = AppData.Clamp(baseLand_ + GetProjectEffect(EFFECT_LAND), buildLand_, LAND_MAX);
 		}
 
 		/// <summary>営業しているお店の数</summary>
@@ -184,7 +219,7 @@ namespace game
 					tax += spot.tax_;
 				}
 			}
-			tax_ = tax;
+			tax_ = tax + GetProjectEffect(EFFECT_TAX);
 		}
 
 		// ---------------------------------------------------------------- 事業
@@ -231,7 +266,7 @@ namespace game
 			return num;
 		}
 
-		/// <summary>実施中の事業の維持費の合計（万円／年）</summary>
+		/// <summary>実施中の事業の維持費の合計（万円／月）</summary>
 		public long GetRunningCost()
 		{
 			long cost = 0;
@@ -300,11 +335,43 @@ namespace game
 					culture_[c] += city.cultures_[c][1] * city.friendship_ / 100;
 				}
 			}
+			for (int c = 0; c < culture_.Length; c++)
+			{
+				culture_[c] += GetProjectEffect(EFFECT_CULTURE + c);
+			}
+			UpdateLand();
+			UpdateTax();
+		}
+
+		/// <summary>
+		/// 実施中（state 3、実施規模で）と実施済み（state 4、規模 1）の事業の効果 effect の合計
+		/// </summary>
+		public int GetProjectEffect(int effect)
+		{
+			data.ProjectData[] projects = AppData.GetInstance().projectData_;
+			int sum = 0;
+			for (int i = 0; projects != null && i < projects.Length; i++)
+			{
+				data.ProjectData project = projects[i];
+				if (project.state_ != 3 && project.state_ != 4)
+				{
+					continue;
+				}
+				int[][] effects = project.GetVisibleEffect(project.state_ == 3 ? project.enforceLevel_ : 1);
+				for (int e = 0; e < effects.Length; e++)
+				{
+					if (effects[e][0] == effect)
+					{
+						sum += effects[e][1];
+					}
+				}
+			}
+			return sum;
 		}
 
 		/// <summary>
 		/// 目標の人口（save_.ints[SAVEI_POPULATION]）を決める：もとの人口と合併した町、
-		/// お店１軒につき 300 人、文化１につき 20 人
+		/// お店１軒につき 300 人、文化１につき 20 人、事業の人口効果
 		/// </summary>
 		public void UpdateTargetPopulation()
 		{
@@ -318,6 +385,7 @@ namespace game
 				}
 			}
 			target += GetFacilityNum() * 300;
+			target += GetProjectEffect(EFFECT_POPULATION);
 			for (int c = 0; c < culture_.Length; c++)
 			{
 				target += culture_[c] * 20;
@@ -367,7 +435,7 @@ namespace game
 		}
 
 		/// <summary>
-		/// 月が変わった時：法人税の 1/12 が入り、事業の維持費の 1/12 が出る。人口を記録する。
+		/// 月が変わった時：法人税と事業の予算効果の 1/12 が入り、事業の維持費（月）が出る。人口を記録する。
 		/// 年度が変わる月（4月 = month 3）には今年の収支を昨年へ移す
 		/// </summary>
 		public void UpdateMonth()
@@ -380,8 +448,8 @@ namespace game
 				balanceSheet_[1][0] = 0;
 				balanceSheet_[1][1] = 0;
 			}
-			long income = tax_ / 12;
-			long cost = GetRunningCost() / 12;
+			long income = (tax_ + GetProjectEffect(EFFECT_BUDGET)) / 12;
+			long cost = GetRunningCost();
 			money_ += income - cost;
 			balanceSheet_[1][0] += income;
 			balanceSheet_[1][1] += cost;

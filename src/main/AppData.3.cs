@@ -313,7 +313,7 @@ namespace main
 		/// <summary>
 		/// スクリプトの文字列「命令 引数..; 命令 引数..」を int[][] にする。
 		/// </summary>
-		public static int[][] ParseScript(String text)
+		private static int[][] ParseScript(String text)
 		{
 			Vector rows = new Vector();
 			foreach (String command in text.Split(';')) {

@@ -70,6 +70,8 @@ namespace main
 		public int scriptArgVisitSatisfaction_ = -1;									// 来訪者の満足度
 		// AppData が開いたウィンドウ（同じフレームで開いたものを開いた順に見せる）
 		private Vector pushedForms_ = new Vector();
+		// 続きのスクリプトが開くウィンドウを入れる位置（このフォームのすぐ下）
+		private FormBase pushBelow_;
 
 		/// <summary>
 		/// 生成：ゲームに依存しない入れ物を作り、システムセーブを読む。
@@ -255,7 +257,7 @@ namespace main
 		public void SubMoney(long money, int report)
 		{
 			if (money < 0) {
-				AddMoney(-money, report);
+				// 負の費用（アルバイトなど）は払わない。受け取るのは呼び出し側の AddMoney（SubForm 26）
 				return;
 			}
 			long before = save_.lngs[SAVEL_MONEY];
@@ -346,13 +348,10 @@ namespace main
 			return magazine_ != null;
 		}
 
-		// 社長（KAIRO）が事務所に話しに来られるか：取材中・制作中・他の窓が開いている間は来ない
+		// 社長（KAIRO）が事務所に話しに来られるか：探検中と、ゲーム画面の上に窓が開いている間は来ない
 		public bool CheckTalkChiefPossible()
 		{
-			if (exploreMode_ != 0 || CheckMakingMagazine()) {
-				return false;
-			}
-			if (popupMessages_.Size() > 0 || popupScriptBuffer_.Size() > 0) {
+			if (exploreMode_ != 0) {
 				return false;
 			}
 			return frmGame_ != null && FormManager.GetInstance().GetTopForm() == frmGame_;
@@ -419,6 +418,34 @@ namespace main
 			if (script == null) {
 				return;
 			}
+			// 会話ウィンドウが閉じて続きを実行しているなら、ここで開くものはそのすぐ後に見せる
+			FormBase saved = pushBelow_;
+			SubForm parent = FindContinuationParent(script, line);
+			if (parent != null) {
+				pushBelow_ = parent;
+			}
+			try {
+				RunScript(script, notice, args, argi, line);
+			} finally {
+				pushBelow_ = saved;
+			}
+		}
+
+		// 続き（delayEvent_）が script の line 行目である、閉じかけの会話ウィンドウ
+		private SubForm FindContinuationParent(int[][] script, int line)
+		{
+			FormManager fm = FormManager.GetInstance();
+			for (int i = 0; i < pushedForms_.Size(); i++) {
+				SubForm f = pushedForms_.ElementAt(i) as SubForm;
+				if (f != null && f.delayEvent_ != null && f.delayEvent_.script_ == script && f.delayEvent_.line_ == line && fm.IndexOf(f) != -1) {
+					return f;
+				}
+			}
+			return null;
+		}
+
+		private void RunScript(int[][] script, bool notice, string args, int[] argi, int line)
+		{
 			for (int pos = line; pos < script.Length; pos++) {
 				int[] c = script[pos];
 				if (c == null || c.Length == 0) {
@@ -708,6 +735,12 @@ namespace main
 		public void PushForm(FormBase f)
 		{
 			FormManager fm = FormManager.GetInstance();
+			if (pushBelow_ != null && fm.IndexOf(pushBelow_) != -1) {
+				pushedForms_.AddElement(f);
+				fm.Insert(f, fm.IndexOf(pushBelow_));
+				pushBelow_ = f;
+				return;
+			}
 			for (int i = pushedForms_.Size() - 1; i >= 0; i--) {
 				if (fm.IndexOf((FormBase)pushedForms_.ElementAt(i)) == -1) {
 					pushedForms_.RemoveElementAt(i);

@@ -85,13 +85,6 @@ namespace bririlin.unity.ui
 		public int GetTouchX() { return touchX_; }
 		public int GetTouchY() { return touchY_; }
 
-		public bool GetTouch(out int x, out int y)
-		{
-			x = touchX_;
-			y = touchY_;
-			return touched_;
-		}
-
 		public void SetSoftLabel(int index, string text) { softLabel_[index] = text ?? ""; }
 
 		public void UpdateSoftLabel()
@@ -140,7 +133,5 @@ namespace bririlin.unity.ui
 			if (texts_.Count > 0) answer(texts_.Dequeue());
 			else asking_ = answer;
 		}
-
-		public bool IsAskingText() { return asking_ != null; }
 	}
 }

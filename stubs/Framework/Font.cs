@@ -1,5 +1,6 @@
-// Stand-in for bririlin.unity.ui.Font: a pixel font of a size (SkiaSharp's default typeface). Glyphs the typeface lacks
-// (Japanese) draw as boxes but measure as full width (half width for halfwidth kana) so that layouts stay sane.
+// Stand-in for bririlin.unity.ui.Font: a pixel font of a size (SkiaSharp: an installed typeface with Japanese glyphs if there
+// is one, else the default). Glyphs the typeface lacks draw as boxes but measure as full width (half width for halfwidth
+// kana) so that layouts stay sane.
 using System.Collections.Generic;
 using SkiaSharp;
 
@@ -10,6 +11,7 @@ namespace bririlin.unity.ui
 		public const int DEFAULT_SIZE = 12;
 
 		static Dictionary<string, Font> cache_ = new Dictionary<string, Font>();
+		static SKTypeface typeface_ = SKFontManager.Default.MatchCharacter('あ') ?? SKTypeface.Default;
 
 		public int size_;
 		public int dx_, dy_;			// offsets of a font spec "size,dx,dy"
@@ -20,7 +22,7 @@ namespace bririlin.unity.ui
 		public Font(int size)
 		{
 			size_ = size;
-			sk_ = new SKFont(SKTypeface.Default, size);
+			sk_ = new SKFont(typeface_, size);
 			ascent_ = -sk_.Metrics.Ascent;
 		}
 
@@ -57,7 +59,5 @@ namespace bririlin.unity.ui
 			if (s != null) foreach (char c in s) w += CharWidth(c);
 			return w;
 		}
-
-		public int GetHeight() { return size_; }
 	}
 }

@@ -15,8 +15,6 @@ namespace bririlin.unity.ui
 			bitmap_.Erase(SKColors.Transparent);
 		}
 
-		public static Image CreateImage(int width, int height) { return new Image(width, height); }
-
 		// a copy of everything drawn on this image so far
 		public Image Copy()
 		{

@@ -16,10 +16,8 @@ namespace bririlin.unity.util
 		string imgName_;
 		string sebName_;
 
-		public ResourceManager(int num) : this(num, BLANK_W, BLANK_H) { }
-
-		// num blank images of w x h and num one-frame sprites of w x h
-		public ResourceManager(int num, int w, int h) { MakeBlank(num, w, h); }
+		// num blank images and num one-frame sprites
+		public ResourceManager(int num) { MakeBlank(num, BLANK_W, BLANK_H); }
 
 		// the names of the image and sprite entries in the archive given to Load (the others are unused here)
 		public ResourceManager(string imgName, string sebName, string name3, string name4, string name5, string name6, string name7)
