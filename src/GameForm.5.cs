@@ -126,7 +126,7 @@ namespace form
 			state_ = 0;
 			frame_ = 0;
 			loopCounter_ = 0;
-			fadeType_ = 0;
+			fadeType_ = -1;
 			fadeFrame_ = 0;
 			bonusFade_ = false;
 			awardStart_ = false;
@@ -151,12 +151,6 @@ namespace form
 		{
 			base.Resume();
 			SetGameSoftLabel();
-			return true;
-		}
-
-		public override bool Finish()
-		{
-			base.Finish();
 			return true;
 		}
 
@@ -188,12 +182,7 @@ namespace form
 			}
 			for (int i = 0; i < speed; i++)
 			{
-				bool next = _update(i);
-				if (state_ == 0 || state_ == 1)
-				{
-					UpdateExploreBreak();
-				}
-				if (!next)
+				if (!_update(i))
 				{
 					break;
 				}
@@ -203,43 +192,6 @@ namespace form
 				SetGameSoftLabel();
 			}
 			return true;
-		}
-
-		/// <summary>
-		/// 壁を壊す番（ExploreMode.EVENT_BREAK）の続き：ぶつかった後 TOWNLAND_H フレームで、
-		/// 壊れたら調査成功として EVENT_START の後半へ、跳ね返されたら次の番（力が尽きたらその人は帰る）
-		/// </summary>
-		private void UpdateExploreBreak()
-		{
-			if (apdat_.exploreMode_ != (int)ExploreMode.EVENT_BREAK || apdat_.exploreEventChara_ == null)
-			{
-				return;
-			}
-			int[] toki = apdat_.exploreEventChara_;
-			if (toki[AppData.EOBJP_FRAME] < TOWNLAND_H)
-			{
-				return;
-			}
-			if (toki[AppData.EOBJP_STATE] == 6)
-			{
-				apdat_.exploreEventChara_ = null;
-				apdat_.exploreEventResult_ = 1;
-				SetExploreMode(ExploreMode.EVENT_START);
-			}
-			else if (toki[AppData.EOBJP_STATE] == 7)
-			{
-				if (toki[AppData.EOBJP_DURABIL] <= 0)
-				{
-					toki[AppData.EOBJP_STATE] = (int)ExploreCharaState.EVENT_END;
-				}
-				else
-				{
-					toki[AppData.EOBJP_STATE] = (int)ExploreCharaState.IDLE;
-				}
-				toki[AppData.EOBJP_FRAME] = 0;
-				apdat_.exploreEventChara_ = null;
-				apdat_.exploreFrame_ = 0;
-			}
 		}
 
 		// java.lang.JRunnable：画面の写しを作り直す
@@ -319,7 +271,11 @@ namespace form
 			bool city = apdat_.Check(AppData.FLAG_CITY);
 			if (touchId == 14)
 			{
-				// お知らせバーの左右
+				// お知らせバーの左右、まん中はＴＭ通信
+				if (touchValue == 2)
+				{
+					return OpenNews();
+				}
 				ScrollInfo(touchValue == 0 ? -1 : 1);
 				return true;
 			}
@@ -383,6 +339,10 @@ namespace form
 				}
 				if (state_ == 0)
 				{
+					if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER) && GetFocusContents() == INFO_NEWS)
+					{
+						return OpenNews();
+					}
 					if (canvas_.CheckKeyRepeat(Canvas.KEY_UP))
 					{
 						ScrollInfo(-1);
@@ -490,6 +450,16 @@ namespace form
 				}
 			}
 			return true;
+		}
+
+		// ＴＭ通信（お知らせがあれば）
+		private bool OpenNews()
+		{
+			if (apdat_.newsTexts_.Length == 0)
+			{
+				return true;
+			}
+			return Push(apdat_.MakeNewsForm());
 		}
 
 		// ゲームメニュー
@@ -961,6 +931,10 @@ namespace form
 				g.DrawString(GetInfoText(contents[i]), x + 14, y + 1);
 			}
 			g.ClearClip();
+			if (touch && Active() && state_ == 0)
+			{
+				surface.GameView.AddTouch(g, 14, 0, y, width, BOTTOM_INFO_BAR, 2);
+			}
 			if (contents.Length > 1)
 			{
 				g.SetColor(255, 220, 120);
@@ -1273,7 +1247,7 @@ namespace form
 			}
 		}
 
-		// 探検隊の人の体
+		// 探検隊の人の体（5 は壁への助走）
 		private int GetExploreBody(int[] obj)
 		{
 			int state = obj[AppData.EOBJP_STATE];
@@ -1287,17 +1261,17 @@ namespace form
 			}
 			if (state == 5)
 			{
-				return AppData.RESBODY_FLASH_R;
-			}
-			if (state == 6)
-			{
 				return AppData.RESBODY_RUN_R;
 			}
-			if (state == 7)
+			if (state == (int)ExploreCharaState.EVENT_START)
+			{
+				return AppData.RESBODY_JUMP;
+			}
+			if (state == (int)ExploreCharaState.EVENT_END)
 			{
 				return AppData.RESBODY_SHOCK;
 			}
-			if (state == (int)ExploreCharaState.EVENT_WAIT || state == (int)ExploreCharaState.EVENT_START)
+			if (state == (int)ExploreCharaState.EVENT_WAIT)
 			{
 				return AppData.RESBODY_PHOTO_R;
 			}

@@ -1,4 +1,3 @@
-using System;
 
 using bririlin.unity.ui;
 using bririlin.unity.graph;
@@ -8,7 +7,6 @@ using java.util;
 
 using data;
 using main;
-using surface;
 using game;
 
 namespace form

@@ -1,6 +1,3 @@
-using bririlin.unity.ui;
-using data;
-using game;
 
 
 namespace form

@@ -1,12 +1,8 @@
-using System;
-using java.lang;
 using java.util;
-using bririlin.common.cfg;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using main;
 using data;
-using surface;
 
 namespace form
 {

@@ -1,6 +1,3 @@
-using System;
-using java.lang;
-using java.util;
 using bririlin.unity.ui;
 using main;
 using data;

@@ -1,11 +1,9 @@
-using System;
 using java.lang;
 using java.util;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using main;
 using data;
-using surface;
 
 namespace form
 {

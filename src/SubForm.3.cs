@@ -1,5 +1,3 @@
-using java.lang;
-using data;
 
 namespace form{
 	public partial class SubForm : MyFormBase{

@@ -3,8 +3,6 @@ using bririlin.unity.ui;
 using bririlin.unity.util;
 using data;
 using main;
-using form;
-using game;
 using surface;
 
 using java.lang;

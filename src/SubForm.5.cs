@@ -3,7 +3,6 @@ using java.lang;
 using bririlin.unity.ui;
 using bririlin.unity.util;
 using main;
-using surface;
 using data;
 using bririlin.unity.graph;
 

@@ -1,7 +1,5 @@
-using System.Linq;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using data;
 using surface;
 using main;
 using java.lang;

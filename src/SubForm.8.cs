@@ -1,5 +1,4 @@
 using main;
-using data;
 using surface;
 using bririlin.unity.ui;
 using bririlin.unity.util;

@@ -1,4 +1,3 @@
-using System;
 using main;
 using data;
 using game;

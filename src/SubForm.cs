@@ -5,7 +5,6 @@ namespace form
     using bririlin.common.cfg;
     using bririlin.unity.ui;
     using bririlin.unity.util;
-    using System;
 
     public partial class SubForm : MyFormBase
     {

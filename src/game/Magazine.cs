@@ -45,7 +45,8 @@ namespace game
 		public long profit_;					// 売上（円）
 		public int sales_;						// 売上部数
 		public int date_;						// 発売日 年*1000+月*10+週
-		public int bonusRank_;					// テーマとエリアの相性
+		public int bonusRank_;					// 相性のランク 0..4（2 普通）
+		public int popularity_;					// 企画した時のテーマと切り口の人気の和
 		public int[] params_ = new int[PARAM_NUM];			// パラメータ
 		public int[][] paramEff_;				// パラメータの点滅 [パラメータ][0]
 		public int[][] advertiseArticle_;		// 広告 {スポットＩＤ, 連続掲載回数}
@@ -138,8 +139,12 @@ namespace game
 			ChangeState(1);
 			featureName_ = LT("<0>の<1>特集", apdat.areaData_[area].name_ + "\t" + apdat.themeData_[theme].name_);
 			tendency_ = new int[] { apdat.magazineTendency_[0], apdat.magazineTendency_[1] };
-			int[] bonus = apdat.themeData_[theme].areaBonus_;
-			bonusRank_ = bonus != null && area < bonus.Length ? bonus[area] : 0;
+			// 相性のランク 0..4（2 が普通）：テーマとエリア、テーマと切り口の相性の和。組み合わせると相性が分かる
+			data.ThemeData themeData = apdat.themeData_[theme];
+			bonusRank_ = AppData.Clamp(2 + themeData.areaBonus_[area] + themeData.keywordBonus_[keyword], 0, 4);
+			themeData.findAreaBonus_[area] = themeData.findKeywordBonus_[keyword] = true;
+			// 人気は選んだ時のもの（この号はまだ最近の号の記録に入っていない）
+			popularity_ = themeData.GetPopularity() + apdat.keywordData_[keyword].GetPopularity();
 			for (int i = 0; i < ADVERTISE_MAX; i++)
 			{
 				int spot = apdat.magazineAdvertisements_ != null && i < apdat.magazineAdvertisements_.Length ? apdat.magazineAdvertisements_[i] : -1;
@@ -297,10 +302,12 @@ namespace game
 			return GetBookDesign(tendency_[0], tendency_[1]);
 		}
 
-		/// <summary>読者層の文字（例：「女性・若者向け」）</summary>
+		/// <summary>読者層（7x7 の升、中央 3 は偏りなし）の文字（例：「女性若者向け」「全般向け」）</summary>
 		public static string GetTendText(int gen, int age)
 		{
-			return LT("<0>・<1>向け", data.SpotData.SUBGEN_NAMES[gen] + "\t" + data.SpotData.SUBAGE_NAMES[age]);
+			string text = (gen < 3 ? data.SpotData.SUBGEN_NAMES[0] : gen > 3 ? data.SpotData.SUBGEN_NAMES[1] : "")
+				+ (age < 3 ? data.SpotData.SUBAGE_NAMES[0] : age > 3 ? data.SpotData.SUBAGE_NAMES[1] : "");
+			return LT("<0>向け", text.Length == 0 ? "全般" : text);
 		}
 
 		/// <summary>広告の枠 ads の広告料の合計（連載の枠は広告料を生まない）</summary>
@@ -451,9 +458,9 @@ namespace game
 			data.ThemeData theme = apdat.themeData_[theme_];
 			data.KeywordData keyword = apdat.keywordData_[keyword_];
 			data.AreaData area = apdat.areaData_[area_];
-			total = total * (100 + 15 * (theme.GetPopularity() + keyword.GetPopularity())) / 100;
+			total = total * (100 + 15 * popularity_) / 100;
 			total = total * (100 + 5 * (theme.level_ + keyword.level_ + area.level_)) / 100;
-			total = total * (100 + 10 * bonusRank_) / 100;
+			total = total * (100 + 10 * (bonusRank_ - 2)) / 100;
 			total = total * (90 + Util.Random(21)) / 100;
 			if (total < 0)
 			{

@@ -35,7 +35,6 @@ namespace game
 		public int featureScroll_;					// 長い特集名のスクロール
 		public string paramHeaderText_;				// パラメータ欄の見出し
 
-		private form.SubForm form_;					// 会議の画面
 		private Magazine magazine_;					// 作る雑誌
 		private Vector steps_;						// 発言の予定 object[] { JInteger キャラ, string 文, int[] {パラメータ, 値} }
 		private int stepIndex_;						// 次の発言
@@ -53,7 +52,6 @@ namespace game
 		public void Init(form.SubForm subForm)
 		{
 			AppData apdat = App();
-			form_ = subForm;
 			magazine_ = subForm.magazine_ != null ? subForm.magazine_ : apdat.magazine_;
 			mode_ = 0;
 			frame_ = 0;

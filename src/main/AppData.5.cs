@@ -155,7 +155,7 @@ namespace main
 			ints[SAVEI_SOFCO_WAIT] = 3;
 			ints[SAVEI_LVUPSCRIPT_SPOT] = -1;
 			ints[SAVEI_LVUPSCRIPT_LEVEL] = -1;
-			ints[SAVEI_MAGAZINE_BEST_RANK] = -1;
+			ints[SAVEI_MAGAZINE_BEST_RANK] = 100;		// 圏外（GameForm は順位がこれより上がると更新する）
 			ints[SAVEI_FIRST_SIT] = 1;
 			ints[SAVEI_LAST_COVER] = -1;
 			ints[SAVEI_LAST_WRITER] = -1;
@@ -207,6 +207,9 @@ namespace main
 			Util.ArrayInit(magazineKeywordLog_, -1);
 			Util.ArrayInit(magazineAreaLog_, -1);
 			subscribers_ = new int[10];
+			newsTypes_ = new int[0];
+			newsTitles_ = new String[0];
+			newsTexts_ = new String[0];
 			recordReports_ = new long[REPORTTERM_END][][];
 			for (int t = 0; t < REPORTTERM_END; t++) {
 				recordReports_[t] = new long[REPORTTYPE_END][];
@@ -774,6 +777,7 @@ namespace main
 		public void AddPopupMessage(int type, string message, int x, int y, int bottom, int flag, bool b, int arg)
 		{
 			popupMessages_.AddElement(new object[] { new int[] { type, 0, x, y, bottom, flag, b ? 1 : 0, arg }, message });
+			AddNews(type, message);
 		}
 
 		// 先頭のポップアップだけ時間を進め、出し終わったら消す

@@ -261,7 +261,7 @@ namespace main
 				obj[EOBJP_TYPE] = EOBJTYPE_EVENT;
 				obj[EOBJP_ID] = ev.id_;
 				obj[EOBJP_X] = ev.pos_;
-				int durability = ev.durability_ > 0 ? ev.durability_ : 50 + difficulty * 20;
+				int durability = ev.durability_ > 0 ? ev.durability_ : 5 + difficulty * 2;
 				obj[EOBJP_DURABIL] = durability;
 				obj[EOBJP_DURABIL_MAX] = durability;
 				obj[EOBJP_TRIGGER] = ev.pos_ - 16;

@@ -33,6 +33,7 @@ namespace main
 			"takeEnding_", "takeThemeLevel_", "takeThemeCount_", "takeKeywordLevel_", "takeKeywordCount_",
 			"takeFindThemeKeyword_", "takeFindThemeArea_", "takeEmploy_", "takeShopLevel_", "takeGetItems_",
 			"sofcoBank_", "mergerProject_", "exchangeProject_",
+			"newsTypes_", "newsTitles_", "newsTexts_",
 		};
 		// 探検中なら、ロード後に同じ隊で出直す
 		private static readonly string[] SAVE_EXPLORE_FIELDS = {
