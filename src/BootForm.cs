@@ -69,7 +69,8 @@ namespace form
 				apdat_.resChip_ = new ResourceManager[1];
 				break;
 			case AppData.RES_SCENE:
-				apdat_.resScene_ = LoadResource(AppData.RSRES_SCENE);
+				// エリアの風景：絵は無いが、画面の割り付けは 72x62 の大きさを使う（取材中の窓、記事の設定）
+				apdat_.resScene_ = new ResourceManager(ResourceManager.BLANK_NUM, 72, 62);
 				break;
 			case AppData.RES_FLOORBG:
 				apdat_.resFloorBg_ = LoadResource(AppData.RSRES_FLOORBG);

@@ -1,7 +1,6 @@
 using System;
 using bririlin.unity.ui;
 using bririlin.unity.util;
-using bririlin.unity.graph;
 using java.lang;
 using java.util;
 using game;
@@ -187,6 +186,7 @@ namespace form
 					break;
 				}
 			}
+			UpdateVisit();
 			if (Active())
 			{
 				SetGameSoftLabel();
@@ -565,6 +565,17 @@ namespace form
 				}
 			}
 			apdat_.town_.UpdateWeek();
+			// 交流中の区から週ごとに票が入る（相手の区で盛んな文化ほど、町のその文化が高いほど多い）
+			CityData exchangeCity = apdat_.town_.GetExchangeCity();
+			if (exchangeCity != null && apdat_.exchangeProject_.state_ == 3)
+			{
+				for (int c = 0; c < exchangeCity.votesCulture_.Length; c++)
+				{
+					int votes = exchangeCity.cultures_[c][0] * (10 + apdat_.town_.culture_[c]) / 20;
+					exchangeCity.votesCulture_[c] += votes;
+					exchangeCity.votesWeek_ += votes;
+				}
+			}
 			if (!month)
 			{
 				return;
@@ -572,8 +583,12 @@ namespace form
 			// 月が変わる
 			apdat_.town_.UpdateTax();
 			apdat_.town_.UpdateMonth();
-			apdat_.town_.AddPopulationLog();
 			UpdatePopulationGraph();
+			if (ints[AppData.SAVEI_MONTH] % 3 == 0 && apdat_.Check(AppData.FLAG_CITY))
+			{
+				// 四半期ごとの調査報告（人口の記録と交流の結果）
+				Push(new SubForm(SubForm.TYPE_TOWN_ACCOUNTS));
+			}
 			apdat_.ClearReport(AppData.REPORTTERM_MONTH);
 			if (ints[AppData.SAVEI_MONTH] == 3)
 			{

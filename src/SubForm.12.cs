@@ -612,7 +612,7 @@ namespace form
                     textLay_.Flush ();
                 }
                 
-                if (apdat_.IsPushSoftLabel (3, Canvas.KEY_ENTER)) {
+                if (apdat_.IsPushSoftLabel (3)) {
                     return Pop ();
                 }
             }
@@ -3581,7 +3581,7 @@ namespace form
                             }
                         }
                         
-                        if (!inputMode_) {
+                        if (!inputMode_ && mode_ == 0) {
                             if (canvas_.CheckKeyRepeat (Canvas.KEY_RIGHT)) {
                                 select_ = (select_ - 1 + 2) % 2;
                             } else if (canvas_.CheckKeyRepeat (Canvas.KEY_LEFT)) {

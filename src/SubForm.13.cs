@@ -286,6 +286,16 @@ namespace form
 			if (type_ == TYPE_NEWGAME) {
 				textAry_ = new string[] { string.Empty, string.Empty };
 			}
+			else if (type_ == TYPE_COMMITTEE_DIALOG) {
+				// 断り続けると 2 つ目のボタンが「喜んで」に変わる (Update)
+				InitDialog(LT("取材の依頼を\n引き受けますか？"), BUTTONSTR_HAI_IIE);
+			}
+			else if (type_ == 18) {
+				InitDialog(LT("ライセンス情報を\n表示しますか？"), BUTTONSTR_HAI_IIE);
+			}
+			else if (type_ == 1 || type_ == 13) {
+				InitDialog(string.Empty, string.Empty);
+			}
 		}
 
 		//--- 描画 --------------------------------------------------------------
@@ -568,7 +578,7 @@ namespace form
 			form.textAry_ = new string[] { text };
 			form.textIdx_ = 0;
 			form.textLay_ = new TextLayout();
-			form.textLay_.SetSize(140f, 60f);
+			form.textLay_.SetSize(146f, 60f);
 			form.textLay_.SetLineSpace(6);
 			form.textLay_.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 			form.textLay_.SetText(form.textAry_[0]);
@@ -651,8 +661,7 @@ namespace form
 			int top = window[WNDRET_BOX_TOP] + 3;
 			int h = window[WNDRET_BOX_BOTTOM] - window[WNDRET_BOX_TOP] - 6;
 			int barH = AppData.ClampMin(h * visible / num, 6);
-			int pos = touchBase == TOUCHKEY_SCROLL ? scrollValue_ : scrollValue_;
-			int barY = top + (h - barH) * AppData.Clamp(pos, 0, num - visible) / AppData.ClampMin(num - visible, 1);
+			int barY = top + (h - barH) * AppData.Clamp(scrollValue_, 0, num - visible) / AppData.ClampMin(num - visible, 1);
 			g.SetColor(Graphics.GetColorOfRGB(230, 226, 212));
 			g.FillRect(x, top, 3, h);
 			g.SetColor(Graphics.GetColorOfRGB(130, 100, 200));

@@ -76,6 +76,9 @@ namespace form
 				
 				if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
 					Character chara = apdat_.characters_ [list1_ [page_]];
+					if (apdat_.save_.ints [AppData.SAVEI_POINT] < item_.points_) {
+						return Push (LT ("知識ﾃﾞｰﾀが不足しています"));
+					}
 					if (item_.itemId_ == 6) {
 						// 転職
 						bool other = false;
@@ -410,6 +413,7 @@ namespace form
 			if (!item_.CheckUseInfinity ()) {
 				item_.AddStock (-1);
 			}
+			apdat_.SubPoint (item_.points_);
 		}
 	}
 }

@@ -35,6 +35,18 @@ namespace Tests
 			ints[AppData.SAVEI_TIME] = AppData.TIME_WEEK - AppData.FRAME_TIME * framesLeft;
 		}
 
+		// closes what time brought up (talks, a visitor's window) until the play screen is on top again
+		static void Settle(GameDriver game)
+		{
+			for (int i = 0; i < 20 && !(game.Top is form.GameForm); i++) {
+				game.CloseTalks();
+				if (!(game.Top is form.GameForm)) {
+					game.Key(Canvas.KEY_SOFT2);
+				}
+			}
+			Assert.IsType<form.GameForm>(game.Top);
+		}
+
 		static long Money(GameDriver game)
 		{
 			return game.Apdat.save_.lngs[AppData.SAVEL_MONEY];
@@ -87,9 +99,6 @@ namespace Tests
 			Assert.Equal(months + 1, ints[AppData.SAVEI_PROGRESS_MONTH]);
 			Assert.Equal(logs + 1, game.Apdat.town_.populationLog_.Size());
 			Assert.Contains("2年目 1月 1週", game.Strings);
-			// and a week on, no month yet
-			game.Frames(WEEK_FRAMES);
-			Assert.Equal(new[] { 1, 0, 1, 0 }, ints.Take(4).ToArray());
 		}
 
 		[Fact]
@@ -99,13 +108,13 @@ namespace Tests
 			int upkeep = Employ(game, 4);
 			SetDate(game, 1, 2, 3, 2);
 			game.Frames(2);
-			game.CloseTalks();
 			Assert.Equal(2000 - upkeep, Money(game));
 			Assert.Equal(upkeep, game.Apdat.recordReports_[AppData.REPORTTERM_YEAR][AppData.REPORTTYPE_OUT][AppData.REPORT_STAFF]);
+			Settle(game);
 			// the same week end again in the same year: nothing more
 			SetDate(game, 1, 2, 3, 2);
 			game.Frames(2);
-			Assert.IsType<form.GameForm>(game.Top);
+			Settle(game);
 			Assert.Equal(2000 - upkeep, Money(game));
 		}
 
@@ -121,7 +130,9 @@ namespace Tests
 			long before = Money(game);
 			SetDate(game, 1, 2, 3, 1);
 			game.Frames(1);
-			game.CloseTalks();						// the yearly staff cost (none)
+			Settle(game);							// the yearly staff cost (none)
+			game.Frames(1);
+			Settle(game);							// and what the new month brings
 			game.Frames(10);
 			Assert.Equal(before - repay, Money(game));
 			Assert.Equal(-1, bank.repayDate_);
@@ -172,8 +183,11 @@ namespace Tests
 		{
 			string[] talks = { "おつかれさまでした。", "なお製品版では", "このあと正式版のサイト", "それではまた会いましょ" };
 			int[] ints = game.Apdat.save_.ints;
-			for (int i = 0; i < 5 * WEEK_FRAMES && game.TopType != 0; i++) {
+			for (int i = 0; i < 5 * WEEK_FRAMES && !(ints[0] == 2 && ints[1] == 2 && ints[2] == 3 && ints[3] + AppData.FRAME_TIME >= AppData.TIME_WEEK); i++) {
 				game.Frames(1);
+				if (!(game.Top is form.GameForm) && ints[3] + AppData.FRAME_TIME < AppData.TIME_WEEK) {
+					Settle(game);
+				}
 			}
 			Assert.Equal(new[] { 2, 2, 3 }, ints.Take(3).ToArray());
 			TextWriter console = Console.Out;

@@ -291,10 +291,10 @@ namespace game
 			return LT("<0> <1>号", name + "\t" + number_);
 		}
 
-		/// <summary>読者層 {性別, 年齢} の表紙デザイン</summary>
+		/// <summary>読者層 {性別, 年齢}（升 0..6）の表紙デザイン：偏りの区分（寄り・なし・寄り）3x3 ごとに一つ</summary>
 		public static int GetBookDesign(int gen, int age)
 		{
-			return (gen * data.SpotData.SUBAGE_NAMES.Length + age) % AppData.BOOK_IMAGE_MAX;
+			return (System.Math.Sign(gen - 3) + 1) * 3 + System.Math.Sign(age - 3) + 1;
 		}
 
 		public int GetBookDesign()

@@ -54,6 +54,7 @@ namespace game
 			balanceSheet_ = new long[][] { new long[2], new long[2] };
 			populationLog_ = new Vector();
 			populationLogMonth_ = new Vector();
+			AddPopulationLog();
 		}
 
 		public int GetPopulation()

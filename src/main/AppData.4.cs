@@ -777,11 +777,11 @@ namespace main
 			DrawBar(g, x, y + 2, 60, 7, energy, max, r, r == 230 ? 60 : 200, 60);
 		}
 
-		// 区の事業の進み具合
+		// 区の事業の進み具合。project が null なら空のバー
 		public void DrawProjectBar(Graphics g, int x, int y, int width, int height, data.ProjectData project)
 		{
 			resGame_.DrawSeb(g, x, y, RESGAME_METER_SMALL, 0);
-			DrawBar(g, x, y, width, height, project.time_, project.timeMax_, 250, 160, 40);
+			DrawBar(g, x, y, width, height, project == null ? 0 : project.time_, project == null ? 1 : project.timeMax_, 250, 160, 40);
 		}
 
 		// お店の建設（立ち退き）の進み具合。spot が null なら空のバー

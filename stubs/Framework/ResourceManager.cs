@@ -18,6 +18,8 @@ namespace bririlin.unity.util
 
 		// num blank images and num one-frame sprites
 		public ResourceManager(int num) { MakeBlank(num, BLANK_W, BLANK_H); }
+		// num blank images and sprites of w x h (art whose size the code relies on)
+		public ResourceManager(int num, int w, int h) { MakeBlank(num, w, h); }
 
 		// the names of the image and sprite entries in the archive given to Load (the others are unused here)
 		public ResourceManager(string imgName, string sebName, string name3, string name4, string name5, string name6, string name7)
