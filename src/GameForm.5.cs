@@ -242,7 +242,7 @@ namespace form
 			int before = state_;
 			state_ = state;
 			frame_ = 0;
-			if (state == 2 || (state == 3 && before != 4))
+			if (state == 2 || (state == 3 && before == 0))
 			{
 				// 土地を選ぶ時は地図のページ
 				townScroll_ = 1;
@@ -468,17 +468,10 @@ namespace form
 			return Push(new SubForm(2));
 		}
 
-		// 区の窓から：地図のページなら土地選択、概要なら全画面
+		// 区の窓から全画面へ（今のページのまま。小さい窓の地図は 17 ドット間隔で、土地のタッチとカーソルは全画面の 22 ドット間隔）
 		private void EnterTown()
 		{
-			if (townScroll_ == 1)
-			{
-				ChangeState(2);
-			}
-			else
-			{
-				ChangeState(3);
-			}
+			ChangeState(3);
 		}
 
 		// カーソルの土地：お店なら詳しい情報（閉じた時カーソルをそのお店へ）、空き地ならお店の誘致
@@ -596,13 +589,13 @@ namespace form
 				apdat_.ClearReport(AppData.REPORTTERM_YEAR);
 			}
 			RepayDebts();
-			// 表彰式：この月に発表する賞があり、雑誌を発行していれば
+			// 表彰式：この月に発表する賞（一度きりの賞は受賞で廃止）があり、雑誌を発行していれば
 			if (apdat_.magazines_.Size() > 0)
 			{
 				for (int i = 0; i < apdat_.awardData_.Length; i++)
 				{
 					AwardData award = apdat_.awardData_[i];
-					if (award.state_ == 1 && award.month_ == ints[AppData.SAVEI_MONTH])
+					if (award.state_ == 1 && !award.noticeAbolition_ && award.month_ == ints[AppData.SAVEI_MONTH])
 					{
 						awardStart_ = true;
 						break;
@@ -644,7 +637,7 @@ namespace form
 			for (int i = 0; i < apdat_.awardData_.Length; i++)
 			{
 				AwardData award = apdat_.awardData_[i];
-				if (award.state_ != 1 || award.month_ != ints[AppData.SAVEI_MONTH])
+				if (award.state_ != 1 || award.noticeAbolition_ || award.month_ != ints[AppData.SAVEI_MONTH])
 				{
 					continue;
 				}

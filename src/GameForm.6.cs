@@ -12,7 +12,7 @@ namespace form
 	/// </summary>
 	public partial class GameForm
 	{
-		private const int MERCHANT_MONTHS = 3;				// 業者が来る間隔（月）
+		private const int MERCHANT_MONTHS = 6;				// 業者が来る間隔（月）
 		private const int CHALLENGE_FRAMES = 200;			// 執筆が始まってから挑戦者が来るまで（Magazine.challengeFrame_）
 
 		// 事務所の画面がいちばん上の時だけ来る（Update から）

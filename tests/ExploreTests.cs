@@ -80,6 +80,7 @@ namespace Tests
 				found = true;
 				form.SubForm ev = (form.SubForm)game.Top;
 				Assert.Contains("駅前通りの調査", game.Strings);
+				Assert.Equal(6, game.Apdat.SearchHuman(YAMADA).state_);		// 事務所を出ている
 				int before = Points(game);
 				for (int r = 0; r < 15; r++) game.Key(Canvas.KEY_RIGHT, 2);		// 知識ﾃﾞｰﾀを多めに使う
 				Assert.Contains("100%", game.Strings);
@@ -120,6 +121,10 @@ namespace Tests
 			Assert.Contains(game.Strings, s => s.StartsWith("探検の道具を"));
 			game.CloseTalks();
 			Assert.Equal(2, game.TopType);
+
+			// 隊員は事務所に戻ってくる（探検中は状態 6）
+			game.Key(Canvas.KEY_SOFT2, 100);
+			Assert.NotEqual(6, game.Apdat.SearchHuman(YAMADA).state_);
 		}
 
 		[Fact]

@@ -79,11 +79,11 @@ namespace Tests
 			Assert.Equal(item.id_, ((form.SubForm)game.Top).list1_[((form.SubForm)game.Top).page_]);
 		}
 
-		// 業者は前に来てから３か月目の月初めに来る：２か月たったことにして、月の変わり目まで進める
+		// 業者は前に来てから６か月目の月初めに来る：５か月たったことにして、月の変わり目まで進める
 		static void WaitForMerchant(GameDriver game)
 		{
 			int[] ints = game.Apdat.save_.ints;
-			ints[AppData.SAVEI_PROGRESS_MONTH] += 2;
+			ints[AppData.SAVEI_PROGRESS_MONTH] += 5;
 			ints[AppData.SAVEI_WEEK] = 3;
 			ints[AppData.SAVEI_TIME] = AppData.TIME_WEEK - AppData.FRAME_TIME * 2;
 			game.Frames(5);
@@ -116,6 +116,256 @@ namespace Tests
 			game.Key(Canvas.KEY_SOFT2, 10);					// 戻る：業者は帰る
 			Assert.Contains("またのご利用を", ReadTalks(game));
 			Assert.IsType<form.GameForm>(game.Top);
+		}
+
+		[Fact]
+		public void UseItemOnReporter()
+		{
+			GameDriver game = Start();
+			Character yamada = Employ(game, YAMADA);
+			ItemData protein = Item(game, "プロテイン");
+			protein.AddStock(1);							// 業者から買った（BuyFromTheMerchant）
+			int max = yamada.GetStatus(0);
+
+			Menu(game, 3, 1);								// 経営 -> アイテム
+			Assert.Equal(form.SubForm.TYPE_USE_ITEM_SELECT, game.TopType);
+			PageTo(game, protein);
+			Assert.Contains("1個", game.Strings);
+			game.Key(Canvas.KEY_ENTER, 10);					// 使う
+			Assert.Equal(form.SubForm.TYPE_ITEM_CHARA_SELECT, game.TopType);
+			Assert.Contains("プロテインを使う人を選択", game.Strings);
+			Assert.Contains(yamada.name_, game.Strings);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Equal(max + 2, yamada.GetStatus(0));
+			Assert.Equal(0, protein.GetStock());
+			Assert.Contains(yamada.name_ + "さんの体力の最大値が2上がりました！", ReadTalks(game));
+			Assert.IsType<form.GameForm>(game.Top);			// 道具の一覧もメニューも閉じる
+		}
+
+		[Fact]
+		public void ResearchFinishesAndGivesItsItem()
+		{
+			GameDriver game = Start();
+			ItemData lab = Item(game, "ﾃｸﾆｯｸ研究「名文の心得」");
+			ItemData technique = Item(game, "ﾃｸﾆｯｸ「名文の心得」");
+			Assert.Equal(0, technique.state_);
+
+			Menu(game, 3, 2);								// 経営 -> 研究
+			Assert.Equal(form.SubForm.TYPE_RESEARCH, game.TopType);
+			Assert.Contains(lab.name_, game.Strings);
+			Assert.Contains("100万円", game.Strings);
+			for (int i = 0; i < 10 && ((form.SubForm)game.Top).list1_[((form.SubForm)game.Top).select_] != lab.id_; i++) {
+				game.Key(Canvas.KEY_DOWN, 2);
+			}
+			long money = Money(game);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Contains("研究を開始します", Screen(game));
+			game.Key(Canvas.KEY_ENTER, 10);					// はい
+			Assert.Equal(money - 100, Money(game));
+			Assert.Equal(2, lab.state_);
+			Assert.Contains("0%", game.Strings);
+			for (int i = 0; i < 5 && game.TopType != -1; i++) game.Key(Canvas.KEY_SOFT2, 5);
+
+			// １週で研究完了、ﾃｸﾆｯｸが手に入る
+			bool popup = false;
+			for (int i = 0; i < 40 && game.TopType != form.SubForm.TYPE_GIFT; i++) {
+				game.Frames(10);
+				popup |= game.Strings.Any(s => s.Contains("の研究完了"));
+			}
+			Assert.True(popup);
+			Assert.Equal(form.SubForm.TYPE_GIFT, game.TopType);
+			Assert.Equal(3, lab.state_);
+			Assert.Equal(1, technique.GetStock());
+			game.Frames(20);
+			Assert.Contains("贈り物|" + technique.name_ + "を|貰いました!!", Screen(game));
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.IsType<form.GameForm>(game.Top);
+
+			// 研究済みは一覧から消え、ﾃｸﾆｯｸは道具の一覧に載る
+			Menu(game, 3, 1);
+			Assert.Equal(form.SubForm.TYPE_USE_ITEM_SELECT, game.TopType);
+			PageTo(game, technique);
+			Assert.Contains("済み", game.Strings);
+		}
+
+		[Fact]
+		public void BorrowAndRepay()
+		{
+			GameDriver game = Start();
+			BankData bank = game.Apdat.bankData_[0];
+			Menu(game, 3, 3);								// 経営 -> 銀行
+			Assert.Contains("ここは銀行です", ReadTalks(game));
+			Assert.Equal(form.SubForm.TYPE_BANK, game.TopType);
+			Assert.Contains(bank.name_, game.Strings);
+			Assert.Contains("5%", game.Strings);
+			Assert.Contains("1年間", game.Strings);
+
+			long money = Money(game);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Contains("融資を受けます", Screen(game));
+			game.Key(Canvas.KEY_ENTER, 10);					// はい
+			Assert.Equal(money + 500, Money(game));
+			ReadTalks(game);
+			Assert.Contains("2年4月", game.Strings);		// 期限：１年後の同じ月
+			Assert.Contains("525万円", game.Strings);		// 利息 5%
+
+			game.Key(Canvas.KEY_ENTER, 10);					// 返す
+			Assert.Contains("借金を返済します", Screen(game));
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Equal(money - 25, Money(game));
+			Assert.Equal(-1, bank.repayDate_);
+			ReadTalks(game);
+			Assert.Contains("借りる", game.Strings);
+		}
+
+		// 記者を雇って雑誌を作り始め、窓を決定で進めながら until まで進める
+		static void MakeMagazineUntil(GameDriver game, System.Func<bool> until)
+		{
+			Employ(game, YAMADA);
+			game.Key(Canvas.KEY_SOFT1, 10);					// 雑誌 -> 雑誌を作る
+			game.Key(Canvas.KEY_ENTER, 10);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Equal(form.SubForm.TYPE_MAKE_MAGAZINE, game.TopType);
+			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
+			game.Key(Canvas.KEY_ENTER, 10);					// 制作開始
+			game.Key(Canvas.KEY_ENTER, 10);					// はい
+			Assert.NotNull(game.Apdat.magazine_);
+			for (int i = 0; i < 400 && !until(); i++) {
+				game.Frames(5);
+				if (!until() && game.TopType != -1) {
+					game.Key(Canvas.KEY_ENTER, 3);
+				}
+			}
+			Assert.True(until());
+		}
+
+		[Fact]
+		public void ReporterChallengesToRaiseAParameter()
+		{
+			GameDriver game = Start();
+			game.Apdat.AddPoint(3);
+			MakeMagazineUntil(game, () => game.TopType == form.SubForm.TYPE_CHALLENGE);
+			global::game.Magazine mag = game.Apdat.magazine_;
+			form.SubForm challenge = (form.SubForm)game.Top;
+			Character yamada = game.Apdat.characters_[YAMADA];
+			Assert.Same(yamada, challenge.chara_);
+			Assert.Equal(1, game.Apdat.eventNum_[AppData.EVENT_CHALLENGE_REQUEST]);
+			string param = global::game.Magazine.PARAMNAMES[challenge.value1_];
+			Assert.Contains(param + "アップに挑戦", game.Strings);
+			int cost = yamada.GetChallengeCost();
+			long money = Money(game);
+			int before = mag.params_[challenge.value1_];
+			int typos = mag.params_[3];
+
+			game.Key(Canvas.KEY_ENTER, 10);					// はい
+			Assert.Equal(1, challenge.mode_);
+			Assert.Equal(3, challenge.value3_);				// 使う知識ﾃﾞｰﾀ（最大 5、持っている分）
+			game.Key(Canvas.KEY_ENTER, 10);					// 挑戦スタート
+			Assert.Equal(money - cost, Money(game));
+			Assert.Equal(0, game.Apdat.save_.ints[AppData.SAVEI_POINT]);
+			for (int i = 0; i < 60 && challenge.mode_ != 3; i++) game.Key(Canvas.KEY_ENTER, 5);
+			for (int i = 0; i < 60 && game.TopType == form.SubForm.TYPE_CHALLENGE; i++) game.Key(Canvas.KEY_ENTER, 5);
+			string talk = ReadTalks(game);
+
+			int result = challenge.challangeResult_[0];
+			Assert.Equal(1, game.Apdat.save_.ints[AppData.SAVEI_CHALLENGE_COUNT]);
+			Assert.Equal(result == 1 ? 0 : 1, game.Apdat.save_.ints[AppData.SAVEI_CHALLENGE_FAILED_COUNT]);
+			Assert.Equal(result, ((int[])mag.challengeLog_.LastElement())[1]);
+			if (result == 1) {
+				Assert.Equal(before + challenge.challangeResult_[3], mag.params_[challenge.value1_]);
+				Assert.Contains("うまくいきました！", talk);
+			} else {
+				Assert.Equal(typos + challenge.challangeResult_[3], mag.params_[3]);
+				Assert.Contains("うまくいきませんでした…", talk);
+			}
+		}
+
+		// ﾃｸﾆｯｸは制作中の雑誌に使い、使うたびに知識ﾃﾞｰﾀが要る（足りなければ断られる）。ﾃｸﾆｯｸ自体は減らない
+		[Fact]
+		public void TechniqueNeedsKnowledgeDataAndRaisesTheIssue()
+		{
+			GameDriver game = Start();
+			ItemData technique = Item(game, "ﾃｸﾆｯｸ「名文の心得」");
+			technique.AddStock(1);							// 研究で手に入れた（ResearchFinishesAndGivesItsItem）
+			MakeMagazineUntil(game, () => game.TopType == -1);
+			global::game.Magazine mag = game.Apdat.magazine_;
+
+			Menu(game, 3, 1);								// 経営 -> アイテム
+			PageTo(game, technique);
+			Assert.Contains("使う知識", game.Strings);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Equal(form.SubForm.TYPE_ITEM_CHARA_SELECT, game.TopType);
+			Assert.Contains("ﾃｸﾆｯｸを使う人を選択", game.Strings);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Contains("知識ﾃﾞｰﾀが不足しています", Screen(game));
+			game.CloseTalks();
+			Assert.Equal(form.SubForm.TYPE_ITEM_CHARA_SELECT, game.TopType);
+
+			game.Apdat.AddPoint(technique.points_ + 1);
+			int text = mag.params_[1];
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Equal(form.SubForm.TYPE_USE_TECHNOROGY, game.TopType);
+			form.SubForm use = (form.SubForm)game.Top;
+			Assert.Contains(technique.name_ + "使用中", game.Strings);
+			for (int i = 0; i < 100 && game.TopType == form.SubForm.TYPE_USE_TECHNOROGY; i++) game.Key(Canvas.KEY_ENTER, 5);
+			Assert.True(use.challangeResult_[3] > 0);
+			Assert.Equal(text + use.challangeResult_[3], mag.params_[1]);
+			Assert.Equal(1, mag.useItemNum_[technique.id_]);
+			Assert.Equal(1, game.Apdat.save_.ints[AppData.SAVEI_POINT]);
+			Assert.Equal(1, technique.GetStock());
+		}
+
+		// お金が足りなければ買えない。業者の店から銀行へ行ける
+		[Fact]
+		public void BuyingWithoutMoneyIsRefused()
+		{
+			GameDriver game = Start();
+			game.Apdat.SubMoney(Money(game) - 10, AppData.REPORT_ETC);
+			WaitForMerchant(game);
+			ReadTalks(game);
+			Assert.Equal(form.SubForm.TYPE_SHOP, game.TopType);
+			ItemData drink = Item(game, "元気ドリンク");
+			PageTo(game, drink);
+			game.Key(Canvas.KEY_ENTER, 10);					// 購入（30万円）
+			Assert.Equal(1, game.TopType);
+			Assert.Contains("お金が足りません", game.Strings);
+			Assert.Equal(10, Money(game));
+			Assert.Equal(0, drink.GetStock());
+			game.CloseTalks();
+			Assert.Equal(form.SubForm.TYPE_SHOP, game.TopType);
+
+			game.Key(Canvas.KEY_SOFT1, 10);					// 銀行
+			ReadTalks(game);
+			Assert.Equal(form.SubForm.TYPE_BANK, game.TopType);
+			Assert.Contains("利用する銀行を選びましょう", game.Strings);
+		}
+
+		// 借りるたびに利率が１％上がり、返済額は年数分の利息込み
+		[Fact]
+		public void EachLoanRaisesTheRate()
+		{
+			GameDriver game = Start();
+			BankData bank = game.Apdat.bankData_[0];
+			Menu(game, 3, 3);
+			ReadTalks(game);
+			for (int loan = 0; loan < 2; loan++) {
+				game.Key(Canvas.KEY_ENTER, 10);				// 借りる
+				game.Key(Canvas.KEY_ENTER, 10);
+				ReadTalks(game);
+				game.Key(Canvas.KEY_ENTER, 10);				// 返す
+				game.Key(Canvas.KEY_ENTER, 10);
+				ReadTalks(game);
+			}
+			Assert.True(game.Strings.Contains("7%"), Screen(game));
+			long money = Money(game);
+			game.Key(Canvas.KEY_ENTER, 10);
+			game.Key(Canvas.KEY_ENTER, 10);
+			ReadTalks(game);
+			Assert.Equal(3, bank.debtCount_);
+			Assert.Equal(535, bank.repay_);
+			Assert.Contains("535万円", game.Strings);
+			Assert.Equal(money + 500, Money(game));
+			Assert.Equal(1 * 100 + 3, bank.repayDate_);		// ２年目の４月（年は 0 から）
 		}
 	}
 }

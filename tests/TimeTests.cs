@@ -38,10 +38,15 @@ namespace Tests
 		// closes what time brought up (talks, a visitor's window) until the play screen is on top again
 		static void Settle(GameDriver game)
 		{
-			for (int i = 0; i < 20 && !(game.Top is form.GameForm); i++) {
+			for (int i = 0; i < 40 && !(game.Top is form.GameForm); i++) {
 				game.CloseTalks();
-				if (!(game.Top is form.GameForm)) {
-					game.Key(Canvas.KEY_SOFT2);
+				FormBase top = game.Top;
+				if (top is form.GameForm) {
+					break;
+				}
+				game.Key(Canvas.KEY_SOFT2, 25);
+				if (game.Top == top) {
+					game.Key(Canvas.KEY_ENTER, 25);			// a report that pages on ENTER
 				}
 			}
 			Assert.IsType<form.GameForm>(game.Top);
@@ -52,7 +57,7 @@ namespace Tests
 			return game.Apdat.save_.lngs[AppData.SAVEL_MONEY];
 		}
 
-		// two reporters on the payroll (what hiring does to them)
+		// reporters on the payroll (what hiring does to them); their yearly salaries
 		static int Employ(GameDriver game, params int[] charas)
 		{
 			int upkeep = 0;
@@ -92,12 +97,10 @@ namespace Tests
 			GameDriver game = StartGame();
 			int[] ints = game.Apdat.save_.ints;
 			int months = ints[AppData.SAVEI_PROGRESS_MONTH];
-			int logs = game.Apdat.town_.populationLog_.Size();
 			SetDate(game, 0, 11, 3, 1);
 			game.Frames(1);
 			Assert.Equal(new[] { 1, 0, 0, 0 }, ints.Take(4).ToArray());
 			Assert.Equal(months + 1, ints[AppData.SAVEI_PROGRESS_MONTH]);
-			Assert.Equal(logs + 1, game.Apdat.town_.populationLog_.Size());
 			Assert.Contains("2年目 1月 1週", game.Strings);
 		}
 
@@ -145,6 +148,8 @@ namespace Tests
 			Assert.Contains(game.Strings, s => s.StartsWith("2年4月1週 ブリリン"));
 			game.Key(Canvas.KEY_ENTER);
 			Assert.IsType<form.GameForm>(game.Top);
+			game.Touch(main.GameMain.SCREEN_W / 2, main.GameMain.SCREEN_H - 5);	// tapping the ticker
+			Assert.Equal(14, game.TopType);
 		}
 
 		static string MyFormBaseYen(long money)

@@ -37,7 +37,7 @@ namespace data
 			return magazine.params_[kind_ - 1];
 		}
 
-		// 審査：date 以降に発行した号で一番の号の magazines_ での位置（受賞なしは -1）
+		// 審査：date からの１年に発売した号で一番の号の magazines_ での位置（受賞なしは -1）
 		public int Judge(int date)
 		{
 			int best = -1;
@@ -45,7 +45,7 @@ namespace data
 			for (int i = 0; i < app_.magazines_.Size(); i++)
 			{
 				game.Magazine magazine = (game.Magazine)app_.magazines_.ElementAt(i);
-				if (magazine == null || magazine.date_ < date)
+				if (magazine == null || magazine.date_ < date || magazine.date_ >= date + 1000)
 				{
 					continue;
 				}

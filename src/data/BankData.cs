@@ -25,10 +25,10 @@ namespace data
 			get { return debt_ * (100 + GetRate() * year_) / 100; }
 		}
 
-		// 利率（％）：借りるたびに１％、最大５％上がる
+		// 利率（％）：借りるたびに１％、最大５％上がる（借りている間はその借金の利率）
 		public int GetRate()
 		{
-			return rate_ + AppData.ClampMax(AppData.ClampMin(debtCount_ - 1, 0), 5);
+			return rate_ + AppData.ClampMax(AppData.ClampMin(debtCount_ - (CheckDebt() ? 1 : 0), 0), 5);
 		}
 
 		// 借金があるか

@@ -15,14 +15,14 @@ namespace game
 		public const int START_POPULATION = 8000;	// 最初の人口
 		public const long START_MONEY = 500L;		// 最初の町の予算（万円）
 		public const int LOG_MONTH_MAX = 100;		// 月ごとの人口記録の数
-		// お店の税のランク（SpotData.GetTax）ごとの法人税（万円／年）
+		// お店の税のランク（SpotData.GetTax）ごとの法人税（万円／月、区の窓で維持費と並ぶ）
 		public static readonly int[] TAX_TABLE = { 20, 40, 70, 110, 160, 220 };
 		// お店の文化のランク（SpotData.GetCultureRank）ごとの文化への貢献
 		public static readonly int[] CULTURE_TABLE = { 5, 10, 20, 35, 55, 80 };
 		// 事業の効果（data.ProjectData.GetVisibleEffect の効果ＩＤ）
 		public const int EFFECT_POPULATION = 0;		// 人口
 		public const int EFFECT_LAND = 1;			// 土地
-		public const int EFFECT_TAX = 2;			// 税収（万円／年）
+		public const int EFFECT_TAX = 2;			// 税収（万円／月）
 		public const int EFFECT_BUDGET = 3;			// 予算（万円／年）
 		public const int EFFECT_CULTURE = 1000;		// 1000+n 文化 n
 
@@ -35,7 +35,7 @@ namespace game
 		public int totalLand_;						// 使える土地
 		public int baseLand_;						// 事業の効果を除いた土地
 		public long money_;							// 町の予算（万円）
-		public long tax_;							// 法人税（万円／年）
+		public long tax_;							// 法人税（万円／月）
 		public long[][] balanceSheet_;				// 収支 [0 昨年 1 今年][0 収入 1 支出]
 		public Vector populationLog_;				// 調査報告ごとの人口 int[] { 年*100+月, 人口 }
 		public Vector populationLogMonth_;			// 月ごとの人口 int[] { 年*100+月, 人口 }
@@ -436,7 +436,7 @@ namespace game
 		}
 
 		/// <summary>
-		/// 月が変わった時：法人税と事業の予算効果の 1/12 が入り、事業の維持費（月）が出る。人口を記録する。
+		/// 月が変わった時：法人税（月）と事業の予算効果の 1/12 が入り、事業の維持費（月）が出る。人口を記録する。
 		/// 年度が変わる月（4月 = month 3）には今年の収支を昨年へ移す
 		/// </summary>
 		public void UpdateMonth()
@@ -449,7 +449,7 @@ namespace game
 				balanceSheet_[1][0] = 0;
 				balanceSheet_[1][1] = 0;
 			}
-			long income = (tax_ + GetProjectEffect(EFFECT_BUDGET)) / 12;
+			long income = tax_ + GetProjectEffect(EFFECT_BUDGET) / 12;
 			long cost = GetRunningCost();
 			money_ += income - cost;
 			balanceSheet_[1][0] += income;

@@ -11,7 +11,19 @@ namespace bririlin.unity.ui
 		public const int DEFAULT_SIZE = 12;
 
 		static Dictionary<string, Font> cache_ = new Dictionary<string, Font>();
-		static SKTypeface typeface_ = SKFontManager.Default.MatchCharacter('あ') ?? SKTypeface.Default;
+		static SKTypeface typeface_ = SKFontManager.Default.MatchCharacter('あ') ?? FindJapaneseTypeface() ?? SKTypeface.Default;
+
+		// The NoDependencies build of SkiaSharp has no fontconfig: look for an installed Japanese font file.
+		static SKTypeface FindJapaneseTypeface()
+		{
+			if (!System.IO.Directory.Exists("/usr/share/fonts")) return null;
+			foreach (string f in System.IO.Directory.EnumerateFiles("/usr/share/fonts", "*.*", System.IO.SearchOption.AllDirectories)) {
+				if (!f.EndsWith(".ttf") && !f.EndsWith(".otf") && !f.EndsWith(".ttc")) continue;
+				SKTypeface t = SKTypeface.FromFile(f);
+				if (t != null && t.ContainsGlyph('あ')) return t;
+			}
+			return null;
+		}
 
 		public int size_;
 		public int dx_, dy_;			// offsets of a font spec "size,dx,dy"
