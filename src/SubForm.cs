@@ -69,6 +69,7 @@ namespace form
                 this.AddMenu(3, 1);
                 this.AddMenu(4, 1);
                 this.AddMenu(5, 1);
+                this.AddMenu(9, 1);
             }
             else if (this.type_ == 4)
             {

@@ -109,7 +109,7 @@ namespace Tests
 			}
 		}
 
-		// 終了は確認してから。タイトルへ戻る（id 9、Init は足さないので窓に足して選ぶ）は保存しない
+		// 終了は確認してから。タイトルへ戻る（id 9）は保存しない
 		[Fact]
 		public void QuitAndBackToTitleAskFirst()
 		{
@@ -120,7 +120,6 @@ namespace Tests
 			Assert.Equal(7, game.TopType);
 			Assert.False(game.Ended);
 
-			((form.SubForm)game.Top).AddMenu(9, 1);
 			game.Key(Canvas.KEY_DOWN);
 			game.Key(Canvas.KEY_ENTER);
 			Assert.Contains("タイトルへ戻りますか？", game.Strings);

@@ -732,8 +732,8 @@ namespace main
 		}
 
 		/// <summary>
-		/// AppData からウィンドウを開く。自分が開いたものより下、いちばん上の他のフォームの上に
-		/// 差し込むので、続けて開いたものは開いた順に表示される。
+		/// AppData からウィンドウを開く。自分が開いてまだ見せていないもの（loopCounter_ 0）より下、
+		/// いちばん上の他のフォームの上に差し込むので、続けて開いたものは開いた順に表示される。
 		/// </summary>
 		public void PushForm(FormBase f)
 		{
@@ -751,7 +751,7 @@ namespace main
 			}
 			int index = fm.GetFormsNum();
 			for (int i = fm.GetFormsNum() - 1; i >= 0; i--) {
-				if (pushedForms_.IndexOf(fm.GetForm(i)) == -1) {
+				if (pushedForms_.IndexOf(fm.GetForm(i)) == -1 || ((MyFormBase)fm.GetForm(i)).loopCounter_ > 0) {
 					index = i + 1;
 					break;
 				}
