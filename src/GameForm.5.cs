@@ -798,11 +798,12 @@ namespace form
 				g.SetColor(255, 230, 80);
 				g.DrawString(LT("受賞"), width / 2, top + 124, 2);
 				g.SetColor(255, 255, 255);
-				g.DrawString(LT("<0>「<1>」", magazine.GetName() + "\t" + magazine.featureName_), width / 2, top + 140, 2);
+				g.DrawString(magazine.GetName(), width / 2, top + 140, 2);
+				g.DrawString(LT("「<0>」", magazine.featureName_), width / 2, top + 156, 2);
 				if (award.bonus_.Length > 0 && !award.bonusGet_)
 				{
 					string bonus = award.bonus_[0] == 0 ? LT("知識ﾃﾞｰﾀ<0>ﾎﾟｲﾝﾄ", (long)award.bonus_[1]) : apdat_.itemData_[award.bonus_[1]].name_;
-					g.DrawString(LT("副賞 <0>", bonus), width / 2, top + 156, 2);
+					g.DrawString(LT("副賞 <0>", bonus), width / 2, top + 172, 2);
 				}
 			}
 			else

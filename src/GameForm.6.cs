@@ -62,7 +62,6 @@ namespace form
 					candidates.AddElement(chara);
 				}
 			}
-			making.challengeFrame_ = 0;
 			if (candidates.Size() == 0)
 			{
 				return;

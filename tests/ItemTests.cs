@@ -367,5 +367,27 @@ namespace Tests
 			Assert.Equal(money + 500, Money(game));
 			Assert.Equal(1 * 100 + 3, bank.repayDate_);		// ２年目の４月（年は 0 から）
 		}
+
+		// 青年会議所の依頼（３号目の販売が終わるとイベント 218）：断るたびに返事が窓の上に出て、引き受けるとお店が増える
+		[Fact]
+		public void CommitteeRequestAnswersEachRefusal()
+		{
+			GameDriver game = Start();
+			SpotData shop = game.Apdat.spotData_[1];
+			Assert.Equal(0, shop.state_);
+			game.Apdat.ExecEvent(AppData.EVENT_COMMITTEE_REQUEST);
+			Assert.Contains("お店の紹介をお願い", ReadTalks(game));
+			Assert.Equal(form.SubForm.TYPE_COMMITTEE_DIALOG, game.TopType);
+			game.Key(Canvas.KEY_RIGHT, 3);
+			game.Key(Canvas.KEY_ENTER, 10);					// いいえ
+			Assert.Contains("また考えておいてください", ReadTalks(game));
+			Assert.Equal(form.SubForm.TYPE_COMMITTEE_DIALOG, game.TopType);
+			Assert.Equal(0, shop.state_);
+			game.Key(Canvas.KEY_LEFT, 3);
+			game.Key(Canvas.KEY_ENTER, 10);					// はい
+			ReadTalks(game);
+			Assert.Equal(form.SubForm.TYPE_NEW_SPOT, game.TopType);
+			Assert.Equal(1, shop.state_);
+		}
 	}
 }

@@ -49,7 +49,7 @@ namespace game
 		public int popularity_;					// 企画した時のテーマと切り口の人気の和
 		public int[] params_ = new int[PARAM_NUM];			// パラメータ
 		public int[][] paramEff_;				// パラメータの点滅 [パラメータ][0]
-		public int[][] advertiseArticle_;		// 広告 {スポットＩＤ, 連続掲載回数}
+		public int[][] advertiseArticle_;		// 広告 {スポットＩＤ, 記事の品質（広告料と広告主の経験値が上がる）}
 		public int[] serials_;					// 連載ＩＤ（-1 なし）
 		public int[] serialLevel_;				// 届いた時の連載のレベル
 		public int[] serialRecv_;				// 連載が届く進み具合（％）
@@ -148,22 +148,7 @@ namespace game
 			for (int i = 0; i < ADVERTISE_MAX; i++)
 			{
 				int spot = apdat.magazineAdvertisements_ != null && i < apdat.magazineAdvertisements_.Length ? apdat.magazineAdvertisements_[i] : -1;
-				int count = 0;
-				if (spot != -1)
-				{
-					// 前の号から続けて載せた回数
-					count = 1;
-					for (int m = 0; m < apdat.magazines_.Size(); m++)
-					{
-						Magazine before = (Magazine)apdat.magazines_.ElementAt(m);
-						if (!before.CheckAdvertise(spot))
-						{
-							break;
-						}
-						count++;
-					}
-				}
-				advertiseArticle_[i] = new int[] { spot, count };
+				advertiseArticle_[i] = new int[] { spot, 0 };
 			}
 			for (int i = 0; i < SERIAL_MAX; i++)
 			{
@@ -186,16 +171,16 @@ namespace game
 			challengeFrame_ = 0;
 		}
 
-		private bool CheckAdvertise(int spot)
+		// 広告の記事の品質は号の品質（広告結果で期待品質と比べる）
+		private void SetAdvertiseQuality()
 		{
 			for (int i = 0; i < advertiseArticle_.Length; i++)
 			{
-				if (advertiseArticle_[i][0] == spot)
+				if (advertiseArticle_[i][0] != -1)
 				{
-					return true;
+					advertiseArticle_[i][1] = params_[PARAM_QUALITY];
 				}
 			}
-			return false;
 		}
 
 		private static string LT(string text, string args)
@@ -243,6 +228,7 @@ namespace game
 		{
 			params_[param] += GetClampParam(param, value);
 			paramEff_[param][0] = 1;
+			SetAdvertiseQuality();
 		}
 
 		/// <summary>連載の効果がすべて反映されたか</summary>
@@ -349,6 +335,7 @@ namespace game
 			apdat.save_.ints[AppData.SAVEI_BEST_QUALITY] = AppData.ClampMin(apdat.save_.ints[AppData.SAVEI_BEST_QUALITY], params_[PARAM_QUALITY]);
 			apdat.save_.ints[AppData.SAVEI_BEST_TEXT] = AppData.ClampMin(apdat.save_.ints[AppData.SAVEI_BEST_TEXT], params_[PARAM_TEXT]);
 			apdat.save_.ints[AppData.SAVEI_BEST_DESIGN] = AppData.ClampMin(apdat.save_.ints[AppData.SAVEI_BEST_DESIGN], params_[PARAM_DESIGN]);
+			SetAdvertiseQuality();
 			typoFall_ = params_[PARAM_TYPO] > 0 ? -AppData.Clamp(1 + params_[PARAM_TYPO] / 10, 1, 3) : 0;
 			// 発売日は１週間後
 			int week = (apdat.save_.ints[0] * 12 + apdat.save_.ints[1]) * 4 + apdat.save_.ints[2] + 1;
