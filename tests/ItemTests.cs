@@ -13,7 +13,6 @@ namespace Tests
 	public class ItemTests
 	{
 		const int YAMADA = 4;				// characters.txt：記者
-		const int WEEK_FRAMES = AppData.TIME_WEEK / AppData.FRAME_TIME;
 
 		static GameDriver Start()
 		{
