@@ -15,7 +15,7 @@ namespace Tests
 	public class AwardTests
 	{
 		const int YAMADA = 4;				// characters.txt：記者
-		const int NEWCOMER = 0, EDITING = 1, DESIGN = 2;	// awardData.txt：新人賞（一度きり）・編集賞・デザイン賞（未発見）
+		const int NEWCOMER = 0, DESIGN = 2;	// awardData.txt：新人賞（一度きり）、デザイン賞（最初の受賞で新設）
 
 		static GameDriver Start()
 		{

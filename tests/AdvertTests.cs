@@ -1,0 +1,228 @@
+using System.Linq;
+using bririlin.unity.ui;
+using main;
+using Xunit;
+
+namespace Tests
+{
+	/// <summary>
+	/// Adverts, serials, the magazine's name and readership, publicity: the page layout window (type 36)
+	/// with its advert and serial lists, the advertising result after an issue, the publicity campaigns
+	/// and the subscriber windows; the money checks and the fee rules they rest on.
+	/// </summary>
+	public class AdvertTests
+	{
+		const int YAMADA = 4;				// characters.txt：記者
+		const int BAKERY = 0;				// spotData.txt：パン屋（契約 50万円、広告料 20万円、期待品質 30、傾向 1,-1）
+		const int GOURMET = 0;				// serialData.txt：町のグルメ日記（契約 100万円、原稿料 10万円、文章 +4、傾向 1,-1）
+
+		static GameDriver Start()
+		{
+			GameDriver game = new GameDriver();
+			game.NewGame("みどり町", "ひかり通信");
+			game.CloseTalks();
+			return game;
+		}
+
+		// ゲームメニューの row 番目、その下のメニューの sub 番目を選ぶ
+		static void Menu(GameDriver game, int row, int sub)
+		{
+			game.Key(Canvas.KEY_SOFT1, 10);
+			for (int i = 0; i < row; i++) game.Key(Canvas.KEY_DOWN, 2);
+			game.Key(Canvas.KEY_ENTER, 10);
+			for (int i = 0; i < sub; i++) game.Key(Canvas.KEY_DOWN, 2);
+			game.Key(Canvas.KEY_ENTER, 10);
+		}
+
+		// 雑誌 -> 誌面の構成（種類 36）
+		static void Layout(GameDriver game)
+		{
+			Menu(game, 0, 1);
+			game.CloseTalks();
+			Assert.Equal(36, game.TopType);
+		}
+
+		// 紙面構成を「完了」で閉じ、読者層の変更の窓（あれば）と会話を閉じる
+		static void FinishLayout(GameDriver game)
+		{
+			game.Key(Canvas.KEY_SOFT2, 10);
+			for (int i = 0; i < 20 && game.TopType != -1; i++) {
+				game.Key(Canvas.KEY_ENTER, 20);
+			}
+			Assert.IsType<form.GameForm>(game.Top);
+		}
+
+		static long Money(GameDriver game)
+		{
+			return game.Apdat.save_.lngs[AppData.SAVEL_MONEY];
+		}
+
+		[Fact]
+		public void AdvertContractedAndMagazineRenamed()
+		{
+			GameDriver game = Start();
+			Layout(game);
+			long money = Money(game);
+			game.Key(Canvas.KEY_ENTER, 10);						// 掲載広告を選ぶ
+			game.CloseTalks();
+			Assert.Equal(form.SubForm.TYPE_ADVERT_LIST, game.TopType);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Equal(form.SubForm.TYPE_ADVERTISE_SELECT, game.TopType);
+			Assert.Contains("期待品質", game.Strings);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Contains("広告の契約を結びます", game.Strings);
+			game.Key(Canvas.KEY_ENTER, 10);						// はい
+			Assert.Equal(money - 50, Money(game));
+			game.CloseTalks();
+			Assert.Equal(36, game.TopType);
+			Assert.Contains("パン屋", game.Strings);
+
+			// 名前の行（一番下）で名前を変える
+			game.Key(Canvas.KEY_UP, 2);
+			game.Key(Canvas.KEY_ENTER, 1);
+			game.Type("あおぞら通信");
+			game.Frames(5);
+			Assert.Equal("あおぞら通信", game.Apdat.save_.strs[0]);
+			Assert.Contains("あおぞら通信 紙面構成", game.Strings);
+
+			// 完了：広告が誌面に入り、読者層が広告主の傾向へ動く
+			game.Key(Canvas.KEY_SOFT2, 10);
+			Assert.Equal(form.SubForm.TYPE_CHANGE_TENDENCY, game.TopType);
+			FinishLayout(game);
+			Assert.Equal(BAKERY, game.Apdat.magazineAdvertisements_[0]);
+			Assert.Equal(new[] { 4, 2 }, game.Apdat.magazineTendency_);
+		}
+
+		[Fact]
+		public void CancelledAdvertIsNotCharged()
+		{
+			GameDriver game = Start();
+			game.Apdat.magazineAdvertisements_[0] = BAKERY;		// 契約済み（契約の手順は上のテスト）
+			Layout(game);
+			long money = Money(game);
+			game.Key(Canvas.KEY_ENTER, 10);
+			game.CloseTalks();
+			game.Key(Canvas.KEY_ENTER, 10);						// 契約中のお店
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Contains("契約を解除します", game.Strings);
+			game.Key(Canvas.KEY_LEFT, 2);						// 「いいえ」が選ばれている
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Equal(36, game.TopType);
+			Assert.Contains("掲載広告を選ぶ", game.Strings);
+			Assert.DoesNotContain("パン屋", game.Strings);
+			Assert.Equal(money, Money(game));
+			FinishLayout(game);
+			Assert.Equal(-1, game.Apdat.magazineAdvertisements_[0]);
+		}
+
+		[Fact]
+		public void AdFeeIsPaidAfterTheIssue()
+		{
+			GameDriver game = Start();
+			game.Apdat.magazineAdvertisements_[0] = BAKERY;
+			data.SpotData bakery = game.Apdat.spotData_[BAKERY];
+			// 品質 40 の号（期待品質 30 を超える）：広告料 20 + 上乗せ 20 * 30 / 30 / 2 = 30万円
+			global::game.Magazine mag = new global::game.Magazine().Init();
+			mag.StartDevelop(0, 0, 0);
+			mag.ParamUp(global::game.Magazine.PARAM_QUALITY, 40);
+			long money = Money(game);
+			mag.ChangeState(0);									// 売り切り
+			game.Frames(5);
+			Assert.Equal(form.SubForm.TYPE_ADVERTISE_RESULT, game.TopType);
+			game.Frames(60);
+			Assert.Contains("合計 30万円 受け取りました!!", game.Strings);
+			Assert.Equal(money, Money(game));
+			game.Key(Canvas.KEY_ENTER, 60);						// お店の経験値：10 + 40 / 5
+			Assert.Contains("18/60", game.Strings);
+			Assert.Equal(money + 30, Money(game));
+			Assert.Equal(30 * 10000, mag.profit_);
+			game.Key(Canvas.KEY_ENTER, 10);
+			game.CloseTalks();
+			Assert.Equal(18, bakery.exp_);
+			Assert.Equal(1, bakery.level_);
+		}
+
+		[Fact]
+		public void SerialContractedAndRuns()
+		{
+			GameDriver game = Start();
+			game.Apdat.characters_[YAMADA].ChangeState(2);		// 雇ったことにする
+			game.Frames(200);
+			game.CloseTalks();
+			data.SerialData serial = game.Apdat.serialData_[GOURMET];
+			Layout(game);
+			for (int i = 0; i < 3; i++) game.Key(Canvas.KEY_DOWN, 2);
+			long money = Money(game);
+			game.Key(Canvas.KEY_ENTER, 10);						// 連載記事を掲載する
+			game.CloseTalks();
+			Assert.Equal(form.SubForm.TYPE_SERIAL_LIST, game.TopType);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Contains("連載を開始します", game.Strings);
+			game.Key(Canvas.KEY_ENTER, 10);						// はい
+			Assert.Equal(money - 100, Money(game));
+			game.CloseTalks();
+			FinishLayout(game);
+
+			// 号を作る：費用に原稿料 10万円が入り、連載が届くと経験値と文章（品質）が上がる
+			Menu(game, 0, 0);
+			Assert.Contains("60万円", game.Strings);			// 50 + 原稿料 10
+			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
+			game.Key(Canvas.KEY_ENTER, 10);
+			game.Key(Canvas.KEY_ENTER, 10);						// はい
+			global::game.Magazine mag = game.Apdat.magazine_;
+			Assert.Equal(GOURMET, mag.serials_[0]);
+			int quality = 0;
+			for (int i = 0; i < 300 && !(mag.serialWait_[0] == 0 && mag.CheckSerialParamEmpty()); i++) {
+				game.Frames(15);
+				quality = mag.serialParamUp_[0][0] == -1 ? mag.params_[0] : quality;
+				if (game.TopType != -1) game.Key(Canvas.KEY_ENTER, 3);
+			}
+			Assert.True(mag.CheckTransportSerial(0));
+			Assert.Equal(25, serial.exp_);						// 届いた時（Lv1）の経験値 20 + 5
+			Assert.Equal(new[] { 0, 0 }, mag.serialParamUp_[0]);	// 効果：品質（文章の連載）+4、全部入った
+			Assert.True(mag.params_[0] >= quality + 4);
+		}
+
+		[Fact]
+		public void PublicityChangesSubscribers()
+		{
+			GameDriver game = Start();
+			Menu(game, 3, 0);									// 経営 -> 宣伝
+			game.CloseTalks();
+			Assert.Equal(form.SubForm.TYPE_PUBLICITY_SELECT, game.TopType);
+			long money = Money(game);
+			game.Key(Canvas.KEY_ENTER, 10);						// ビラ配り 30万円
+			Assert.Equal(money - 30, Money(game));
+			game.CloseTalks();
+			Assert.Equal(35, game.TopType);
+			int[] change = ((form.SubForm)game.Top).list1_.ToArray();
+			Assert.True(change.Sum() > 0);
+			game.Frames(80);
+			Assert.Contains("定期購読者層の変化", game.Strings);
+			Assert.Contains("合計", game.Strings);
+			Assert.Equal(0, game.Apdat.subscribers_.Sum());
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Equal(change, game.Apdat.subscribers_);
+			// 購読者の窓（出版情報の２頁目）に人数が出る
+			Assert.Equal(form.SubForm.TYPE_PUBLICITY_SELECT, game.TopType);
+			game.Key(Canvas.KEY_SOFT1, 20);
+			Assert.Equal(form.SubForm.TYPE_OFFICE_INFO, game.TopType);
+			Assert.Contains(change.Sum() + "人", game.Strings);
+		}
+
+		[Fact]
+		public void PublicityRefusedWithoutMoney()
+		{
+			GameDriver game = Start();
+			Menu(game, 3, 0);
+			game.CloseTalks();
+			game.Apdat.save_.lngs[AppData.SAVEL_MONEY] = 29;
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Contains("お金が足りません", game.Strings);
+			game.Key(Canvas.KEY_ENTER, 10);
+			Assert.Equal(form.SubForm.TYPE_PUBLICITY_SELECT, game.TopType);
+			Assert.Equal(29, Money(game));
+			Assert.Equal(0, game.Apdat.subscribers_.Sum());
+		}
+	}
+}
