@@ -14,7 +14,7 @@ namespace Tests
 	{
 		const int YAMADA = 4;				// characters.txt：記者
 		const int BAKERY = 0;				// spotData.txt：パン屋（契約 50万円、広告料 20万円、期待品質 30、傾向 1,-1）
-		const int GOURMET = 0;				// serialData.txt：町のグルメ日記（契約 100万円、原稿料 10万円、文章 +4、傾向 1,-1）
+		const int GOURMET = 0;				// serialData.txt：町のグルメ日記（契約 100万円、原稿料 10万円、品質 +4、傾向 1,-1）
 
 		static GameDriver Start()
 		{
@@ -121,10 +121,11 @@ namespace Tests
 			GameDriver game = Start();
 			game.Apdat.magazineAdvertisements_[0] = BAKERY;
 			data.SpotData bakery = game.Apdat.spotData_[BAKERY];
-			// 品質 40 の号（期待品質 30 を超える）：広告料 20 + 上乗せ 20 * 30 / 30 / 2 = 30万円
+			// 品質 250 の号：上乗せは期待品質 30 まで（広告料 20 + 20 * 30 / 30 / 2 = 30万円）、
+			// お店の経験値は 10 + 250 / 5 = 60 で Lv2 に届く
 			global::game.Magazine mag = new global::game.Magazine().Init();
 			mag.StartDevelop(0, 0, 0);
-			mag.ParamUp(global::game.Magazine.PARAM_QUALITY, 40);
+			mag.ParamUp(global::game.Magazine.PARAM_QUALITY, 250);
 			long money = Money(game);
 			mag.ChangeState(0);									// 売り切り
 			game.Frames(5);
@@ -132,14 +133,15 @@ namespace Tests
 			game.Frames(60);
 			Assert.Contains("合計 30万円 受け取りました!!", game.Strings);
 			Assert.Equal(money, Money(game));
-			game.Key(Canvas.KEY_ENTER, 60);						// お店の経験値：10 + 40 / 5
-			Assert.Contains("18/60", game.Strings);
+			game.Key(Canvas.KEY_ENTER, 120);
 			Assert.Equal(money + 30, Money(game));
 			Assert.Equal(30 * 10000, mag.profit_);
+			Assert.Contains("お店の広告料がアップしました!!", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.CloseTalks();
-			Assert.Equal(18, bakery.exp_);
-			Assert.Equal(1, bakery.level_);
+			Assert.Equal(2, bakery.level_);
+			Assert.Equal(0, bakery.exp_);
+			Assert.Equal(24, bakery.GetPay());
 		}
 
 		[Fact]
@@ -156,6 +158,7 @@ namespace Tests
 			game.Key(Canvas.KEY_ENTER, 10);						// 連載記事を掲載する
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_SERIAL_LIST, game.TopType);
+			Assert.Contains("品質", game.Strings);				// 効果 2 は雑誌の品質（パラメータ 0）を上げる
 			game.Key(Canvas.KEY_ENTER, 10);
 			Assert.Contains("連載を開始します", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);						// はい
@@ -163,7 +166,7 @@ namespace Tests
 			game.CloseTalks();
 			FinishLayout(game);
 
-			// 号を作る：費用に原稿料 10万円が入り、連載が届くと経験値と文章（品質）が上がる
+			// 号を作る：費用に原稿料 10万円が入り、連載が届くと経験値と品質が上がる
 			Menu(game, 0, 0);
 			Assert.Contains("60万円", game.Strings);			// 50 + 原稿料 10
 			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
@@ -179,7 +182,7 @@ namespace Tests
 			}
 			Assert.True(mag.CheckTransportSerial(0));
 			Assert.Equal(25, serial.exp_);						// 届いた時（Lv1）の経験値 20 + 5
-			Assert.Equal(new[] { 0, 0 }, mag.serialParamUp_[0]);	// 効果：品質（文章の連載）+4、全部入った
+			Assert.Equal(new[] { 0, 0 }, mag.serialParamUp_[0]);	// 効果：品質 +4、全部入った
 			Assert.True(mag.params_[0] >= quality + 4);
 		}
 

@@ -4,13 +4,13 @@ using main;
 namespace data
 {
 	/// <summary>
-	/// 連載。effect_ = {効果, 量}（効果 0:読者 1:人気 2:文章 3:取材 4:デザイン、2..4 は雑誌の
+	/// 連載。effect_ = {効果, 量}（効果 0:読者 1:人気 2:品質 3:文章 4:デザイン、2..4 は雑誌の
 	/// パラメータ 0..2 を上げる）、量はレベルごとに半分ずつ増える。
 	/// contract_ は契約金、cost_ は１号ごとの原稿料（レベルで上がる）。
 	/// </summary>
 	public class SerialData : LevelData
 	{
-		public static readonly String[] EFFNAMES = { "読者", "人気", "文章", "取材", "ﾃﾞｻﾞｲﾝ" };
+		public static readonly String[] EFFNAMES = { "読者", "人気", "品質", "文章", "ﾃﾞｻﾞｲﾝ" };
 
 		public int chara_;								// 作者
 		public String explain_ = "";					// 説明
