@@ -26,6 +26,8 @@ namespace Tests
 		public GameDriver()
 		{
 			RecordStore.Directory = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			// 乱数を固定して、毎回同じ展開にする
+			typeof(main.Util).GetField("random_", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, new Random(1));
 			g_ = screen_.GetGraphics();
 			Restart();
 		}

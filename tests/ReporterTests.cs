@@ -155,7 +155,7 @@ namespace Tests
 			Assert.Equal(money - 30, game.Apdat.save_.lngs[main.AppData.SAVEL_MONEY]);
 			Assert.Equal(energy - 4, yamada.energy_);
 			game.Frames(150);
-			Assert.Contains("能力がアップしました", game.Strings);
+			Assert.Contains(game.Strings, t => t.StartsWith("能力が"));	// 大幅アップもある（Init で決まる）
 			game.Key(Canvas.KEY_ENTER, 10);
 			Assert.Equal(25, game.TopType);
 			Assert.True(yamada.status_[1] >= writing + 6);

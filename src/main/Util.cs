@@ -8,7 +8,7 @@ namespace main
 	/// 汎用の小物（配列操作・乱数・イージング）
 	/// </summary>
 	public static class Util {
-		private static readonly System.Random random_ = new System.Random();
+		private static System.Random random_ = new System.Random();
 
 		/// <summary>
 		/// 0 以上 n 未満の乱数（n が 0 以下なら 0）
