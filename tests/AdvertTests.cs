@@ -24,20 +24,10 @@ namespace Tests
 			return game;
 		}
 
-		// ゲームメニューの row 番目、その下のメニューの sub 番目を選ぶ
-		static void Menu(GameDriver game, int row, int sub)
-		{
-			game.Key(Canvas.KEY_SOFT1, 10);
-			for (int i = 0; i < row; i++) game.Key(Canvas.KEY_DOWN, 2);
-			game.Key(Canvas.KEY_ENTER, 10);
-			for (int i = 0; i < sub; i++) game.Key(Canvas.KEY_DOWN, 2);
-			game.Key(Canvas.KEY_ENTER, 10);
-		}
-
 		// 雑誌 -> 誌面の構成（種類 36）
 		static void Layout(GameDriver game)
 		{
-			Menu(game, 0, 1);
+			game.Menu(0, 1);
 			game.CloseTalks();
 			Assert.Equal(36, game.TopType);
 		}
@@ -167,7 +157,7 @@ namespace Tests
 			FinishLayout(game);
 
 			// 号を作る：費用に原稿料 10万円が入り、連載が届くと経験値と品質が上がる
-			Menu(game, 0, 0);
+			game.Menu(0, 0);
 			Assert.Contains("60万円", game.Strings);			// 50 + 原稿料 10
 			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -190,7 +180,7 @@ namespace Tests
 		public void PublicityChangesSubscribers()
 		{
 			GameDriver game = Start();
-			Menu(game, 3, 0);									// 経営 -> 宣伝
+			game.Menu(3, 0);									// 経営 -> 宣伝
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_PUBLICITY_SELECT, game.TopType);
 			long money = Money(game);
@@ -217,7 +207,7 @@ namespace Tests
 		public void PublicityRefusedWithoutMoney()
 		{
 			GameDriver game = Start();
-			Menu(game, 3, 0);
+			game.Menu(3, 0);
 			game.CloseTalks();
 			game.Apdat.save_.lngs[AppData.SAVEL_MONEY] = 29;
 			game.Key(Canvas.KEY_ENTER, 10);

@@ -63,6 +63,16 @@ namespace Tests
 			Frames(frames);
 		}
 
+		/// <summary>ゲームメニュー（種類 2）の row 番目、その下のメニューの sub 番目を選ぶ</summary>
+		public void Menu(int row, int sub)
+		{
+			Key(Canvas.KEY_SOFT1, 10);
+			for (int i = 0; i < row; i++) Key(Canvas.KEY_DOWN, 2);
+			Key(Canvas.KEY_ENTER, 10);
+			for (int i = 0; i < sub; i++) Key(Canvas.KEY_DOWN, 2);
+			Key(Canvas.KEY_ENTER, 10);
+		}
+
 		/// <summary>Taps at screen coordinates in the next frame and runs a few frames.</summary>
 		public void Touch(int x, int y, int frames = 5)
 		{

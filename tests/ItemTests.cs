@@ -22,16 +22,6 @@ namespace Tests
 			return game;
 		}
 
-		// ゲームメニュー（種類 2）の row 番目、その下のメニューの sub 番目を選ぶ
-		static void Menu(GameDriver game, int row, int sub)
-		{
-			game.Key(Canvas.KEY_SOFT1, 10);
-			for (int i = 0; i < row; i++) game.Key(Canvas.KEY_DOWN, 2);
-			game.Key(Canvas.KEY_ENTER, 10);
-			for (int i = 0; i < sub; i++) game.Key(Canvas.KEY_DOWN, 2);
-			game.Key(Canvas.KEY_ENTER, 10);
-		}
-
 		static long Money(GameDriver game)
 		{
 			return game.Apdat.save_.lngs[AppData.SAVEL_MONEY];
@@ -126,7 +116,7 @@ namespace Tests
 			protein.AddStock(1);							// 業者から買った（BuyFromTheMerchant）
 			int max = yamada.GetStatus(0);
 
-			Menu(game, 3, 1);								// 経営 -> アイテム
+			game.Menu(3, 1);								// 経営 -> アイテム
 			Assert.Equal(form.SubForm.TYPE_USE_ITEM_SELECT, game.TopType);
 			PageTo(game, protein);
 			Assert.Contains("1個", game.Strings);
@@ -149,7 +139,7 @@ namespace Tests
 			ItemData technique = Item(game, "ﾃｸﾆｯｸ「名文の心得」");
 			Assert.Equal(0, technique.state_);
 
-			Menu(game, 3, 2);								// 経営 -> 研究
+			game.Menu(3, 2);								// 経営 -> 研究
 			Assert.Equal(form.SubForm.TYPE_RESEARCH, game.TopType);
 			Assert.Contains(lab.name_, game.Strings);
 			Assert.Contains("100万円", game.Strings);
@@ -181,7 +171,7 @@ namespace Tests
 			Assert.IsType<form.GameForm>(game.Top);
 
 			// 研究済みは一覧から消え、ﾃｸﾆｯｸは道具の一覧に載る
-			Menu(game, 3, 1);
+			game.Menu(3, 1);
 			Assert.Equal(form.SubForm.TYPE_USE_ITEM_SELECT, game.TopType);
 			PageTo(game, technique);
 			Assert.Contains("済み", game.Strings);
@@ -192,7 +182,7 @@ namespace Tests
 		{
 			GameDriver game = Start();
 			BankData bank = game.Apdat.bankData_[0];
-			Menu(game, 3, 3);								// 経営 -> 銀行
+			game.Menu(3, 3);								// 経営 -> 銀行
 			Assert.Contains("ここは銀行です", ReadTalks(game));
 			Assert.Equal(form.SubForm.TYPE_BANK, game.TopType);
 			Assert.Contains(bank.name_, game.Strings);
@@ -289,7 +279,7 @@ namespace Tests
 			MakeMagazineUntil(game, () => game.TopType == -1);
 			global::game.Magazine mag = game.Apdat.magazine_;
 
-			Menu(game, 3, 1);								// 経営 -> アイテム
+			game.Menu(3, 1);								// 経営 -> アイテム
 			PageTo(game, technique);
 			Assert.Contains("使う知識", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -345,7 +335,7 @@ namespace Tests
 		{
 			GameDriver game = Start();
 			BankData bank = game.Apdat.bankData_[0];
-			Menu(game, 3, 3);
+			game.Menu(3, 3);
 			ReadTalks(game);
 			for (int loan = 0; loan < 2; loan++) {
 				game.Key(Canvas.KEY_ENTER, 10);				// 借りる

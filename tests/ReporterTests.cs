@@ -23,16 +23,6 @@ namespace Tests
 			return game;
 		}
 
-		// ゲームメニュー（種類 2）の row 番目、その下のメニューの sub 番目を選ぶ
-		static void Menu(GameDriver game, int row, int sub)
-		{
-			game.Key(Canvas.KEY_SOFT1, 10);
-			for (int i = 0; i < row; i++) game.Key(Canvas.KEY_DOWN, 2);
-			game.Key(Canvas.KEY_ENTER, 10);
-			for (int i = 0; i < sub; i++) game.Key(Canvas.KEY_DOWN, 2);
-			game.Key(Canvas.KEY_ENTER, 10);
-		}
-
 		// 雇ったことにする（雇用の手順は HireFromRecruitment が通す）
 		static Character Employ(GameDriver game, int id)
 		{
@@ -53,7 +43,7 @@ namespace Tests
 		// 区報の求人欄（費用 50万円）で募集し、応募者の窓（種類 21）が開くまで時間を進める
 		static form.SubForm Recruit(GameDriver game)
 		{
-			Menu(game, 1, 2);							// 記者 -> 記者を雇う
+			game.Menu(1, 2);							// 記者 -> 記者を雇う
 			Assert.Equal(form.SubForm.TYPE_RECRUIT_SELECT, game.TopType);
 			Assert.Contains("区報の求人欄", game.Strings);
 			long before = game.Apdat.save_.lngs[main.AppData.SAVEL_MONEY];
@@ -93,7 +83,7 @@ namespace Tests
 			Assert.IsType<form.GameForm>(game.Top);
 
 			// 記者の一覧に載り、事務所の机に着く
-			Menu(game, 4, 0);							// 情報 -> 記者の一覧
+			game.Menu(4, 0);							// 情報 -> 記者の一覧
 			Assert.Equal(23, game.TopType);
 			Assert.Contains(chara.name_, game.Strings);
 			game.Key(Canvas.KEY_SOFT2, 10);
@@ -113,7 +103,7 @@ namespace Tests
 			game.Frames(200);
 			Assert.NotNull(game.Apdat.SearchHuman(YAMADA));
 
-			Menu(game, 1, 3);							// 記者 -> 記者の解雇
+			game.Menu(1, 3);							// 記者 -> 記者の解雇
 			Assert.Equal(22, game.TopType);
 			Assert.Contains(yamada.name_, game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);				// 解雇する
@@ -144,7 +134,7 @@ namespace Tests
 			int energy = yamada.energy_;
 			long money = game.Apdat.save_.lngs[main.AppData.SAVEL_MONEY];
 
-			Menu(game, 1, 0);							// 記者 -> 記者の教育
+			game.Menu(1, 0);							// 記者 -> 記者の教育
 			game.CloseTalks();							// 最初だけの説明
 			Assert.Equal(24, game.TopType);
 			game.Key(Canvas.KEY_ENTER, 10);				// 教育する
@@ -172,7 +162,7 @@ namespace Tests
 			int salary = sato.cost_;
 			int writing = sato.GetStatus(1);
 
-			Menu(game, 1, 1);							// 記者 -> レベルアップ
+			game.Menu(1, 1);							// 記者 -> レベルアップ
 			Assert.Equal(27, game.TopType);
 			Assert.Contains("ﾚﾍﾞﾙｱｯﾌﾟ", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -198,7 +188,7 @@ namespace Tests
 			book.AddStock(1);
 			int oldJob = yamada.job_;
 
-			Menu(game, 3, 1);							// 経営 -> 道具
+			game.Menu(3, 1);							// 経営 -> 道具
 			Assert.Equal(form.SubForm.TYPE_USE_ITEM_SELECT, game.TopType);
 			for (int i = 0; i < 20 && ((form.SubForm)game.Top).list1_[((form.SubForm)game.Top).page_] != book.id_; i++) game.Key(Canvas.KEY_RIGHT, 2);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -218,7 +208,7 @@ namespace Tests
 			game.CloseTalks();
 			for (int i = 0; i < 5 && game.TopType != -1; i++) game.Key(Canvas.KEY_SOFT2, 5);
 
-			Menu(game, 4, 0);							// 情報 -> 記者の一覧、職業の欄
+			game.Menu(4, 0);							// 情報 -> 記者の一覧、職業の欄
 			game.Key(Canvas.KEY_RIGHT, 5);
 			Assert.Contains(job.name_, game.Strings);
 		}
@@ -233,7 +223,7 @@ namespace Tests
 			Assert.Equal(0, yamada.charge_);
 			Assert.Equal(0, sato.charge_);
 
-			Menu(game, 0, 2);							// 雑誌 -> 作業班
+			game.Menu(0, 2);							// 雑誌 -> 作業班
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_CHARGE_EDIT, game.TopType);
 			game.Key(Canvas.KEY_ENTER, 5);				// 特集班の１人目をつかんで
@@ -245,7 +235,7 @@ namespace Tests
 			Assert.Single(game.Apdat.GetFeatureChargers());
 
 			Character moved = game.Apdat.characters_[game.Apdat.GetAdvertiseChargers()[0]];
-			Menu(game, 0, 2);
+			game.Menu(0, 2);
 			game.Key(Canvas.KEY_DOWN, 5);				// 開き直すと広告班にいる
 			Assert.Contains(moved.name_, game.Strings);
 		}
@@ -298,7 +288,7 @@ namespace Tests
 			Employ(game, YAMADA);
 			long money = game.Apdat.save_.lngs[main.AppData.SAVEL_MONEY];
 
-			Menu(game, 1, 0);
+			game.Menu(1, 0);
 			game.CloseTalks();
 			game.Key(Canvas.KEY_ENTER, 10);
 			for (int i = 0; i < 3; i++) game.Key(Canvas.KEY_DOWN, 2);
