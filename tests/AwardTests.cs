@@ -30,20 +30,10 @@ namespace Tests
 			return game.Apdat.frmGame_;
 		}
 
-		// the date n frames before the end of (year, month, week)
-		static void SetDate(GameDriver game, int year, int month, int week, int framesLeft)
-		{
-			int[] ints = game.Apdat.save_.ints;
-			ints[AppData.SAVEI_YEAR] = year;
-			ints[AppData.SAVEI_MONTH] = month;
-			ints[AppData.SAVEI_WEEK] = week;
-			ints[AppData.SAVEI_TIME] = AppData.TIME_WEEK - AppData.FRAME_TIME * framesLeft;
-		}
-
 		// runs the ceremony through (to the end of January first); the strings it showed
 		static string Ceremony(GameDriver game, int year)
 		{
-			SetDate(game, year, 0, 3, 2);
+			game.SetDate(year, 0, 3, 2);
 			for (int i = 0; i < 20 && Play(game).state_ != 5; i++) {
 				game.Frames(1);
 			}
@@ -184,7 +174,7 @@ namespace Tests
 		public void NoCeremonyWithoutAnIssue()
 		{
 			GameDriver game = Start();
-			SetDate(game, 1, 0, 3, 2);
+			game.SetDate(1, 0, 3, 2);
 			for (int i = 0; i < 200; i++) {
 				game.Frames(1);
 				Assert.NotEqual(5, Play(game).state_);

@@ -63,6 +63,16 @@ namespace Tests
 			Frames(frames);
 		}
 
+		/// <summary>the date n frames before the end of (year, month, week)</summary>
+		public void SetDate(int year, int month, int week, int framesLeft)
+		{
+			int[] ints = Apdat.save_.ints;
+			ints[main.AppData.SAVEI_YEAR] = year;
+			ints[main.AppData.SAVEI_MONTH] = month;
+			ints[main.AppData.SAVEI_WEEK] = week;
+			ints[main.AppData.SAVEI_TIME] = main.AppData.TIME_WEEK - main.AppData.FRAME_TIME * framesLeft;
+		}
+
 		/// <summary>ゲームメニュー（種類 2）の row 番目、その下のメニューの sub 番目を選ぶ</summary>
 		public void Menu(int row, int sub)
 		{

@@ -25,16 +25,6 @@ namespace Tests
 			return game;
 		}
 
-		// the date n frames before the end of (year, month, week)
-		static void SetDate(GameDriver game, int year, int month, int week, int framesLeft)
-		{
-			int[] ints = game.Apdat.save_.ints;
-			ints[AppData.SAVEI_YEAR] = year;
-			ints[AppData.SAVEI_MONTH] = month;
-			ints[AppData.SAVEI_WEEK] = week;
-			ints[AppData.SAVEI_TIME] = AppData.TIME_WEEK - AppData.FRAME_TIME * framesLeft;
-		}
-
 		// closes what time brought up (talks, a visitor's window) until the play screen is on top again
 		static void Settle(GameDriver game)
 		{
@@ -79,7 +69,7 @@ namespace Tests
 
 			int upkeep = Employ(game, 4, 5);
 			Assert.True(upkeep > 0);
-			SetDate(game, 1, 2, 3, 3);				// the last week of the fiscal year (March)
+			game.SetDate(1, 2, 3, 3);				// the last week of the fiscal year (March)
 			game.Frames(3);
 			Assert.Equal(2000 - upkeep, Money(game));
 			Assert.Equal(0, game.TopType);
@@ -97,7 +87,7 @@ namespace Tests
 			GameDriver game = StartGame();
 			int[] ints = game.Apdat.save_.ints;
 			int months = ints[AppData.SAVEI_PROGRESS_MONTH];
-			SetDate(game, 0, 11, 3, 1);
+			game.SetDate(0, 11, 3, 1);
 			game.Frames(1);
 			Assert.Equal(new[] { 1, 0, 0, 0 }, ints.Take(4).ToArray());
 			Assert.Equal(months + 1, ints[AppData.SAVEI_PROGRESS_MONTH]);
@@ -109,13 +99,13 @@ namespace Tests
 		{
 			GameDriver game = StartGame();
 			int upkeep = Employ(game, 4);
-			SetDate(game, 1, 2, 3, 2);
+			game.SetDate(1, 2, 3, 2);
 			game.Frames(2);
 			Assert.Equal(2000 - upkeep, Money(game));
 			Assert.Equal(upkeep, game.Apdat.recordReports_[AppData.REPORTTERM_YEAR][AppData.REPORTTYPE_OUT][AppData.REPORT_STAFF]);
 			Settle(game);
 			// the same week end again in the same year: nothing more
-			SetDate(game, 1, 2, 3, 2);
+			game.SetDate(1, 2, 3, 2);
 			game.Frames(2);
 			Settle(game);
 			Assert.Equal(2000 - upkeep, Money(game));
@@ -131,7 +121,7 @@ namespace Tests
 			long repay = bank.repay_;
 			Assert.True(repay > bank.debt_);
 			long before = Money(game);
-			SetDate(game, 1, 2, 3, 1);
+			game.SetDate(1, 2, 3, 1);
 			game.Frames(1);
 			Settle(game);							// the yearly staff cost (none)
 			game.Frames(1);
@@ -161,7 +151,7 @@ namespace Tests
 		public void TrialEndsAtYear2Month2Week3AndStaysEnded()
 		{
 			GameDriver game = StartGame();
-			SetDate(game, 2, 1, 3, 1);				// the last frame of February: an autosave at March
+			game.SetDate(2, 1, 3, 1);				// the last frame of February: an autosave at March
 			string output = RunToTrialEnd(game);
 			Assert.Contains("OPEN BROWSER " + GameDefines.URL_SITE, output);
 			Assert.True(game.Ended);

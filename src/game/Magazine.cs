@@ -319,14 +319,7 @@ namespace game
 		/// </summary>
 		public void Publish()
 		{
-			AppData apdat = App();
-			if (apdat.magazine_ == this)
-			{
-				apdat.magazine_ = null;
-			}
-			SetFeatureProcess(0);
-			SetAdvertiseProcess(0);
-			phaseResearve_ = -1;
+			AppData apdat = LeaveProduction();
 			apdat.save_.ints[AppData.SAVEI_MAGAZINE_NUMBER] = number_;
 			if (apdat.save_.ints[AppData.SAVEI_FIRSTMAGAZINE_DATE] == 0)
 			{
@@ -357,8 +350,8 @@ namespace game
 			ChangeState(3);
 		}
 
-		/// <summary>制作をやめる（費用は戻らない）</summary>
-		public void Cancel()
+		// 制作中から外し、特集と広告の作業を止める
+		private AppData LeaveProduction()
 		{
 			AppData apdat = App();
 			if (apdat.magazine_ == this)
@@ -368,6 +361,13 @@ namespace game
 			SetFeatureProcess(0);
 			SetAdvertiseProcess(0);
 			phaseResearve_ = -1;
+			return apdat;
+		}
+
+		/// <summary>制作をやめる（費用は戻らない）</summary>
+		public void Cancel()
+		{
+			AppData apdat = LeaveProduction();
 			state_ = 0;
 			for (int i = 0; i < apdat.allHumans_.Size(); i++)
 			{
