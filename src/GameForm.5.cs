@@ -128,7 +128,7 @@ namespace form
 			fadeType_ = -1;
 			fadeFrame_ = 0;
 			bonusFade_ = false;
-			awardStart_ = false;
+			awardStart_ = apdat_.save_.ints[AppData.SAVEI_AWARD_START] != 0;
 			awardResult_ = false;
 			fishes_ = new Vector();
 			townInfoEnter_ = 0;
@@ -598,6 +598,7 @@ namespace form
 					if (award.state_ == 1 && !award.noticeAbolition_ && award.month_ == ints[AppData.SAVEI_MONTH])
 					{
 						awardStart_ = true;
+						ints[AppData.SAVEI_AWARD_START] = 1;
 						break;
 					}
 				}
@@ -631,6 +632,7 @@ namespace form
 		public void StartAward()
 		{
 			awardStart_ = false;
+			apdat_.save_.ints[AppData.SAVEI_AWARD_START] = 0;
 			int[] ints = apdat_.save_.ints;
 			int since = (ints[AppData.SAVEI_YEAR] - 1) * 1000 + ints[AppData.SAVEI_MONTH] * TOWNLAND_XNUM + ints[AppData.SAVEI_WEEK];
 			Vector table = new Vector();

@@ -1130,7 +1130,7 @@ namespace form
                                     if (ad) {
                                         text_ = LT ("<0>のデータもとっておくか", ts);
                                     } else {
-                                        text_ = LT ("記事に<1>キーワードも加えるか", to);
+                                        text_ = LT ("記事に<0>キーワードも加えるか", to);
                                     }
                                     
                                     list1_ [4] = 1;
@@ -1138,7 +1138,7 @@ namespace form
                                     if (ad) {
                                         text_ = LT ("<0>のデータを足しておこう", ts);
                                     } else {
-                                        text_ = LT ("<1>も記事にしちゃおう", to);
+                                        text_ = LT ("<0>も記事にしちゃおう", to);
                                     }
                                     
                                     list1_ [4] = 3;
@@ -1146,7 +1146,7 @@ namespace form
                                     if (ad) {
                                         text_ = LT ("<0>のライフスタイルのコーナーを入れるか", ts);
                                     } else {
-                                        text_ = LT ("<1>情報を組み込んでっと", to);
+                                        text_ = LT ("<0>情報を組み込んでっと", to);
                                     }
                                     
                                     list1_ [4] = 2;
@@ -1155,7 +1155,7 @@ namespace form
                                     if (ad) {
                                         text_ = LT ("<0>なライフスタイルを紹介しよう", ts);
                                     } else {
-                                        text_ = LT ("<1>情報を入れていこう", to);
+                                        text_ = LT ("<0>情報を入れていこう", to);
                                     }
                                     
                                     list1_ [4] = 2;
@@ -2976,6 +2976,7 @@ namespace form
 
                         project_.ChangeState (2, project_.readyWeeks_ * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + apdat_.town_.GetReadyProjectNum () * TYPE_SHOP);
                         project_.target_ = city.id_;
+                        project_.enforceLevel_ = 1;
                         apdat_.ExecEvent (152, project_.name_);
                         return Pop (1);
                     }

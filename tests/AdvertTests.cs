@@ -158,6 +158,7 @@ namespace Tests
 
 			// 号を作る：費用に原稿料 10万円が入り、連載が届くと経験値と品質が上がる
 			game.Menu(0, 0);
+			game.CloseTalks();								// 初めての雑誌づくりの話
 			Assert.Contains("60万円", game.Strings);			// 50 + 原稿料 10
 			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
 			game.Key(Canvas.KEY_ENTER, 10);

@@ -34,6 +34,12 @@ namespace Tests
 		static string Ceremony(GameDriver game, int year)
 		{
 			game.SetDate(year, 0, 3, 2);
+			return Hold(game);
+		}
+
+		// waits for the ceremony and runs it through; the strings it showed
+		static string Hold(GameDriver game)
+		{
 			for (int i = 0; i < 20 && Play(game).state_ != 5; i++) {
 				game.Frames(1);
 			}
@@ -114,6 +120,7 @@ namespace Tests
 			game.Key(Canvas.KEY_SOFT1, 10);
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.Key(Canvas.KEY_ENTER, 10);
+			game.CloseTalks();
 			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -168,6 +175,27 @@ namespace Tests
 			Assert.DoesNotContain("受賞|", ceremony);
 			Assert.Contains("今年は受賞できませんでした…。", After(game, 4));
 			Assert.Equal(1, newcomer.prizeCount_);
+		}
+
+		// the month's autosave is written before the ceremony: continued from it, the ceremony is held
+		[Fact]
+		public void CeremonyHeldAfterContinuingFromTheAutosave()
+		{
+			GameDriver game = Start();
+			Issue(game, 5000, 50, 50, 0);						// 1年目 6月
+			game.SetDate(1, 0, 3, 2);
+			for (int i = 0; i < 20 && Play(game).state_ != 5; i++) {
+				game.Frames(1);
+			}
+			Assert.Equal(5, Play(game).state_);
+			game.Restart();
+			game.Frames(60);
+			game.Key(Canvas.KEY_ENTER);						// つづきから
+			game.Key(Canvas.KEY_ENTER, 10);					// （セーブがなければオートセーブ）
+			Assert.Equal(1, game.Apdat.save_.ints[AppData.SAVEI_MONTH]);
+			string ceremony = Hold(game);
+			Assert.Contains("2年目の表彰式を始めます", ceremony);
+			Assert.Contains("受賞|ひかり通信 第0号|「駅前商店街のグルメ特集」|副賞 知識ﾃﾞｰﾀ20ﾎﾟｲﾝﾄ", ceremony);
 		}
 
 		[Fact]

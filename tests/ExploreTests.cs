@@ -61,6 +61,7 @@ namespace Tests
 			GameDriver game = Start();
 			AreaData station = game.Apdat.areaData_[STATION];
 			OpenExplore(game);
+			game.CloseTalks();							// 初めての探検の説明
 			Assert.Equal(form.SubForm.TYPE_EXPLORE_AREA, game.TopType);
 			Assert.Contains("駅前通り", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -132,6 +133,7 @@ namespace Tests
 		{
 			GameDriver game = Start();
 			OpenExplore(game);
+			game.CloseTalks();
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.Key(Canvas.KEY_ENTER, 10);				// 参加者
 			Assert.Equal(form.SubForm.TYPE_EXPLORE_CHARA, game.TopType);

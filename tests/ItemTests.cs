@@ -214,6 +214,7 @@ namespace Tests
 			game.Key(Canvas.KEY_SOFT1, 10);					// 雑誌 -> 雑誌を作る
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.Key(Canvas.KEY_ENTER, 10);
+			game.CloseTalks();								// 初めての雑誌づくりの話
 			Assert.Equal(form.SubForm.TYPE_MAKE_MAGAZINE, game.TopType);
 			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
 			game.Key(Canvas.KEY_ENTER, 10);					// 制作開始

@@ -65,6 +65,7 @@ namespace Tests
 			GameDriver game = Start();
 			Employ(game, YAMADA);
 			MagazineMenu(game);
+			ReadTalks(game);									// 初めての雑誌づくりの話
 			Assert.Equal(form.SubForm.TYPE_MAKE_MAGAZINE, game.TopType);
 
 			// 取材先・テーマ・切り口をそれぞれ２番目に替える
@@ -150,6 +151,7 @@ namespace Tests
 			Employ(game, YAMADA);
 			game.Apdat.save_.lngs[AppData.SAVEL_MONEY] = 30;
 			MagazineMenu(game);
+			ReadTalks(game);
 			Assert.Contains("50万円", game.Strings);			// 駅前商店街 20 + グルメ 20 + 安くておいしい 10
 			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
 			game.Key(Canvas.KEY_ENTER, 10);

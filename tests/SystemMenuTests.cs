@@ -155,6 +155,7 @@ namespace Tests
 			game.Apdat.characters_[5].ChangeState(2);
 			game.Frames(100);
 			Menu(game, 0, 0);					// 雑誌 -> 雑誌を作る
+			game.CloseTalks();
 			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
 			game.Key(Canvas.KEY_ENTER);
 			game.Key(Canvas.KEY_ENTER);			// この内容で作成します：はい

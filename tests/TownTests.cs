@@ -234,11 +234,9 @@ namespace Tests
 			Assert.Equal(0, game.Apdat.town_.tax_);
 		}
 
-		// 隣の区との交流：費用は区の予算から、準備が済むと実施中になり、四半期の調査報告で友好度が上がる
-		[Fact]
-		public void ExchangeWithNeighbourTownRaisesFriendship()
+		// 全画面の概要 -> 事業を推進する -> 隣区との交流 -> みどり区と交流を始める（交流先の窓の維持費 200万円）
+		static data.ProjectData StartExchange(GameDriver game)
 		{
-			GameDriver game = Start();
 			OpenTown(game);
 			game.Key(Canvas.KEY_UP, 5);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -252,17 +250,26 @@ namespace Tests
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_EXCHANGE_SELECT, game.TopType);
 			Assert.Contains("みどり区", game.Strings);
+			Assert.Contains("200万円", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);
 			Assert.Contains("交流を始めます", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);				// はい
 			game.CloseTalks();
-			data.ProjectData exchange = game.Apdat.exchangeProject_;
+			LeaveTown(game);
+			return game.Apdat.exchangeProject_;
+		}
+
+		// 隣の区との交流：費用は区の予算から、準備が済むと実施中になり、四半期の調査報告で友好度が上がる
+		[Fact]
+		public void ExchangeWithNeighbourTownRaisesFriendship()
+		{
+			GameDriver game = Start();
+			data.ProjectData exchange = StartExchange(game);
 			data.CityData city = game.Apdat.cityData_[0];
 			Assert.Equal(2, exchange.state_);
 			Assert.Equal(city.id_, exchange.target_);
 			Assert.Equal(300, game.Apdat.town_.money_);
 
-			LeaveTown(game);
 			// 7 月の調査報告まで
 			form.SubForm report = null;
 			for (int i = 0; i < 120 && report == null; i++) {
@@ -284,6 +291,35 @@ namespace Tests
 			Assert.Equal(-1, FormManager.GetInstance().IndexOf(report));
 			Assert.True(city.friendship_ > 0);
 			Assert.Equal(0, city.votesWeek_);
+		}
+
+		// 実施中の交流は、交流先の窓に出た維持費を毎月区の予算から払い、区の窓の財政にも出る
+		[Fact]
+		public void RunningExchangeCostsItsUpkeepEachMonth()
+		{
+			GameDriver game = Start();
+			data.ProjectData exchange = StartExchange(game);
+			game.Town town = game.Apdat.town_;
+			int[] ints = game.Apdat.save_.ints;
+			for (int i = 0; i < 120 && exchange.state_ != 3; i++) {
+				game.Frames(20);
+				if (game.TopType != -1) game.Key(Canvas.KEY_ENTER, 10);
+			}
+			Assert.Equal(3, exchange.state_);
+			long before = town.money_;
+			int month = ints[AppData.SAVEI_MONTH];
+			for (int i = 0; i < 120 && ints[AppData.SAVEI_MONTH] == month; i++) {
+				game.Frames(20);
+				if (game.TopType != -1) game.Key(Canvas.KEY_ENTER, 10);
+			}
+			Assert.Equal(before - 200, town.money_);
+			for (int i = 0; i < 10 && game.TopType != -1; i++) {
+				game.Key(Canvas.KEY_ENTER, 10);
+			}
+			OpenTown(game);
+			game.Key(Canvas.KEY_DOWN, 5);				// 財政のページ
+			Assert.Contains("維持費", game.Strings);
+			Assert.Contains("200万円", game.Strings);
 		}
 
 		// 事務所移転（中）の研究が済むと移転が決まり、暗転（GameForm の状態 6）の間に事務所が広くなる

@@ -68,26 +68,32 @@ namespace data
 		{
 			if (Check(4) || Check(8))
 			{
-				int min = int.MaxValue;
-				int max = 0;
-				for (int i = 0; i < app_.cityData_.Length; i++)
-				{
-					CityData city = app_.cityData_[i];
-					if (Check(4) ? city.CheckMerger() : city.CheckExchange())
-					{
-						int cost = Check(4) ? city.mergerCost_ : city.GetExchangeInitialCost();
-						min = Math.Min(min, cost);
-						max = Math.Max(max, cost);
-					}
-				}
-				if (min == int.MaxValue)
-				{
-					min = 0;
-				}
-				return new int[] { min, max };
+				return GetCityCostRange(false, level);
 			}
 			int c = GetInitialCost(level);
 			return new int[] { c, c };
+		}
+
+		// 相手になれる区ごとの費用の幅 {最小, 最大}（running なら交流の維持費）
+		private int[] GetCityCostRange(bool running, int level)
+		{
+			int min = int.MaxValue;
+			int max = 0;
+			for (int i = 0; i < app_.cityData_.Length; i++)
+			{
+				CityData city = app_.cityData_[i];
+				if (Check(4) ? city.CheckMerger() : city.CheckExchange())
+				{
+					int cost = running ? city.exchangeCost_ * level : Check(4) ? city.mergerCost_ : city.GetExchangeInitialCost();
+					min = Math.Min(min, cost);
+					max = Math.Max(max, cost);
+				}
+			}
+			if (min == int.MaxValue)
+			{
+				min = 0;
+			}
+			return new int[] { min, max };
 		}
 
 		// 維持費（実施中の規模で）
@@ -97,12 +103,17 @@ namespace data
 			{
 				return 0;
 			}
-			return runningCost_ * enforceLevel_;
+			return GetRunningCostRange(enforceLevel_)[0];
 		}
 
+		// 維持費の幅 {最小, 最大}（交流は相手の区の維持費で、決まるまでは区で変わる）
 		public int[] GetRunningCostRange(int level)
 		{
-			int c = runningCost_ * level;
+			if (Check(8) && target_ < 0)
+			{
+				return GetCityCostRange(true, level);
+			}
+			int c = (Check(8) ? app_.cityData_[target_].exchangeCost_ : runningCost_) * level;
 			return new int[] { c, c };
 		}
 

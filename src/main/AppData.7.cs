@@ -22,6 +22,7 @@ namespace main
 	public partial class AppData {
 		private const string SAVE_MAGIC = "TMSAVE";
 		private const int SAVE_VERSION = 1;
+		public const int SAVEI_AWARD_START = 89;			// 表彰式を始める（月初めのオートセーブから続けても開く）
 
 		// AppData 自身の保存項目
 		private static readonly string[] SAVE_FIELDS = {
