@@ -16,13 +16,7 @@ namespace Tests
 		const int BAKERY = 0;				// spotData.txt：パン屋（契約 50万円、広告料 20万円、期待品質 30、傾向 1,-1）
 		const int GOURMET = 0;				// serialData.txt：町のグルメ日記（契約 100万円、原稿料 10万円、品質 +4、傾向 1,-1）
 
-		static GameDriver Start()
-		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "ひかり通信");
-			game.CloseTalks();
-			return game;
-		}
+		static GameDriver Start() => GameDriver.Start("ひかり通信");
 
 		// 雑誌 -> 誌面の構成（種類 36）
 		static void Layout(GameDriver game)
@@ -42,17 +36,12 @@ namespace Tests
 			Assert.IsType<form.GameForm>(game.Top);
 		}
 
-		static long Money(GameDriver game)
-		{
-			return game.Apdat.save_.lngs[AppData.SAVEL_MONEY];
-		}
-
 		[Fact]
 		public void AdvertContractedAndMagazineRenamed()
 		{
 			GameDriver game = Start();
 			Layout(game);
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);						// 掲載広告を選ぶ
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_ADVERT_LIST, game.TopType);
@@ -62,7 +51,7 @@ namespace Tests
 			game.Key(Canvas.KEY_ENTER, 10);
 			Assert.Contains("広告の契約を結びます", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);						// はい
-			Assert.Equal(money - 50, Money(game));
+			Assert.Equal(money - 50, game.Money);
 			game.CloseTalks();
 			Assert.Equal(36, game.TopType);
 			Assert.Contains("パン屋", game.Strings);
@@ -89,7 +78,7 @@ namespace Tests
 			GameDriver game = Start();
 			game.Apdat.magazineAdvertisements_[0] = BAKERY;		// 契約済み（契約の手順は上のテスト）
 			Layout(game);
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.CloseTalks();
 			game.Key(Canvas.KEY_ENTER, 10);						// 契約中のお店
@@ -100,7 +89,7 @@ namespace Tests
 			Assert.Equal(36, game.TopType);
 			Assert.Contains("掲載広告を選ぶ", game.Strings);
 			Assert.DoesNotContain("パン屋", game.Strings);
-			Assert.Equal(money, Money(game));
+			Assert.Equal(money, game.Money);
 			FinishLayout(game);
 			Assert.Equal(-1, game.Apdat.magazineAdvertisements_[0]);
 		}
@@ -116,15 +105,15 @@ namespace Tests
 			global::game.Magazine mag = new global::game.Magazine().Init();
 			mag.StartDevelop(0, 0, 0);
 			mag.ParamUp(global::game.Magazine.PARAM_QUALITY, 250);
-			long money = Money(game);
+			long money = game.Money;
 			mag.ChangeState(0);									// 売り切り
 			game.Frames(5);
 			Assert.Equal(form.SubForm.TYPE_ADVERTISE_RESULT, game.TopType);
 			game.Frames(60);
 			Assert.Contains("合計 30万円 受け取りました!!", game.Strings);
-			Assert.Equal(money, Money(game));
+			Assert.Equal(money, game.Money);
 			game.Key(Canvas.KEY_ENTER, 120);
-			Assert.Equal(money + 30, Money(game));
+			Assert.Equal(money + 30, game.Money);
 			Assert.Equal(30 * 10000, mag.profit_);
 			Assert.Contains("お店の広告料がアップしました!!", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -144,7 +133,7 @@ namespace Tests
 			data.SerialData serial = game.Apdat.serialData_[GOURMET];
 			Layout(game);
 			for (int i = 0; i < 3; i++) game.Key(Canvas.KEY_DOWN, 2);
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);						// 連載記事を掲載する
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_SERIAL_LIST, game.TopType);
@@ -152,7 +141,7 @@ namespace Tests
 			game.Key(Canvas.KEY_ENTER, 10);
 			Assert.Contains("連載を開始します", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);						// はい
-			Assert.Equal(money - 100, Money(game));
+			Assert.Equal(money - 100, game.Money);
 			game.CloseTalks();
 			FinishLayout(game);
 
@@ -184,9 +173,9 @@ namespace Tests
 			game.Menu(3, 0);									// 経営 -> 宣伝
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_PUBLICITY_SELECT, game.TopType);
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);						// ビラ配り 30万円
-			Assert.Equal(money - 30, Money(game));
+			Assert.Equal(money - 30, game.Money);
 			game.CloseTalks();
 			Assert.Equal(35, game.TopType);
 			int[] change = ((form.SubForm)game.Top).list1_.ToArray();
@@ -215,7 +204,7 @@ namespace Tests
 			Assert.Contains("お金が足りません", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);
 			Assert.Equal(form.SubForm.TYPE_PUBLICITY_SELECT, game.TopType);
-			Assert.Equal(29, Money(game));
+			Assert.Equal(29, game.Money);
 			Assert.Equal(0, game.Apdat.subscribers_.Sum());
 		}
 	}

@@ -17,13 +17,7 @@ namespace Tests
 		const int YAMADA = 4;				// characters.txt：記者
 		const int NEWCOMER = 0, DESIGN = 2;	// awardData.txt：新人賞（一度きり）、デザイン賞（最初の受賞で新設）
 
-		static GameDriver Start()
-		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "ひかり通信");
-			game.CloseTalks();
-			return game;
-		}
+		static GameDriver Start() => GameDriver.Start("ひかり通信");
 
 		static form.GameForm Play(GameDriver game)
 		{

@@ -20,15 +20,12 @@ namespace Tests
 		// 新しいゲームで山田さんを雇ったところから（雇う手順は ReporterTests が通す）
 		static GameDriver Start()
 		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "みどり通信");
-			game.CloseTalks();
+			GameDriver game = GameDriver.Start("みどり通信");
 			game.Apdat.characters_[YAMADA].ChangeState(2);
 			game.Frames(100);
 			return game;
 		}
 
-		static long Money(GameDriver game) => game.Apdat.save_.lngs[AppData.SAVEL_MONEY];
 		static int Points(GameDriver game) => game.Apdat.save_.ints[15];
 
 		// ゲームメニューの 3 段目「探検」
@@ -70,11 +67,11 @@ namespace Tests
 			game.Key(Canvas.KEY_DOWN, 5);
 			game.Key(Canvas.KEY_ENTER, 10);				// 探検を開始する
 			Assert.Contains("35万円を支払い", game.Strings);	// 道 30万円 + 山田さん 5万円
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);				// はい
-			Assert.Equal(money - 35, Money(game));
+			Assert.Equal(money - 35, game.Money);
 			Assert.NotEqual((int)ExploreMode.NON, game.Apdat.exploreMode_);
-			money = Money(game);
+			money = game.Money;
 
 			bool found = false;
 			form.SubForm result = RunToResult(game, () => {
@@ -98,7 +95,7 @@ namespace Tests
 			Assert.Contains("ゴールに到着しました!!", game.Strings);
 			Assert.True(result.list1_[0] >= 30);			// 宝箱と謎のお金（MONEY 30）
 			Assert.Contains(result.list1_[0] + "万円", game.Strings);
-			Assert.Equal(money + result.list1_[0], Money(game));
+			Assert.Equal(money + result.list1_[0], game.Money);
 			Assert.Equal(2, game.Apdat.exploreEventData_[0].state_);	// 壁は壊れた
 			Assert.Equal(2, game.Apdat.exploreEventData_[1].state_);	// 謎は解けた
 
@@ -140,12 +137,12 @@ namespace Tests
 			game.Key(Canvas.KEY_ENTER, 5);				// 山田さんを外す
 			game.Key(Canvas.KEY_SOFT2, 10);
 			Assert.Contains("0/3人", game.Strings);
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);				// 探検を開始する
 			Assert.Contains("参加者が設定されていません", game.Strings);
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_EXPLORE_EDIT, game.TopType);
-			Assert.Equal(money, Money(game));
+			Assert.Equal(money, game.Money);
 			Assert.Equal((int)ExploreMode.NON, game.Apdat.exploreMode_);
 		}
 
@@ -162,7 +159,7 @@ namespace Tests
 			}
 			objs.AddElement(Box(ExploreObject.MONEY, 150, 12));
 			objs.AddElement(Box(ExploreObject.POINT, 250, 9));
-			long money = Money(game);
+			long money = game.Money;
 			int points = Points(game);
 
 			form.SubForm result = RunToResult(game, () => Assert.Fail("no hidden find on this course"));
@@ -170,7 +167,7 @@ namespace Tests
 			Assert.Contains(game.Strings, s => s.EndsWith("%まで進みました"));
 			Assert.Equal(new[] { 12, 9 }, result.list1_);
 			Assert.Contains("12万円", game.Strings);
-			Assert.Equal(money + 12, Money(game));
+			Assert.Equal(money + 12, game.Money);
 			Assert.Equal(points + 9, Points(game));
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -199,7 +196,7 @@ namespace Tests
 			Character yamada = game.Apdat.characters_[YAMADA];
 			int[] status = (int[])yamada.status_.Clone();
 			game.Apdat.StartExplore(STATION, 1, new[] { YAMADA });
-			long money = Money(game);
+			long money = game.Money;
 			bool skipped = false;
 			form.SubForm result = RunToResult(game, () => {
 				skipped = true;
@@ -208,7 +205,7 @@ namespace Tests
 			Assert.True(skipped);
 			Assert.Equal(0, game.Apdat.exploreFinishInfo_[0]);
 			Assert.NotEqual(2, game.Apdat.exploreEventData_[2].state_);	// 飛ばした謎は残る
-			Assert.Equal(money + result.list1_[0], Money(game));
+			Assert.Equal(money + result.list1_[0], game.Money);
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.CloseTalks();

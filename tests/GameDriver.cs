@@ -121,6 +121,37 @@ namespace Tests
 			Key(Canvas.KEY_ENTER, 30);			// ゲームをスタートする
 		}
 
+		/// <summary>From the title: a new game in みどり町 with the magazine's name, the opening talk closed.</summary>
+		public static GameDriver Start(string magazine)
+		{
+			GameDriver game = new GameDriver();
+			game.NewGame("みどり町", magazine);
+			game.CloseTalks();
+			return game;
+		}
+
+		/// <summary>Hired without the hiring steps (ReporterTests runs those); runs until seated.</summary>
+		public data.Character Employ(int id)
+		{
+			data.Character chara = Apdat.characters_[id];
+			chara.ChangeState(2);
+			Frames(200);
+			CloseTalks();
+			return chara;
+		}
+
+		/// <summary>Pages through talk and message windows, reading every page; the text of all pages (wrapped lines joined).</summary>
+		public string ReadTalks()
+		{
+			string text = "";
+			for (int i = 0; i < 30 && (TopType == 0 || TopType == 1); i++) {
+				Frames(60);
+				text += string.Join("", Strings) + "|";
+				Key(Canvas.KEY_ENTER);
+			}
+			return text;
+		}
+
 		/// <summary>Pages through talk and message windows (SubForm 0 and 1) until none is on top.</summary>
 		public void CloseTalks(int max = 100)
 		{
@@ -131,5 +162,10 @@ namespace Tests
 
 		/// <summary>The strings drawn in the last frame.</summary>
 		public List<string> Strings => Graphics.drawn_.Select(d => d.text_).ToList();
+
+		/// <summary>The strings drawn in the last frame, joined with |.</summary>
+		public string Screen => string.Join("|", Strings);
+
+		public long Money => Apdat.save_.lngs[main.AppData.SAVEL_MONEY];
 	}
 }

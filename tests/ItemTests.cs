@@ -14,45 +14,7 @@ namespace Tests
 	{
 		const int YAMADA = 4;				// characters.txt：記者
 
-		static GameDriver Start()
-		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "みどり通信");
-			game.CloseTalks();
-			return game;
-		}
-
-		static long Money(GameDriver game)
-		{
-			return game.Apdat.save_.lngs[AppData.SAVEL_MONEY];
-		}
-
-		static string Screen(GameDriver game)
-		{
-			return string.Join("|", game.Strings);
-		}
-
-		// 会話を読みながら閉じる（全部の頁の文字）
-		static string ReadTalks(GameDriver game)
-		{
-			string text = "";
-			for (int i = 0; i < 30 && (game.TopType == 0 || game.TopType == 1); i++) {
-				game.Frames(40);
-				text += string.Join("", game.Strings) + "|";
-				game.Key(Canvas.KEY_ENTER);
-			}
-			return text;
-		}
-
-		// 雇ったことにして（雇用の手順は ReporterTests が通す）席に着くまで進める
-		static Character Employ(GameDriver game, int id)
-		{
-			Character chara = game.Apdat.characters_[id];
-			chara.ChangeState(2);
-			game.Frames(200);
-			game.CloseTalks();
-			return chara;
-		}
+		static GameDriver Start() => GameDriver.Start("みどり通信");
 
 		static ItemData Item(GameDriver game, string name)
 		{
@@ -84,7 +46,7 @@ namespace Tests
 			GameDriver game = Start();
 			WaitForMerchant(game);
 			Assert.Equal(0, game.TopType);
-			string talk = ReadTalks(game);
+			string talk = game.ReadTalks();
 			Assert.Contains("出入りの業者です", talk);
 			Assert.Equal(form.SubForm.TYPE_SHOP, game.TopType);
 			Assert.Contains("アイテム一覧", game.Strings);
@@ -93,17 +55,17 @@ namespace Tests
 			PageTo(game, protein);
 			Assert.Contains("50万円", game.Strings);
 			Assert.Contains("購入", game.Strings);
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);					// 購入
-			Assert.Equal(money - 50, Money(game));
+			Assert.Equal(money - 50, game.Money);
 			Assert.Equal(1, protein.GetStock());
-			talk = ReadTalks(game);
+			talk = game.ReadTalks();
 			Assert.Contains("プロテイン、お買い上げありがとうございます！", talk);
 			Assert.Equal(form.SubForm.TYPE_SHOP, game.TopType);
 			Assert.Contains("55万円", game.Strings);			// 持っている数だけ１割ずつ高くなる
 
 			game.Key(Canvas.KEY_SOFT2, 10);					// 戻る：業者は帰る
-			Assert.Contains("またのご利用を", ReadTalks(game));
+			Assert.Contains("またのご利用を", game.ReadTalks());
 			Assert.IsType<form.GameForm>(game.Top);
 		}
 
@@ -111,7 +73,7 @@ namespace Tests
 		public void UseItemOnReporter()
 		{
 			GameDriver game = Start();
-			Character yamada = Employ(game, YAMADA);
+			Character yamada = game.Employ(YAMADA);
 			ItemData protein = Item(game, "プロテイン");
 			protein.AddStock(1);							// 業者から買った（BuyFromTheMerchant）
 			int max = yamada.GetStatus(0);
@@ -127,7 +89,7 @@ namespace Tests
 			game.Key(Canvas.KEY_ENTER, 10);
 			Assert.Equal(max + 2, yamada.GetStatus(0));
 			Assert.Equal(0, protein.GetStock());
-			Assert.Contains(yamada.name_ + "さんの体力の最大値が2上がりました！", ReadTalks(game));
+			Assert.Contains(yamada.name_ + "さんの体力の最大値が2上がりました！", game.ReadTalks());
 			Assert.IsType<form.GameForm>(game.Top);			// 道具の一覧もメニューも閉じる
 		}
 
@@ -146,11 +108,11 @@ namespace Tests
 			for (int i = 0; i < 10 && ((form.SubForm)game.Top).list1_[((form.SubForm)game.Top).select_] != lab.id_; i++) {
 				game.Key(Canvas.KEY_DOWN, 2);
 			}
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);
-			Assert.Contains("研究を開始します", Screen(game));
+			Assert.Contains("研究を開始します", game.Screen);
 			game.Key(Canvas.KEY_ENTER, 10);					// はい
-			Assert.Equal(money - 100, Money(game));
+			Assert.Equal(money - 100, game.Money);
 			Assert.Equal(2, lab.state_);
 			Assert.Contains("0%", game.Strings);
 			for (int i = 0; i < 5 && game.TopType != -1; i++) game.Key(Canvas.KEY_SOFT2, 5);
@@ -166,7 +128,7 @@ namespace Tests
 			Assert.Equal(3, lab.state_);
 			Assert.Equal(1, technique.GetStock());
 			game.Frames(20);
-			Assert.Contains("贈り物|" + technique.name_ + "を|貰いました!!", Screen(game));
+			Assert.Contains("贈り物|" + technique.name_ + "を|貰いました!!", game.Screen);
 			game.Key(Canvas.KEY_ENTER, 10);
 			Assert.IsType<form.GameForm>(game.Top);
 
@@ -183,34 +145,34 @@ namespace Tests
 			GameDriver game = Start();
 			BankData bank = game.Apdat.bankData_[0];
 			game.Menu(3, 3);								// 経営 -> 銀行
-			Assert.Contains("ここは銀行です", ReadTalks(game));
+			Assert.Contains("ここは銀行です", game.ReadTalks());
 			Assert.Equal(form.SubForm.TYPE_BANK, game.TopType);
 			Assert.Contains(bank.name_, game.Strings);
 			Assert.Contains("5%", game.Strings);
 			Assert.Contains("1年間", game.Strings);
 
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);
-			Assert.Contains("融資を受けます", Screen(game));
+			Assert.Contains("融資を受けます", game.Screen);
 			game.Key(Canvas.KEY_ENTER, 10);					// はい
-			Assert.Equal(money + 500, Money(game));
-			ReadTalks(game);
+			Assert.Equal(money + 500, game.Money);
+			game.ReadTalks();
 			Assert.Contains("2年4月", game.Strings);		// 期限：１年後の同じ月
 			Assert.Contains("525万円", game.Strings);		// 利息 5%
 
 			game.Key(Canvas.KEY_ENTER, 10);					// 返す
-			Assert.Contains("借金を返済します", Screen(game));
+			Assert.Contains("借金を返済します", game.Screen);
 			game.Key(Canvas.KEY_ENTER, 10);
-			Assert.Equal(money - 25, Money(game));
+			Assert.Equal(money - 25, game.Money);
 			Assert.Equal(-1, bank.repayDate_);
-			ReadTalks(game);
+			game.ReadTalks();
 			Assert.Contains("借りる", game.Strings);
 		}
 
 		// 記者を雇って雑誌を作り始め、窓を決定で進めながら until まで進める
 		static void MakeMagazineUntil(GameDriver game, System.Func<bool> until)
 		{
-			Employ(game, YAMADA);
+			game.Employ(YAMADA);
 			game.Key(Canvas.KEY_SOFT1, 10);					// 雑誌 -> 雑誌を作る
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.Key(Canvas.KEY_ENTER, 10);
@@ -243,7 +205,7 @@ namespace Tests
 			string param = global::game.Magazine.PARAMNAMES[challenge.value1_];
 			Assert.Contains(param + "アップに挑戦", game.Strings);
 			int cost = yamada.GetChallengeCost();
-			long money = Money(game);
+			long money = game.Money;
 			int before = mag.params_[challenge.value1_];
 			int typos = mag.params_[3];
 
@@ -251,11 +213,11 @@ namespace Tests
 			Assert.Equal(1, challenge.mode_);
 			Assert.Equal(3, challenge.value3_);				// 使う知識ﾃﾞｰﾀ（最大 5、持っている分）
 			game.Key(Canvas.KEY_ENTER, 10);					// 挑戦スタート
-			Assert.Equal(money - cost, Money(game));
+			Assert.Equal(money - cost, game.Money);
 			Assert.Equal(0, game.Apdat.save_.ints[AppData.SAVEI_POINT]);
 			for (int i = 0; i < 60 && challenge.mode_ != 3; i++) game.Key(Canvas.KEY_ENTER, 5);
 			for (int i = 0; i < 60 && game.TopType == form.SubForm.TYPE_CHALLENGE; i++) game.Key(Canvas.KEY_ENTER, 5);
-			string talk = ReadTalks(game);
+			string talk = game.ReadTalks();
 
 			int result = challenge.challangeResult_[0];
 			Assert.Equal(1, game.Apdat.save_.ints[AppData.SAVEI_CHALLENGE_COUNT]);
@@ -287,7 +249,7 @@ namespace Tests
 			Assert.Equal(form.SubForm.TYPE_ITEM_CHARA_SELECT, game.TopType);
 			Assert.Contains("ﾃｸﾆｯｸを使う人を選択", game.Strings);
 			game.Key(Canvas.KEY_ENTER, 10);
-			Assert.Contains("知識ﾃﾞｰﾀが不足しています", Screen(game));
+			Assert.Contains("知識ﾃﾞｰﾀが不足しています", game.Screen);
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_ITEM_CHARA_SELECT, game.TopType);
 
@@ -310,22 +272,22 @@ namespace Tests
 		public void BuyingWithoutMoneyIsRefused()
 		{
 			GameDriver game = Start();
-			game.Apdat.SubMoney(Money(game) - 10, AppData.REPORT_ETC);
+			game.Apdat.SubMoney(game.Money - 10, AppData.REPORT_ETC);
 			WaitForMerchant(game);
-			ReadTalks(game);
+			game.ReadTalks();
 			Assert.Equal(form.SubForm.TYPE_SHOP, game.TopType);
 			ItemData drink = Item(game, "元気ドリンク");
 			PageTo(game, drink);
 			game.Key(Canvas.KEY_ENTER, 10);					// 購入（30万円）
 			Assert.Equal(1, game.TopType);
 			Assert.Contains("お金が足りません", game.Strings);
-			Assert.Equal(10, Money(game));
+			Assert.Equal(10, game.Money);
 			Assert.Equal(0, drink.GetStock());
 			game.CloseTalks();
 			Assert.Equal(form.SubForm.TYPE_SHOP, game.TopType);
 
 			game.Key(Canvas.KEY_SOFT1, 10);					// 銀行
-			ReadTalks(game);
+			game.ReadTalks();
 			Assert.Equal(form.SubForm.TYPE_BANK, game.TopType);
 			Assert.Contains("利用する銀行を選びましょう", game.Strings);
 		}
@@ -337,24 +299,24 @@ namespace Tests
 			GameDriver game = Start();
 			BankData bank = game.Apdat.bankData_[0];
 			game.Menu(3, 3);
-			ReadTalks(game);
+			game.ReadTalks();
 			for (int loan = 0; loan < 2; loan++) {
 				game.Key(Canvas.KEY_ENTER, 10);				// 借りる
 				game.Key(Canvas.KEY_ENTER, 10);
-				ReadTalks(game);
+				game.ReadTalks();
 				game.Key(Canvas.KEY_ENTER, 10);				// 返す
 				game.Key(Canvas.KEY_ENTER, 10);
-				ReadTalks(game);
+				game.ReadTalks();
 			}
-			Assert.True(game.Strings.Contains("7%"), Screen(game));
-			long money = Money(game);
+			Assert.True(game.Strings.Contains("7%"), game.Screen);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.Key(Canvas.KEY_ENTER, 10);
-			ReadTalks(game);
+			game.ReadTalks();
 			Assert.Equal(3, bank.debtCount_);
 			Assert.Equal(535, bank.repay_);
 			Assert.Contains("535万円", game.Strings);
-			Assert.Equal(money + 500, Money(game));
+			Assert.Equal(money + 500, game.Money);
 			Assert.Equal(1 * 100 + 3, bank.repayDate_);		// ２年目の４月（年は 0 から）
 		}
 
@@ -366,16 +328,16 @@ namespace Tests
 			SpotData shop = game.Apdat.spotData_[1];
 			Assert.Equal(0, shop.state_);
 			game.Apdat.ExecEvent(AppData.EVENT_COMMITTEE_REQUEST);
-			Assert.Contains("お店の紹介をお願い", ReadTalks(game));
+			Assert.Contains("お店の紹介をお願い", game.ReadTalks());
 			Assert.Equal(form.SubForm.TYPE_COMMITTEE_DIALOG, game.TopType);
 			game.Key(Canvas.KEY_RIGHT, 3);
 			game.Key(Canvas.KEY_ENTER, 10);					// いいえ
-			Assert.Contains("また考えておいてください", ReadTalks(game));
+			Assert.Contains("また考えておいてください", game.ReadTalks());
 			Assert.Equal(form.SubForm.TYPE_COMMITTEE_DIALOG, game.TopType);
 			Assert.Equal(0, shop.state_);
 			game.Key(Canvas.KEY_LEFT, 3);
 			game.Key(Canvas.KEY_ENTER, 10);					// はい
-			ReadTalks(game);
+			game.ReadTalks();
 			Assert.Equal(form.SubForm.TYPE_NEW_SPOT, game.TopType);
 			Assert.Equal(1, shop.state_);
 		}

@@ -13,21 +13,7 @@ namespace Tests
 	{
 		const int YAMADA = 4;				// characters.txt：記者
 
-		static GameDriver Start()
-		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "ひかり通信");
-			game.CloseTalks();
-			return game;
-		}
-
-		// 雇ったことにする（雇用の手順は ReporterTests が通す）。席に着くまで進める
-		static void Employ(GameDriver game, int id)
-		{
-			game.Apdat.characters_[id].ChangeState(2);
-			game.Frames(200);
-			game.CloseTalks();
-		}
+		static GameDriver Start() => GameDriver.Start("ひかり通信");
 
 		// メニュー -> 雑誌 -> 先頭の行（雑誌を作る／制作状況）
 		static void MagazineMenu(GameDriver game)
@@ -37,35 +23,13 @@ namespace Tests
 			game.Key(Canvas.KEY_ENTER, 10);
 		}
 
-		static string Screen(GameDriver game)
-		{
-			return string.Join("|", game.Strings);
-		}
-
-		// 会話とメッセージの窓を読みながら閉じる（全部の頁の文字）
-		static string ReadTalks(GameDriver game)
-		{
-			string text = "";
-			for (int i = 0; i < 20 && (game.TopType == 0 || game.TopType == 1); i++) {
-				game.Frames(60);
-				text += string.Join("", game.Strings) + "|";		// 折り返した行はつなげて読む
-				game.Key(Canvas.KEY_ENTER);
-			}
-			return text;
-		}
-
-		static long Money(GameDriver game)
-		{
-			return game.Apdat.save_.lngs[AppData.SAVEL_MONEY];
-		}
-
 		[Fact]
 		public void IssueFromPlanningToSales()
 		{
 			GameDriver game = Start();
-			Employ(game, YAMADA);
+			game.Employ(YAMADA);
 			MagazineMenu(game);
-			ReadTalks(game);									// 初めての雑誌づくりの話
+			game.ReadTalks();									// 初めての雑誌づくりの話
 			Assert.Equal(form.SubForm.TYPE_MAKE_MAGAZINE, game.TopType);
 
 			// 取材先・テーマ・切り口をそれぞれ２番目に替える
@@ -75,7 +39,7 @@ namespace Tests
 				game.Key(Canvas.KEY_ENTER, 10);
 				game.Key(Canvas.KEY_DOWN, 2);
 			}
-			string plan = Screen(game);
+			string plan = game.Screen;
 			Assert.Contains("川沿いの住宅街", plan);
 			Assert.Contains("ファッション", plan);
 			Assert.Contains("話題の新店", plan);
@@ -83,9 +47,9 @@ namespace Tests
 			game.Key(Canvas.KEY_DOWN, 2);						// 制作開始
 			game.Key(Canvas.KEY_ENTER, 10);
 			Assert.Contains("この内容で作成します", game.Strings);
-			long money = Money(game);
+			long money = game.Money;
 			game.Key(Canvas.KEY_ENTER, 10);					// はい
-			Assert.Equal(money - 75, Money(game));
+			Assert.Equal(money - 75, game.Money);
 			global::game.Magazine mag = game.Apdat.magazine_;
 			Assert.Equal(new[] { 1, 1, 1 }, new[] { mag.area_, mag.theme_, mag.keyword_ });
 
@@ -105,7 +69,7 @@ namespace Tests
 			Assert.True(mag.params_[0] + mag.params_[1] + mag.params_[2] > 0);
 
 			// 発売、売上チャートの８期間、バックナンバー
-			money = Money(game);
+			money = game.Money;
 			int carry = game.Apdat.save_.ints[AppData.SAVEI_MAGAZINE_POFIT_DECIMAL];
 			long[] report = game.Apdat.recordReports_[AppData.REPORTTERM_YEAR][AppData.REPORTTYPE_IN];
 			long income = report[AppData.REPORT_MAGAZINE];
@@ -128,7 +92,7 @@ namespace Tests
 			long gained = game.Apdat.recordReports_[AppData.REPORTTERM_YEAR][AppData.REPORTTYPE_IN][AppData.REPORT_MAGAZINE] - income;
 			Assert.True(gained > 0);
 			Assert.Equal((carry + mag.profit_) / 10000, gained);
-			Assert.Equal(money + gained, Money(game));
+			Assert.Equal(money + gained, game.Money);
 			Assert.Equal(mag.sales_, game.Apdat.save_.ints[AppData.INTS_TOPSALES]);
 			Assert.Equal(mag.bestChartRanking_, game.Apdat.save_.ints[AppData.INTS_POPULAR]);
 		}
@@ -139,7 +103,7 @@ namespace Tests
 			GameDriver game = Start();
 			MagazineMenu(game);
 			Assert.Equal(0, game.TopType);						// EVENT_NGMAKE_EMPTY (241) のトーク
-			Assert.Contains("記者がいないと雑誌は作れません。", ReadTalks(game));
+			Assert.Contains("記者がいないと雑誌は作れません。", game.ReadTalks());
 			Assert.NotEqual(form.SubForm.TYPE_MAKE_MAGAZINE, game.TopType);
 			Assert.Null(game.Apdat.magazine_);
 		}
@@ -148,17 +112,17 @@ namespace Tests
 		public void PlanningBeyondTheMoneyRunsIntoDeficit()
 		{
 			GameDriver game = Start();
-			Employ(game, YAMADA);
+			game.Employ(YAMADA);
 			game.Apdat.save_.lngs[AppData.SAVEL_MONEY] = 30;
 			MagazineMenu(game);
-			ReadTalks(game);
+			game.ReadTalks();
 			Assert.Contains("50万円", game.Strings);			// 駅前商店街 20 + グルメ 20 + 安くておいしい 10
 			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
 			game.Key(Canvas.KEY_ENTER, 10);
 			game.Key(Canvas.KEY_ENTER, 10);					// はい
-			Assert.Equal(-20, Money(game));
+			Assert.Equal(-20, game.Money);
 			// 払って赤字になった時のトーク（EVENT_DEFICIT_BUDGET 254）
-			Assert.Contains("20万円の赤字", ReadTalks(game));
+			Assert.Contains("20万円の赤字", game.ReadTalks());
 			Assert.NotNull(game.Apdat.magazine_);
 		}
 

@@ -15,13 +15,7 @@ namespace Tests
 		const int YAMADA = 4, SATO = 5, SUZUKI = 6, TAKAHASHI = 7, TANAKA = 10, ITO = 11;
 
 		// 新しいゲームを始めて、最初の会話を閉じる
-		static GameDriver Start()
-		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "みどり通信");
-			game.CloseTalks();
-			return game;
-		}
+		static GameDriver Start() => GameDriver.Start("みどり通信");
 
 		// 雇ったことにする（雇用の手順は HireFromRecruitment が通す）
 		static Character Employ(GameDriver game, int id)

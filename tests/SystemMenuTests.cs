@@ -20,13 +20,7 @@ namespace Tests
 			game.Key(Canvas.KEY_ENTER);
 		}
 
-		static GameDriver Start()
-		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "ひかり通信");
-			game.CloseTalks();
-			return game;
-		}
+		static GameDriver Start() => GameDriver.Start("ひかり通信");
 
 		[Fact]
 		public void SavedGameContinuesFromTitle()

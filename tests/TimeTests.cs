@@ -18,9 +18,7 @@ namespace Tests
 
 		static GameDriver StartGame()
 		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "みどり通信");
-			game.CloseTalks();
+			GameDriver game = GameDriver.Start("みどり通信");
 			Assert.IsType<form.GameForm>(game.Top);
 			return game;
 		}
@@ -42,11 +40,6 @@ namespace Tests
 			Assert.IsType<form.GameForm>(game.Top);
 		}
 
-		static long Money(GameDriver game)
-		{
-			return game.Apdat.save_.lngs[AppData.SAVEL_MONEY];
-		}
-
 		// reporters on the payroll (what hiring does to them); their yearly salaries
 		static int Employ(GameDriver game, params int[] charas)
 		{
@@ -65,20 +58,20 @@ namespace Tests
 			Assert.Contains("1年目 4月 1週", game.Strings);
 			game.Frames(WEEK_FRAMES);
 			Assert.Contains("1年目 4月 2週", game.Strings);
-			Assert.Equal(2000, Money(game));
+			Assert.Equal(2000, game.Money);
 
 			int upkeep = Employ(game, 4, 5);
 			Assert.True(upkeep > 0);
 			game.SetDate(1, 2, 3, 3);				// the last week of the fiscal year (March)
 			game.Frames(3);
-			Assert.Equal(2000 - upkeep, Money(game));
+			Assert.Equal(2000 - upkeep, game.Money);
 			Assert.Equal(0, game.TopType);
 			game.Frames(30);
 			Assert.Contains(game.Strings, s => s.Contains("人件費" + upkeep + "万円"));
 			game.CloseTalks();
 			game.Frames(1);
 			Assert.Contains("2年目 4月 1週", game.Strings);
-			Assert.Equal(2000 - upkeep, Money(game));
+			Assert.Equal(2000 - upkeep, game.Money);
 		}
 
 		[Fact]
@@ -101,14 +94,14 @@ namespace Tests
 			int upkeep = Employ(game, 4);
 			game.SetDate(1, 2, 3, 2);
 			game.Frames(2);
-			Assert.Equal(2000 - upkeep, Money(game));
+			Assert.Equal(2000 - upkeep, game.Money);
 			Assert.Equal(upkeep, game.Apdat.recordReports_[AppData.REPORTTERM_YEAR][AppData.REPORTTYPE_OUT][AppData.REPORT_STAFF]);
 			Settle(game);
 			// the same week end again in the same year: nothing more
 			game.SetDate(1, 2, 3, 2);
 			game.Frames(2);
 			Settle(game);
-			Assert.Equal(2000 - upkeep, Money(game));
+			Assert.Equal(2000 - upkeep, game.Money);
 		}
 
 		[Fact]
@@ -120,14 +113,14 @@ namespace Tests
 			bank.repayDate_ = bank.GetRepayDate();	// next April
 			long repay = bank.repay_;
 			Assert.True(repay > bank.debt_);
-			long before = Money(game);
+			long before = game.Money;
 			game.SetDate(1, 2, 3, 1);
 			game.Frames(1);
 			Settle(game);							// the yearly staff cost (none)
 			game.Frames(1);
 			Settle(game);							// and what the new month brings
 			game.Frames(10);
-			Assert.Equal(before - repay, Money(game));
+			Assert.Equal(before - repay, game.Money);
 			Assert.Equal(-1, bank.repayDate_);
 			string notice = bank.name_ + "に" + MyFormBaseYen(repay) + "を返済しました";
 			Assert.Equal(2, game.Strings.Count(s => s.Contains(notice)));		// popup and ticker

@@ -14,9 +14,7 @@ namespace Tests
 		// 新しいゲームを始め、区の窓が開く（最初の事業が現れて FLAG_CITY、区長の話）まで時間を進める
 		static GameDriver Start()
 		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "みどり通信");
-			game.CloseTalks();
+			GameDriver game = GameDriver.Start("みどり通信");
 			for (int i = 0; i < 50 && !game.Apdat.Check(AppData.FLAG_CITY); i++) {
 				game.Frames(20);
 			}
@@ -326,9 +324,7 @@ namespace Tests
 		[Fact]
 		public void OfficeMovesAfterResearch()
 		{
-			GameDriver game = new GameDriver();
-			game.NewGame("みどり町", "みどり通信");
-			game.CloseTalks();
+			GameDriver game = GameDriver.Start("みどり通信");
 			game.Key(Canvas.KEY_SOFT1, 10);
 			for (int i = 0; i < 3; i++) game.Key(Canvas.KEY_DOWN, 2);
 			game.Key(Canvas.KEY_ENTER, 10);				// 経営
