@@ -124,6 +124,29 @@ namespace Tests
 		}
 
 		[Fact]
+		public void FinishedIssueShowsAdvertAtCurrentQuality()
+		{
+			GameDriver game = Start();
+			game.Employ(YAMADA);
+			game.Apdat.magazineAdvertisements_[0] = BAKERY;
+			game.Menu(0, 0);
+			game.CloseTalks();
+			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
+			game.Key(Canvas.KEY_ENTER, 10);
+			game.Key(Canvas.KEY_ENTER, 10);						// はい
+			global::game.Magazine mag = game.Apdat.magazine_;
+			// 誤植なし（校正の ParamUp が走らない）で、執筆結果が品質を直接上げる
+			for (int i = 0; i < 400 && game.TopType != form.SubForm.TYPE_MAGAZINE_FINISH; i++) {
+				mag.params_[global::game.Magazine.PARAM_TYPO] = 0;
+				game.Frames(15);
+				if (game.TopType != -1 && game.TopType != form.SubForm.TYPE_MAGAZINE_FINISH) game.Key(Canvas.KEY_ENTER, 3);
+			}
+			Assert.Equal(form.SubForm.TYPE_MAGAZINE_FINISH, game.TopType);
+			Assert.True(mag.params_[0] > 0);
+			Assert.Equal(mag.params_[0], mag.advertiseArticle_[0][1]);
+		}
+
+		[Fact]
 		public void SerialContractedAndRuns()
 		{
 			GameDriver game = Start();

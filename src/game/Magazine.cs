@@ -215,6 +215,7 @@ namespace game
 		public void SetAdvertiseProcess(int process)
 		{
 			advertiseProcess_ = process;
+			SetAdvertiseQuality();			// 執筆結果やチャレンジは params_ を直接上げるので、工程が変わる時に合わせる
 		}
 
 		/// <summary>パラメータ param に value を足した時に 0..999 に収まる増減</summary>
