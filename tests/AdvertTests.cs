@@ -36,6 +36,15 @@ namespace Tests
 			Assert.IsType<form.GameForm>(game.Top);
 		}
 
+		// 雑誌を作る（種類 49）で「制作開始」→「はい」、作り始めた号
+		static global::game.Magazine StartIssue(GameDriver game)
+		{
+			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
+			game.Key(Canvas.KEY_ENTER, 10);
+			game.Key(Canvas.KEY_ENTER, 10);						// はい
+			return game.Apdat.magazine_;
+		}
+
 		[Fact]
 		public void AdvertContractedAndMagazineRenamed()
 		{
@@ -131,10 +140,7 @@ namespace Tests
 			game.Apdat.magazineAdvertisements_[0] = BAKERY;
 			game.Menu(0, 0);
 			game.CloseTalks();
-			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
-			game.Key(Canvas.KEY_ENTER, 10);
-			game.Key(Canvas.KEY_ENTER, 10);						// はい
-			global::game.Magazine mag = game.Apdat.magazine_;
+			global::game.Magazine mag = StartIssue(game);
 			// 誤植なし（校正の ParamUp が走らない）で、執筆結果が品質を直接上げる
 			for (int i = 0; i < 400 && game.TopType != form.SubForm.TYPE_MAGAZINE_FINISH; i++) {
 				mag.params_[global::game.Magazine.PARAM_TYPO] = 0;
@@ -172,10 +178,7 @@ namespace Tests
 			game.Menu(0, 0);
 			game.CloseTalks();								// 初めての雑誌づくりの話
 			Assert.Contains("60万円", game.Strings);			// 50 + 原稿料 10
-			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
-			game.Key(Canvas.KEY_ENTER, 10);
-			game.Key(Canvas.KEY_ENTER, 10);						// はい
-			global::game.Magazine mag = game.Apdat.magazine_;
+			global::game.Magazine mag = StartIssue(game);
 			Assert.Equal(GOURMET, mag.serials_[0]);
 			int quality = 0;
 			for (int i = 0; i < 300 && !(mag.serialWait_[0] == 0 && mag.CheckSerialParamEmpty()); i++) {
