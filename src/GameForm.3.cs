@@ -907,9 +907,9 @@ namespace form
 									{
 										segmentEnd++;
 									}
-									x = mapX + cell % TOWNLAND_XNUM * 22 - 1;
+									x = mapX + cell % TOWNLAND_XNUM * (townView ? 22 : TOWNLAND_XSTEP) - 1;
 									y = mapY + cell / TOWNLAND_XNUM * TOWNLAND_YSTEP - 1;
-									int width = (segmentEnd - cell - 1) * 22 + TOWNLAND_W + 2;
+									int width = (segmentEnd - cell - 1) * (townView ? 22 : TOWNLAND_XSTEP) + TOWNLAND_W + 2;
 									if (landParts[segmentEnd - 1] < selectedData.buildLand_ - 1)
 									{
 										width--;
@@ -935,7 +935,7 @@ namespace form
 							}
 							else
 							{
-								x = mapX + this.townLandCursor_[0] * 22 - 1;
+								x = mapX + this.townLandCursor_[0] * (townView ? 22 : TOWNLAND_XSTEP) - 1;
 								y = mapY + this.townLandCursor_[1] * TOWNLAND_YSTEP - 1;
 								this.apdat_.resSpot_.DrawSeb(g, (float)x, (float)y, 3, frame);
 								this.apdat_.resSpot_.DrawSeb(g, (float)(x + 4), (float)y, 3, frame + 1);
@@ -962,8 +962,8 @@ namespace form
 								for (int touchColumn = 0; touchColumn < TOWNLAND_XNUM; touchColumn++)
 								{
 									int touchY = mapY + touchRow % 4 * TOWNLAND_YSTEP;
-									int touchX = mapX + touchColumn % TOWNLAND_XNUM * 22;
-									surface.GameView.AddTouch(g, 28, touchX - 2, touchY + (int)touchOffset, 22, 33, 786432 | (touchColumn << 8 | touchRow));
+									int touchX = mapX + touchColumn % TOWNLAND_XNUM * (townView ? 22 : TOWNLAND_XSTEP);
+									surface.GameView.AddTouch(g, 28, touchX - 2, touchY + (int)touchOffset, (townView ? 22 : TOWNLAND_XSTEP), 33, 786432 | (touchColumn << 8 | touchRow));
 								}
 							}
 						}

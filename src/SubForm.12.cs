@@ -1799,7 +1799,7 @@ namespace form
                     select_ += 1;
                 }
                 
-                if (select_ < -1) {
+                if (select_ < 0) {
                     select_ = 5;
                 }
                 
@@ -1888,7 +1888,7 @@ namespace form
                     }
                 } else {
                     if (apdat_.IsPushSoftLabel (15)) {
-                        if (select_ != -1) {
+                        if (select_ != 5) {
                             int cx = list1_ [select_] / 100;
                             int cy = list1_ [select_] % 100;
                             int as_ = qlist1_ [cx] [cy];
@@ -2159,7 +2159,7 @@ namespace form
                                 apdat_.save_.ints [6] = bank.chara_;
                                 apdat_.ExecEvent (231);
                                 list1_ = Util.ArrayRemove (list1_, select_);
-                                select_ -= 1;
+                                select_ = AppData.ClampMin (select_ - 1, 0);
                             } else {
                                 bank.repayDate_ = -1;
                                 apdat_.save_.ints [6] = bank.chara_;
@@ -4209,7 +4209,7 @@ namespace form
                     }
                     
                     value1_ += 1;
-                    if (value1_ < 3) {
+                    if (value1_ < 3 && list1_.Length > 0) {
                         apdat_.ExecEvent (187);
                     } else {
                         apdat_.ExecEvent (185);

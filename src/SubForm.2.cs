@@ -293,13 +293,14 @@ namespace form {
 				else if (talkType_ == 4)
 					chrs = apdat_.GetChargers(1);
 				else if (talkType_ == 2) {
-					// Empty expedition slots are left as 0 in this array and are not skipped.
-					chrs = new int[apdat_.exploreMembers_.Length];
-					for (int i = 0; i < chrs.Length; i++) {
+					// Empty expedition slots (-1) are skipped.
+					Vector v = new Vector();
+					for (int i = 0; i < apdat_.exploreMembers_.Length; i++) {
 						if (apdat_.exploreMembers_[i][0] != -1) {
-							chrs[i] = apdat_.exploreMembers_[i][0];
+							v.AddElement(new JInteger(apdat_.exploreMembers_[i][0]));
 						}
 					}
+					chrs = main.Util.IntegerVectorToIntAry(v);
 				}
 				else if (talkType_ == 9) {
 					// Talk type 9 lists the expedition members flagged 1. If none are flagged, it

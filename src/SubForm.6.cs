@@ -817,10 +817,10 @@ namespace form {
                     g.SetColor(30, 30, 30);
                     g.DrawString(LT("立退き交渉中...<0>%", spot.time_ * 100 / spot.timeMax_), 120, y, 2);
                 } else if (info.Check(16)) {
+                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                     if (!apdat_.CheckTownMoney(cost) || apdat_.town_.GetWorkingSpot() >= apdat_.town_.GetWorkingMax()) {
                         g.SetColor(128, 128, 128);
                     }
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                     int[] p = DrawCommand(g, LT("立退き開始する"), 120, y, 2, true, 10, true);
                     GameView.AddTouch(g, 2, p[0], p[1], p[2], p[3]);
                 } else {

@@ -386,7 +386,7 @@ public partial class SubForm : MyFormBase {
 				apdat_.resGame_.DrawSeb(g, (0xf0 - w) / 2, y + (h - TYPE_MAGAZINE_FINISH) / 2, 12, 0);
 				g.ClearClip();
 				g.SetColor(217, 206, 190);
-				g.DrawLine(outer[WNDRET_BOX_LEFT] + 2, y + h, outer[WNDRET_BOX_WIDTH] - 3, y + h, 1);
+				g.DrawLine(outer[WNDRET_BOX_LEFT] + 2, y + h, outer[WNDRET_BOX_RIGHT] - 2, y + h, 1);
 				j = y + h + 7;
 				for(int i = 0; i < qlist1_.Length; i++) {
 					int bx = ia + TYPE_ADVERTISE_RESULT;
@@ -811,7 +811,7 @@ public partial class SubForm : MyFormBase {
 					// 選択中
 					if(select_ == i) {
 						int tx = outer_x;
-						if(serial_ != null) {
+						if(serial != null) {
 							tx += 20;
 						}
 						cursorX = outer_x;

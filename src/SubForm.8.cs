@@ -401,7 +401,7 @@ private void _draw6(Graphics g) {
             g.DrawString(area.GetExploreRatio(stage) + "%", mx, py, 2);
         }
         else {
-            apdat_.resCom_.DrawSebAnchor(g, mx, y - 2, TYPE_PRODUCE_AREA, 2);
+            apdat_.resCom_.DrawSebAnchor(g, mx, py - 2, TYPE_PRODUCE_AREA, 2);
         }
         py += iconSize;
         g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);

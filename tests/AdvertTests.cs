@@ -65,13 +65,15 @@ namespace Tests
 			Assert.Equal(36, game.TopType);
 			Assert.Contains("パン屋", game.Strings);
 
-			// 名前の行（一番下）で名前を変える
-			game.Key(Canvas.KEY_UP, 2);
+			// 名前の行（一番下）で名前を変える：上と決定を同じフレームで押す
+			game.Key(Canvas.KEY_UP, 0);
 			game.Key(Canvas.KEY_ENTER, 1);
 			game.Type("あおぞら通信");
 			game.Frames(5);
 			Assert.Equal("あおぞら通信", game.Apdat.save_.strs[0]);
 			Assert.Contains("あおぞら通信 紙面構成", game.Strings);
+			game.Key(Canvas.KEY_SOFT1, 5);						// 名前の行では「外す」は何もしない
+			Assert.Equal(36, game.TopType);
 
 			// 完了：広告が誌面に入り、読者層が広告主の傾向へ動く
 			game.Key(Canvas.KEY_SOFT2, 10);

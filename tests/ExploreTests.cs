@@ -80,6 +80,7 @@ namespace Tests
 				Assert.Contains("駅前通りの調査", game.Strings);
 				Assert.Equal(6, game.Apdat.SearchHuman(YAMADA).state_);		// 事務所を出ている
 				int before = Points(game);
+				int tries = game.Apdat.save_.ints[AppData.SAVEI_MYSTERY_TRY_COUNT];
 				for (int r = 0; r < 15; r++) game.Key(Canvas.KEY_RIGHT, 2);		// 知識ﾃﾞｰﾀを多めに使う
 				Assert.Contains("100%", game.Strings);
 				int spend = ev.value3_;
@@ -88,6 +89,7 @@ namespace Tests
 				game.Key(Canvas.KEY_ENTER, 200);		// 実行する
 				Assert.Contains("調査成功!!", game.Strings);
 				Assert.Equal(before - spend, Points(game));
+				Assert.Equal(tries + 1, game.Apdat.save_.ints[AppData.SAVEI_MYSTERY_TRY_COUNT]);	// 一度だけ調査した
 				game.Key(Canvas.KEY_ENTER, 10);
 			});
 			Assert.True(found);
