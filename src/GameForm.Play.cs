@@ -38,7 +38,7 @@ namespace form
 		private const int INFO_NEWS = 0;					// 日付とニュース
 		private const int INFO_MAGAZINE = 1;				// 制作中の雑誌
 		private const int INFO_SALES = 2;					// 販売中の雑誌
-		private const int INFO_EXPLORE = 3;				// 探検（GameForm.4.cs の FocusInfo(3)）
+		private const int INFO_EXPLORE = 3;				// 探検（GameForm.Explore.cs の FocusInfo(3)）
 		private const int INFO_RESEARCH = 4;				// 研究
 		private const int INFO_RECRUIT = 5;				// 求人
 
