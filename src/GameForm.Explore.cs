@@ -320,12 +320,12 @@ namespace form
 				int mpos = apdat_.explorePos_;
 				for (int o = 0; o < apdat_.exploreObjects_.Size(); o++)
 				{
-					int[] ooo = (int[])apdat_.exploreObjects_.ElementAt(o);
+					int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(o);
 					// The target is the first character object's x. With no character the target
 					// is the current position.
-					if (ooo[0] == 3)
+					if (charaObj[0] == 3)
 					{
-						mpos = ooo[2];
+						mpos = charaObj[2];
 						break;
 					}
 				}
@@ -341,25 +341,25 @@ namespace form
 					// まず各イベントを探す
 					for (int p = 0; p < apdat_.exploreObjects_.Size(); p++)
 					{
-						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(p);
+						int[] eventObj = (int[])apdat_.exploreObjects_.ElementAt(p);
 						// Only idle event objects with a nonzero stop position can halt the party.
 						// Events with state_ 2 are already done and are passed over.
-						if (obj2[6] != 0 || obj2[(int)ExploreObjectIndex.MOVING_X] == 0 || obj2[0] != (int)ExploreObject.EVENT)
+						if (eventObj[6] != 0 || eventObj[(int)ExploreObjectIndex.MOVING_X] == 0 || eventObj[0] != (int)ExploreObject.EVENT)
 						{
 							continue;
 						}
 						
-						data.ExploreEventData eved = (data.ExploreEventData)apdat_.exploreEventData_[obj2[1]];
+						data.ExploreEventData eved = (data.ExploreEventData)apdat_.exploreEventData_[eventObj[1]];
 						
 						if (eved.state_ == 2)
 						{
 							// 完了済みの採掘場だったら通らない
 							continue;
 						}
-						if (apdat_.explorePos_ < obj2[(int)ExploreObjectIndex.MOVING_X] && obj2[(int)ExploreObjectIndex.MOVING_X] <= npos)
+						if (apdat_.explorePos_ < eventObj[(int)ExploreObjectIndex.MOVING_X] && eventObj[(int)ExploreObjectIndex.MOVING_X] <= npos)
 						{
 							// 街以降で、移動開始座標より採掘場がホント少し手前に出てきてたら、制限をかける
-							if (movedObj == null || obj2[(int)ExploreObjectIndex.MOVING_X] < movedObj[(int)ExploreObjectIndex.MOVING_X])
+							if (movedObj == null || eventObj[(int)ExploreObjectIndex.MOVING_X] < movedObj[(int)ExploreObjectIndex.MOVING_X])
 							{
 								// When neither Check(4) nor the event's project condition holds,
 								// the party does not stop there and event 314 plays once.
@@ -374,7 +374,7 @@ namespace form
 								}
 								else
 								{
-									movedObj = obj2;
+									movedObj = eventObj;
 								}
 							}
 						}
@@ -390,17 +390,17 @@ namespace form
 
 					for (int q = 0; q < apdat_.exploreObjects_.Size(); q++)
 					{
-						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(q);
-						if (obj2[6] != 0 || obj2[(int)ExploreObjectIndex.MOVING_X] == 0)
+						int[] reachedObj = (int[])apdat_.exploreObjects_.ElementAt(q);
+						if (reachedObj[6] != 0 || reachedObj[(int)ExploreObjectIndex.MOVING_X] == 0)
 						{
 							continue;
 						}
 
-						if (apdat_.explorePos_ < obj2[(int)ExploreObjectIndex.MOVING_X] && obj2[(int)ExploreObjectIndex.MOVING_X] <= npos)
+						if (apdat_.explorePos_ < reachedObj[(int)ExploreObjectIndex.MOVING_X] && reachedObj[(int)ExploreObjectIndex.MOVING_X] <= npos)
 						{
-							if (obj2[0] == (int)ExploreObject.EVENT)
+							if (reachedObj[0] == (int)ExploreObject.EVENT)
 							{
-								data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[obj2[1]];
+								data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[reachedObj[1]];
 								if( evd.state_ == 2 ){
 									continue;
 								}
@@ -412,63 +412,63 @@ namespace form
 								apdat_.exploreEvent_ = evd;
 								apdat_.exploreEventResult_ = -1;
 								SetExploreCharaState(ExploreCharaState.EVENT_WAIT);
-								apdat_.exploreEventObject_ = obj2;
+								apdat_.exploreEventObject_ = reachedObj;
 								apdat_.exploreEventChara_ = null;
 								apdat_.PlaySe(24);
 							}
-							else if (obj2[0] == (int)ExploreObject.MONEY)
+							else if (reachedObj[0] == (int)ExploreObject.MONEY)
 							{
-								obj2[6] = (int)ExploreGiftBoxState.OPENING;
-								obj2[(int)ExploreObjectIndex.FRAME] = 0;
-								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(obj2));
+								reachedObj[6] = (int)ExploreGiftBoxState.OPENING;
+								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
+								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
 								apdat_.PlaySe(10);
 							}
-							else if (obj2[0] == (int)ExploreObject.POINT)
+							else if (reachedObj[0] == (int)ExploreObject.POINT)
 							{
 								// Point boxes are capped so save_.ints[COMMENT_LINE_HEIGHT] plus
 								// the gain stays within 999. A box with nothing left to give
 								// becomes a money box (type 5) with the area's gift money.
-								int px = AppData.ClampMax(obj2[9], 999 - apdat_.save_.ints[COMMENT_LINE_HEIGHT]);
+								int px = AppData.ClampMax(reachedObj[9], 999 - apdat_.save_.ints[COMMENT_LINE_HEIGHT]);
 								if (px <= 0)
 								{
-									int[] pdata = area.GetExploreGiftMoney(obj2[11]);
-									obj2[0] = 5;
-									obj2[9] = pdata[0];
+									int[] pdata = area.GetExploreGiftMoney(reachedObj[11]);
+									reachedObj[0] = 5;
+									reachedObj[9] = pdata[0];
 								}
 								else
 								{
-									obj2[9] = px;
+									reachedObj[9] = px;
 								}
 
-								obj2[6] = (int)ExploreGiftBoxState.OPENING;
-								obj2[(int)ExploreObjectIndex.FRAME] = 0;
-								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(obj2));
+								reachedObj[6] = (int)ExploreGiftBoxState.OPENING;
+								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
+								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
 								apdat_.PlaySe(10);
 							}
-							else if (obj2[0] == (int)ExploreObject.THEME)
+							else if (reachedObj[0] == (int)ExploreObject.THEME)
 							{
-								data.ThemeData td = apdat_.themeData_[obj2[1]];
+								data.ThemeData td = apdat_.themeData_[reachedObj[1]];
 								// A theme box whose theme is already at max level also turns into
 								// money.
 								if (td.CheckLevelMax())
 								{
-									int[] pdata = area.GetExploreGiftMoney(obj2[11]);
-									obj2[0] = 5;
-									obj2[9] = pdata[0];
+									int[] pdata = area.GetExploreGiftMoney(reachedObj[11]);
+									reachedObj[0] = 5;
+									reachedObj[9] = pdata[0];
 								}
 
-								obj2[6] = (int)ExploreGiftBoxState.OPENING;
-								obj2[(int)ExploreObjectIndex.FRAME] = 0;
-								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(obj2));
+								reachedObj[6] = (int)ExploreGiftBoxState.OPENING;
+								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
+								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
 								apdat_.PlaySe(10);
 							}
-							else if (obj2[0] == (int)ExploreObject.BANK)
+							else if (reachedObj[0] == (int)ExploreObject.BANK)
 							{
-								obj2[6] = 1;
-								obj2[5] = 0;
+								reachedObj[6] = 1;
+								reachedObj[5] = 0;
 								SetExploreMode(ExploreMode.BANK_BREAK);
 								SetExploreCharaState(ExploreCharaState.IDLE);
-								apdat_.exploreEventObject_ = obj2;
+								apdat_.exploreEventObject_ = reachedObj;
 								apdat_.exploreEventChara_ = null;
 								apdat_.PlaySe(10);
 								// A bank stops the party at its current position for this frame.
@@ -483,8 +483,8 @@ namespace form
 				int bikeCnt = 0;
 				for (int r = 0; r < apdat_.exploreObjects_.Size(); r++)
 				{
-					int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(r);
-					if (obj2[0] != (int)ExploreObject.CHARA)
+					int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(r);
+					if (charaObj[0] != (int)ExploreObject.CHARA)
 					{
 						continue;
 					}
@@ -492,21 +492,21 @@ namespace form
 					// Each following character trails TOWNLAND_W further behind and moves at most
 					// 8 per frame, never overshooting its slot.
 					mpos = apdat_.explorePos_ - bikeCnt * TOWNLAND_W;
-					int prevx = obj2[2];
-					if (obj2[2] < mpos)
+					int prevx = charaObj[2];
+					if (charaObj[2] < mpos)
 					{
-						obj2[2] = main.AppData.ClampMax(obj2[2] + 8, mpos);
+						charaObj[2] = main.AppData.ClampMax(charaObj[2] + 8, mpos);
 					}
-					if (prevx != obj2[2] && obj2[6] == 0)
+					if (prevx != charaObj[2] && charaObj[6] == 0)
 					{
-						obj2[6] = (int)ExploreCharaState.MOVE;
-						obj2[(int)ExploreObjectIndex.FRAME] = main.AppData.BODY_PARAMS[7][1] * 1;
+						charaObj[6] = (int)ExploreCharaState.MOVE;
+						charaObj[(int)ExploreObjectIndex.FRAME] = main.AppData.BODY_PARAMS[7][1] * 1;
 					}
 
-					if (prevx == obj2[2] && obj2[6] == 1)
+					if (prevx == charaObj[2] && charaObj[6] == 1)
 					{
-						obj2[6] = 0;
-						obj2[5] = 0;
+						charaObj[6] = 0;
+						charaObj[5] = 0;
 					}
 
 					bikeCnt++;
@@ -521,11 +521,11 @@ namespace form
 					SetExploreCharaState(ExploreCharaState.WIN);
 					for (int s = 0; s < apdat_.exploreObjects_.Size(); s++)
 					{
-						int[] sooo = (int[])apdat_.exploreObjects_.ElementAt(s);
-						if (sooo[0] == 3)
+						int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(s);
+						if (charaObj[0] == 3)
 						{
-							sooo[(int)ExploreObjectIndex.EMOTION_X] = 27;
-							sooo[(int)ExploreObjectIndex.EMOTION_Y] = 20;
+							charaObj[(int)ExploreObjectIndex.EMOTION_X] = 27;
+							charaObj[(int)ExploreObjectIndex.EMOTION_Y] = 20;
 							break;
 						}
 					}
@@ -679,8 +679,8 @@ namespace form
 					int charaNum = 0;
 					for (int t = 0; t < apdat_.exploreObjects_.Size(); t++)
 					{
-						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(t);
-						if (obj2[0] == 3)
+						int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(t);
+						if (charaObj[0] == 3)
 						{
 							charaNum++;
 						}
@@ -688,12 +688,12 @@ namespace form
 			
 					for (int v = 0; v < apdat_.exploreObjects_.Size(); v++)
 					{
-						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(v);
-						if (obj2[0] == 3)
+						int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(v);
+						if (charaObj[0] == 3)
 						{
-							apdat_.exploreEventChara_ = obj2;
-							obj2[6] = 5;
-							obj2[5] = 0;
+							apdat_.exploreEventChara_ = charaObj;
+							charaObj[6] = 5;
+							charaObj[5] = 0;
 							Vector ibreakList = new Vector();
 							
 							const int BREAK_SUCCESS = 22;
@@ -755,20 +755,20 @@ namespace form
 							// Weighted pick: dice in [0,total) falls into the first entry whose
 							// running sum exceeds it.
 							int dice = main.Util.Random(total);
-							int total2 = 0;
+							int runningTotal = 0;
 							for (int w = 0; w < ibreakList.Size(); w++)
 							{
 								int[] breakData = (int[])ibreakList.ElementAt(w);
-								total2 += breakData[1];
-								if (dice < total2)
+								runningTotal += breakData[1];
+								if (dice < runningTotal)
 								{
-									obj2[12] = breakData[0];
+									charaObj[12] = breakData[0];
 									apdat_.save_.ints[79] = breakData[0];
 									break;
 								}
 							}
 
-						    obj2[13] = TOWNLAND_XNUM;
+						    charaObj[13] = TOWNLAND_XNUM;
 
 							apdat_.save_.ints[78]++;
 							// Only the first character attacks each round.
@@ -779,49 +779,49 @@ namespace form
 				
 				if (apdat_.exploreEventChara_ != null)
 				{
-					int[] toki = apdat_.exploreEventChara_;
-					if (toki[6] == 6)
+					int[] attacker = apdat_.exploreEventChara_;
+					if (attacker[6] == 6)
 					{
 						// ぼっこーん移動中
 						int add = 0;
-						if (toki[5] < 1)
+						if (attacker[5] < 1)
 						{
 							add = 8;
 						}
-						else if (toki[5] < 2)
+						else if (attacker[5] < 2)
 						{
 							add = 3;
 						}
 
-						toki[2] += add;
+						attacker[2] += add;
 					}
-					else if (toki[6] == 5)
+					else if (attacker[6] == 5)
 					{
 						// 準備中
 						int add = 0;
 						// Wind-up curve: back off for 7 frames, hold, then accelerate into the
 						// wall.
-						if (toki[5] < 7)
+						if (attacker[5] < 7)
 						{
 							add = -1;
 						}
-						else if (toki[5] < 15)
+						else if (attacker[5] < 15)
 						{
 							add = 0;
 						}
-						else if (toki[5] < 16)
+						else if (attacker[5] < 16)
 						{
 							add = 2;
 						}
-						else if (toki[5] < 17)
+						else if (attacker[5] < 17)
 						{
 							add = 3;
 						}
-						else if (toki[5] < 18)
+						else if (attacker[5] < 18)
 						{
 							add = 4;
 						}
-						else if (toki[5] < 19)
+						else if (attacker[5] < 19)
 						{
 							add = 8;
 						}
@@ -830,13 +830,13 @@ namespace form
 							add = 15;
 						}
 
-						toki[2] += add;
-						if (toki[2] >= apdat_.exploreEventObject_[2])
+						attacker[2] += add;
+						if (attacker[2] >= apdat_.exploreEventObject_[2])
 						{
 							// Damage is capped at the wall's remaining durability, so it never
 							// goes below 0. The character's power in slot 7 drops by the damage
 							// dealt.
-							int dmg = AppData.ClampMax(toki[7], apdat_.exploreEventObject_[7]);
+							int dmg = AppData.ClampMax(attacker[7], apdat_.exploreEventObject_[7]);
 							exploreWallDamage_ = new int[] { dmg, 0 };
 							apdat_.exploreEventObject_[7] -= dmg;
 							if (apdat_.exploreEventObject_[7] <= 0)
@@ -846,8 +846,8 @@ namespace form
 								apdat_.exploreEventObject_[9] = dmg;
 								apdat_.PlaySe(14);
 								apdat_.exploreEvent_.ChangeState(2);
-								toki[6] = 6;
-								toki[5] = 0;
+								attacker[6] = 6;
+								attacker[5] = 0;
 								// 爆発エフェクト
 								int[] effectObj = new int[14];
 								effectObj[0] = 4;
@@ -863,16 +863,16 @@ namespace form
 								apdat_.exploreEventObject_[5] = 0;
 								apdat_.exploreEventObject_[9] = dmg;
 								apdat_.PlaySe(23);
-								toki[7] -= dmg;
-								toki[6] = 7;
-								toki[5] = 0;
-								toki[2] = apdat_.exploreEventObject_[2];
+								attacker[7] -= dmg;
+								attacker[6] = 7;
+								attacker[5] = 0;
+								attacker[2] = apdat_.exploreEventObject_[2];
 								// ボロボロエフェクト
 								int[] effectObj = new int[14];
 								effectObj[0] = 4;
 								effectObj[1] = 13;
-								effectObj[(int)ExploreObjectIndex.EVENT_X] = toki[2];
-								effectObj[(int)ExploreObjectIndex.EVENT_Y] = toki[3];
+								effectObj[(int)ExploreObjectIndex.EVENT_X] = attacker[2];
+								effectObj[(int)ExploreObjectIndex.EVENT_Y] = attacker[3];
 								effectObj[4] = TOWNLAND_XNUM;
 								apdat_.exploreObjects_.AddElement(effectObj);
 							}
