@@ -40,32 +40,32 @@ namespace form
 			{
 				int[] obj = (int[])apdat_.exploreObjects_.ElementAt(i);
 				// オブジェクトの蓄積時間をカウント
-				if (obj[0] != (int)ExploreObject.WALL)
+				if (obj[AppData.EOBJP_TYPE] != (int)ExploreObject.WALL)
 				{
 					// Walls never accumulate time, so their slot 5 stays put unless it is set
 					// below.
-					obj[5]++;
+					obj[AppData.EOBJP_FRAME]++;
 				}
 
-				if (obj[0] == (int)ExploreObject.EVENT)
+				if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.EVENT)
 				{
-					data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[obj[1]];
+					data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[obj[AppData.EOBJP_ID]];
 					if (evd.type_ == (int)ExploreEventType.WALL)
 					{
 						// In state 1 the wall shows a hit, and it returns to state 0 after
 						// TOWNLAND_XNUM frames. In state 2 it is broken and is removed once
 						// PINCH_SACLE_PADDING frames have passed.
-						if (obj[6] == 1)
+						if (obj[AppData.EOBJP_STATE] == AppData.EWALLSTATE_DAMAGE)
 						{
-							if (obj[5] >= TOWNLAND_XNUM)
+							if (obj[AppData.EOBJP_FRAME] >= TOWNLAND_XNUM)
 							{
-								obj[6] = 0;
-								obj[5] = 0;
+								obj[AppData.EOBJP_STATE] = 0;
+								obj[AppData.EOBJP_FRAME] = 0;
 							}
 						}
-						else if (obj[6] == 2)
+						else if (obj[AppData.EOBJP_STATE] == AppData.EWALLSTATE_DESTROY)
 						{
-							if (obj[5] >= PINCH_SACLE_PADDING)
+							if (obj[AppData.EOBJP_FRAME] >= PINCH_SACLE_PADDING)
 							{
 								apdat_.exploreObjects_.RemoveElementAt(i);
 							}
@@ -74,31 +74,31 @@ namespace form
 
 					if (evd.chara_ != -1)
 					{
-						if (obj[6] == 1)
+						if (obj[AppData.EOBJP_STATE] == 1)
 						{
 							// Slot 3 is decremented before the comparison, so the object rises one
 							// unit per frame until it reaches -15, then goes back to state 0.
-							if ((obj[3] -= 1) <= -15)
+							if ((obj[AppData.EOBJP_Y] -= 1) <= -15)
 							{
-								obj[6] = 0;
-								obj[5] = 0;
+								obj[AppData.EOBJP_STATE] = 0;
+								obj[AppData.EOBJP_FRAME] = 0;
 							}
 						}
 					}
 				}
-				else if (obj[0] == (int)ExploreObject.CHARA)
+				else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 				{
-					if (obj[13] > 0)
+					if (obj[AppData.EOBJP_FUKI_TIME] > 0)
 					{
-						obj[13]--;
+						obj[AppData.EOBJP_FUKI_TIME]--;
 					}
 
-					if (obj[6] == (int)ExploreCharaState.EVENT_START)
+					if (obj[AppData.EOBJP_STATE] == (int)ExploreCharaState.EVENT_START)
 					{
 						// The equality fires exactly once, on the frame the counter reaches
 						// TOWNLAND_XNUM. Example: difficulty 10 and difficultyRatio_ 150 give ap =
 						// 1200, diffiz = 200, and 1200*200/100/100 = 24 points.
-						if (obj[5] == TOWNLAND_XNUM)
+						if (obj[AppData.EOBJP_FRAME] == TOWNLAND_XNUM)
 						{
 							data.AreaData area = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
 							int diffi = area.GetDifficulty(apdat_.exploreStage_);
@@ -109,29 +109,29 @@ namespace form
 							StartPointEffect();
 						}
 
-						if (obj[5] == TOWNLAND_XNUM)
+						if (obj[AppData.EOBJP_FRAME] == TOWNLAND_XNUM)
 						{
-							obj[12] = 0;
-							obj[13] = TOWNLAND_H;
+							obj[AppData.EOBJP_FUKI_ID] = 0;
+							obj[AppData.EOBJP_FUKI_TIME] = TOWNLAND_H;
 						}
 
 						// Movement resumes only after frame 46, and that is the sole exit from
 						// EVENT_START for a character.
-						if (obj[5] >= 46)
+						if (obj[AppData.EOBJP_FRAME] >= 46)
 						{
 							SetExploreCharaState(ExploreCharaState.IDLE);
 							SetExploreMode(ExploreMode.MOVE);
 						}
 					}
-					else if (obj[6] == (int)ExploreCharaState.EVENT_END)
+					else if (obj[AppData.EOBJP_STATE] == (int)ExploreCharaState.EVENT_END)
 					{
-						if (obj[5] >= TOWNLAND_H)
+						if (obj[AppData.EOBJP_FRAME] >= TOWNLAND_H)
 						{
 							// Clearing slot 1 of the matching member marks that party member as
 							// gone, before its object is removed.
 							for (int m = 0; m < apdat_.exploreMembers_.Length; m++)
 							{
-								if (apdat_.exploreMembers_[m][0] == obj[1])
+								if (apdat_.exploreMembers_[m][0] == obj[AppData.EOBJP_ID])
 								{
 									apdat_.exploreMembers_[m][1] = 0;
 								}
@@ -146,7 +146,7 @@ namespace form
 							for (int ac = 0; ac < apdat_.exploreObjects_.Size(); ac++)
 							{
 								int[] objs = (int[])apdat_.exploreObjects_.ElementAt(ac);
-								if (objs[0] == (int)ExploreObject.CHARA)
+								if (objs[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 								{
 									restCharaNum++;
 								}
@@ -163,35 +163,35 @@ namespace form
 						}
 					}
 				}
-				else if (obj[0] == (int)ExploreObject.EFFECT)
+				else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.EFFECT)
 				{
-					if (obj[5] >= apdat_.resExplore_.seb[obj[1]].GetMaxFrame())
+					if (obj[AppData.EOBJP_FRAME] >= apdat_.resExplore_.seb[obj[AppData.EOBJP_ID]].GetMaxFrame())
 					{
 						apdat_.exploreObjects_.RemoveElementAt(i);
 					}
 				}
-				else if (obj[0] == (int)ExploreObject.MONEY
-					|| obj[0] == (int)ExploreObject.POINT
-					|| obj[0] == (int)ExploreObject.THEME)
+				else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.MONEY
+					|| obj[AppData.EOBJP_TYPE] == (int)ExploreObject.POINT
+					|| obj[AppData.EOBJP_TYPE] == (int)ExploreObject.THEME)
 				{
-					if (obj[6] == (int)ExploreGiftBoxState.OPENING)
+					if (obj[AppData.EOBJP_STATE] == (int)ExploreGiftBoxState.OPENING)
 					{
 						// The reward is granted only on frame 5 of the opening animation. OPENING
 						// resets the frame to 0, so each box pays out exactly once.
-						if (obj[5] == 5)
+						if (obj[AppData.EOBJP_FRAME] == 5)
 						{
-							if (obj[0] == (int)ExploreObject.MONEY)
+							if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.MONEY)
 							{
-								apdat_.AddMoney(obj[9], 2);
+								apdat_.AddMoney(obj[AppData.EOBJP_VALUE], 2);
 							}
-							else if (obj[0] == (int)ExploreObject.POINT)
+							else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.POINT)
 							{
-								apdat_.AddPoint(obj[9]);
+								apdat_.AddPoint(obj[AppData.EOBJP_VALUE]);
 								StartPointEffect(10);
 							}
-							else if (obj[0] == (int)ExploreObject.THEME)
+							else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.THEME)
 							{
-								data.ThemeData td = apdat_.themeData_[obj[1]];
+								data.ThemeData td = apdat_.themeData_[obj[AppData.EOBJP_ID]];
 								int nextExp = td.GetNextExp();
 								if (nextExp != -1)
 								{
@@ -199,7 +199,7 @@ namespace form
 									// box raises the theme by at most one level. Example: exp 80,
 									// next 100, box 50 gives 20 and a level-up. A nextExp of -1
 									// means no further level, and nothing is added.
-									int up = AppData.ClampMax(obj[9], nextExp - td.exp_);
+									int up = AppData.ClampMax(obj[AppData.EOBJP_VALUE], nextExp - td.exp_);
 									if (up > 0)
 									{
 										td.exp_ += up;
@@ -217,13 +217,13 @@ namespace form
 						}
 					}
 				}
-				else if (obj[0] == (int)ExploreObject.BANK)
+				else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.BANK)
 				{
-					if (obj[6] == 1)
+					if (obj[AppData.EOBJP_STATE] == 1)
 					{
 						// The bank event is chosen on frame TOWNLAND_H. Event 328 runs when the
 						// last bank entry has debt, otherwise 329.
-						if (obj[5] == TOWNLAND_H)
+						if (obj[AppData.EOBJP_FRAME] == TOWNLAND_H)
 						{
 							data.BankData bd = (data.BankData)apdat_.bankData_[apdat_.bankData_.Length - 1];
 							if (bd.CheckDebt())
@@ -236,7 +236,7 @@ namespace form
 							}
 						}
 
-						if (obj[5] == PINCH_SACLE_PADDING)
+						if (obj[AppData.EOBJP_FRAME] == PINCH_SACLE_PADDING)
 						{
 							SetExploreCharaState(ExploreCharaState.IDLE);
 							SetExploreMode(ExploreMode.MOVE);
@@ -323,9 +323,9 @@ namespace form
 					int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(o);
 					// The target is the first character object's x. With no character the target
 					// is the current position.
-					if (charaObj[0] == 3)
+					if (charaObj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 					{
-						mpos = charaObj[2];
+						mpos = charaObj[AppData.EOBJP_X];
 						break;
 					}
 				}
@@ -344,12 +344,12 @@ namespace form
 						int[] eventObj = (int[])apdat_.exploreObjects_.ElementAt(p);
 						// Only idle event objects with a nonzero stop position can halt the party.
 						// Events with state_ 2 are already done and are passed over.
-						if (eventObj[6] != 0 || eventObj[(int)ExploreObjectIndex.MOVING_X] == 0 || eventObj[0] != (int)ExploreObject.EVENT)
+						if (eventObj[AppData.EOBJP_STATE] != 0 || eventObj[(int)ExploreObjectIndex.MOVING_X] == 0 || eventObj[AppData.EOBJP_TYPE] != (int)ExploreObject.EVENT)
 						{
 							continue;
 						}
 						
-						data.ExploreEventData eved = (data.ExploreEventData)apdat_.exploreEventData_[eventObj[1]];
+						data.ExploreEventData eved = (data.ExploreEventData)apdat_.exploreEventData_[eventObj[AppData.EOBJP_ID]];
 						
 						if (eved.state_ == 2)
 						{
@@ -391,16 +391,16 @@ namespace form
 					for (int q = 0; q < apdat_.exploreObjects_.Size(); q++)
 					{
 						int[] reachedObj = (int[])apdat_.exploreObjects_.ElementAt(q);
-						if (reachedObj[6] != 0 || reachedObj[(int)ExploreObjectIndex.MOVING_X] == 0)
+						if (reachedObj[AppData.EOBJP_STATE] != 0 || reachedObj[(int)ExploreObjectIndex.MOVING_X] == 0)
 						{
 							continue;
 						}
 
 						if (apdat_.explorePos_ < reachedObj[(int)ExploreObjectIndex.MOVING_X] && reachedObj[(int)ExploreObjectIndex.MOVING_X] <= npos)
 						{
-							if (reachedObj[0] == (int)ExploreObject.EVENT)
+							if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.EVENT)
 							{
-								data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[reachedObj[1]];
+								data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[reachedObj[AppData.EOBJP_ID]];
 								if( evd.state_ == 2 ){
 									continue;
 								}
@@ -416,56 +416,56 @@ namespace form
 								apdat_.exploreEventChara_ = null;
 								apdat_.PlaySe(24);
 							}
-							else if (reachedObj[0] == (int)ExploreObject.MONEY)
+							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.MONEY)
 							{
-								reachedObj[6] = (int)ExploreGiftBoxState.OPENING;
+								reachedObj[AppData.EOBJP_STATE] = (int)ExploreGiftBoxState.OPENING;
 								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
 								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
 								apdat_.PlaySe(10);
 							}
-							else if (reachedObj[0] == (int)ExploreObject.POINT)
+							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.POINT)
 							{
 								// Point boxes are capped so save_.ints[COMMENT_LINE_HEIGHT] plus
 								// the gain stays within 999. A box with nothing left to give
 								// becomes a money box (type 5) with the area's gift money.
-								int px = AppData.ClampMax(reachedObj[9], 999 - apdat_.save_.ints[COMMENT_LINE_HEIGHT]);
+								int px = AppData.ClampMax(reachedObj[AppData.EOBJP_VALUE], 999 - apdat_.save_.ints[COMMENT_LINE_HEIGHT]);
 								if (px <= 0)
 								{
-									int[] pdata = area.GetExploreGiftMoney(reachedObj[11]);
-									reachedObj[0] = 5;
-									reachedObj[9] = pdata[0];
+									int[] pdata = area.GetExploreGiftMoney(reachedObj[AppData.EOBJP_RANK]);
+									reachedObj[AppData.EOBJP_TYPE] = (int)ExploreObject.MONEY;
+									reachedObj[AppData.EOBJP_VALUE] = pdata[0];
 								}
 								else
 								{
-									reachedObj[9] = px;
+									reachedObj[AppData.EOBJP_VALUE] = px;
 								}
 
-								reachedObj[6] = (int)ExploreGiftBoxState.OPENING;
+								reachedObj[AppData.EOBJP_STATE] = (int)ExploreGiftBoxState.OPENING;
 								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
 								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
 								apdat_.PlaySe(10);
 							}
-							else if (reachedObj[0] == (int)ExploreObject.THEME)
+							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.THEME)
 							{
-								data.ThemeData td = apdat_.themeData_[reachedObj[1]];
+								data.ThemeData td = apdat_.themeData_[reachedObj[AppData.EOBJP_ID]];
 								// A theme box whose theme is already at max level also turns into
 								// money.
 								if (td.CheckLevelMax())
 								{
-									int[] pdata = area.GetExploreGiftMoney(reachedObj[11]);
-									reachedObj[0] = 5;
-									reachedObj[9] = pdata[0];
+									int[] pdata = area.GetExploreGiftMoney(reachedObj[AppData.EOBJP_RANK]);
+									reachedObj[AppData.EOBJP_TYPE] = (int)ExploreObject.MONEY;
+									reachedObj[AppData.EOBJP_VALUE] = pdata[0];
 								}
 
-								reachedObj[6] = (int)ExploreGiftBoxState.OPENING;
+								reachedObj[AppData.EOBJP_STATE] = (int)ExploreGiftBoxState.OPENING;
 								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
 								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
 								apdat_.PlaySe(10);
 							}
-							else if (reachedObj[0] == (int)ExploreObject.BANK)
+							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.BANK)
 							{
-								reachedObj[6] = 1;
-								reachedObj[5] = 0;
+								reachedObj[AppData.EOBJP_STATE] = 1;
+								reachedObj[AppData.EOBJP_FRAME] = 0;
 								SetExploreMode(ExploreMode.BANK_BREAK);
 								SetExploreCharaState(ExploreCharaState.IDLE);
 								apdat_.exploreEventObject_ = reachedObj;
@@ -484,7 +484,7 @@ namespace form
 				for (int r = 0; r < apdat_.exploreObjects_.Size(); r++)
 				{
 					int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(r);
-					if (charaObj[0] != (int)ExploreObject.CHARA)
+					if (charaObj[AppData.EOBJP_TYPE] != (int)ExploreObject.CHARA)
 					{
 						continue;
 					}
@@ -492,21 +492,21 @@ namespace form
 					// Each following character trails TOWNLAND_W further behind and moves at most
 					// 8 per frame, never overshooting its slot.
 					mpos = apdat_.explorePos_ - bikeCnt * TOWNLAND_W;
-					int prevx = charaObj[2];
-					if (charaObj[2] < mpos)
+					int prevx = charaObj[AppData.EOBJP_X];
+					if (charaObj[AppData.EOBJP_X] < mpos)
 					{
-						charaObj[2] = main.AppData.ClampMax(charaObj[2] + 8, mpos);
+						charaObj[AppData.EOBJP_X] = main.AppData.ClampMax(charaObj[AppData.EOBJP_X] + 8, mpos);
 					}
-					if (prevx != charaObj[2] && charaObj[6] == 0)
+					if (prevx != charaObj[AppData.EOBJP_X] && charaObj[AppData.EOBJP_STATE] == (int)ExploreCharaState.IDLE)
 					{
-						charaObj[6] = (int)ExploreCharaState.MOVE;
+						charaObj[AppData.EOBJP_STATE] = (int)ExploreCharaState.MOVE;
 						charaObj[(int)ExploreObjectIndex.FRAME] = main.AppData.BODY_PARAMS[7][1] * 1;
 					}
 
-					if (prevx == charaObj[2] && charaObj[6] == 1)
+					if (prevx == charaObj[AppData.EOBJP_X] && charaObj[AppData.EOBJP_STATE] == (int)ExploreCharaState.MOVE)
 					{
-						charaObj[6] = 0;
-						charaObj[5] = 0;
+						charaObj[AppData.EOBJP_STATE] = (int)ExploreCharaState.IDLE;
+						charaObj[AppData.EOBJP_FRAME] = 0;
 					}
 
 					bikeCnt++;
@@ -522,7 +522,7 @@ namespace form
 					for (int s = 0; s < apdat_.exploreObjects_.Size(); s++)
 					{
 						int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(s);
-						if (charaObj[0] == 3)
+						if (charaObj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 						{
 							charaObj[(int)ExploreObjectIndex.EMOTION_X] = 27;
 							charaObj[(int)ExploreObjectIndex.EMOTION_Y] = 20;
@@ -625,15 +625,15 @@ namespace form
 							for (int u = 0; u < apdat_.exploreObjects_.Size(); u++)
 							{
 								int[] fobj = (int[])apdat_.exploreObjects_.ElementAt(u);
-								if (fobj[0] == (int)ExploreObject.BANK)
+								if (fobj[AppData.EOBJP_TYPE] == (int)ExploreObject.BANK)
 								{
 									// When the bank path is taken, every bank object is turned
 									// into a money box placed 16 units before it.
 									int[] pdata = ad.GetExploreGiftMoney(1);
-									fobj[0] = 5;
-									fobj[9] = pdata[0];
-									fobj[11] = pdata[1];
-									fobj[10] = fobj[2] - 16;
+									fobj[AppData.EOBJP_TYPE] = (int)ExploreObject.MONEY;
+									fobj[AppData.EOBJP_VALUE] = pdata[0];
+									fobj[AppData.EOBJP_RANK] = pdata[1];
+									fobj[(int)ExploreObjectIndex.MOVING_X] = fobj[AppData.EOBJP_X] - 16;
 								}
 							}
 						}
@@ -644,8 +644,8 @@ namespace form
 						if (apdat_.exploreEventResult_ == 1)
 						{
 							int[] evob = apdat_.exploreEventObject_;
-							evob[6] = 1;
-							evob[5] = 0;
+							evob[AppData.EOBJP_STATE] = 1;
+							evob[AppData.EOBJP_FRAME] = 0;
 							apdat_.save_.ints[6] = eved.chara_;
 							apdat_.ExecuteScript(eved.execsScript_, true, apdat_.characters_[eved.chara_].name_, null, 0);
 						}
@@ -680,7 +680,7 @@ namespace form
 					for (int t = 0; t < apdat_.exploreObjects_.Size(); t++)
 					{
 						int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(t);
-						if (charaObj[0] == 3)
+						if (charaObj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 						{
 							charaNum++;
 						}
@@ -689,11 +689,11 @@ namespace form
 					for (int v = 0; v < apdat_.exploreObjects_.Size(); v++)
 					{
 						int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(v);
-						if (charaObj[0] == 3)
+						if (charaObj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 						{
 							apdat_.exploreEventChara_ = charaObj;
-							charaObj[6] = 5;
-							charaObj[5] = 0;
+							charaObj[AppData.EOBJP_STATE] = AppData.ECHARASTATE_ATTACK;
+							charaObj[AppData.EOBJP_FRAME] = 0;
 							Vector ibreakList = new Vector();
 							
 							const int BREAK_SUCCESS = 22;
@@ -703,7 +703,7 @@ namespace form
 							
 							// Gauge is remaining durability as a percent. A max value of 0 in slot
 							// 8 would divide by zero.
-							int gauge = apdat_.exploreEventObject_[7] * 100 / apdat_.exploreEventObject_[8];
+							int gauge = apdat_.exploreEventObject_[AppData.EOBJP_DURABIL] * 100 / apdat_.exploreEventObject_[AppData.EOBJP_DURABIL_MAX];
 
 							if (apdat_.save_.ints[78] == 0 && charaNum > 1)
 							{
@@ -762,13 +762,13 @@ namespace form
 								runningTotal += breakData[1];
 								if (dice < runningTotal)
 								{
-									charaObj[12] = breakData[0];
+									charaObj[AppData.EOBJP_FUKI_ID] = breakData[0];
 									apdat_.save_.ints[79] = breakData[0];
 									break;
 								}
 							}
 
-						    charaObj[13] = TOWNLAND_XNUM;
+						    charaObj[AppData.EOBJP_FUKI_TIME] = TOWNLAND_XNUM;
 
 							apdat_.save_.ints[78]++;
 							// Only the first character attacks each round.
@@ -780,48 +780,48 @@ namespace form
 				if (apdat_.exploreEventChara_ != null)
 				{
 					int[] attacker = apdat_.exploreEventChara_;
-					if (attacker[6] == 6)
+					if (attacker[AppData.EOBJP_STATE] == (int)ExploreCharaState.EVENT_START)
 					{
 						// ぼっこーん移動中
 						int add = 0;
-						if (attacker[5] < 1)
+						if (attacker[AppData.EOBJP_FRAME] < 1)
 						{
 							add = 8;
 						}
-						else if (attacker[5] < 2)
+						else if (attacker[AppData.EOBJP_FRAME] < 2)
 						{
 							add = 3;
 						}
 
-						attacker[2] += add;
+						attacker[AppData.EOBJP_X] += add;
 					}
-					else if (attacker[6] == 5)
+					else if (attacker[AppData.EOBJP_STATE] == AppData.ECHARASTATE_ATTACK)
 					{
 						// 準備中
 						int add = 0;
 						// Wind-up curve: back off for 7 frames, hold, then accelerate into the
 						// wall.
-						if (attacker[5] < 7)
+						if (attacker[AppData.EOBJP_FRAME] < 7)
 						{
 							add = -1;
 						}
-						else if (attacker[5] < 15)
+						else if (attacker[AppData.EOBJP_FRAME] < 15)
 						{
 							add = 0;
 						}
-						else if (attacker[5] < 16)
+						else if (attacker[AppData.EOBJP_FRAME] < 16)
 						{
 							add = 2;
 						}
-						else if (attacker[5] < 17)
+						else if (attacker[AppData.EOBJP_FRAME] < 17)
 						{
 							add = 3;
 						}
-						else if (attacker[5] < 18)
+						else if (attacker[AppData.EOBJP_FRAME] < 18)
 						{
 							add = 4;
 						}
-						else if (attacker[5] < 19)
+						else if (attacker[AppData.EOBJP_FRAME] < 19)
 						{
 							add = 8;
 						}
@@ -830,49 +830,49 @@ namespace form
 							add = 15;
 						}
 
-						attacker[2] += add;
-						if (attacker[2] >= apdat_.exploreEventObject_[2])
+						attacker[AppData.EOBJP_X] += add;
+						if (attacker[AppData.EOBJP_X] >= apdat_.exploreEventObject_[AppData.EOBJP_X])
 						{
 							// Damage is capped at the wall's remaining durability, so it never
 							// goes below 0. The character's power in slot 7 drops by the damage
 							// dealt.
-							int dmg = AppData.ClampMax(attacker[7], apdat_.exploreEventObject_[7]);
+							int dmg = AppData.ClampMax(attacker[AppData.EOBJP_DURABIL], apdat_.exploreEventObject_[AppData.EOBJP_DURABIL]);
 							exploreWallDamage_ = new int[] { dmg, 0 };
-							apdat_.exploreEventObject_[7] -= dmg;
-							if (apdat_.exploreEventObject_[7] <= 0)
+							apdat_.exploreEventObject_[AppData.EOBJP_DURABIL] -= dmg;
+							if (apdat_.exploreEventObject_[AppData.EOBJP_DURABIL] <= 0)
 							{
-								apdat_.exploreEventObject_[6] = 2;
-								apdat_.exploreEventObject_[5] = 0;
+								apdat_.exploreEventObject_[AppData.EOBJP_STATE] = AppData.EWALLSTATE_DESTROY;
+								apdat_.exploreEventObject_[AppData.EOBJP_FRAME] = 0;
 								apdat_.exploreEventObject_[9] = dmg;
 								apdat_.PlaySe(14);
 								apdat_.exploreEvent_.ChangeState(2);
-								attacker[6] = 6;
-								attacker[5] = 0;
+								attacker[AppData.EOBJP_STATE] = (int)ExploreCharaState.EVENT_START;
+								attacker[AppData.EOBJP_FRAME] = 0;
 								// 爆発エフェクト
 								int[] effectObj = new int[14];
-								effectObj[0] = 4;
-								effectObj[1] = 14;
-								effectObj[(int)ExploreObjectIndex.EVENT_X] = apdat_.exploreEventObject_[2];
-								effectObj[(int)ExploreObjectIndex.EVENT_Y] = apdat_.exploreEventObject_[3];
+								effectObj[AppData.EOBJP_TYPE] = (int)ExploreObject.EFFECT;
+								effectObj[AppData.EOBJP_ID] = 14;
+								effectObj[(int)ExploreObjectIndex.EVENT_X] = apdat_.exploreEventObject_[AppData.EOBJP_X];
+								effectObj[(int)ExploreObjectIndex.EVENT_Y] = apdat_.exploreEventObject_[AppData.EOBJP_Y];
 								effectObj[4] = 22;
 								apdat_.exploreObjects_.AddElement(effectObj);
 							}
 							else
 							{
-								apdat_.exploreEventObject_[6] = 1;
-								apdat_.exploreEventObject_[5] = 0;
+								apdat_.exploreEventObject_[AppData.EOBJP_STATE] = AppData.EWALLSTATE_DAMAGE;
+								apdat_.exploreEventObject_[AppData.EOBJP_FRAME] = 0;
 								apdat_.exploreEventObject_[9] = dmg;
 								apdat_.PlaySe(23);
-								attacker[7] -= dmg;
-								attacker[6] = 7;
-								attacker[5] = 0;
-								attacker[2] = apdat_.exploreEventObject_[2];
+								attacker[AppData.EOBJP_DURABIL] -= dmg;
+								attacker[AppData.EOBJP_STATE] = (int)ExploreCharaState.EVENT_END;
+								attacker[AppData.EOBJP_FRAME] = 0;
+								attacker[AppData.EOBJP_X] = apdat_.exploreEventObject_[AppData.EOBJP_X];
 								// ボロボロエフェクト
 								int[] effectObj = new int[14];
-								effectObj[0] = 4;
-								effectObj[1] = 13;
-								effectObj[(int)ExploreObjectIndex.EVENT_X] = attacker[2];
-								effectObj[(int)ExploreObjectIndex.EVENT_Y] = attacker[3];
+								effectObj[AppData.EOBJP_TYPE] = (int)ExploreObject.EFFECT;
+								effectObj[AppData.EOBJP_ID] = 13;
+								effectObj[(int)ExploreObjectIndex.EVENT_X] = attacker[AppData.EOBJP_X];
+								effectObj[(int)ExploreObjectIndex.EVENT_Y] = attacker[AppData.EOBJP_Y];
 								effectObj[4] = TOWNLAND_XNUM;
 								apdat_.exploreObjects_.AddElement(effectObj);
 							}
