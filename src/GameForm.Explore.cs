@@ -255,22 +255,21 @@ namespace form
 				{
 					int humanId = apdat_.exploreMembers_[n][0];
 					game.Human human = apdat_.SearchHuman(humanId);
-					if (human == null || human.state_ != 6) // 6 == StateSleepFree
+					if (human == null || human.state_ != game.Human.STATE_AWAY)
 					{
 						allArrived = false;
 					}
 
-					if (human != null && human.state_ != 6) // 6 == StateSleepFree
+					if (human != null && human.state_ != game.Human.STATE_AWAY)
 					{
-						int[] currentScript = human.GetScript(4);
-						if (currentScript == null || currentScript[1] != 6)
+						int[] currentScript = human.GetScript(game.Human.SCRIPT_STATE);
+						if (currentScript == null || currentScript[1] != game.Human.STATE_AWAY)
 						{
 							game.Building bd2 = (game.Building)((Vector)apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING]).ElementAt(0);
 							human.ClearScript();
-							human.ChangeState(0);
+							human.ChangeState(game.Human.STATE_FREE);
 							human.AddCommandMoveRoute(bd2.mapchip_.GetCenter(), (int)(human.GetMoveSpeed() * 2f), 0);
-							// 6 == StateSleepFree
-							human.AddCommandState(6);
+							human.AddCommandState(game.Human.STATE_AWAY);
 
 							int sleepFukidashiType = 14;
 							// The sleep bubble shows on about half the checks, and only if that
@@ -297,7 +296,7 @@ namespace form
 					ad.exploreCount_[apdat_.exploreStage_]++;
 					SetExploreMode(ExploreMode.OPEN);
 					SetExploreCharaState(ExploreCharaState.APPEAR);
-					FocusInfo(3);
+					FocusInfo(INFO_EXPLORE);
 				}
 			}
 			else if (apdat_.exploreMode_ == (int)ExploreMode.OPEN)
@@ -567,7 +566,7 @@ namespace form
 						apdat_.ExecuteScript(eved.findsScript_, true, ad.GetName(apdat_.exploreStage_), null, 0);
 						if (eved.type_ == (int)ExploreEventType.HIDDEN)
 						{
-							dialog_ = new SubForm(74);
+							dialog_ = new SubForm(SubForm.TYPE_EXPLORE_EVENT);
 							dialog_.object_ = apdat_.exploreEventObject_;
 							dialog_.area_ = ad;
 							dialog_.exploreEvent_ = eved;
@@ -885,7 +884,7 @@ namespace form
 				if (apdat_.exploreFrame_ >= 54)
 				{
 					// 動けないので、探検終了画面をポップ
-					Push(new SubForm(75));
+					Push(new SubForm(SubForm.TYPE_EXPLORE_RESULT));
 				}
 			}
 			else if (apdat_.exploreMode_ == (int)ExploreMode.OUT)
@@ -893,7 +892,7 @@ namespace form
 				if (apdat_.exploreFrame_ >= 30)
 				{
 					// 脱出完了
-					Push(new SubForm(75));
+					Push(new SubForm(SubForm.TYPE_EXPLORE_RESULT));
 				}
 			}
 			else if (apdat_.exploreMode_ == (int)ExploreMode.BANK_BREAK)

@@ -38,7 +38,7 @@ namespace form
 		private const int INFO_NEWS = 0;					// 日付とニュース
 		private const int INFO_MAGAZINE = 1;				// 制作中の雑誌
 		private const int INFO_SALES = 2;					// 販売中の雑誌
-		private const int INFO_EXPLORE = 3;				// 探検（GameForm.Explore.cs の FocusInfo(3)）
+		private const int INFO_EXPLORE = 3;				// 探検
 		private const int INFO_RESEARCH = 4;				// 研究
 		private const int INFO_RECRUIT = 5;				// 求人
 
@@ -862,7 +862,7 @@ namespace form
 			{
 				list.AddElement(new JInteger(INFO_SALES));
 			}
-			if (apdat_.exploreMode_ != 0)
+			if (apdat_.exploreMode_ != (int)ExploreMode.NON)
 			{
 				list.AddElement(new JInteger(INFO_EXPLORE));
 			}
@@ -1119,7 +1119,7 @@ namespace form
 				}
 			}
 			g.ClearClip();
-			if (apdat_.exploreMode_ == 0 || GetFocusContents() != INFO_EXPLORE || state_ != 0)
+			if (apdat_.exploreMode_ == (int)ExploreMode.NON || GetFocusContents() != INFO_EXPLORE || state_ != 0)
 			{
 				return null;
 			}
@@ -1270,7 +1270,7 @@ namespace form
 			{
 				return AppData.RESBODY_HAPPY;
 			}
-			if (state == 5)
+			if (state == AppData.ECHARASTATE_ATTACK)
 			{
 				return AppData.RESBODY_RUN_R;
 			}

@@ -212,7 +212,7 @@ namespace form
 				for (int formCount = this.formMan_.GetFormsNum(), formIndex = 0; formIndex < formCount; formIndex++)
 				{
 					FormBase openForm = this.formMan_.GetForm(formIndex);
-					if (openForm.GetId() != 4)
+					if (openForm.GetId() != AppData.FORMID_SUB)
 					{
 						continue;
 					}

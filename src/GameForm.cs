@@ -33,7 +33,7 @@ namespace form
 					}
 					else
 					{
-						if (dialog_.type_ == 60)
+						if (dialog_.type_ == SubForm.TYPE_TOWNSPOT_SELECT)
 						{
 							game.TownSpot spot = (game.TownSpot)apdat_.town_.spots_.ElementAt(dialog_.list1_[dialog_.page_]);
 							for (int landIndex = 0; landIndex < apdat_.town_.landMap_.Length; landIndex++)
@@ -46,7 +46,7 @@ namespace form
 								}
 							}
 						}
-						else if (dialog_.type_ == 74)
+						else if (dialog_.type_ == SubForm.TYPE_EXPLORE_EVENT)
 						{
 							Log.Info("★dialog_.result_ : " + dialog_.result_, null);
 							apdat_.exploreEventResult_ = (dialog_.result_ == -1 ? -99 : dialog_.result_);
@@ -630,7 +630,7 @@ namespace form
 							}
 							data.AreaData newArea = apdat_.areaData_[city.areas_[newAreaIndex]];
 							newArea.Find();
-							SubForm areaForm = new SubForm(39);
+							SubForm areaForm = new SubForm(SubForm.TYPE_NEW_AREA);
 							areaForm.area_ = newArea;
 							Push(areaForm);
 						}
@@ -1440,7 +1440,7 @@ namespace form
 										apdat_.magazine_ = null;
 										phaseMagazine.SetFeatureProcess(0);
 										phaseMagazine.SetAdvertiseProcess(0);
-										SubForm finishForm = new SubForm(AWARDAUDIENCE_INTERVAL);
+										SubForm finishForm = new SubForm(SubForm.TYPE_MAGAZINE_FINISH);
 										finishForm.magazine_ = phaseMagazine;
 										Push(finishForm);
 									}
