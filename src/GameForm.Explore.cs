@@ -27,9 +27,9 @@ namespace form
 			apdat_.exploreFrame_++;
 			if (apdat_.exploreMode_ == (int)ExploreMode.OPEN)
 			{
-				// When save_.ints[77] is 4 or more the opening runs three times as fast, so later
+				// When save_.ints[AppData.SAVEI_EXPLORE_COUNT] is 4 or more the opening runs three times as fast, so later
 				// checks in OPEN use >= or a crossing test rather than equality.
-				if (apdat_.save_.ints[77] >= 4)
+				if (apdat_.save_.ints[AppData.SAVEI_EXPLORE_COUNT] >= 4)
 				{
 					apdat_.exploreFrame_ += 2;
 				}
@@ -424,10 +424,10 @@ namespace form
 							}
 							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.POINT)
 							{
-								// Point boxes are capped so save_.ints[COMMENT_LINE_HEIGHT] plus
+								// Point boxes are capped so save_.ints[AppData.SAVEI_POINT] plus
 								// the gain stays within 999. A box with nothing left to give
 								// becomes a money box (type 5) with the area's gift money.
-								int px = AppData.ClampMax(reachedObj[AppData.EOBJP_VALUE], 999 - apdat_.save_.ints[COMMENT_LINE_HEIGHT]);
+								int px = AppData.ClampMax(reachedObj[AppData.EOBJP_VALUE], 999 - apdat_.save_.ints[AppData.SAVEI_POINT]);
 								if (px <= 0)
 								{
 									int[] pdata = area.GetExploreGiftMoney(reachedObj[AppData.EOBJP_RANK]);
@@ -578,8 +578,8 @@ namespace form
 							exploreWallDamage_ = null;
 							// Slot 78 counts break attempts for this wall. Slot 79 holds the last
 							// animation chosen, with -1 meaning none.
-							apdat_.save_.ints[78] = 0;
-							apdat_.save_.ints[79] = -1;
+							apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] = 0;
+							apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_FUKIDASHI] = -1;
 						}
 						else if(eved.type_ == (int)ExploreEventType.LOG)
 						{
@@ -645,7 +645,7 @@ namespace form
 							int[] evob = apdat_.exploreEventObject_;
 							evob[AppData.EOBJP_STATE] = 1;
 							evob[AppData.EOBJP_FRAME] = 0;
-							apdat_.save_.ints[6] = eved.chara_;
+							apdat_.save_.ints[AppData.SAVEI_TALK_CHARA] = eved.chara_;
 							apdat_.ExecuteScript(eved.execsScript_, true, apdat_.characters_[eved.chara_].name_, null, 0);
 						}
 					}
@@ -704,18 +704,18 @@ namespace form
 							// 8 would divide by zero.
 							int gauge = apdat_.exploreEventObject_[AppData.EOBJP_DURABIL] * 100 / apdat_.exploreEventObject_[AppData.EOBJP_DURABIL_MAX];
 
-							if (apdat_.save_.ints[78] == 0 && charaNum > 1)
+							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] == 0 && charaNum > 1)
 							{
 								ibreakList.AddElement(new int[] { BREAK_MISS_OTHERS, AWARDAUDIENCE_INTERVAL });
 							}
 
-							if (apdat_.save_.ints[78] > 0 && charaNum == 1)
+							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] > 0 && charaNum == 1)
 							{
 								// 後ろだけ
 								ibreakList.AddElement(new int[] { BREAK_MISS_FRIEND, 100 });
 							}
 
-							if (apdat_.save_.ints[78] >= 1)
+							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] >= 1)
 							{
 								if (gauge > 80)
 								{
@@ -728,7 +728,7 @@ namespace form
 								ibreakList.AddElement(new int[] { 15, AWARDAUDIENCE_INTERVAL });
 							}
 
-							if (apdat_.save_.ints[78] > 0)
+							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] > 0)
 							{
 								ibreakList.AddElement(new int[] { BREAK_MISS_SELF, TOWNLAND_H });
 							}
@@ -744,7 +744,7 @@ namespace form
 								// The animation picked last time gets weight 0, so it never
 								// repeats twice in a row. The three plain entries keep total above
 								// zero.
-								if (breakData[0] == apdat_.save_.ints[79])
+								if (breakData[0] == apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_FUKIDASHI])
 								{
 									breakData[1] = 0;
 								}
@@ -762,14 +762,14 @@ namespace form
 								if (dice < runningTotal)
 								{
 									charaObj[AppData.EOBJP_FUKI_ID] = breakData[0];
-									apdat_.save_.ints[79] = breakData[0];
+									apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_FUKIDASHI] = breakData[0];
 									break;
 								}
 							}
 
 						    charaObj[AppData.EOBJP_FUKI_TIME] = TOWNLAND_XNUM;
 
-							apdat_.save_.ints[78]++;
+							apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT]++;
 							// Only the first character attacks each round.
 							break;
 						}

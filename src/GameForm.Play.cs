@@ -1298,7 +1298,7 @@ namespace form
 			apdat_.resGame_.DrawSeb(g, 2, 2, AppData.RESGAME_CALENDER, ints[AppData.SAVEI_MONTH]);
 			g.SetColor(255, 255, 255);
 			g.DrawString(LT("<0>年<1>月<2>週", (ints[AppData.SAVEI_YEAR] + 1) + "\t" + (ints[AppData.SAVEI_MONTH] + 1) + "\t" + (ints[AppData.SAVEI_WEEK] + 1)), 4, 5);
-			g.DrawString(apdat_.save_.strs[0], 72, 5);
+			g.DrawString(apdat_.save_.strs[AppData.SAVES_NAME], 72, 5);
 			offGameScreen_.Capture(g);
 		}
 	}

@@ -25,7 +25,7 @@ namespace form
 			int windowWidth = this.view_.GetGameWidth() * DLGID_TESTLIMIT / 60 + 1;
 			if (!this.Active() || this.state_ != 0)
 			{
-				this.scrollPosition_ = this.apdat_.save_.ints[26] * DLGID_TESTLIMIT;
+				this.scrollPosition_ = this.apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * DLGID_TESTLIMIT;
 			}
 			if (!this.Active())
 			{
@@ -108,7 +108,7 @@ namespace form
 					{
 						this.apdat_.Zsort(layer, offsetY * DLGID_TESTLIMIT);
 					}
-					this.apdat_.resGame_.DrawSeb(g, 130f, (float)(3 + 3 * (this.apdat_.save_.ints[3] / 14400 % 6)), 11);
+					this.apdat_.resGame_.DrawSeb(g, 130f, (float)(3 + 3 * (this.apdat_.save_.ints[AppData.SAVEI_TIME] / 14400 % 6)), 11);
 					g.SetClip(VIEW_X, VIEW_Y, VIEW_W, this.view_.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR);
 					Seb.SetClip(VIEW_X, VIEW_Y, VIEW_W, this.view_.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR);
 					surface.GameView.AddTouch(7, 22);
@@ -150,7 +150,7 @@ namespace form
 					{
 						pointY -= main.Util.Around(FastMath.Sin(this.pointEffectFrame_ * 60) * Graph.Easing(2f, 0f, 10f, (float)this.pointEffectFrame_, 0f));
 					}
-					this.apdat_.DrawNumImage(g, 32, (long)this.apdat_.save_.ints[COMMENT_LINE_HEIGHT], pointX, pointY, 0, 4);
+					this.apdat_.DrawNumImage(g, 32, (long)this.apdat_.save_.ints[AppData.SAVEI_POINT], pointX, pointY, 0, 4);
 					if (this.apdat_.exploreMode_ != 0 && this.apdat_.exploreMode_ != 1)
 					{
 						int exploreMode = this.apdat_.exploreMode_;
@@ -196,7 +196,7 @@ namespace form
 					g.DrawScaledImage(this.offGameScreen_.Image, 0f, 0f, (float)gameWidth, (float)gameHeight, 0, 0, gameWidth, gameHeight);
 				}
 			}
-			if (this.apdat_.save_.lngs[0] >= 0L)
+			if (this.apdat_.save_.lngs[AppData.SAVEL_MONEY] >= 0L)
 			{
 				g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 			}
@@ -204,7 +204,7 @@ namespace form
 			{
 				g.SetColor(Graphics.GetColorOfRGB(255, 0, 0));
 			}
-			g.DrawString(MyFormBase.YEN(this.apdat_.save_.lngs[0], "万円"), 231f, 6f, 4);
+			g.DrawString(MyFormBase.YEN(this.apdat_.save_.lngs[AppData.SAVEL_MONEY], "万円"), 231f, 6f, 4);
 			this.DrawInfo(g, true);
 			bool showTownMoney = false;
 			if (!this.Active())
@@ -295,15 +295,15 @@ namespace form
 						g.DrawImage(this.apdat_.resGame_.img[sprite[1]], (float)(innerX + titleDrawn), (float)innerY, sprite[2], sprite[3], piece, sprite[5]);
 						titleDrawn += piece;
 					}
-					if (this.apdat_.save_.ints[8] == 1)
+					if (this.apdat_.save_.ints[AppData.SAVEI_QUALITY] == 1)
 					{
 						g.SetColor(255, 255, 255);
-						g.DrawStringBold(this.apdat_.save_.strs[1], (float)(innerX + innerWidth / 2), (float)(innerY + titleHeight - 3), Graphics.GetColorOfRGB(30, 30, 30), 66);
+						g.DrawStringBold(this.apdat_.save_.strs[AppData.SAVES_TNAME], (float)(innerX + innerWidth / 2), (float)(innerY + titleHeight - 3), Graphics.GetColorOfRGB(30, 30, 30), 66);
 					}
 					else
 					{
 						g.SetColor(255, 255, 255);
-						g.DrawString(this.apdat_.save_.strs[1], (float)(innerX + innerWidth / 2), (float)(innerY + titleHeight - 3), 66);
+						g.DrawString(this.apdat_.save_.strs[AppData.SAVES_TNAME], (float)(innerX + innerWidth / 2), (float)(innerY + titleHeight - 3), 66);
 					}
 					g.SetColor(217, 206, 190);
 					g.DrawLine(left + 2, innerY + titleHeight, right - 1, innerY + titleHeight, 1f);
@@ -1000,7 +1000,7 @@ namespace form
 			if (!townView)
 			{
 				bool showFukidashi = this.apdat_.IsTopForm(this) && active && this.state_ == 0 && this.exploreFukidashiNum_ > 0;
-				if (this.apdat_.save_.ints[8] == 0 && this.apdat_.popupMessages_.Size() > 0)
+				if (this.apdat_.save_.ints[AppData.SAVEI_QUALITY] == 0 && this.apdat_.popupMessages_.Size() > 0)
 				{
 					showFukidashi = false;
 				}
@@ -1057,7 +1057,7 @@ namespace form
 					g.SetColor(30, 30, 30);
 					g.DrawString(text, (float)(noticeX + 2), (float)noticeY);
 				}
-				if (showFukidashi && this.apdat_.save_.ints[8] == 1)
+				if (showFukidashi && this.apdat_.save_.ints[AppData.SAVEI_QUALITY] == 1)
 				{
 					g.SetRenderMode(1, 55, 200);
 					for (int bubbleIndex = 0; bubbleIndex < this.exploreFukidashiNum_; bubbleIndex++)

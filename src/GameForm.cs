@@ -76,7 +76,7 @@ namespace form
 			{
 				if (state_ == 0 || state_ == 1)
 				{
-					apdat_.ExecEvent(DLGID_TESTLIMIT, apdat_.save_.strs[0], null);
+					apdat_.ExecEvent(DLGID_TESTLIMIT, apdat_.save_.strs[AppData.SAVES_NAME], null);
 					return false;
 				}
 			}
@@ -159,7 +159,7 @@ namespace form
 						award.prizeYear_[prizeIndex] = award.prizeYear_[prizeIndex - 1];
 					}
 					award.prizeName_[0] = magazine.featureName_;
-					award.prizeYear_[0] = apdat_.save_.ints[0];
+					award.prizeYear_[0] = apdat_.save_.ints[AppData.SAVEI_YEAR];
 				}
 				java.util.Vector idleHumans = new java.util.Vector();
 				for (int humanIndex = 0; humanIndex < apdat_.humans_[0].Size(); humanIndex++)
@@ -321,7 +321,7 @@ namespace form
 				{
 					if (frame_ == 70)
 					{
-						apdat_.sysSave_.ints[12] = 1;
+						apdat_.sysSave_.ints[AppData.SYSSAVEI_KUMAX] = 1;
 						ChangeState(0);
 						return true;
 					}
@@ -349,7 +349,7 @@ namespace form
 						fishes_.RemoveElementAt(fishIndex);
 					}
 				}
-				if (apdat_.save_.ints[23] == 2 && main.Util.Random(5) == 0)
+				if (apdat_.save_.ints[AppData.SAVEI_FLOORLEVEL] == 2 && main.Util.Random(5) == 0)
 				{
 					int fishY = -main.Util.Random(TOWNLAND_H);
 					int fishZ = AppData.ClampMin(-5 + main.Util.Random(25), 0);
@@ -410,7 +410,7 @@ namespace form
 					data.Character chara = apdat_.characters_[charaIndex];
 					chara.pointBonusTime_ = AppData.ClampMin(chara.pointBonusTime_ - 1, 0);
 				}
-				if (apdat_.save_.ints[48] == -1)
+				if (apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT] == -1)
 				{
 					bool scheduled = false;
 					for (int spotDataIndex = 0; spotDataIndex < apdat_.spotData_.Length && !scheduled; spotDataIndex++)
@@ -429,9 +429,9 @@ namespace form
 							spotData.completeLvupScripts_[level] = true;
 							if (spotData.lvupScripts_[level].Length > 0)
 							{
-								apdat_.save_.ints[48] = spotData.id_;
-								apdat_.save_.ints[49] = level;
-								apdat_.save_.ints[47] = PINCH_SACLE_PADDING + main.Util.Random(PINCH_SACLE_PADDING);
+								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT] = spotData.id_;
+								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_LEVEL] = level;
+								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_WAIT] = PINCH_SACLE_PADDING + main.Util.Random(PINCH_SACLE_PADDING);
 								scheduled = true;
 								break;
 							}
@@ -440,13 +440,13 @@ namespace form
 				}
 				else
 				{
-					if ((apdat_.save_.ints[47] -= 1) <= 0)
+					if ((apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_WAIT] -= 1) <= 0)
 					{
-						data.SpotData lvupSpot = apdat_.spotData_[apdat_.save_.ints[48]];
-						int lvupLevel = apdat_.save_.ints[49];
-						apdat_.save_.ints[6] = lvupSpot.chara_;
+						data.SpotData lvupSpot = apdat_.spotData_[apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT]];
+						int lvupLevel = apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_LEVEL];
+						apdat_.save_.ints[AppData.SAVEI_TALK_CHARA] = lvupSpot.chara_;
 						apdat_.ExecuteScript(lvupSpot.lvupScripts_[lvupLevel], true, null, null, 0);
-						apdat_.save_.ints[48] = -1;
+						apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT] = -1;
 					}
 				}
 				java.util.Vector models = apdat_.map_.modelTable_[3];
@@ -468,7 +468,7 @@ namespace form
 					npc0.ChangeState(2);
 					npc0.AddCommandState(0);
 					npc0.SetSeat((game.Building)apdat_.map_.modelTypeTable_[6].FirstElement());
-					if (apdat_.save_.ints[69] == 1)
+					if (apdat_.save_.ints[AppData.SAVEI_FIRST_SIT] == 1)
 					{
 						npc0.ClearScript();
 						npc0.visit_ = npc0.seat_;
@@ -490,7 +490,7 @@ namespace form
 					staffHuman.ChangeState(2);
 					staffHuman.SetSeat(staffChara.GetSeat());
 					staffHuman.AddCommandState(0);
-					if (apdat_.save_.ints[69] == 1)
+					if (apdat_.save_.ints[AppData.SAVEI_FIRST_SIT] == 1)
 					{
 						staffHuman.ClearScript();
 						staffHuman.visit_ = staffHuman.seat_;
@@ -502,7 +502,7 @@ namespace form
 						desk.deskOpenFrame_ = TOWNLAND_H;
 					}
 				}
-				apdat_.save_.ints[69] = 0;
+				apdat_.save_.ints[AppData.SAVEI_FIRST_SIT] = 0;
 				UpdateExplore();
 				for (int spotIndex = 0; spotIndex < apdat_.town_.spots_.Size(); spotIndex++)
 				{
@@ -551,7 +551,7 @@ namespace form
 					}
 					if (project.Check(4))
 					{
-						apdat_.save_.ints[6] = apdat_.cityData_[project.target_].chara_;
+						apdat_.save_.ints[AppData.SAVEI_TALK_CHARA] = apdat_.cityData_[project.target_].chara_;
 					}
 					apdat_.ExecuteScript(project.execsScript_, true, projectArgs, null, 0);
 					if (project.Check(8) && !apdat_.CheckAlreadyEvent(160))
@@ -696,8 +696,8 @@ namespace form
 						apdat_.delayEvents_.RemoveElementAt(eventIndex);
 						eventIndex--;
 						eventCount--;
-						apdat_.save_.ints[6] = delayed.chara_;
-						apdat_.save_.ints[7] = -1;
+						apdat_.save_.ints[AppData.SAVEI_TALK_CHARA] = delayed.chara_;
+						apdat_.save_.ints[AppData.SAVEI_TALK_OPTION] = -1;
 						apdat_.ExecuteScript(delayed.script_, true, delayed.args_, delayed.argi_, delayed.line_);
 					}
 				}
@@ -708,7 +708,7 @@ namespace form
 					apdat_.resCom_.seb[4].Frame();
 					if (Config.DEBUG_MONEYUP && canvas_.CheckKeyRepeat(2048))
 					{
-						apdat_.save_.lngs[0] += 100000L;
+						apdat_.save_.lngs[AppData.SAVEL_MONEY] += 100000L;
 					}
 				}
 				apdat_.checkScriptIndex_[1] = 0;
@@ -776,11 +776,11 @@ namespace form
 				}
 				if (apdat_.save_.ints[74] > 0)
 				{
-					if ((apdat_.save_.ints[74] -= 1) <= 0)
+					if ((apdat_.save_.ints[AppData.SAVEI_YEAR_COST_EVENT] -= 1) <= 0)
 					{
 						int upkeep = apdat_.GetReportersUpkeep();
 						apdat_.ExecEvent(193, YEN(upkeep, "万円"), new int[]{-upkeep});
-						apdat_.save_.ints[45] = apdat_.save_.ints[0];
+						apdat_.save_.ints[AppData.SAVEI_LASTYEAR_STAFF_COST] = apdat_.save_.ints[AppData.SAVEI_YEAR];
 						if (!apdat_.CheckAlreadyEvent(302))
 						{
 							apdat_.ExecEvent(302, YEN(upkeep, "万円"), new int[]{upkeep});
@@ -793,21 +793,21 @@ namespace form
 					return true;
 				}
 				errLine_ = 133;
-				if (apdat_.save_.ints[72] != -1 && apdat_.Check(4))
+				if (apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC] != -1 && apdat_.Check(4))
 				{
-					apdat_.save_.ints[72]++;
-					if (apdat_.save_.ints[72] >= 3600)
+					apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC]++;
+					if (apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC] >= 3600)
 					{
 						apdat_.ExecEvent(312);
-						apdat_.save_.ints[72] = -1;
+						apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC] = -1;
 					}
 				}
-				if (apdat_.save_.ints[75] >= 0)
+				if (apdat_.save_.ints[AppData.SAVEI_HORAGAI] >= 0)
 				{
-					apdat_.save_.ints[75]--;
+					apdat_.save_.ints[AppData.SAVEI_HORAGAI]--;
 					data.Character chief = apdat_.characters_[apdat_.charaBririlin_];
 					game.Human chiefHuman = apdat_.SearchHuman(chief.id_);
-					if ((chiefHuman == null && apdat_.save_.ints[75] == 0) || (chiefHuman != null && apdat_.save_.ints[75] == TOWNLAND_H))
+					if ((chiefHuman == null && apdat_.save_.ints[AppData.SAVEI_HORAGAI] == 0) || (chiefHuman != null && apdat_.save_.ints[AppData.SAVEI_HORAGAI] == TOWNLAND_H))
 					{
 						if (chief.state_ == 0)
 						{
@@ -1375,7 +1375,7 @@ namespace form
 									researchForm.chara_ = researcher;
 									researchForm.arg1_ = 1;
 									Push(researchForm);
-									apdat_.save_.ints[70] = researcher.id_;
+									apdat_.save_.ints[AppData.SAVEI_LAST_COVER] = researcher.id_;
 								}
 								else
 								{
@@ -1403,7 +1403,7 @@ namespace form
 										reviewForm.chara_ = reviewer;
 										reviewForm.arg1_ = 1;
 										Push(reviewForm);
-										apdat_.save_.ints[71] = reviewer.id_;
+										apdat_.save_.ints[AppData.SAVEI_LAST_WRITER] = reviewer.id_;
 									}
 									else
 									{
@@ -1617,7 +1617,7 @@ namespace form
 						}
 						if ((mag.time_ += 1) >= mag.timeMax_)
 						{
-							int now = ((apdat_.save_.ints[0] * 12 + apdat_.save_.ints[1]) * 4 + apdat_.save_.ints[2]) * 24 * 60 * 60 + apdat_.save_.ints[3];
+							int now = ((apdat_.save_.ints[AppData.SAVEI_YEAR] * 12 + apdat_.save_.ints[AppData.SAVEI_MONTH]) * 4 + apdat_.save_.ints[AppData.SAVEI_WEEK]) * 24 * 60 * 60 + apdat_.save_.ints[AppData.SAVEI_TIME];
 							int release = ((mag.date_ / 1000 * 12 + mag.date_ % 1000 / TOWNLAND_XNUM) * 4 + mag.date_ % TOWNLAND_XNUM) * 24 * 60 * 60;
 							int frames = (release - now) / 540;
 							mag.time_ = 0;
@@ -1630,7 +1630,7 @@ namespace form
 					{
 						if (magState == 4)
 						{
-							int today = apdat_.save_.ints[0] * 1000 + apdat_.save_.ints[1] * TOWNLAND_XNUM + apdat_.save_.ints[2];
+							int today = apdat_.save_.ints[AppData.SAVEI_YEAR] * 1000 + apdat_.save_.ints[AppData.SAVEI_MONTH] * TOWNLAND_XNUM + apdat_.save_.ints[AppData.SAVEI_WEEK];
 							if (today >= mag.date_)
 							{
 								mag.time_ = 0;
@@ -1759,21 +1759,21 @@ namespace form
 												int profit = mag.GetSaleProfit(gain, mag.sales_);
 												mag.profit_ += profit;
 												mag.sales_ += gain;
-												apdat_.save_.lngs[4] += gain;
-												apdat_.save_.lngs[5] += gain;
-												apdat_.save_.ints[COMMENT_HEIGHT] += profit;
-												int money = apdat_.save_.ints[COMMENT_HEIGHT] / 10000;
-												apdat_.save_.ints[COMMENT_HEIGHT] %= 10000;
+												apdat_.save_.lngs[AppData.SAVEL_YEAR_SALES] += gain;
+												apdat_.save_.lngs[AppData.SAVEL_TOTAL_SALES] += gain;
+												apdat_.save_.ints[AppData.SAVEI_MAGAZINE_POFIT_DECIMAL] += profit;
+												int money = apdat_.save_.ints[AppData.SAVEI_MAGAZINE_POFIT_DECIMAL] / 10000;
+												apdat_.save_.ints[AppData.SAVEI_MAGAZINE_POFIT_DECIMAL] %= 10000;
 												apdat_.AddMoney(money, 1);
-												if (mag.sales_ > apdat_.save_.ints[60])
+												if (mag.sales_ > apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_SALES])
 												{
-													if (apdat_.save_.ints[73] != -1 && apdat_.save_.ints[73] != mag.number_)
+													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_NUMBER] != -1 && apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_NUMBER] != mag.number_)
 													{
 														apdat_.AddPopupMessage(0, LT("最高売り上げ部数を更新しました!!"));
 													}
-													apdat_.save_.ints[73] = mag.number_;
-													apdat_.save_.ints[60] = mag.sales_;
-													apdat_.save_.strs[2] = mag.GetName();
+													apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_NUMBER] = mag.number_;
+													apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_SALES] = mag.sales_;
+													apdat_.save_.strs[AppData.SAVES_BEST_NAME] = mag.GetName();
 												}
 											}
 											if (mag.chartTime_ > mag.GetChartTime())
@@ -1810,20 +1810,20 @@ namespace form
 													}
 													apdat_.eventNum_[287] = apdat_.eventNum_[286] = 1;
 												}
-												if (mag.chartRanking_ < apdat_.save_.ints[59])
+												if (mag.chartRanking_ < apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK])
 												{
-													apdat_.save_.ints[59] = mag.chartRanking_;
-													if (apdat_.save_.ints[59] == 1 && !apdat_.CheckAlreadyEvent(290))
+													apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] = mag.chartRanking_;
+													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] == 1 && !apdat_.CheckAlreadyEvent(290))
 													{
 														apdat_.ExecEvent(290, mag.GetName());
 														apdat_.eventNum_[289] = apdat_.eventNum_[288] = 1;
 													}
-													if (apdat_.save_.ints[59] <= 3 && !apdat_.CheckAlreadyEvent(289))
+													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] <= 3 && !apdat_.CheckAlreadyEvent(289))
 													{
 														apdat_.ExecEvent(289, mag.GetName());
 														apdat_.eventNum_[288] = 1;
 													}
-													if (apdat_.save_.ints[59] <= TOWNLAND_XNUM && !apdat_.CheckAlreadyEvent(288))
+													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] <= TOWNLAND_XNUM && !apdat_.CheckAlreadyEvent(288))
 													{
 														apdat_.ExecEvent(288, mag.GetName());
 													}
@@ -1963,15 +1963,15 @@ namespace form
 						}
 					}
 				}
-				if (apdat_.save_.ints[41] != -1)
+				if (apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID] != -1)
 				{
-					apdat_.save_.ints[42] = AppData.ClampMax(apdat_.save_.ints[42] + 1, apdat_.save_.ints[43]);
-					if (apdat_.save_.ints[42] >= apdat_.save_.ints[43] && apdat_.IsTopForm(this))
+					apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] = AppData.ClampMax(apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] + 1, apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX]);
+					if (apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] >= apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX] && apdat_.IsTopForm(this))
 					{
-						data.RecruitData recruit = apdat_.recruitData_[apdat_.save_.ints[41]];
-						apdat_.save_.ints[41] = -1;
-						apdat_.save_.ints[42] = 0;
-						apdat_.save_.ints[43] = 0;
+						data.RecruitData recruit = apdat_.recruitData_[apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID]];
+						apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID] = -1;
+						apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] = 0;
+						apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX] = 0;
 						int[] applicants = main.Util.IntegerVectorToIntAry(apdat_.GetRecruitList(recruit.entryRank_, recruit.entryNum_));
 						if (applicants.Length == 0)
 						{
@@ -1986,9 +1986,9 @@ namespace form
 						}
 					}
 				}
-				if (apdat_.save_.ints[66] > 0)
+				if (apdat_.save_.ints[AppData.SAVEI_REEXPLORE_WAIT] > 0)
 				{
-					if ((apdat_.save_.ints[66] -= 1) <= 0)
+					if ((apdat_.save_.ints[AppData.SAVEI_REEXPLORE_WAIT] -= 1) <= 0)
 					{
 						if (apdat_.popupMessages_.Size() == 0 && apdat_.popupScriptBuffer_.Size() == 0)
 						{
@@ -1996,7 +1996,7 @@ namespace form
 						}
 						else
 						{
-							apdat_.save_.ints[66] = 1;
+							apdat_.save_.ints[AppData.SAVEI_REEXPLORE_WAIT] = 1;
 						}
 					}
 				}
@@ -2009,7 +2009,7 @@ namespace form
 				result = Key();
 			}
 			int[] contents = GetInfoContents();
-			int targetScroll = apdat_.save_.ints[26] * DLGID_TESTLIMIT;
+			int targetScroll = apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * DLGID_TESTLIMIT;
 			if (scrollPosition_ != targetScroll)
 			{
 				int speed = 25;
