@@ -48,7 +48,7 @@ namespace form
 			{
 				Character chara = apdat_.characters_[i];
 				Human human = apdat_.SearchHuman(chara.id_);
-				if (chara.state_ != 2 || chara.CheckExplorer() || human == null || human.state_ != 1 || !apdat_.CheckMoney(chara.GetChallengeCost()))
+				if (chara.state_ != 2 || chara.CheckExplorer() || human == null || human.state_ != Human.STATE_SIT || !apdat_.CheckMoney(chara.GetChallengeCost()))
 				{
 					continue;
 				}

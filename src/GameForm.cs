@@ -162,9 +162,9 @@ namespace form
 					award.prizeYear_[0] = apdat_.save_.ints[AppData.SAVEI_YEAR];
 				}
 				java.util.Vector idleHumans = new java.util.Vector();
-				for (int humanIndex = 0; humanIndex < apdat_.humans_[0].Size(); humanIndex++)
+				for (int humanIndex = 0; humanIndex < apdat_.humans_[game.Human.TYPE_STAFF].Size(); humanIndex++)
 				{
-					game.Human human = (game.Human)apdat_.humans_[0].ElementAt(humanIndex);
+					game.Human human = (game.Human)apdat_.humans_[game.Human.TYPE_STAFF].ElementAt(humanIndex);
 					if (human.CheckLowPriorityAction())
 					{
 						idleHumans.AddElement(human);
@@ -194,10 +194,10 @@ namespace form
 				{
 					if (idleHumans.Size() == 0)
 					{
-						for (int workerIndex = 0; workerIndex < apdat_.humans_[0].Size(); workerIndex++)
+						for (int workerIndex = 0; workerIndex < apdat_.humans_[game.Human.TYPE_STAFF].Size(); workerIndex++)
 						{
-							game.Human worker = (game.Human)apdat_.humans_[0].ElementAt(workerIndex);
-							if (worker.state_ == 1 && worker.SearchScript(25) == -1)
+							game.Human worker = (game.Human)apdat_.humans_[game.Human.TYPE_STAFF].ElementAt(workerIndex);
+							if (worker.state_ == game.Human.STATE_SIT && worker.SearchScript(game.Human.SCRIPT_HAPPY) == -1)
 							{
 								idleHumans.AddElement(worker);
 							}
@@ -454,19 +454,19 @@ namespace form
 				if (apdat_.SearchHuman(1) == null)
 				{
 					int[] entrancePos = entrance.mapchip_.GetCenter();
-					game.Human npc1 = apdat_.CreateHuman(1, 1);
+					game.Human npc1 = apdat_.CreateHuman(game.Human.TYPE_NPC, 1);
 					npc1.SetPosition(entrancePos[0], entrancePos[1], 0);
-					npc1.ChangeState(2);
-					npc1.AddCommandState(0);
+					npc1.ChangeState(game.Human.STATE_ENTER);
+					npc1.AddCommandState(game.Human.STATE_FREE);
 					npc1.SetSeat((game.Building)apdat_.map_.modelTypeTable_[4].FirstElement());
 				}
 				if (apdat_.SearchHuman(0) == null)
 				{
 					int[] npc0Center = entrance.mapchip_.GetCenter();
-					game.Human npc0 = apdat_.CreateHuman(1, 0);
+					game.Human npc0 = apdat_.CreateHuman(game.Human.TYPE_NPC, 0);
 					npc0.SetPosition(npc0Center[0], npc0Center[1], 0);
-					npc0.ChangeState(2);
-					npc0.AddCommandState(0);
+					npc0.ChangeState(game.Human.STATE_ENTER);
+					npc0.AddCommandState(game.Human.STATE_FREE);
 					npc0.SetSeat((game.Building)apdat_.map_.modelTypeTable_[6].FirstElement());
 					if (apdat_.save_.ints[AppData.SAVEI_FIRST_SIT] == 1)
 					{
@@ -474,7 +474,7 @@ namespace form
 						npc0.visit_ = npc0.seat_;
 						int[] npc0Chair = npc0.seat_.GetChairPosition(0);
 						npc0.SetPosition(npc0Chair[0], npc0Chair[1], npc0.seat_.GetRotateDirect());
-						npc0.ChangeState(1);
+						npc0.ChangeState(game.Human.STATE_SIT);
 					}
 				}
 				for (int staffIndex = 0; staffIndex < apdat_.characters_.Length; staffIndex++)
@@ -485,18 +485,18 @@ namespace form
 						continue;
 					}
 					int[] staffCenter = entrance.mapchip_.GetCenter();
-					game.Human staffHuman = apdat_.CreateHuman(0, staffChara.id_);
+					game.Human staffHuman = apdat_.CreateHuman(game.Human.TYPE_STAFF, staffChara.id_);
 					staffHuman.SetPosition(staffCenter[0], staffCenter[1], 0);
-					staffHuman.ChangeState(2);
+					staffHuman.ChangeState(game.Human.STATE_ENTER);
 					staffHuman.SetSeat(staffChara.GetSeat());
-					staffHuman.AddCommandState(0);
+					staffHuman.AddCommandState(game.Human.STATE_FREE);
 					if (apdat_.save_.ints[AppData.SAVEI_FIRST_SIT] == 1)
 					{
 						staffHuman.ClearScript();
 						staffHuman.visit_ = staffHuman.seat_;
 						int[] staffChair = staffHuman.seat_.GetChairPosition(0);
 						staffHuman.SetPosition(staffChair[0], staffChair[1], staffHuman.seat_.GetRotateDirect());
-						staffHuman.ChangeState(1);
+						staffHuman.ChangeState(game.Human.STATE_SIT);
 						game.Building desk = staffHuman.visit_.GetDesk();
 						desk.deskState_ = 1;
 						desk.deskOpenFrame_ = TOWNLAND_H;
@@ -834,14 +834,14 @@ namespace form
 							{
 								if (chiefHuman == null)
 								{
-									chiefHuman = apdat_.CreateHuman(0, chief.id_);
+									chiefHuman = apdat_.CreateHuman(game.Human.TYPE_STAFF, chief.id_);
 									game.Building entranceBuilding = (game.Building)apdat_.map_.modelTable_[3].FirstElement();
 									int[] entranceCenter = entranceBuilding.mapchip_.GetCenter();
 									chiefHuman.SetPosition(entranceCenter[0], entranceCenter[1], 0);
 								}
-								chiefHuman.ChangeState(0);
+								chiefHuman.ChangeState(game.Human.STATE_FREE);
 								chiefHuman.SetSeat(null);
-								if (chiefHuman.SearchScript(COMMENT_HEIGHT) == -1)
+								if (chiefHuman.SearchScript(game.Human.SCRIPT_EMPLOY) == -1)
 								{
 									chiefHuman.ClearScript();
 									chiefHuman.AddCommandMoveRoute(chip.GetCenter());
@@ -855,7 +855,7 @@ namespace form
 							if (apdat_.CheckTalkChiefPossible() && chiefHuman != null)
 							{
 								chiefHuman.ClearScript();
-								chiefHuman.ChangeState(0);
+								chiefHuman.ChangeState(game.Human.STATE_FREE);
 								chiefHuman.AddCommandMoveRoute(chip.GetCenter());
 								chiefHuman.AddCommandRotate((direction + 2) % 4);
 								chiefHuman.AddCommandBririlinTalk();
@@ -1017,7 +1017,7 @@ namespace form
 					for (int featureIndex = 0; featureIndex < featureChargers.Length; featureIndex++)
 					{
 						game.Human featureHuman = apdat_.SearchHuman(featureChargers[featureIndex]);
-						if (featureHuman != null && featureHuman.state_ == 1)
+						if (featureHuman != null && featureHuman.state_ == game.Human.STATE_SIT)
 						{
 							featureWorkers++;
 						}
@@ -1026,7 +1026,7 @@ namespace form
 					for (int advertiseIndex = 0; advertiseIndex < advertiseChargers.Length; advertiseIndex++)
 					{
 						game.Human advertiseHuman = apdat_.SearchHuman(advertiseChargers[advertiseIndex]);
-						if (advertiseHuman != null && advertiseHuman.state_ == 1)
+						if (advertiseHuman != null && advertiseHuman.state_ == game.Human.STATE_SIT)
 						{
 							advertiseWorkers++;
 						}
@@ -1227,7 +1227,7 @@ namespace form
 								continue;
 							}
 							game.Human presentHuman = apdat_.SearchHuman(presentChara.id_);
-							if (presentHuman != null && presentHuman.state_ == 1 && present.IndexOf(presentHuman) == -1)
+							if (presentHuman != null && presentHuman.state_ == game.Human.STATE_SIT && present.IndexOf(presentHuman) == -1)
 							{
 								present.AddElement(presentHuman);
 							}
@@ -1261,32 +1261,32 @@ namespace form
 				{
 					game.Magazine phaseMagazine = apdat_.magazine_;
 					bool ready = true;
-					for (int staffPos = 0; staffPos < apdat_.humans_[0].Size(); staffPos++)
+					for (int staffPos = 0; staffPos < apdat_.humans_[game.Human.TYPE_STAFF].Size(); staffPos++)
 					{
-						game.Human staff = (game.Human)apdat_.humans_[0].ElementAt(staffPos);
-						if (staff.state_ != 0 && staff.state_ != 1)
+						game.Human staff = (game.Human)apdat_.humans_[game.Human.TYPE_STAFF].ElementAt(staffPos);
+						if (staff.state_ != game.Human.STATE_FREE && staff.state_ != game.Human.STATE_SIT)
 						{
 							continue;
 						}
-						if (staff.state_ == 1 && staff.CheckLowPriorityAction())
+						if (staff.state_ == game.Human.STATE_SIT && staff.CheckLowPriorityAction())
 						{
 							staff.ClearScript();
 						}
-						int reportScript = staff.SearchScript(23);
+						int reportScript = staff.SearchScript(game.Human.SCRIPT_REPORT);
 						if (reportScript != -1)
 						{
 							ready = false;
 						}
 						else
 						{
-							int[] script = staff.GetScript(COMMENT_LINE_HEIGHT);
+							int[] script = staff.GetScript(game.Human.SCRIPT_WRITE);
 							if (script == null)
 							{
-								script = staff.GetScript(16);
+								script = staff.GetScript(game.Human.SCRIPT_PHONE);
 							}
 							if (script == null)
 							{
-								script = staff.GetScript(TOWNLAND_XSTEP);
+								script = staff.GetScript(game.Human.SCRIPT_OPERATE);
 							}
 							if (script != null)
 							{
@@ -1298,19 +1298,19 @@ namespace form
 								staff.ClearScript();
 							}
 							int firstScript = staff.GetFirstScriptId();
-							if (firstScript == 24 || firstScript == 25)
+							if (firstScript == game.Human.SCRIPT_TALK || firstScript == game.Human.SCRIPT_HAPPY)
 							{
 								ready = false;
 							}
 						}
 					}
 					game.Human npc1Human = apdat_.SearchHuman(1);
-					if (npc1Human != null && npc1Human.state_ == 1)
+					if (npc1Human != null && npc1Human.state_ == game.Human.STATE_SIT)
 					{
 						npc1Human.ClearScript();
 					}
 					game.Human npc0Human = apdat_.SearchHuman(0);
-					if (npc0Human != null && npc0Human.state_ == 1)
+					if (npc0Human != null && npc0Human.state_ == game.Human.STATE_SIT)
 					{
 						npc0Human.ClearScript();
 					}
