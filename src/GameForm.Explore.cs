@@ -308,7 +308,7 @@ namespace form
 					SetExploreCharaState(ExploreCharaState.IDLE);
 				}
 
-				if (apdat_.exploreFrame_ >= DLGID_TESTLIMIT)
+				if (apdat_.exploreFrame_ >= 100)
 				{
 					SetExploreMode(ExploreMode.MOVE);
 				}
@@ -706,7 +706,7 @@ namespace form
 
 							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] == 0 && charaNum > 1)
 							{
-								ibreakList.AddElement(new int[] { BREAK_MISS_OTHERS, AWARDAUDIENCE_INTERVAL });
+								ibreakList.AddElement(new int[] { BREAK_MISS_OTHERS, 50 });
 							}
 
 							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] > 0 && charaNum == 1)
@@ -725,7 +725,7 @@ namespace form
 
 							if (gauge < 30)
 							{
-								ibreakList.AddElement(new int[] { 15, AWARDAUDIENCE_INTERVAL });
+								ibreakList.AddElement(new int[] { 15, 50 });
 							}
 
 							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] > 0)

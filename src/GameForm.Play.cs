@@ -134,7 +134,7 @@ namespace form
 			townInfoEnter_ = 0;
 			townScroll_ = 0;
 			townLandCursor_ = new int[2];
-			scrollPosition_ = apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * DLGID_TESTLIMIT;
+			scrollPosition_ = apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * 100;
 			VIEW_W = view_.GetGameWidth() - VIEW_X;
 			VIEW_H = view_.GetGameHeight() - VIEW_Y;
 			camY_ = VIEW_W / 4 + 28;
@@ -933,7 +933,7 @@ namespace form
 			g.SetClip(0, y, width, BOTTOM_INFO_BAR);
 			for (int i = 0; i < contents.Length; i++)
 			{
-				int x = (i * DLGID_TESTLIMIT - scrollPosition_) * width / DLGID_TESTLIMIT;
+				int x = (i * 100 - scrollPosition_) * width / 100;
 				if (x <= -width || x >= width)
 				{
 					continue;
@@ -966,7 +966,7 @@ namespace form
 			if (content == INFO_MAGAZINE)
 			{
 				Magazine magazine = apdat_.magazine_;
-				int percent = magazine.featureTimeMax_ > 0 ? magazine.featureTime_ * DLGID_TESTLIMIT / magazine.featureTimeMax_ : 0;
+				int percent = magazine.featureTimeMax_ > 0 ? magazine.featureTime_ * 100 / magazine.featureTimeMax_ : 0;
 				return LT("制作中 <0> <1>%", magazine.GetName() + "\t" + percent);
 			}
 			if (content == INFO_SALES)
@@ -978,19 +978,19 @@ namespace form
 			{
 				AreaData area = apdat_.areaData_[apdat_.exploreArea_];
 				int length = area.GetExploreLength(apdat_.exploreStage_);
-				int percent = length > 0 ? AppData.Clamp(apdat_.explorePos_ * DLGID_TESTLIMIT / length, 0, DLGID_TESTLIMIT) : 0;
+				int percent = length > 0 ? AppData.Clamp(apdat_.explorePos_ * 100 / length, 0, 100) : 0;
 				return LT("探検中 <0> <1>%", area.GetName(apdat_.exploreStage_) + "\t" + percent);
 			}
 			if (content == INFO_RESEARCH)
 			{
 				ItemData item = GetResearchItem();
-				int percent = item.researchTimeMax_ > 0 ? item.researchTime_ * DLGID_TESTLIMIT / item.researchTimeMax_ : 0;
+				int percent = item.researchTimeMax_ > 0 ? item.researchTime_ * 100 / item.researchTimeMax_ : 0;
 				return LT("研究中 <0> <1>%", item.name_ + "\t" + percent);
 			}
 			if (content == INFO_RECRUIT)
 			{
 				RecruitData recruit = apdat_.recruitData_[ints[AppData.SAVEI_RECRUIT_ID]];
-				int percent = ints[AppData.SAVEI_RECRUIT_TIMEMAX] > 0 ? ints[AppData.SAVEI_RECRUIT_TIME] * DLGID_TESTLIMIT / ints[AppData.SAVEI_RECRUIT_TIMEMAX] : 0;
+				int percent = ints[AppData.SAVEI_RECRUIT_TIMEMAX] > 0 ? ints[AppData.SAVEI_RECRUIT_TIME] * 100 / ints[AppData.SAVEI_RECRUIT_TIMEMAX] : 0;
 				return LT("求人中 <0> <1>%", recruit.name_ + "\t" + percent);
 			}
 			string text = LT("<0>年目 <1>月 <2>週", (ints[AppData.SAVEI_YEAR] + 1) + "\t" + (ints[AppData.SAVEI_MONTH] + 1) + "\t" + (ints[AppData.SAVEI_WEEK] + 1));
@@ -1212,7 +1212,7 @@ namespace form
 				{
 					int body = GetExploreBody(obj);
 					int charaId = obj[AppData.EOBJP_ID];
-					apdat_.InsertGameObject(1, AppData.GOBJTYPE_CHARA, charaId, DLGID_TESTLIMIT + depth, body, apdat_.GetBodyFrame(body, obj[AppData.EOBJP_FRAME]), x, y);
+					apdat_.InsertGameObject(1, AppData.GOBJTYPE_CHARA, charaId, 100 + depth, body, apdat_.GetBodyFrame(body, obj[AppData.EOBJP_FRAME]), x, y);
 					if (obj[AppData.EOBJP_FUKI_TIME] > 0 && obj[AppData.EOBJP_FUKI_ID] >= 0 && exploreFukidashiNum_ < exploreFukidashiList_.Length)
 					{
 						exploreFukidashiList_[exploreFukidashiNum_++] = new int[] { x, y - 32, obj[AppData.EOBJP_FUKI_ID] };
@@ -1241,7 +1241,7 @@ namespace form
 				}
 				else if (type == (int)ExploreObject.EFFECT)
 				{
-					apdat_.InsertGameObject(1, AppData.GOBJTYPE_EXPLORE, obj[AppData.EOBJP_ID], DLGID_TESTLIMIT * 2 + depth, obj[AppData.EOBJP_ID], obj[AppData.EOBJP_FRAME], x, y);
+					apdat_.InsertGameObject(1, AppData.GOBJTYPE_EXPLORE, obj[AppData.EOBJP_ID], 100 * 2 + depth, obj[AppData.EOBJP_ID], obj[AppData.EOBJP_FRAME], x, y);
 				}
 				else
 				{
@@ -1253,7 +1253,7 @@ namespace form
 				exploreWallDamage_[1]++;
 				if (exploreWallDamage_[1] < PINCH_SACLE_PADDING)
 				{
-					apdat_.InsertGameObject(1, AppData.GOBJTYPE_ADVERTISEUP, exploreWallDamage_[0], DLGID_TESTLIMIT * 3, 0, 0, clip[0] + clip[2] / 2, clip[1] + 4 - exploreWallDamage_[1] / 4);
+					apdat_.InsertGameObject(1, AppData.GOBJTYPE_ADVERTISEUP, exploreWallDamage_[0], 100 * 3, 0, 0, clip[0] + clip[2] / 2, clip[1] + 4 - exploreWallDamage_[1] / 4);
 				}
 			}
 		}

@@ -22,10 +22,10 @@ namespace form
 			Town town = this.apdat_.town_;
 			this.errLine_ = 2;
 			bool forceRender = false;
-			int windowWidth = this.view_.GetGameWidth() * DLGID_TESTLIMIT / 60 + 1;
+			int windowWidth = this.view_.GetGameWidth() * 100 / 60 + 1;
 			if (!this.Active() || this.state_ != 0)
 			{
-				this.scrollPosition_ = this.apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * DLGID_TESTLIMIT;
+				this.scrollPosition_ = this.apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * 100;
 			}
 			if (!this.Active())
 			{
@@ -106,7 +106,7 @@ namespace form
 					this.MakeZObjects(this.frontClips_, clips);
 					for (int layer = 0; layer < 4; layer++)
 					{
-						this.apdat_.Zsort(layer, offsetY * DLGID_TESTLIMIT);
+						this.apdat_.Zsort(layer, offsetY * 100);
 					}
 					this.apdat_.resGame_.DrawSeb(g, 130f, (float)(3 + 3 * (this.apdat_.save_.ints[AppData.SAVEI_TIME] / 14400 % 6)), 11);
 					g.SetClip(VIEW_X, VIEW_Y, VIEW_W, this.view_.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR);
@@ -144,7 +144,7 @@ namespace form
 					}
 					this.apdat_.resCom_.DrawSeb(g, (float)pointX, (float)(VIEW_Y + 2), 80, 0);
 					this.apdat_.resCom_.DrawSeb(g, (float)(pointX + 5), (float)(VIEW_Y + 2 + 4), 79);
-					pointX += AWARDAUDIENCE_INTERVAL;
+					pointX += 50;
 					int pointY = VIEW_Y + 2 + 6;
 					if (this.pointEffectFrame_ > 0)
 					{
@@ -250,7 +250,7 @@ namespace form
 			}
 			if (this.apdat_.Check(4))
 			{
-				int left = AWARDAUDIENCE_INTERVAL;
+				int left = 50;
 				int right = this.view_.GetGameWidth() - 1;
 				int top = VIEW_Y + (this.view_.GetGameHeight() - 240);
 				int bottom = this.view_.GetGameHeight() - BOTTOM_INFO_BAR - 1;
@@ -271,11 +271,11 @@ namespace form
 					{
 						return;
 					}
-					surface.GameView.AddTouch(g, 23, left - this.loopCounter_ / TOWNLAND_XNUM % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 3, 16, TouchOption.Create().Margin(COMMENT_LINE_HEIGHT, 30, 25, 25));
+					surface.GameView.AddTouch(g, 23, left - this.loopCounter_ / TOWNLAND_XNUM % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 3, 16, TouchOption.Create().Margin(15, 30, 25, 25));
 				}
 				if (this.state_ == 1)
 				{
-					surface.GameView.AddTouch(g, 23, left + this.loopCounter_ / TOWNLAND_XNUM % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 1, TOWNLAND_W, TouchOption.Create().Margin(COMMENT_LINE_HEIGHT, 30, 25, 25));
+					surface.GameView.AddTouch(g, 23, left + this.loopCounter_ / TOWNLAND_XNUM % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 1, TOWNLAND_W, TouchOption.Create().Margin(15, 30, 25, 25));
 				}
 				if (this.state_ == 0)
 				{
@@ -382,7 +382,7 @@ namespace form
 							g.DrawImage(this.apdat_.resGame_.img[sprite[1]], (float)(frameLeft + frameDrawn), (float)(textY - 2), sprite[2], sprite[3], piece, sprite[5]);
 							frameDrawn += piece;
 						}
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業予算"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						if (!MyFormBase.Jp())
@@ -394,7 +394,7 @@ namespace form
 							g.DrawString(MyFormBase.YENU(this.apdat_.town_.money_, false), (float)(right - 5), (float)textY, 4);
 						}
 						textY += TOWNLAND_XSTEP;
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("総人口"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>人", MyFormBase.Comma(this.apdat_.town_.GetPopulation())), (float)(right - 5), (float)textY, 4);
@@ -413,7 +413,7 @@ namespace form
 							columnWidth -= 5;
 							valueX += TOWNLAND_H;
 						}
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0> 件", (long)this.apdat_.town_.GetRunningProject()), (float)valueX, (float)textY, 4);
@@ -444,7 +444,7 @@ namespace form
 							this.apdat_.DrawProjectBar(g, barStartX, textY + 8, area[1] - barStartX, 6, project);
 						}
 						textY += rowHeight;
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("土地"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>/<1> ﾏｽ", this.apdat_.town_.buildLand_ + "\t" + this.apdat_.town_.totalLand_), (float)valueX, (float)textY, 4);
@@ -484,7 +484,7 @@ namespace form
 							CultureData culture = this.apdat_.cultureData_[cultureIndex];
 							this.apdat_.resGame_.DrawSebAnchor(g, (float)(textX + (columnRight - textX) / 2), (float)(textY - 5), 32, 1, 2);
 							this.apdat_.resCom_.DrawSeb(g, (float)textX, (float)(textY - 2), 54, culture.icon_);
-							g.SetColor(60, DLGID_TESTLIMIT, 200);
+							g.SetColor(60, 100, 200);
 							g.DrawString(this.LF("10,-3,+1"), culture.name_, (float)(textX + TOWNLAND_H), (float)textY);
 							g.SetColor(30, 30, 30);
 							this.apdat_.DrawNumImage(g, 37, (long)town.culture_[cultureIndex], columnRight, textY, 0, 4);
@@ -493,7 +493,7 @@ namespace form
 						if (townView)
 						{
 							textY = bottom - TOWNLAND_W;
-							g.SetColor(60, DLGID_TESTLIMIT, 200);
+							g.SetColor(60, 100, 200);
 							int[] commandRect = this.apdat_.DrawCommand(g, MyFormBase.LT("事業を推進する"), (float)(left + (right - left) / 2), (float)textY, 2, this.Active(), TOWNLAND_XNUM, this.Active(), this, this.loopCounter_);
 							surface.GameView.AddTouch(g, 2, commandRect[0], commandRect[1], commandRect[2], commandRect[3]);
 							bool hasNewProject = false;
@@ -562,7 +562,7 @@ namespace form
 							g.DrawImage(this.apdat_.resGame_.img[sprite[1]], (float)(frameLeft + frameDrawn), (float)(textY - 2), sprite[2], sprite[3], piece, sprite[5]);
 							frameDrawn += piece;
 						}
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業予算"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						if (!MyFormBase.Jp())
@@ -576,7 +576,7 @@ namespace form
 						textY += lineHeight;
 						int x = 0;
 						int y = 0;
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("今年の収支"), (float)textX, (float)textY);
 						long balance = this.apdat_.town_.balanceSheet_[1][0] - this.apdat_.town_.balanceSheet_[1][1];
 						if (balance > 0L)
@@ -605,13 +605,13 @@ namespace form
 						{
 							valueX += TOWNLAND_H;
 						}
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("お店"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", (long)town.GetFacilityNum()), (float)valueX, (float)textY, 4);
 						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 5), 42, 1);
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("法人税"), (float)(valueX + COMMENT_LINE_HEIGHT), (float)textY);
+						g.SetColor(60, 100, 200);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("法人税"), (float)(valueX + 15), (float)textY);
 						g.SetColor(30, 30, 30);
 						if (!MyFormBase.Jp())
 						{
@@ -622,13 +622,13 @@ namespace form
 							g.DrawString(MyFormBase.YENU(town.tax_, false), (float)(right - 4), (float)textY, 4);
 						}
 						textY += lineHeight;
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", (long)town.GetRunningProject()), (float)valueX, (float)textY, 4);
 						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 4), 42, 1);
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("維持費"), (float)(valueX + COMMENT_LINE_HEIGHT), (float)textY);
+						g.SetColor(60, 100, 200);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("維持費"), (float)(valueX + 15), (float)textY);
 						g.SetColor(30, 30, 30);
 						if (!MyFormBase.Jp())
 						{
@@ -671,7 +671,7 @@ namespace form
 								g.SetColor(30, 30, 30);
 								g.DrawString(spot.GetName(), (float)(x + (dividerX - TOWNLAND_XNUM - x) / 2), (float)y, 2);
 								y += TOWNLAND_W;
-								g.SetColor(60, DLGID_TESTLIMIT, 200);
+								g.SetColor(60, 100, 200);
 								g.DrawString(MyFormBase.LT("税収"), (float)x, (float)y);
 								int tax = spotData.GetTax();
 								if (tax == -1)
@@ -694,7 +694,7 @@ namespace form
 								y += TOWNLAND_W;
 								if (spot.state_ == 0)
 								{
-									g.SetColor(60, DLGID_TESTLIMIT, 200);
+									g.SetColor(60, 100, 200);
 									g.DrawString(MyFormBase.LT("立退"), (float)x, (float)y);
 									int evictionCost = spotData.GetEvictionCost();
 									g.SetColor(30, 30, 30);
@@ -713,17 +713,17 @@ namespace form
 								}
 								else if (spot.state_ == 1)
 								{
-									g.SetColor(60, DLGID_TESTLIMIT, 200);
+									g.SetColor(60, 100, 200);
 									g.DrawString(MyFormBase.LT("誘致中"), (float)x, (float)y);
 									g.SetColor(30, 30, 30);
-									g.DrawString(spot.time_ * DLGID_TESTLIMIT / spot.timeMax_ + "%", (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+									g.DrawString(spot.time_ * 100 / spot.timeMax_ + "%", (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
 								}
 								else if (spot.state_ == 2)
 								{
-									g.SetColor(60, DLGID_TESTLIMIT, 200);
+									g.SetColor(60, 100, 200);
 									g.DrawString(MyFormBase.LT("立退き"), (float)x, (float)y);
 									g.SetColor(30, 30, 30);
-									g.DrawString(spot.time_ * DLGID_TESTLIMIT / spot.timeMax_ + "%", (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+									g.DrawString(spot.time_ * 100 / spot.timeMax_ + "%", (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
 								}
 								g.SetColor(200, 200, 200);
 								g.DrawLine(dividerX + 4, boxTop + 5, dividerX + 4, boxBottom - 5, 1f);
@@ -850,8 +850,8 @@ namespace form
 								if (landSpot.state_ != 0)
 								{
 									int elapsed = landSpot.state_ == 1 ? landSpot.time_ : landSpot.timeMax_ - landSpot.time_;
-									int progress = elapsed * (landData.buildLand_ * DLGID_TESTLIMIT) / landSpot.timeMax_ - landParts[cell] * DLGID_TESTLIMIT;
-									int range = (landParts[next - 1] + 1) * DLGID_TESTLIMIT - landParts[cell] * DLGID_TESTLIMIT;
+									int progress = elapsed * (landData.buildLand_ * 100) / landSpot.timeMax_ - landParts[cell] * 100;
+									int range = (landParts[next - 1] + 1) * 100 - landParts[cell] * 100;
 									float roundUp = landSpot.state_ == 1 ? 0f : 0.999f;
 									int barLength = drawEnd - drawX;
 									barLength = AppData.ClampMax((int)((float)barLength * (float)progress / range + roundUp), barLength);
@@ -975,7 +975,7 @@ namespace form
 							if (this.state_ == 4 || this.state_ == 2)
 							{
 								cell = this.townLandCursor_[1] * TOWNLAND_XNUM + this.townLandCursor_[0];
-								g.SetColor(60, DLGID_TESTLIMIT, 200);
+								g.SetColor(60, 100, 200);
 								if (cell < town.landMap_.Length)
 								{
 									if (town.landMap_[cell] != null)
@@ -990,7 +990,7 @@ namespace form
 							}
 							else
 							{
-								g.SetColor(60, DLGID_TESTLIMIT, 200);
+								g.SetColor(60, 100, 200);
 								g.DrawString(MyFormBase.LT("タッチでお店を誘致"), (float)(left + (right - left) / 2), (float)textY, 2);
 							}
 						}
@@ -1035,7 +1035,7 @@ namespace form
 					string text = MyFormBase.LT("", magazineName);
 					int textWidth = font.StringWidth(text);
 					g.SetColor(255, 255, 255);
-					g.SetRenderMode(1, 155, DLGID_TESTLIMIT);
+					g.SetRenderMode(1, 155, 100);
 					g.FillRect(noticeX, noticeY - 1, textWidth + 4, 14f);
 					g.SetRenderMode();
 					if (!MyFormBase.Jp())
@@ -1051,7 +1051,7 @@ namespace form
 					text = MyFormBase.LT("売上は     <0>部でした", MyFormBase.Comma(this.saleNoticeMagazine_.sales_));
 					textWidth = font.StringWidth(text);
 					g.SetColor(255, 255, 255);
-					g.SetRenderMode(1, 155, DLGID_TESTLIMIT);
+					g.SetRenderMode(1, 155, 100);
 					g.FillRect(noticeX, noticeY - 1, textWidth + 4, 14f);
 					g.SetRenderMode();
 					g.SetColor(30, 30, 30);

@@ -72,11 +72,11 @@ namespace form
 			frame_ = (frame_ + 1) % int.MaxValue;
 			int hour = apdat_.GetHour();
 			errLine_ = 4;
-			if (!apdat_.CheckAlreadyEvent(DLGID_TESTLIMIT))
+			if (!apdat_.CheckAlreadyEvent(100))
 			{
 				if (state_ == 0 || state_ == 1)
 				{
-					apdat_.ExecEvent(DLGID_TESTLIMIT, apdat_.save_.strs[AppData.SAVES_NAME], null);
+					apdat_.ExecEvent(100, apdat_.save_.strs[AppData.SAVES_NAME], null);
 					return false;
 				}
 			}
@@ -787,7 +787,7 @@ namespace form
 						}
 					}
 				}
-				errLine_ = COMMENT_LINE_HEIGHT;
+				errLine_ = 15;
 				if (!Active())
 				{
 					return true;
@@ -973,7 +973,7 @@ namespace form
 						{
 							int remaining = Math.Abs(paramUp[1]);
 							int step = 1;
-							if (remaining > AWARDAUDIENCE_INTERVAL)
+							if (remaining > 50)
 							{
 								step = 5;
 							}
@@ -1049,7 +1049,7 @@ namespace form
 							{
 								if (workers <= 4)
 								{
-									progress = COMMENT_LINE_HEIGHT;
+									progress = 15;
 								}
 								else
 								{
@@ -1132,8 +1132,8 @@ namespace form
 							making.featureTime_ = AppData.ClampMax(making.featureTime_ + progress, making.featureTimeMax_);
 							if (prevTime != making.featureTime_)
 							{
-								int prevPercent = prevTime * DLGID_TESTLIMIT / making.featureTimeMax_;
-								int percent = making.featureTime_ * DLGID_TESTLIMIT / making.featureTimeMax_;
+								int prevPercent = prevTime * 100 / making.featureTimeMax_;
+								int percent = making.featureTime_ * 100 / making.featureTimeMax_;
 								for (int recvIndex = 0; recvIndex < making.serials_.Length; recvIndex++)
 								{
 									if (making.serials_[recvIndex] == -1)
@@ -1467,7 +1467,7 @@ namespace form
 							int[] obj = (int[])mag.objects_.ElementAt(objIndex);
 							if (obj[0] == 0)
 							{
-								if (mag.time_ < startTime - COMMENT_LINE_HEIGHT)
+								if (mag.time_ < startTime - 15)
 								{
 									int[] stopObj = mag.GetObject(2);
 									obj[2] -= 2;
@@ -1750,7 +1750,7 @@ namespace form
 											int gain = mag.publicityChartSaleBonus_[mag.chartIndex_] + Graph.Easing(0, mag.chartSaleMax_[mag.chartIndex_], mag.GetChartTime(), mag.chartTime_, 25);
 											gain -= mag.chartSale_[mag.chartIndex_];
 											int publicityGain = Graph.Easing(0, TOWNLAND_XNUM, TOWNLAND_H, mag.publicityBonus_, 0);
-											publicityGain = gain * publicityGain / DLGID_TESTLIMIT;
+											publicityGain = gain * publicityGain / 100;
 											gain += publicityGain;
 											if (gain > 0)
 											{
@@ -1800,7 +1800,7 @@ namespace form
 												}
 												if (!apdat_.CheckAlreadyEvent(287))
 												{
-													if (mag.chartIndex_ == DLGID_TESTLIMIT)
+													if (mag.chartIndex_ == 100)
 													{
 														apdat_.ExecEvent(286, mag.GetName() + "\t" + MyFormBase.Comma(mag.sales_));
 													}
@@ -1896,7 +1896,7 @@ namespace form
 												{
 													saleObj[2] += 3;
 													saleObj[4] = 7;
-													if (saleObj[2] > DLGID_TESTLIMIT)
+													if (saleObj[2] > 100)
 													{
 														mag.objects_.RemoveElementAt(saleObjIndex);
 													}
@@ -2009,7 +2009,7 @@ namespace form
 				result = Key();
 			}
 			int[] contents = GetInfoContents();
-			int targetScroll = apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * DLGID_TESTLIMIT;
+			int targetScroll = apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * 100;
 			if (scrollPosition_ != targetScroll)
 			{
 				int speed = 25;
@@ -2022,7 +2022,7 @@ namespace form
 				{
 					scrollPosition_ = AppData.ClampMin(scrollPosition_ - speed, targetScroll);
 				}
-				scrollPosition_ = AppData.Clamp(scrollPosition_, 0, (contents.Length - 1) * DLGID_TESTLIMIT);
+				scrollPosition_ = AppData.Clamp(scrollPosition_, 0, (contents.Length - 1) * 100);
 			}
 			errLine_ = 10001;
 			apdat_.UpdateTakeData(false);
