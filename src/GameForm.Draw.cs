@@ -50,11 +50,11 @@ namespace form
 				int alpha = 0;
 				if (fadeType_ == 1)
 				{
-					alpha = bririlin.unity.graph.Graph.Easing(0, 255, TOWNLAND_H, fadeFrame_, 0);
+					alpha = bririlin.unity.graph.Graph.Easing(0, 255, 20, fadeFrame_, 0);
 				}
 				else
 				{
-					alpha = bririlin.unity.graph.Graph.Easing(255, 0, TOWNLAND_H, fadeFrame_, 0);
+					alpha = bririlin.unity.graph.Graph.Easing(255, 0, 20, fadeFrame_, 0);
 				}
 				if (alpha != 0)
 				{
@@ -67,21 +67,21 @@ namespace form
 			if (state_ == 6)
 			{
 				int alpha = 0;
-				// State 6 fades to black over TOWNLAND_H frames, holds full black until
-				// PINCH_SACLE_PADDING, then fades back.
-				if (frame_ < TOWNLAND_H)
+				// State 6 fades to black over 20 frames, holds full black until
+				// frame 40, then fades back.
+				if (frame_ < 20)
 				{
-					alpha = bririlin.unity.graph.Graph.Easing(0, 255, TOWNLAND_H, frame_, 0);
+					alpha = bririlin.unity.graph.Graph.Easing(0, 255, 20, frame_, 0);
 				}
 				else
 				{
-					if (frame_ < PINCH_SACLE_PADDING)
+					if (frame_ < 40)
 					{
 						alpha = 255;
 					}
 					else
 					{
-						alpha = bririlin.unity.graph.Graph.Easing(255, 0, TOWNLAND_H, frame_ - PINCH_SACLE_PADDING, 0);
+						alpha = bririlin.unity.graph.Graph.Easing(255, 0, 20, frame_ - 40, 0);
 					}
 				}
 				g.SetRenderMode(1, alpha, 255 - alpha);
@@ -92,17 +92,17 @@ namespace form
 			if (bonusFade_)
 			{
 				int alpha = 255;
-				if (bonusFadeFrame_ < TOWNLAND_XNUM)
+				if (bonusFadeFrame_ < 10)
 				{
-					alpha = bririlin.unity.graph.Graph.Easing(0, 255, TOWNLAND_XNUM, bonusFadeFrame_, 0);
+					alpha = bririlin.unity.graph.Graph.Easing(0, 255, 10, bonusFadeFrame_, 0);
 				}
 				else
 				{
-					// Bonus fade holds full black from TOWNLAND_XNUM until frame 30, then eases
+					// Bonus fade holds full black from frame 10 until frame 30, then eases
 					// out.
 					if (bonusFadeFrame_ >= 30)
 					{
-						alpha = bririlin.unity.graph.Graph.Easing(255, 0, TOWNLAND_XNUM, bonusFadeFrame_ - 30, 0);
+						alpha = bririlin.unity.graph.Graph.Easing(255, 0, 10, bonusFadeFrame_ - 30, 0);
 					}
 				}
 				if (alpha != 0)

@@ -53,11 +53,11 @@ namespace form
 					if (evd.type_ == (int)ExploreEventType.WALL)
 					{
 						// In state 1 the wall shows a hit, and it returns to state 0 after
-						// TOWNLAND_XNUM frames. In state 2 it is broken and is removed once
-						// PINCH_SACLE_PADDING frames have passed.
+						// 10 frames. In state 2 it is broken and is removed once
+						// 40 frames have passed.
 						if (obj[AppData.EOBJP_STATE] == AppData.EWALLSTATE_DAMAGE)
 						{
-							if (obj[AppData.EOBJP_FRAME] >= TOWNLAND_XNUM)
+							if (obj[AppData.EOBJP_FRAME] >= 10)
 							{
 								obj[AppData.EOBJP_STATE] = 0;
 								obj[AppData.EOBJP_FRAME] = 0;
@@ -65,7 +65,7 @@ namespace form
 						}
 						else if (obj[AppData.EOBJP_STATE] == AppData.EWALLSTATE_DESTROY)
 						{
-							if (obj[AppData.EOBJP_FRAME] >= PINCH_SACLE_PADDING)
+							if (obj[AppData.EOBJP_FRAME] >= 40)
 							{
 								apdat_.exploreObjects_.RemoveElementAt(i);
 							}
@@ -96,9 +96,9 @@ namespace form
 					if (obj[AppData.EOBJP_STATE] == (int)ExploreCharaState.EVENT_START)
 					{
 						// The equality fires exactly once, on the frame the counter reaches
-						// TOWNLAND_XNUM. Example: difficulty 10 and difficultyRatio_ 150 give ap =
+						// 10. Example: difficulty 10 and difficultyRatio_ 150 give ap =
 						// 1200, diffiz = 200, and 1200*200/100/100 = 24 points.
-						if (obj[AppData.EOBJP_FRAME] == TOWNLAND_XNUM)
+						if (obj[AppData.EOBJP_FRAME] == 10)
 						{
 							data.AreaData area = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
 							int diffi = area.GetDifficulty(apdat_.exploreStage_);
@@ -109,10 +109,10 @@ namespace form
 							StartPointEffect();
 						}
 
-						if (obj[AppData.EOBJP_FRAME] == TOWNLAND_XNUM)
+						if (obj[AppData.EOBJP_FRAME] == 10)
 						{
 							obj[AppData.EOBJP_FUKI_ID] = 0;
-							obj[AppData.EOBJP_FUKI_TIME] = TOWNLAND_H;
+							obj[AppData.EOBJP_FUKI_TIME] = 20;
 						}
 
 						// Movement resumes only after frame 46, and that is the sole exit from
@@ -125,7 +125,7 @@ namespace form
 					}
 					else if (obj[AppData.EOBJP_STATE] == (int)ExploreCharaState.EVENT_END)
 					{
-						if (obj[AppData.EOBJP_FRAME] >= TOWNLAND_H)
+						if (obj[AppData.EOBJP_FRAME] >= 20)
 						{
 							// Clearing slot 1 of the matching member marks that party member as
 							// gone, before its object is removed.
@@ -221,9 +221,9 @@ namespace form
 				{
 					if (obj[AppData.EOBJP_STATE] == 1)
 					{
-						// The bank event is chosen on frame TOWNLAND_H. Event 328 runs when the
+						// The bank event is chosen on frame 20. Event 328 runs when the
 						// last bank entry has debt, otherwise 329.
-						if (obj[AppData.EOBJP_FRAME] == TOWNLAND_H)
+						if (obj[AppData.EOBJP_FRAME] == 20)
 						{
 							data.BankData bd = (data.BankData)apdat_.bankData_[apdat_.bankData_.Length - 1];
 							if (bd.CheckDebt())
@@ -236,7 +236,7 @@ namespace form
 							}
 						}
 
-						if (obj[AppData.EOBJP_FRAME] == PINCH_SACLE_PADDING)
+						if (obj[AppData.EOBJP_FRAME] == 40)
 						{
 							SetExploreCharaState(ExploreCharaState.IDLE);
 							SetExploreMode(ExploreMode.MOVE);
@@ -276,7 +276,7 @@ namespace form
 							// bubble type has been hidden for more than 200 frames.
 							if (main.Util.Random(2) == 0 && apdat_.fukidashiHideFrame_[sleepFukidashiType] > 200)
 							{
-								human.SetFukidashi(sleepFukidashiType, TOWNLAND_H, 3);
+								human.SetFukidashi(sleepFukidashiType, 20, 3);
 							}
 						}
 					}
@@ -488,9 +488,9 @@ namespace form
 						continue;
 					}
 
-					// Each following character trails TOWNLAND_W further behind and moves at most
+					// Each following character trails 18 further behind and moves at most
 					// 8 per frame, never overshooting its slot.
-					mpos = apdat_.explorePos_ - bikeCnt * TOWNLAND_W;
+					mpos = apdat_.explorePos_ - bikeCnt * 18;
 					int prevx = charaObj[AppData.EOBJP_X];
 					if (charaObj[AppData.EOBJP_X] < mpos)
 					{
@@ -730,13 +730,13 @@ namespace form
 
 							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] > 0)
 							{
-								ibreakList.AddElement(new int[] { BREAK_MISS_SELF, TOWNLAND_H });
+								ibreakList.AddElement(new int[] { BREAK_MISS_SELF, 20 });
 							}
 
 							// 普通の
-							ibreakList.AddElement(new int[] { 14, TOWNLAND_XNUM });
-							ibreakList.AddElement(new int[] { 21, TOWNLAND_XNUM });
-							ibreakList.AddElement(new int[] { 23, TOWNLAND_XNUM });
+							ibreakList.AddElement(new int[] { 14, 10 });
+							ibreakList.AddElement(new int[] { 21, 10 });
+							ibreakList.AddElement(new int[] { 23, 10 });
 							int total = 0;
 							for (int u = 0; u < ibreakList.Size(); u++)
 							{
@@ -767,7 +767,7 @@ namespace form
 								}
 							}
 
-						    charaObj[AppData.EOBJP_FUKI_TIME] = TOWNLAND_XNUM;
+						    charaObj[AppData.EOBJP_FUKI_TIME] = 10;
 
 							apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT]++;
 							// Only the first character attacks each round.
@@ -872,7 +872,7 @@ namespace form
 								effectObj[AppData.EOBJP_ID] = 13;
 								effectObj[(int)ExploreObjectIndex.EVENT_X] = attacker[AppData.EOBJP_X];
 								effectObj[(int)ExploreObjectIndex.EVENT_Y] = attacker[AppData.EOBJP_Y];
-								effectObj[4] = TOWNLAND_XNUM;
+								effectObj[4] = 10;
 								apdat_.exploreObjects_.AddElement(effectObj);
 							}
 						}

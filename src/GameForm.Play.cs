@@ -24,7 +24,7 @@ namespace form
 		public const int TOWNLAND_YSTEP = 19;				// 土地の縦の間隔
 		public const int TOWNLAND_W = 18;					// 土地の幅
 		public const int TOWNLAND_H = 20;					// 土地の高さ
-		public const int PINCH_SACLE_PADDING = 40;			// 土地の数（10 x 4）・待ち 40 フレーム
+		public const int PINCH_SACLE_PADDING = 40;			// 土地の数（10 x 4）
 		public const int AWARDAUDIENCE_INTERVAL = 50;		// 表彰式の観客の間隔
 		public const int COMMENT_LINE_HEIGHT = 15;			// コメントの行の高さ
 		public const int COMMENT_HEIGHT = 27;				// コメントの高さ
@@ -162,14 +162,14 @@ namespace form
 			loopCounter_ = (loopCounter_ + 1) % int.MaxValue;
 			if (fadeType_ != -1)
 			{
-				if ((fadeFrame_ += 1) >= TOWNLAND_H)
+				if ((fadeFrame_ += 1) >= 20)
 				{
 					fadeType_ = -1;
 				}
 			}
 			if (bonusFade_)
 			{
-				if ((bonusFadeFrame_ += 1) >= 30 + TOWNLAND_XNUM)
+				if ((bonusFadeFrame_ += 1) >= 30 + 10)
 				{
 					bonusFade_ = false;
 				}
@@ -287,7 +287,7 @@ namespace form
 					{
 						ChangeState(1);
 					}
-					else if (touchValue == TOWNLAND_H)
+					else if (touchValue == 20)
 					{
 						EnterTown();
 					}
@@ -634,7 +634,7 @@ namespace form
 			awardStart_ = false;
 			apdat_.save_.ints[AppData.SAVEI_AWARD_START] = 0;
 			int[] ints = apdat_.save_.ints;
-			int since = (ints[AppData.SAVEI_YEAR] - 1) * 1000 + ints[AppData.SAVEI_MONTH] * TOWNLAND_XNUM + ints[AppData.SAVEI_WEEK];
+			int since = (ints[AppData.SAVEI_YEAR] - 1) * 1000 + ints[AppData.SAVEI_MONTH] * 10 + ints[AppData.SAVEI_WEEK];
 			Vector table = new Vector();
 			for (int i = 0; i < apdat_.awardData_.Length; i++)
 			{
@@ -1251,7 +1251,7 @@ namespace form
 			if (exploreWallDamage_ != null)
 			{
 				exploreWallDamage_[1]++;
-				if (exploreWallDamage_[1] < PINCH_SACLE_PADDING)
+				if (exploreWallDamage_[1] < 40)
 				{
 					apdat_.InsertGameObject(1, AppData.GOBJTYPE_ADVERTISEUP, exploreWallDamage_[0], 100 * 3, 0, 0, clip[0] + clip[2] / 2, clip[1] + 4 - exploreWallDamage_[1] / 4);
 				}

@@ -123,7 +123,7 @@ namespace form
 						}
 					}
 					this.apdat_.DrawZSortObjects(g, 0, BitUtil.Off(65535, 1));
-					this.errLine_ = TOWNLAND_H;
+					this.errLine_ = 20;
 					if (active)
 					{
 						this.apdat_.DrawZSortObjects(g, 0, 1);
@@ -271,22 +271,22 @@ namespace form
 					{
 						return;
 					}
-					surface.GameView.AddTouch(g, 23, left - this.loopCounter_ / TOWNLAND_XNUM % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 3, 16, TouchOption.Create().Margin(15, 30, 25, 25));
+					surface.GameView.AddTouch(g, 23, left - this.loopCounter_ / 10 % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 3, 16, TouchOption.Create().Margin(15, 30, 25, 25));
 				}
 				if (this.state_ == 1)
 				{
-					surface.GameView.AddTouch(g, 23, left + this.loopCounter_ / TOWNLAND_XNUM % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 1, TOWNLAND_W, TouchOption.Create().Margin(15, 30, 25, 25));
+					surface.GameView.AddTouch(g, 23, left + this.loopCounter_ / 10 % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 1, 18, TouchOption.Create().Margin(15, 30, 25, 25));
 				}
 				if (this.state_ == 0)
 				{
-					surface.GameView.AddTouch(g, 4, left - TOWNLAND_H, top, right - left + 11, bottom - top + 1, TOWNLAND_W, TouchOption.Create(32));
+					surface.GameView.AddTouch(g, 4, left - 20, top, right - left + 11, bottom - top + 1, 18, TouchOption.Create(32));
 				}
 				if (this.townInfoEnter_ > 0)
 				{
 					int innerX = left + 3;
 					int innerY = top + 3;
 					int innerWidth = windowWidth - 4;
-					int titleHeight = TOWNLAND_W;
+					int titleHeight = 18;
 					int[] sprite = this.apdat_.resGame_.seb[31].GetSprite(0, 0);
 					int titleDrawn = 0;
 					while (titleDrawn < innerWidth)
@@ -315,13 +315,13 @@ namespace form
 							surface.GameView.AddTouch(g, 12, right - 7, contentTop + 1, 3, bottom - contentTop - 4, 983040, TouchOption.Create(new int[] { 2, 1, 983040 }));
 							if (!townView && this.state_ != 3)
 							{
-								surface.GameView.AddTouch(g, 4, innerX - TOWNLAND_H, contentTop + 1, PINCH_SACLE_PADDING, bottom - contentTop - 4, 16);
-								surface.GameView.AddTouch(g, 4, innerX + TOWNLAND_H, contentTop + 1, right - 90, bottom - contentTop - 4, TOWNLAND_H);
+								surface.GameView.AddTouch(g, 4, innerX - 20, contentTop + 1, 40, bottom - contentTop - 4, 16);
+								surface.GameView.AddTouch(g, 4, innerX + 20, contentTop + 1, right - 90, bottom - contentTop - 4, 20);
 							}
 						}
 					}
 					right -= 8;
-					int textX = left + TOWNLAND_XNUM;
+					int textX = left + 10;
 					int textY = innerY + titleHeight + 6;
 					if (this.townScroll_ == 0)
 					{
@@ -359,7 +359,7 @@ namespace form
 									barHeight = 1;
 								}
 								int barX = textX + barIndex * 5;
-								g.SetColor(255, 60, TOWNLAND_H);
+								g.SetColor(255, 60, 20);
 								g.FillRect(barX, graphBottom - barHeight, 3f, barHeight);
 								g.SetColor(255, 160, 60);
 								g.FillRect(barX, graphBottom - barHeight, 1f, barHeight);
@@ -393,7 +393,7 @@ namespace form
 						{
 							g.DrawString(MyFormBase.YENU(this.apdat_.town_.money_, false), (float)(right - 5), (float)textY, 4);
 						}
-						textY += TOWNLAND_XSTEP;
+						textY += 17;
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("総人口"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
@@ -403,7 +403,7 @@ namespace form
 						int columnRight = right - 95;
 						top = graphBottom + 5 + 4;
 						int rowHeight = 21;
-						textX = left + TOWNLAND_XNUM;
+						textX = left + 10;
 						textY = top;
 						int barStartX = textX + 62;
 						int columnWidth = columnRight;
@@ -411,7 +411,7 @@ namespace form
 						if (townView)
 						{
 							columnWidth -= 5;
-							valueX += TOWNLAND_H;
+							valueX += 20;
 						}
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業"), (float)textX, (float)textY);
@@ -464,7 +464,7 @@ namespace form
 							TownSpot spot = this.nowSpotList_[slot] == -1 ? null : (TownSpot)this.apdat_.town_.spots_.ElementAt(this.nowSpotList_[slot]);
 							SpotData spotData = spot != null ? spot.GetData() : null;
 							int[] area = this.apdat_.GetEvenlyDivisionArea(textX - (!townView ? 5 : 0), columnWidth, 1, slot, 3);
-							barStartX = area[0] + TOWNLAND_XSTEP;
+							barStartX = area[0] + 17;
 							this.apdat_.DrawConstructBar(g, barStartX, textY + 8, area[1] - barStartX, 6, spot);
 							if (spot == null)
 							{
@@ -485,16 +485,16 @@ namespace form
 							this.apdat_.resGame_.DrawSebAnchor(g, (float)(textX + (columnRight - textX) / 2), (float)(textY - 5), 32, 1, 2);
 							this.apdat_.resCom_.DrawSeb(g, (float)textX, (float)(textY - 2), 54, culture.icon_);
 							g.SetColor(60, 100, 200);
-							g.DrawString(this.LF("10,-3,+1"), culture.name_, (float)(textX + TOWNLAND_H), (float)textY);
+							g.DrawString(this.LF("10,-3,+1"), culture.name_, (float)(textX + 20), (float)textY);
 							g.SetColor(30, 30, 30);
 							this.apdat_.DrawNumImage(g, 37, (long)town.culture_[cultureIndex], columnRight, textY, 0, 4);
 							textY += rowHeight;
 						}
 						if (townView)
 						{
-							textY = bottom - TOWNLAND_W;
+							textY = bottom - 18;
 							g.SetColor(60, 100, 200);
-							int[] commandRect = this.apdat_.DrawCommand(g, MyFormBase.LT("事業を推進する"), (float)(left + (right - left) / 2), (float)textY, 2, this.Active(), TOWNLAND_XNUM, this.Active(), this, this.loopCounter_);
+							int[] commandRect = this.apdat_.DrawCommand(g, MyFormBase.LT("事業を推進する"), (float)(left + (right - left) / 2), (float)textY, 2, this.Active(), 10, this.Active(), this, this.loopCounter_);
 							surface.GameView.AddTouch(g, 2, commandRect[0], commandRect[1], commandRect[2], commandRect[3]);
 							bool hasNewProject = false;
 							for (int projectIndex = 0; projectIndex < this.apdat_.projectData_.Length; projectIndex++)
@@ -540,13 +540,13 @@ namespace form
 							}
 							if (hasNewProject)
 							{
-								this.apdat_.resCom_.DrawSeb(g, (float)(left + (right - left) / 2 - 76 + (!MyFormBase.Jp() ? TOWNLAND_H : 0)), (float)(textY + 3), TOWNLAND_YSTEP);
+								this.apdat_.resCom_.DrawSeb(g, (float)(left + (right - left) / 2 - 76 + (!MyFormBase.Jp() ? 20 : 0)), (float)(textY + 3), 19);
 							}
 						}
 					}
 					else if (this.townScroll_ == 1)
 					{
-						int lineHeight = TOWNLAND_XSTEP;
+						int lineHeight = 17;
 						int frameLeft = textX - 4;
 						int frameRight = right - 5 + 4;
 						this.apdat_.resGame_.DrawSeb(g, (float)frameLeft, (float)(textY - 2), 32, 2);
@@ -603,7 +603,7 @@ namespace form
 						int valueX = textX + 52;
 						if (townView)
 						{
-							valueX += TOWNLAND_H;
+							valueX += 20;
 						}
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("お店"), (float)textX, (float)textY);
@@ -652,7 +652,7 @@ namespace form
 							{
 								TownSpot spot = this.apdat_.town_.landMap_[cell];
 								SpotData spotData = spot.GetData();
-								int boxLeft = left + TOWNLAND_XNUM;
+								int boxLeft = left + 10;
 								int boxRight = right;
 								int boxBottom = mapY - 3;
 								if (townView)
@@ -662,36 +662,36 @@ namespace form
 								int boxTop = boxBottom - 79;
 								int dividerX = boxRight - 60;
 								this.apdat_.DrawBox(g, boxLeft, boxTop, boxRight, boxBottom);
-								x = boxLeft + TOWNLAND_H;
+								x = boxLeft + 20;
 								y = boxTop + 7;
 								this.apdat_.DrawSpotIcon(g, x, y, spotData);
 								this.apdat_.resCom_.DrawSebAnchor(g, (float)(dividerX - 30), (float)y, 14, 4);
-								this.apdat_.DrawSpotLevel(g, dividerX - TOWNLAND_XNUM + (spotData.CheckLevelMax() ? TOWNLAND_XNUM : 0), y + 1, spotData.level_, 4);
-								y += TOWNLAND_W;
+								this.apdat_.DrawSpotLevel(g, dividerX - 10 + (spotData.CheckLevelMax() ? 10 : 0), y + 1, spotData.level_, 4);
+								y += 18;
 								g.SetColor(30, 30, 30);
-								g.DrawString(spot.GetName(), (float)(x + (dividerX - TOWNLAND_XNUM - x) / 2), (float)y, 2);
-								y += TOWNLAND_W;
+								g.DrawString(spot.GetName(), (float)(x + (dividerX - 10 - x) / 2), (float)y, 2);
+								y += 18;
 								g.SetColor(60, 100, 200);
 								g.DrawString(MyFormBase.LT("税収"), (float)x, (float)y);
 								int tax = spotData.GetTax();
 								if (tax == -1)
 								{
 									g.SetColor(128, 128, 128);
-									g.DrawString(MyFormBase.LT("なし"), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+									g.DrawString(MyFormBase.LT("なし"), (float)(dividerX - 10), (float)y, 4);
 								}
 								else
 								{
 									g.SetColor(30, 30, 30);
 									if (!MyFormBase.Jp())
 									{
-										g.DrawString(MyFormBase.YEN(spot.tax_), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+										g.DrawString(MyFormBase.YEN(spot.tax_), (float)(dividerX - 10), (float)y, 4);
 									}
 									else
 									{
-										g.DrawString(MyFormBase.YENU(spot.tax_), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+										g.DrawString(MyFormBase.YENU(spot.tax_), (float)(dividerX - 10), (float)y, 4);
 									}
 								}
-								y += TOWNLAND_W;
+								y += 18;
 								if (spot.state_ == 0)
 								{
 									g.SetColor(60, 100, 200);
@@ -704,11 +704,11 @@ namespace form
 									}
 									if (!MyFormBase.Jp())
 									{
-										g.DrawString(MyFormBase.YEN((long)evictionCost), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+										g.DrawString(MyFormBase.YEN((long)evictionCost), (float)(dividerX - 10), (float)y, 4);
 									}
 									else
 									{
-										g.DrawString(MyFormBase.YENU((long)evictionCost), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+										g.DrawString(MyFormBase.YENU((long)evictionCost), (float)(dividerX - 10), (float)y, 4);
 									}
 								}
 								else if (spot.state_ == 1)
@@ -716,34 +716,34 @@ namespace form
 									g.SetColor(60, 100, 200);
 									g.DrawString(MyFormBase.LT("誘致中"), (float)x, (float)y);
 									g.SetColor(30, 30, 30);
-									g.DrawString(spot.time_ * 100 / spot.timeMax_ + "%", (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+									g.DrawString(spot.time_ * 100 / spot.timeMax_ + "%", (float)(dividerX - 10), (float)y, 4);
 								}
 								else if (spot.state_ == 2)
 								{
 									g.SetColor(60, 100, 200);
 									g.DrawString(MyFormBase.LT("立退き"), (float)x, (float)y);
 									g.SetColor(30, 30, 30);
-									g.DrawString(spot.time_ * 100 / spot.timeMax_ + "%", (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+									g.DrawString(spot.time_ * 100 / spot.timeMax_ + "%", (float)(dividerX - 10), (float)y, 4);
 								}
 								g.SetColor(200, 200, 200);
 								g.DrawLine(dividerX + 4, boxTop + 5, dividerX + 4, boxBottom - 5, 1f);
 								for (int cultureIndex = 0; cultureIndex < spotData.cultures_.Length; cultureIndex++)
 								{
 									CultureData culture = this.apdat_.cultureData_[cultureIndex];
-									int iconX = dividerX + TOWNLAND_XNUM;
-									int iconY = boxTop + 7 + cultureIndex * TOWNLAND_W;
+									int iconX = dividerX + 10;
+									int iconY = boxTop + 7 + cultureIndex * 18;
 									this.apdat_.resCom_.DrawSeb(g, (float)iconX, (float)(iconY - 2), 54, culture.icon_);
 									int rank = spotData.GetCultureRank(cultureIndex);
 									if (rank != -1)
 									{
-										this.apdat_.resCom_.DrawSebAnchor(g, (float)(boxRight - TOWNLAND_XNUM), (float)(iconY + 1), 72, rank, 4);
+										this.apdat_.resCom_.DrawSebAnchor(g, (float)(boxRight - 10), (float)(iconY + 1), 72, rank, 4);
 									}
 								}
 							}
 						}
 						if (townView)
 						{
-							mapY -= TOWNLAND_H;
+							mapY -= 20;
 						}
 						if (townView)
 						{
@@ -971,7 +971,7 @@ namespace form
 						g.DrawString(this.LF("10,,+1"), MyFormBase.LT("<0>/<1> マス", this.apdat_.town_.buildLand_ + "\t" + this.apdat_.town_.totalLand_), (float)(mapX + mapWidth - 2), (float)(mapY + mapHeight - 2 - 12), 4);
 						if (townView)
 						{
-							textY = bottom - TOWNLAND_W;
+							textY = bottom - 18;
 							if (this.state_ == 4 || this.state_ == 2)
 							{
 								cell = this.townLandCursor_[1] * TOWNLAND_XNUM + this.townLandCursor_[0];

@@ -131,7 +131,7 @@ namespace form
 							int[] bonus = award.bonus_;
 							if (bonus[0] == 0)
 							{
-								apdat_.AddPopupScriptBuffer(new int[]{TOWNLAND_YSTEP,bonus[1]}, 3, LT("副賞『<co=0000C8><0></co>』<1>ﾎﾟｲﾝﾄ獲得", "知識ﾃﾞｰﾀ\t" + bonus[1]));
+								apdat_.AddPopupScriptBuffer(new int[]{19,bonus[1]}, 3, LT("副賞『<co=0000C8><0></co>』<1>ﾎﾟｲﾝﾄ獲得", "知識ﾃﾞｰﾀ\t" + bonus[1]));
 							}
 							else
 							{
@@ -147,7 +147,7 @@ namespace form
 						}
 						if (award.finishScript_.Length > 0)
 						{
-							game.DelayEvent delayEvent = new game.DelayEvent(award.finishScript_, 0, PINCH_SACLE_PADDING + scriptCount * PINCH_SACLE_PADDING, -1, award.sponsor_, magazine.featureName_ + "\t" + apdat_.characters_[award.sponsor_].name_, null);
+							game.DelayEvent delayEvent = new game.DelayEvent(award.finishScript_, 0, 40 + scriptCount * 40, -1, award.sponsor_, magazine.featureName_ + "\t" + apdat_.characters_[award.sponsor_].name_, null);
 							apdat_.delayEvents_.AddElement(delayEvent);
 							scriptCount++;
 						}
@@ -214,11 +214,11 @@ namespace form
 						{
 							if (reaction < 0)
 							{
-								speaker.SetFukidashi(7, TOWNLAND_H, 5);
+								speaker.SetFukidashi(7, 20, 5);
 							}
 							else
 							{
-								speaker.SetFukidashi(0, TOWNLAND_H, 5);
+								speaker.SetFukidashi(0, 20, 5);
 							}
 						}
 					}
@@ -231,7 +231,7 @@ namespace form
 				apdat_.UpdateEffect3D();
 				if (pointEffectFrame_ > 0)
 				{
-					pointEffectFrame_ = (pointEffectFrame_ + 1) % TOWNLAND_XNUM;
+					pointEffectFrame_ = (pointEffectFrame_ + 1) % 10;
 				}
 				if (pointEffectWait_ > 0)
 				{
@@ -304,9 +304,9 @@ namespace form
 			}
 			if (state_ == 6)
 			{
-				if (frame_ == TOWNLAND_H)
+				if (frame_ == 20)
 				{
-					apdat_.PlaySe(TOWNLAND_W);
+					apdat_.PlaySe(18);
 				}
 				if (frame_ == 30)
 				{
@@ -351,14 +351,14 @@ namespace form
 				}
 				if (apdat_.save_.ints[AppData.SAVEI_FLOORLEVEL] == 2 && main.Util.Random(5) == 0)
 				{
-					int fishY = -main.Util.Random(TOWNLAND_H);
+					int fishY = -main.Util.Random(20);
 					int fishZ = AppData.ClampMin(-5 + main.Util.Random(25), 0);
 					int fishSpeed = main.Util.Random(2) * 2 - 1;
 					if (main.Util.Random(8) == 0)
 					{
 						fishSpeed *= 2;
 					}
-					int fishX = PINCH_SACLE_PADDING;
+					int fishX = 40;
 					if (fishSpeed > 0)
 					{
 						fishX *= -1;
@@ -380,15 +380,15 @@ namespace form
 						}
 						
 						int diffX = Math.Abs(fishX - other[3]);
-						if (fishSpeed * other[4] > 0 && diffX < TOWNLAND_H)
+						if (fishSpeed * other[4] > 0 && diffX < 20)
 						{
 							canAdd = false;
 						}
-						if (fishSpeed > 0 && other[4] < 0 && fishX - TOWNLAND_XNUM < other[3])
+						if (fishSpeed > 0 && other[4] < 0 && fishX - 10 < other[3])
 						{
 							canAdd = false;
 						}
-						if (fishSpeed < 0 && other[4] > 0 && fishX + TOWNLAND_XNUM > other[3])
+						if (fishSpeed < 0 && other[4] > 0 && fishX + 10 > other[3])
 						{
 							canAdd = false;
 						}
@@ -431,7 +431,7 @@ namespace form
 							{
 								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT] = spotData.id_;
 								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_LEVEL] = level;
-								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_WAIT] = PINCH_SACLE_PADDING + main.Util.Random(PINCH_SACLE_PADDING);
+								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_WAIT] = 40 + main.Util.Random(40);
 								scheduled = true;
 								break;
 							}
@@ -499,7 +499,7 @@ namespace form
 						staffHuman.ChangeState(game.Human.STATE_SIT);
 						game.Building desk = staffHuman.visit_.GetDesk();
 						desk.deskState_ = 1;
-						desk.deskOpenFrame_ = TOWNLAND_H;
+						desk.deskOpenFrame_ = 20;
 					}
 				}
 				apdat_.save_.ints[AppData.SAVEI_FIRST_SIT] = 0;
@@ -728,7 +728,7 @@ namespace form
 							data.BaseData checkItem = checkData[checkIndex[checkType]];
 							if (checkItem.CheckNotFind() && checkItem.CheckTerm())
 							{
-								apdat_.checkScriptWait_ = PINCH_SACLE_PADDING + main.Util.Random(PINCH_SACLE_PADDING);
+								apdat_.checkScriptWait_ = 40 + main.Util.Random(40);
 								found = true;
 								break;
 							}
@@ -807,7 +807,7 @@ namespace form
 					apdat_.save_.ints[AppData.SAVEI_HORAGAI]--;
 					data.Character chief = apdat_.characters_[apdat_.charaBririlin_];
 					game.Human chiefHuman = apdat_.SearchHuman(chief.id_);
-					if ((chiefHuman == null && apdat_.save_.ints[AppData.SAVEI_HORAGAI] == 0) || (chiefHuman != null && apdat_.save_.ints[AppData.SAVEI_HORAGAI] == TOWNLAND_H))
+					if ((chiefHuman == null && apdat_.save_.ints[AppData.SAVEI_HORAGAI] == 0) || (chiefHuman != null && apdat_.save_.ints[AppData.SAVEI_HORAGAI] == 20))
 					{
 						if (chief.state_ == 0)
 						{
@@ -957,7 +957,7 @@ namespace form
 						{
 							if (making.paramEff_[effIndex][effSub] != 0)
 							{
-								making.paramEff_[effIndex][effSub] = (making.paramEff_[effIndex][effSub] + 1) % TOWNLAND_XNUM;
+								making.paramEff_[effIndex][effSub] = (making.paramEff_[effIndex][effSub] + 1) % 10;
 							}
 						}
 					}
@@ -979,7 +979,7 @@ namespace form
 							}
 							else
 							{
-								if (remaining > PINCH_SACLE_PADDING)
+								if (remaining > 40)
 								{
 									step = 4;
 								}
@@ -991,7 +991,7 @@ namespace form
 									}
 									else
 									{
-										if (remaining > TOWNLAND_H)
+										if (remaining > 20)
 										{
 											step = 2;
 										}
@@ -1043,7 +1043,7 @@ namespace form
 						{
 							if (workers <= 2)
 							{
-								progress = TOWNLAND_XNUM;
+								progress = 10;
 							}
 							else
 							{
@@ -1055,7 +1055,7 @@ namespace form
 								{
 									if (workers <= 6)
 									{
-										progress = TOWNLAND_H;
+										progress = 20;
 									}
 									else
 									{
@@ -1124,7 +1124,7 @@ namespace form
 									if (apdat_.fukidashiHideFrame_[14] > 10000 || main.Util.Random(3) == 0)
 									{
 										game.Human chosenTalker = (game.Human)talkers.ElementAt(main.Util.Random(talkers.Size()));
-										chosenTalker.SetFukidashi(14, TOWNLAND_H, 2 + main.Util.Random(TOWNLAND_XNUM));
+										chosenTalker.SetFukidashi(14, 20, 2 + main.Util.Random(10));
 									}
 								}
 							}
@@ -1152,7 +1152,7 @@ namespace form
 											}
 										}
 										apdat_.AddPopupMessage(0, LT("<co=60,100,200><0></co>が届きました", recvSerial.name_));
-										making.serialWait_[recvIndex] = TOWNLAND_XNUM;
+										making.serialWait_[recvIndex] = 10;
 									}
 								}
 								for (int taskIndex = making.experienceTask_.Size() - 1; taskIndex >= 0; taskIndex--)
@@ -1192,7 +1192,7 @@ namespace form
 										}
 									}
 								}
-								if (prevPercent < PINCH_SACLE_PADDING && PINCH_SACLE_PADDING <= percent)
+								if (prevPercent < 40 && 40 <= percent)
 								{
 									making.phaseResearve_ = 0;
 									making.phaseResearveFrame_ = 0;
@@ -1250,7 +1250,7 @@ namespace form
 						if (happy.Size() > 0)
 						{
 							game.Human happySpeaker = (game.Human)happy.ElementAt(main.Util.Random(happy.Size()));
-							happySpeaker.SetFukidashi(0, TOWNLAND_H);
+							happySpeaker.SetFukidashi(0, 20);
 						}
 						making.phaseResearve_ = 3;
 						making.phaseResearveFrame_ = 0;
@@ -1482,7 +1482,7 @@ namespace form
 								}
 								else
 								{
-									if (mag.time_ < startTime - TOWNLAND_XNUM)
+									if (mag.time_ < startTime - 10)
 									{
 										obj[4] = 4;
 										obj[5] = 0;
@@ -1517,7 +1517,7 @@ namespace form
 													}
 													else
 													{
-														if (mag.time_ < endTime + TOWNLAND_XNUM)
+														if (mag.time_ < endTime + 10)
 														{
 															obj[4] = 4;
 															obj[5] = 0;
@@ -1618,7 +1618,7 @@ namespace form
 						if ((mag.time_ += 1) >= mag.timeMax_)
 						{
 							int now = ((apdat_.save_.ints[AppData.SAVEI_YEAR] * 12 + apdat_.save_.ints[AppData.SAVEI_MONTH]) * 4 + apdat_.save_.ints[AppData.SAVEI_WEEK]) * 24 * 60 * 60 + apdat_.save_.ints[AppData.SAVEI_TIME];
-							int release = ((mag.date_ / 1000 * 12 + mag.date_ % 1000 / TOWNLAND_XNUM) * 4 + mag.date_ % TOWNLAND_XNUM) * 24 * 60 * 60;
+							int release = ((mag.date_ / 1000 * 12 + mag.date_ % 1000 / 10) * 4 + mag.date_ % 10) * 24 * 60 * 60;
 							int frames = (release - now) / 540;
 							mag.time_ = 0;
 							mag.timeMax_ = frames;
@@ -1630,7 +1630,7 @@ namespace form
 					{
 						if (magState == 4)
 						{
-							int today = apdat_.save_.ints[AppData.SAVEI_YEAR] * 1000 + apdat_.save_.ints[AppData.SAVEI_MONTH] * TOWNLAND_XNUM + apdat_.save_.ints[AppData.SAVEI_WEEK];
+							int today = apdat_.save_.ints[AppData.SAVEI_YEAR] * 1000 + apdat_.save_.ints[AppData.SAVEI_MONTH] * 10 + apdat_.save_.ints[AppData.SAVEI_WEEK];
 							if (today >= mag.date_)
 							{
 								mag.time_ = 0;
@@ -1654,13 +1654,13 @@ namespace form
 										if (!apdat_.CheckAlreadyEvent(285) && mag.chartTime_ >= 21600)
 										{
 											apdat_.ExecEvent(285);
-											int[] chart = new int[TOWNLAND_XNUM];
+											int[] chart = new int[10];
 											chart[1] = 3;
 											chart[0] = 5;
 											chart[3] = 9;
 											chart[2] = 9;
 											chart[5] = 8;
-											chart[4] = TOWNLAND_XNUM;
+											chart[4] = 10;
 											chart[7] = 8;
 											chart[6] = 8;
 											chart[9] = 6;
@@ -1671,7 +1671,7 @@ namespace form
 										}
 										if (mag.publicityBonus_ > 0)
 										{
-											if ((mag.publicityDecreaseFrame_ += 1) >= TOWNLAND_H)
+											if ((mag.publicityDecreaseFrame_ += 1) >= 20)
 											{
 												mag.publicityBonus_--;
 												mag.publicityDecreaseFrame_ = 0;
@@ -1749,7 +1749,7 @@ namespace form
 										{
 											int gain = mag.publicityChartSaleBonus_[mag.chartIndex_] + Graph.Easing(0, mag.chartSaleMax_[mag.chartIndex_], mag.GetChartTime(), mag.chartTime_, 25);
 											gain -= mag.chartSale_[mag.chartIndex_];
-											int publicityGain = Graph.Easing(0, TOWNLAND_XNUM, TOWNLAND_H, mag.publicityBonus_, 0);
+											int publicityGain = Graph.Easing(0, 10, 20, mag.publicityBonus_, 0);
 											publicityGain = gain * publicityGain / 100;
 											gain += publicityGain;
 											if (gain > 0)
@@ -1823,7 +1823,7 @@ namespace form
 														apdat_.ExecEvent(289, mag.GetName());
 														apdat_.eventNum_[288] = 1;
 													}
-													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] <= TOWNLAND_XNUM && !apdat_.CheckAlreadyEvent(288))
+													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] <= 10 && !apdat_.CheckAlreadyEvent(288))
 													{
 														apdat_.ExecEvent(288, mag.GetName());
 													}
@@ -1836,7 +1836,7 @@ namespace form
 								{
 									if (magState == 6)
 									{
-										if (mag.time_ == TOWNLAND_H)
+										if (mag.time_ == 20)
 										{
 											if (!apdat_.CheckAlreadyEvent(299))
 											{
@@ -1934,7 +1934,7 @@ namespace form
 						if (research.researchWait_ == 0)
 						{
 							apdat_.AddPopupMessage(0, LT("<co=0,0,200><0></co>の研究完了", research.name_));
-							research.researchWait_ = TOWNLAND_H;
+							research.researchWait_ = 20;
 						}
 						else
 						{
