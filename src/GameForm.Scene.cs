@@ -151,10 +151,10 @@ namespace form
 						pointY -= main.Util.Around(FastMath.Sin(this.pointEffectFrame_ * 60) * Graph.Easing(2f, 0f, 10f, (float)this.pointEffectFrame_, 0f));
 					}
 					this.apdat_.DrawNumImage(g, 32, (long)this.apdat_.save_.ints[AppData.SAVEI_POINT], pointX, pointY, 0, 4);
-					if (this.apdat_.exploreMode_ != 0 && this.apdat_.exploreMode_ != 1)
+					if (this.apdat_.exploreMode_ != (int)ExploreMode.NON && this.apdat_.exploreMode_ != (int)ExploreMode.START)
 					{
 						int exploreMode = this.apdat_.exploreMode_;
-						if (exploreMode == 4 || exploreMode == 6 || exploreMode == 5)
+						if (exploreMode == (int)ExploreMode.EVENT_START || exploreMode == (int)ExploreMode.EVENT_BREAK || exploreMode == (int)ExploreMode.CLOSE)
 						{
 							this.exploreJumpFrame_++;
 						}
@@ -162,7 +162,7 @@ namespace form
 						{
 							this.exploreJumpFrame_ = 0;
 						}
-						if (this.GetFocusContents() != 3)
+						if (this.GetFocusContents() != INFO_EXPLORE)
 						{
 							AreaData area = this.apdat_.areaData_[this.apdat_.exploreArea_];
 							int barY = VIEW_Y + 33;
@@ -175,7 +175,7 @@ namespace form
 							{
 								markerY -= main.Util.Easing2(0, 4, 8, this.exploreJumpFrame_ % 12, 80);
 							}
-							if (this.apdat_.exploreMode_ == 4 || this.apdat_.exploreMode_ == 6)
+							if (this.apdat_.exploreMode_ == (int)ExploreMode.EVENT_START || this.apdat_.exploreMode_ == (int)ExploreMode.EVENT_BREAK)
 							{
 								this.apdat_.resCom_.DrawSebAnchor(g, (float)(markerX + 1), (float)(markerY + 2), 97, 0, 66);
 							}
@@ -1004,7 +1004,7 @@ namespace form
 				{
 					showFukidashi = false;
 				}
-				if (this.GetFocusContents() != 3)
+				if (this.GetFocusContents() != INFO_EXPLORE)
 				{
 					showFukidashi = false;
 				}

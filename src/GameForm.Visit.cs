@@ -18,7 +18,7 @@ namespace form
 		// 事務所の画面がいちばん上の時だけ来る（Update から）
 		private void UpdateVisit()
 		{
-			if (state_ != 0 || apdat_.exploreMode_ != 0 || !apdat_.IsTopForm(this))
+			if (state_ != 0 || apdat_.exploreMode_ != (int)ExploreMode.NON || !apdat_.IsTopForm(this))
 			{
 				return;
 			}
