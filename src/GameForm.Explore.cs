@@ -49,7 +49,7 @@ namespace form
 
 				if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.EVENT)
 				{
-					data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[obj[AppData.EOBJP_ID]];
+					data.ExploreEventData evd = apdat_.exploreEventData_[obj[AppData.EOBJP_ID]];
 					if (evd.type_ == (int)ExploreEventType.WALL)
 					{
 						// In state 1 the wall shows a hit, and it returns to state 0 after
@@ -100,7 +100,7 @@ namespace form
 						// 1200, diffiz = 200, and 1200*200/100/100 = 24 points.
 						if (obj[AppData.EOBJP_FRAME] == 10)
 						{
-							data.AreaData area = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+							data.AreaData area = apdat_.areaData_[apdat_.exploreArea_];
 							int diffi = area.GetDifficulty(apdat_.exploreStage_);
 							int ap = 500 + (diffi * 70);
 							int diffiz = 100 + (apdat_.exploreEvent_.difficultyRatio_ - 100) * 2;
@@ -225,7 +225,7 @@ namespace form
 						// last bank entry has debt, otherwise 329.
 						if (obj[AppData.EOBJP_FRAME] == 20)
 						{
-							data.BankData bd = (data.BankData)apdat_.bankData_[apdat_.bankData_.Length - 1];
+							data.BankData bd = apdat_.bankData_[apdat_.bankData_.Length - 1];
 							if (bd.CheckDebt())
 							{
 								apdat_.ExecEvent(328);
@@ -292,7 +292,7 @@ namespace form
 						apdat_.explorePos_ -= 4;
 					}
 
-					data.AreaData ad = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+					data.AreaData ad = apdat_.areaData_[apdat_.exploreArea_];
 					ad.exploreCount_[apdat_.exploreStage_]++;
 					SetExploreMode(ExploreMode.OPEN);
 					SetExploreCharaState(ExploreCharaState.APPEAR);
@@ -315,7 +315,7 @@ namespace form
 			}
 			else if (apdat_.exploreMode_ == (int)ExploreMode.MOVE)
 			{
-				data.AreaData area = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+				data.AreaData area = apdat_.areaData_[apdat_.exploreArea_];
 				int mpos = apdat_.explorePos_;
 				for (int o = 0; o < apdat_.exploreObjects_.Size(); o++)
 				{
@@ -348,7 +348,7 @@ namespace form
 							continue;
 						}
 						
-						data.ExploreEventData eved = (data.ExploreEventData)apdat_.exploreEventData_[eventObj[AppData.EOBJP_ID]];
+						data.ExploreEventData eved = apdat_.exploreEventData_[eventObj[AppData.EOBJP_ID]];
 						
 						if (eved.state_ == 2)
 						{
@@ -399,7 +399,7 @@ namespace form
 						{
 							if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.EVENT)
 							{
-								data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[reachedObj[AppData.EOBJP_ID]];
+								data.ExploreEventData evd = apdat_.exploreEventData_[reachedObj[AppData.EOBJP_ID]];
 								if( evd.state_ == 2 ){
 									continue;
 								}
@@ -499,7 +499,7 @@ namespace form
 					if (prevx != charaObj[AppData.EOBJP_X] && charaObj[AppData.EOBJP_STATE] == (int)ExploreCharaState.IDLE)
 					{
 						charaObj[AppData.EOBJP_STATE] = (int)ExploreCharaState.MOVE;
-						charaObj[(int)ExploreObjectIndex.FRAME] = main.AppData.BODY_PARAMS[7][1] * 1;
+						charaObj[(int)ExploreObjectIndex.FRAME] = main.AppData.BODY_PARAMS[7][1];
 					}
 
 					if (prevx == charaObj[AppData.EOBJP_X] && charaObj[AppData.EOBJP_STATE] == (int)ExploreCharaState.MOVE)
@@ -533,7 +533,7 @@ namespace form
 			else if (apdat_.exploreMode_ == (int)ExploreMode.EVENT_START)
 			{
 				// 行けるイベント
-				data.AreaData ad = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+				data.AreaData ad = apdat_.areaData_[apdat_.exploreArea_];
 				data.ExploreEventData eved = apdat_.exploreEvent_;
 				// A result of -1 means the event is not yet resolved; the dialog or wall flow sets
 				// it, and then resets the frame. Steps happen on exact frames 1, 5, 6 and 8 after

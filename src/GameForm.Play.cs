@@ -766,7 +766,7 @@ namespace form
 			if (index < 0)
 			{
 				g.SetColor(255, 255, 255);
-				g.DrawString(LT("<0>年目の表彰式を始めます", (long)apdat_.save_.ints[AppData.SAVEI_YEAR] + 1), width / 2, top + 120, 2);
+				g.DrawString(LT("<0>年目の表彰式を始めます", apdat_.save_.ints[AppData.SAVEI_YEAR] + 1), width / 2, top + 120, 2);
 				return;
 			}
 			if (index >= awardTable_.Length)
@@ -804,7 +804,7 @@ namespace form
 				g.DrawString(LT("「<0>」", magazine.featureName_), width / 2, top + 156, 2);
 				if (award.bonus_.Length > 0 && !award.bonusGet_)
 				{
-					string bonus = award.bonus_[0] == 0 ? LT("知識ﾃﾞｰﾀ<0>ﾎﾟｲﾝﾄ", (long)award.bonus_[1]) : apdat_.itemData_[award.bonus_[1]].name_;
+					string bonus = award.bonus_[0] == 0 ? LT("知識ﾃﾞｰﾀ<0>ﾎﾟｲﾝﾄ", award.bonus_[1]) : apdat_.itemData_[award.bonus_[1]].name_;
 					g.DrawString(LT("副賞 <0>", bonus), width / 2, top + 172, 2);
 				}
 			}

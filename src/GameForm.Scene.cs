@@ -150,7 +150,7 @@ namespace form
 					{
 						pointY -= main.Util.Around(FastMath.Sin(this.pointEffectFrame_ * 60) * Graph.Easing(2f, 0f, 10f, (float)this.pointEffectFrame_, 0f));
 					}
-					this.apdat_.DrawNumImage(g, 32, (long)this.apdat_.save_.ints[AppData.SAVEI_POINT], pointX, pointY, 0, 4);
+					this.apdat_.DrawNumImage(g, 32, this.apdat_.save_.ints[AppData.SAVEI_POINT], pointX, pointY, 0, 4);
 					if (this.apdat_.exploreMode_ != (int)ExploreMode.NON && this.apdat_.exploreMode_ != (int)ExploreMode.START)
 					{
 						int exploreMode = this.apdat_.exploreMode_;
@@ -416,7 +416,7 @@ namespace form
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0> 件", (long)this.apdat_.town_.GetRunningProject()), (float)valueX, (float)textY, 4);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0> 件", this.apdat_.town_.GetRunningProject()), (float)valueX, (float)textY, 4);
 						textY += rowHeight;
 						int count = 0;
 						main.Util.ArrayInit(this.nowProjectList_, -1);
@@ -487,7 +487,7 @@ namespace form
 							g.SetColor(60, 100, 200);
 							g.DrawString(this.LF("10,-3,+1"), culture.name_, (float)(textX + 20), (float)textY);
 							g.SetColor(30, 30, 30);
-							this.apdat_.DrawNumImage(g, 37, (long)town.culture_[cultureIndex], columnRight, textY, 0, 4);
+							this.apdat_.DrawNumImage(g, 37, town.culture_[cultureIndex], columnRight, textY, 0, 4);
 							textY += rowHeight;
 						}
 						if (townView)
@@ -608,7 +608,7 @@ namespace form
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("お店"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", (long)town.GetFacilityNum()), (float)valueX, (float)textY, 4);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", town.GetFacilityNum()), (float)valueX, (float)textY, 4);
 						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 5), 42, 1);
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("法人税"), (float)(valueX + 15), (float)textY);
@@ -625,7 +625,7 @@ namespace form
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", (long)town.GetRunningProject()), (float)valueX, (float)textY, 4);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", town.GetRunningProject()), (float)valueX, (float)textY, 4);
 						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 4), 42, 1);
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("維持費"), (float)(valueX + 15), (float)textY);
@@ -704,11 +704,11 @@ namespace form
 									}
 									if (!MyFormBase.Jp())
 									{
-										g.DrawString(MyFormBase.YEN((long)evictionCost), (float)(dividerX - 10), (float)y, 4);
+										g.DrawString(MyFormBase.YEN(evictionCost), (float)(dividerX - 10), (float)y, 4);
 									}
 									else
 									{
-										g.DrawString(MyFormBase.YENU((long)evictionCost), (float)(dividerX - 10), (float)y, 4);
+										g.DrawString(MyFormBase.YENU(evictionCost), (float)(dividerX - 10), (float)y, 4);
 									}
 								}
 								else if (spot.state_ == 1)
