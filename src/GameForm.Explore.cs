@@ -413,14 +413,14 @@ namespace form
 								SetExploreCharaState(ExploreCharaState.EVENT_WAIT);
 								apdat_.exploreEventObject_ = reachedObj;
 								apdat_.exploreEventChara_ = null;
-								apdat_.PlaySe(24);
+								apdat_.PlaySe(AppData.RESSOUND_SE03);
 							}
 							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.MONEY)
 							{
 								reachedObj[AppData.EOBJP_STATE] = (int)ExploreGiftBoxState.OPENING;
 								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
 								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
-								apdat_.PlaySe(10);
+								apdat_.PlaySe(AppData.RESSOUND_SE01);
 							}
 							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.POINT)
 							{
@@ -442,7 +442,7 @@ namespace form
 								reachedObj[AppData.EOBJP_STATE] = (int)ExploreGiftBoxState.OPENING;
 								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
 								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
-								apdat_.PlaySe(10);
+								apdat_.PlaySe(AppData.RESSOUND_SE01);
 							}
 							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.THEME)
 							{
@@ -459,7 +459,7 @@ namespace form
 								reachedObj[AppData.EOBJP_STATE] = (int)ExploreGiftBoxState.OPENING;
 								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
 								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
-								apdat_.PlaySe(10);
+								apdat_.PlaySe(AppData.RESSOUND_SE01);
 							}
 							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.BANK)
 							{
@@ -469,7 +469,7 @@ namespace form
 								SetExploreCharaState(ExploreCharaState.IDLE);
 								apdat_.exploreEventObject_ = reachedObj;
 								apdat_.exploreEventChara_ = null;
-								apdat_.PlaySe(10);
+								apdat_.PlaySe(AppData.RESSOUND_SE01);
 								// A bank stops the party at its current position for this frame.
 								npos = apdat_.explorePos_;
 							}
@@ -843,7 +843,7 @@ namespace form
 								apdat_.exploreEventObject_[AppData.EOBJP_STATE] = AppData.EWALLSTATE_DESTROY;
 								apdat_.exploreEventObject_[AppData.EOBJP_FRAME] = 0;
 								apdat_.exploreEventObject_[9] = dmg;
-								apdat_.PlaySe(14);
+								apdat_.PlaySe(AppData.RESSOUND_DESTRUCT);
 								apdat_.exploreEvent_.ChangeState(2);
 								attacker[AppData.EOBJP_STATE] = (int)ExploreCharaState.EVENT_START;
 								attacker[AppData.EOBJP_FRAME] = 0;
@@ -861,7 +861,7 @@ namespace form
 								apdat_.exploreEventObject_[AppData.EOBJP_STATE] = AppData.EWALLSTATE_DAMAGE;
 								apdat_.exploreEventObject_[AppData.EOBJP_FRAME] = 0;
 								apdat_.exploreEventObject_[9] = dmg;
-								apdat_.PlaySe(23);
+								apdat_.PlaySe(AppData.RESSOUND_DAMAGE);
 								attacker[AppData.EOBJP_DURABIL] -= dmg;
 								attacker[AppData.EOBJP_STATE] = (int)ExploreCharaState.EVENT_END;
 								attacker[AppData.EOBJP_FRAME] = 0;

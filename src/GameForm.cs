@@ -306,7 +306,7 @@ namespace form
 			{
 				if (frame_ == 20)
 				{
-					apdat_.PlaySe(18);
+					apdat_.PlaySe(AppData.RESSOUND_CONSTRUCTION);
 				}
 				if (frame_ == 30)
 				{
