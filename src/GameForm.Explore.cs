@@ -265,10 +265,10 @@ namespace form
 						int[] currentScript = human.GetScript(game.Human.SCRIPT_STATE);
 						if (currentScript == null || currentScript[1] != game.Human.STATE_AWAY)
 						{
-							game.Building bd2 = (game.Building)((Vector)apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING]).ElementAt(0);
+							game.Building entrance = (game.Building)apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING].ElementAt(0);
 							human.ClearScript();
 							human.ChangeState(game.Human.STATE_FREE);
-							human.AddCommandMoveRoute(bd2.mapchip_.GetCenter(), (int)(human.GetMoveSpeed() * 2f), 0);
+							human.AddCommandMoveRoute(entrance.mapchip_.GetCenter(), (int)(human.GetMoveSpeed() * 2f), 0);
 							human.AddCommandState(game.Human.STATE_AWAY);
 
 							int sleepFukidashiType = 14;

@@ -449,7 +449,7 @@ namespace form
 						apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT] = -1;
 					}
 				}
-				java.util.Vector models = apdat_.map_.modelTable_[3];
+				java.util.Vector models = apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING];
 				game.Building entrance = (game.Building)models.ElementAt(0);
 				if (apdat_.SearchHuman(1) == null)
 				{
@@ -835,7 +835,7 @@ namespace form
 								if (chiefHuman == null)
 								{
 									chiefHuman = apdat_.CreateHuman(game.Human.TYPE_STAFF, chief.id_);
-									game.Building entranceBuilding = (game.Building)apdat_.map_.modelTable_[3].FirstElement();
+									game.Building entranceBuilding = (game.Building)apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING].FirstElement();
 									int[] entranceCenter = entranceBuilding.mapchip_.GetCenter();
 									chiefHuman.SetPosition(entranceCenter[0], entranceCenter[1], 0);
 								}
