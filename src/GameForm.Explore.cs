@@ -360,11 +360,11 @@ namespace form
 							// 街以降で、移動開始座標より採掘場がホント少し手前に出てきてたら、制限をかける
 							if (movedObj == null || eventObj[(int)ExploreObjectIndex.MOVING_X] < movedObj[(int)ExploreObjectIndex.MOVING_X])
 							{
-								// When neither Check(4) nor the event's project condition holds,
+								// When neither the FLAG_CITY check nor the event's project condition holds,
 								// the party does not stop there and event 314 plays once.
 								// Otherwise the nearest qualifying event inside the step becomes
 								// the stopping point.
-								if (!(apdat_.Check(4) || !eved.CheckProject()))
+								if (!(apdat_.Check(AppData.FLAG_CITY) || !eved.CheckProject()))
 								{
 									if (!apdat_.CheckAlreadyEvent(314))
 									{
@@ -403,7 +403,7 @@ namespace form
 								if( evd.state_ == 2 ){
 									continue;
 								}
-								if (!(apdat_.Check(4) || !evd.CheckProject()))
+								if (!(apdat_.Check(AppData.FLAG_CITY) || !evd.CheckProject()))
 								{
 									continue;
 								}

@@ -138,7 +138,7 @@ namespace form
 					Seb.ClearClip();
 					g.ClearClip();
 					int pointX = 185;
-					if (this.apdat_.Check(4))
+					if (this.apdat_.Check(AppData.FLAG_CITY))
 					{
 						pointX -= 4;
 					}
@@ -248,7 +248,7 @@ namespace form
 					g.DrawString(MyFormBase.YENU(this.apdat_.town_.money_, "万円", false), 231f, 6f, 4);
 				}
 			}
-			if (this.apdat_.Check(4))
+			if (this.apdat_.Check(AppData.FLAG_CITY))
 			{
 				int left = 50;
 				int right = this.view_.GetGameWidth() - 1;

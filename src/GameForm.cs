@@ -793,7 +793,7 @@ namespace form
 					return true;
 				}
 				errLine_ = 133;
-				if (apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC] != -1 && apdat_.Check(4))
+				if (apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC] != -1 && apdat_.Check(AppData.FLAG_CITY))
 				{
 					apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC]++;
 					if (apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC] >= 3600)
