@@ -108,7 +108,7 @@ namespace form
 					{
 						this.apdat_.Zsort(layer, offsetY * 100);
 					}
-					this.apdat_.resGame_.DrawSeb(g, 130f, (float)(3 + 3 * (this.apdat_.save_.ints[AppData.SAVEI_TIME] / 14400 % 6)), 11);
+					this.apdat_.resGame_.DrawSeb(g, 130f, (float)(3 + 3 * (this.apdat_.save_.ints[AppData.SAVEI_TIME] / 14400 % 6)), AppData.RESGAME_WATCH);
 					g.SetClip(VIEW_X, VIEW_Y, VIEW_W, this.view_.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR);
 					Seb.SetClip(VIEW_X, VIEW_Y, VIEW_W, this.view_.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR);
 					surface.GameView.AddTouch(7, 22);
@@ -142,15 +142,15 @@ namespace form
 					{
 						pointX -= 4;
 					}
-					this.apdat_.resCom_.DrawSeb(g, (float)pointX, (float)(VIEW_Y + 2), 80, 0);
-					this.apdat_.resCom_.DrawSeb(g, (float)(pointX + 5), (float)(VIEW_Y + 2 + 4), 79);
+					this.apdat_.resCom_.DrawSeb(g, (float)pointX, (float)(VIEW_Y + 2), AppData.RESCOM_DATA_BG, 0);
+					this.apdat_.resCom_.DrawSeb(g, (float)(pointX + 5), (float)(VIEW_Y + 2 + 4), AppData.RESCOM_DATA);
 					pointX += 50;
 					int pointY = VIEW_Y + 2 + 6;
 					if (this.pointEffectFrame_ > 0)
 					{
 						pointY -= main.Util.Around(FastMath.Sin(this.pointEffectFrame_ * 60) * Graph.Easing(2f, 0f, 10f, (float)this.pointEffectFrame_, 0f));
 					}
-					this.apdat_.DrawNumImage(g, 32, this.apdat_.save_.ints[AppData.SAVEI_POINT], pointX, pointY, 0, 4);
+					this.apdat_.DrawNumImage(g, AppData.RESCOM_NUM12, this.apdat_.save_.ints[AppData.SAVEI_POINT], pointX, pointY, 0, 4);
 					if (this.apdat_.exploreMode_ != (int)ExploreMode.NON && this.apdat_.exploreMode_ != (int)ExploreMode.START)
 					{
 						int exploreMode = this.apdat_.exploreMode_;
@@ -166,9 +166,9 @@ namespace form
 						{
 							AreaData area = this.apdat_.areaData_[this.apdat_.exploreArea_];
 							int barY = VIEW_Y + 33;
-							int barWidth = this.apdat_.resGame_.seb[64].GetSprite(0, 0)[4];
+							int barWidth = this.apdat_.resGame_.seb[AppData.RESGAME_METER_SMALL].GetSprite(0, 0)[4];
 							int barX = 240 - barWidth;
-							this.apdat_.resGame_.DrawSeb(g, (float)barX, (float)barY, 64);
+							this.apdat_.resGame_.DrawSeb(g, (float)barX, (float)barY, AppData.RESGAME_METER_SMALL);
 							int markerX = Graph.Easing(barX + 7, barX + barWidth - 8, area.GetExploreLength(this.apdat_.exploreStage_), this.apdat_.explorePos_, 0);
 							int markerY = barY + 5;
 							if (this.exploreJumpFrame_ > 0 && this.exploreJumpFrame_ % 12 < 8)
@@ -177,11 +177,11 @@ namespace form
 							}
 							if (this.apdat_.exploreMode_ == (int)ExploreMode.EVENT_START || this.apdat_.exploreMode_ == (int)ExploreMode.EVENT_BREAK)
 							{
-								this.apdat_.resCom_.DrawSebAnchor(g, (float)(markerX + 1), (float)(markerY + 2), 97, 0, 66);
+								this.apdat_.resCom_.DrawSebAnchor(g, (float)(markerX + 1), (float)(markerY + 2), AppData.RESCOM_SURPRISE, 0, 66);
 							}
 							else
 							{
-								this.apdat_.resExplore_.DrawSeb(g, (float)markerX, (float)markerY, 3);
+								this.apdat_.resExplore_.DrawSeb(g, (float)markerX, (float)markerY, AppData.RESEXPLORE_EXPLORER);
 							}
 						}
 					}
@@ -230,7 +230,7 @@ namespace form
 			}
 			if (showTownMoney)
 			{
-				this.apdat_.resGame_.DrawSeb(g, 0f, 0f, 57);
+				this.apdat_.resGame_.DrawSeb(g, 0f, 0f, AppData.RESGAME_TOPBAR_TOWN);
 				if (this.apdat_.town_.money_ >= 0L)
 				{
 					g.SetColor(255, 255, 255);
@@ -287,7 +287,7 @@ namespace form
 					int innerY = top + 3;
 					int innerWidth = windowWidth - 4;
 					int titleHeight = 18;
-					int[] sprite = this.apdat_.resGame_.seb[31].GetSprite(0, 0);
+					int[] sprite = this.apdat_.resGame_.seb[AppData.RESGAME_TOWNWND_CAP].GetSprite(0, 0);
 					int titleDrawn = 0;
 					while (titleDrawn < innerWidth)
 					{
@@ -369,11 +369,11 @@ namespace form
 						}
 						int frameLeft = textX - 4;
 						int frameRight = right - 5 + 4;
-						this.apdat_.resGame_.DrawSeb(g, (float)frameLeft, (float)(textY - 2), 32, 2);
-						this.apdat_.resGame_.DrawSeb(g, (float)(frameRight - 4), (float)(textY - 2), 32, 4);
+						this.apdat_.resGame_.DrawSeb(g, (float)frameLeft, (float)(textY - 2), AppData.RESGAME_TOWNWND_BAR, 2);
+						this.apdat_.resGame_.DrawSeb(g, (float)(frameRight - 4), (float)(textY - 2), AppData.RESGAME_TOWNWND_BAR, 4);
 						frameLeft += 4;
 						frameRight -= 4;
-						sprite = this.apdat_.resGame_.seb[32].GetSprite(3, 0);
+						sprite = this.apdat_.resGame_.seb[AppData.RESGAME_TOWNWND_BAR].GetSprite(3, 0);
 						int frameWidth = frameRight - frameLeft;
 						int frameDrawn = 0;
 						while (frameDrawn < frameWidth)
@@ -434,11 +434,11 @@ namespace form
 							int[] area = this.apdat_.GetEvenlyDivisionArea(textX, columnWidth, 1, slot, 2);
 							if (project == null)
 							{
-								this.apdat_.resGame_.DrawSeb(g, (float)area[0], (float)textY, 66);
+								this.apdat_.resGame_.DrawSeb(g, (float)area[0], (float)textY, AppData.RESGAME_PROJECT_BOX);
 							}
 							else
 							{
-								this.apdat_.resCom_.DrawSeb(g, (float)area[0], (float)textY, 13, project.icon_);
+								this.apdat_.resCom_.DrawSeb(g, (float)area[0], (float)textY, AppData.RESCOM_ICON, project.icon_);
 							}
 							barStartX = area[0] + 14;
 							this.apdat_.DrawProjectBar(g, barStartX, textY + 8, area[1] - barStartX, 6, project);
@@ -468,7 +468,7 @@ namespace form
 							this.apdat_.DrawConstructBar(g, barStartX, textY + 8, area[1] - barStartX, 6, spot);
 							if (spot == null)
 							{
-								this.apdat_.resGame_.DrawSeb(g, (float)area[0], (float)(textY - 6), 65);
+								this.apdat_.resGame_.DrawSeb(g, (float)area[0], (float)(textY - 6), AppData.RESGAME_SHOP_BOX);
 							}
 							else
 							{
@@ -482,12 +482,12 @@ namespace form
 						for (int cultureIndex = 0; cultureIndex < 4; cultureIndex++)
 						{
 							CultureData culture = this.apdat_.cultureData_[cultureIndex];
-							this.apdat_.resGame_.DrawSebAnchor(g, (float)(textX + (columnRight - textX) / 2), (float)(textY - 5), 32, 1, 2);
-							this.apdat_.resCom_.DrawSeb(g, (float)textX, (float)(textY - 2), 54, culture.icon_);
+							this.apdat_.resGame_.DrawSebAnchor(g, (float)(textX + (columnRight - textX) / 2), (float)(textY - 5), AppData.RESGAME_TOWNWND_BAR, 1, 2);
+							this.apdat_.resCom_.DrawSeb(g, (float)textX, (float)(textY - 2), AppData.RESCOM_ICON_CULTURE, culture.icon_);
 							g.SetColor(60, 100, 200);
 							g.DrawString(this.LF("10,-3,+1"), culture.name_, (float)(textX + 20), (float)textY);
 							g.SetColor(30, 30, 30);
-							this.apdat_.DrawNumImage(g, 37, town.culture_[cultureIndex], columnRight, textY, 0, 4);
+							this.apdat_.DrawNumImage(g, AppData.RESCOM_NUM22, town.culture_[cultureIndex], columnRight, textY, 0, 4);
 							textY += rowHeight;
 						}
 						if (townView)
@@ -540,7 +540,7 @@ namespace form
 							}
 							if (hasNewProject)
 							{
-								this.apdat_.resCom_.DrawSeb(g, (float)(left + (right - left) / 2 - 76 + (!MyFormBase.Jp() ? 20 : 0)), (float)(textY + 3), 19);
+								this.apdat_.resCom_.DrawSeb(g, (float)(left + (right - left) / 2 - 76 + (!MyFormBase.Jp() ? 20 : 0)), (float)(textY + 3), AppData.RESCOM_NEW);
 							}
 						}
 					}
@@ -549,11 +549,11 @@ namespace form
 						int lineHeight = 17;
 						int frameLeft = textX - 4;
 						int frameRight = right - 5 + 4;
-						this.apdat_.resGame_.DrawSeb(g, (float)frameLeft, (float)(textY - 2), 32, 2);
-						this.apdat_.resGame_.DrawSeb(g, (float)(frameRight - 4), (float)(textY - 2), 32, 4);
+						this.apdat_.resGame_.DrawSeb(g, (float)frameLeft, (float)(textY - 2), AppData.RESGAME_TOWNWND_BAR, 2);
+						this.apdat_.resGame_.DrawSeb(g, (float)(frameRight - 4), (float)(textY - 2), AppData.RESGAME_TOWNWND_BAR, 4);
 						frameLeft += 4;
 						frameRight -= 4;
-						sprite = this.apdat_.resGame_.seb[32].GetSprite(3, 0);
+						sprite = this.apdat_.resGame_.seb[AppData.RESGAME_TOWNWND_BAR].GetSprite(3, 0);
 						int frameWidth = frameRight - frameLeft;
 						int frameDrawn = 0;
 						while (frameDrawn < frameWidth)
@@ -609,7 +609,7 @@ namespace form
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("お店"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", town.GetFacilityNum()), (float)valueX, (float)textY, 4);
-						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 5), 42, 1);
+						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 5), AppData.RESCOM_SCROLL_ARROW, 1);
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("法人税"), (float)(valueX + 15), (float)textY);
 						g.SetColor(30, 30, 30);
@@ -626,7 +626,7 @@ namespace form
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", town.GetRunningProject()), (float)valueX, (float)textY, 4);
-						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 4), 42, 1);
+						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 4), AppData.RESCOM_SCROLL_ARROW, 1);
 						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("維持費"), (float)(valueX + 15), (float)textY);
 						g.SetColor(30, 30, 30);
@@ -665,7 +665,7 @@ namespace form
 								x = boxLeft + 20;
 								y = boxTop + 7;
 								this.apdat_.DrawSpotIcon(g, x, y, spotData);
-								this.apdat_.resCom_.DrawSebAnchor(g, (float)(dividerX - 30), (float)y, 14, 4);
+								this.apdat_.resCom_.DrawSebAnchor(g, (float)(dividerX - 30), (float)y, AppData.RESCOM_LEVEL, 4);
 								this.apdat_.DrawSpotLevel(g, dividerX - 10 + (spotData.CheckLevelMax() ? 10 : 0), y + 1, spotData.level_, 4);
 								y += 18;
 								g.SetColor(30, 30, 30);
@@ -732,11 +732,11 @@ namespace form
 									CultureData culture = this.apdat_.cultureData_[cultureIndex];
 									int iconX = dividerX + 10;
 									int iconY = boxTop + 7 + cultureIndex * 18;
-									this.apdat_.resCom_.DrawSeb(g, (float)iconX, (float)(iconY - 2), 54, culture.icon_);
+									this.apdat_.resCom_.DrawSeb(g, (float)iconX, (float)(iconY - 2), AppData.RESCOM_ICON_CULTURE, culture.icon_);
 									int rank = spotData.GetCultureRank(cultureIndex);
 									if (rank != -1)
 									{
-										this.apdat_.resCom_.DrawSebAnchor(g, (float)(boxRight - 10), (float)(iconY + 1), 72, rank, 4);
+										this.apdat_.resCom_.DrawSebAnchor(g, (float)(boxRight - 10), (float)(iconY + 1), AppData.RESCOM_RANK, rank, 4);
 									}
 								}
 							}

@@ -704,8 +704,8 @@ namespace form
 				errLine_ = 13;
 				if (frameCount == 0)
 				{
-					apdat_.resCom_.seb[3].Frame();
-					apdat_.resCom_.seb[4].Frame();
+					apdat_.resCom_.seb[AppData.RESCOM_FINGER_L].Frame();
+					apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Frame();
 					if (Config.DEBUG_MONEYUP && canvas_.CheckKeyRepeat(2048))
 					{
 						apdat_.save_.lngs[AppData.SAVEL_MONEY] += 100000L;
