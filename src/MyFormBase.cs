@@ -114,9 +114,9 @@ namespace form
 			return DrawWindow(g, width, height, title, margin, header, footer, flag, 0, 0);
 		}
 
-		public int[] DrawWindow(Graphics g, int width, int height, string title, int margin, int header, int footer, int flag, int flag2)
+		public int[] DrawWindow(Graphics g, int width, int height, string title, int margin, int header, int footer, int flag, int extraFlag)
 		{
-			return DrawWindow(g, width, height, title, margin, header, footer, flag | flag2, 0, 0);
+			return DrawWindow(g, width, height, title, margin, header, footer, flag | extraFlag, 0, 0);
 		}
 
 		/// <summary>
