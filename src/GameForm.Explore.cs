@@ -245,9 +245,9 @@ namespace form
 				}
 			}
 
-			// START waits until every member exists and is in state 6. Members not yet there are
-			// sent once to the first building and put into state 6, unless their script 4 already
-			// targets state 6.
+			// START waits until every member exists and is in STATE_AWAY. Members not yet there are
+			// sent once to the entrance and put into STATE_AWAY, unless their SCRIPT_STATE already
+			// targets STATE_AWAY.
 			if (apdat_.exploreMode_ == (int)ExploreMode.START)
 			{
 				bool allArrived = true;
