@@ -17,14 +17,14 @@ namespace form
 	public partial class GameForm : MyFormBase, java.lang.JRunnable
 	{
 		// 値（使われている所の数値と同じ）
-		public const int DLGID_TESTLIMIT = 100;			// 体験版終了のダイアログ（百分率などの 100）
+		public const int DLGID_TESTLIMIT = 100;			// 体験版終了のダイアログ
 		public const int DLGID_RACE_READY = 101;			// エンディング開始のイベント
 		public const int TOWNLAND_XNUM = 10;				// 区の土地の横の数
 		public const int TOWNLAND_XSTEP = 17;				// 土地の横の間隔（小さい窓）
 		public const int TOWNLAND_YSTEP = 19;				// 土地の縦の間隔
 		public const int TOWNLAND_W = 18;					// 土地の幅
 		public const int TOWNLAND_H = 20;					// 土地の高さ
-		public const int PINCH_SACLE_PADDING = 40;			// 土地の数（10 x 4）
+		public const int TOWNLAND_NUM = 40;				// 土地の数（10 x 4）
 		public const int AWARDAUDIENCE_INTERVAL = 50;		// 表彰式の観客の間隔
 		public const int COMMENT_LINE_HEIGHT = 15;			// コメントの行の高さ
 		public const int COMMENT_HEIGHT = 27;				// コメントの高さ
@@ -1050,7 +1050,7 @@ namespace form
 		public int[] GetLandMap()
 		{
 			TownSpot[] land = apdat_.town_.landMap_;
-			int[] parts = new int[Math.Max(land.Length, PINCH_SACLE_PADDING)];
+			int[] parts = new int[Math.Max(land.Length, TOWNLAND_NUM)];
 			for (int i = 1; i < land.Length; i++)
 			{
 				if (land[i] != null && land[i] == land[i - 1])

@@ -758,7 +758,7 @@ namespace form
 						g.DrawRect2(mapX + 1, mapY + 1, mapWidth - 2, mapHeight - 2);
 						g.SetColor(64, 64, 64);
 						g.DrawRect2(mapX + 2, mapY + 2, mapWidth - 4, mapHeight - 4);
-						for (int groundIndex = 0; groundIndex < PINCH_SACLE_PADDING; groundIndex++)
+						for (int groundIndex = 0; groundIndex < TOWNLAND_NUM; groundIndex++)
 						{
 							x = mapX + groundIndex % TOWNLAND_XNUM * (townView ? 22 : TOWNLAND_XSTEP);
 							y = mapY + groundIndex / TOWNLAND_XNUM * TOWNLAND_YSTEP;
@@ -767,7 +767,7 @@ namespace form
 								this.apdat_.resSpot_.DrawSeb(g, (float)x, (float)y, 0, 0);
 							}
 						}
-						for (int usedIndex = 0; usedIndex < PINCH_SACLE_PADDING; usedIndex++)
+						for (int usedIndex = 0; usedIndex < TOWNLAND_NUM; usedIndex++)
 						{
 							x = mapX + usedIndex % TOWNLAND_XNUM * (townView ? 22 : TOWNLAND_XSTEP);
 							y = mapY + usedIndex / TOWNLAND_XNUM * TOWNLAND_YSTEP;
@@ -777,7 +777,7 @@ namespace form
 							}
 						}
 						cell = 0;
-						int cellCount = PINCH_SACLE_PADDING;
+						int cellCount = TOWNLAND_NUM;
 						int iconOffset = 0;
 						int barOffset = 0;
 						project_none = (this.state_ == 3 || this.state_ == 4) && town.landMap_[cell] == null;
