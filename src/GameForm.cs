@@ -33,7 +33,7 @@ namespace form
 					}
 					else
 					{
-						if (dialog_.type_ == 60)
+						if (dialog_.type_ == SubForm.TYPE_TOWNSPOT_SELECT)
 						{
 							game.TownSpot spot = (game.TownSpot)apdat_.town_.spots_.ElementAt(dialog_.list1_[dialog_.page_]);
 							for (int landIndex = 0; landIndex < apdat_.town_.landMap_.Length; landIndex++)
@@ -46,7 +46,7 @@ namespace form
 								}
 							}
 						}
-						else if (dialog_.type_ == 74)
+						else if (dialog_.type_ == SubForm.TYPE_EXPLORE_EVENT)
 						{
 							Log.Info("★dialog_.result_ : " + dialog_.result_, null);
 							apdat_.exploreEventResult_ = (dialog_.result_ == -1 ? -99 : dialog_.result_);
@@ -72,11 +72,11 @@ namespace form
 			frame_ = (frame_ + 1) % int.MaxValue;
 			int hour = apdat_.GetHour();
 			errLine_ = 4;
-			if (!apdat_.CheckAlreadyEvent(DLGID_TESTLIMIT))
+			if (!apdat_.CheckAlreadyEvent(100))
 			{
 				if (state_ == 0 || state_ == 1)
 				{
-					apdat_.ExecEvent(DLGID_TESTLIMIT, apdat_.save_.strs[0], null);
+					apdat_.ExecEvent(100, apdat_.save_.strs[AppData.SAVES_NAME], null);
 					return false;
 				}
 			}
@@ -131,7 +131,7 @@ namespace form
 							int[] bonus = award.bonus_;
 							if (bonus[0] == 0)
 							{
-								apdat_.AddPopupScriptBuffer(new int[]{TOWNLAND_YSTEP,bonus[1]}, 3, LT("副賞『<co=0000C8><0></co>』<1>ﾎﾟｲﾝﾄ獲得", "知識ﾃﾞｰﾀ\t" + bonus[1]));
+								apdat_.AddPopupScriptBuffer(new int[]{19,bonus[1]}, 3, LT("副賞『<co=0000C8><0></co>』<1>ﾎﾟｲﾝﾄ獲得", "知識ﾃﾞｰﾀ\t" + bonus[1]));
 							}
 							else
 							{
@@ -147,7 +147,7 @@ namespace form
 						}
 						if (award.finishScript_.Length > 0)
 						{
-							game.DelayEvent delayEvent = new game.DelayEvent(award.finishScript_, 0, PINCH_SACLE_PADDING + scriptCount * PINCH_SACLE_PADDING, -1, award.sponsor_, magazine.featureName_ + "\t" + apdat_.characters_[award.sponsor_].name_, null);
+							game.DelayEvent delayEvent = new game.DelayEvent(award.finishScript_, 0, 40 + scriptCount * 40, -1, award.sponsor_, magazine.featureName_ + "\t" + apdat_.characters_[award.sponsor_].name_, null);
 							apdat_.delayEvents_.AddElement(delayEvent);
 							scriptCount++;
 						}
@@ -159,12 +159,12 @@ namespace form
 						award.prizeYear_[prizeIndex] = award.prizeYear_[prizeIndex - 1];
 					}
 					award.prizeName_[0] = magazine.featureName_;
-					award.prizeYear_[0] = apdat_.save_.ints[0];
+					award.prizeYear_[0] = apdat_.save_.ints[AppData.SAVEI_YEAR];
 				}
 				java.util.Vector idleHumans = new java.util.Vector();
-				for (int humanIndex = 0; humanIndex < apdat_.humans_[0].Size(); humanIndex++)
+				for (int humanIndex = 0; humanIndex < apdat_.humans_[game.Human.TYPE_STAFF].Size(); humanIndex++)
 				{
-					game.Human human = (game.Human)apdat_.humans_[0].ElementAt(humanIndex);
+					game.Human human = (game.Human)apdat_.humans_[game.Human.TYPE_STAFF].ElementAt(humanIndex);
 					if (human.CheckLowPriorityAction())
 					{
 						idleHumans.AddElement(human);
@@ -194,10 +194,10 @@ namespace form
 				{
 					if (idleHumans.Size() == 0)
 					{
-						for (int workerIndex = 0; workerIndex < apdat_.humans_[0].Size(); workerIndex++)
+						for (int workerIndex = 0; workerIndex < apdat_.humans_[game.Human.TYPE_STAFF].Size(); workerIndex++)
 						{
-							game.Human worker = (game.Human)apdat_.humans_[0].ElementAt(workerIndex);
-							if (worker.state_ == 1 && worker.SearchScript(25) == -1)
+							game.Human worker = (game.Human)apdat_.humans_[game.Human.TYPE_STAFF].ElementAt(workerIndex);
+							if (worker.state_ == game.Human.STATE_SIT && worker.SearchScript(game.Human.SCRIPT_HAPPY) == -1)
 							{
 								idleHumans.AddElement(worker);
 							}
@@ -214,11 +214,11 @@ namespace form
 						{
 							if (reaction < 0)
 							{
-								speaker.SetFukidashi(7, TOWNLAND_H, 5);
+								speaker.SetFukidashi(7, 20, 5);
 							}
 							else
 							{
-								speaker.SetFukidashi(0, TOWNLAND_H, 5);
+								speaker.SetFukidashi(0, 20, 5);
 							}
 						}
 					}
@@ -231,7 +231,7 @@ namespace form
 				apdat_.UpdateEffect3D();
 				if (pointEffectFrame_ > 0)
 				{
-					pointEffectFrame_ = (pointEffectFrame_ + 1) % TOWNLAND_XNUM;
+					pointEffectFrame_ = (pointEffectFrame_ + 1) % 10;
 				}
 				if (pointEffectWait_ > 0)
 				{
@@ -304,9 +304,9 @@ namespace form
 			}
 			if (state_ == 6)
 			{
-				if (frame_ == TOWNLAND_H)
+				if (frame_ == 20)
 				{
-					apdat_.PlaySe(TOWNLAND_W);
+					apdat_.PlaySe(AppData.RESSOUND_CONSTRUCTION);
 				}
 				if (frame_ == 30)
 				{
@@ -321,7 +321,7 @@ namespace form
 				{
 					if (frame_ == 70)
 					{
-						apdat_.sysSave_.ints[12] = 1;
+						apdat_.sysSave_.ints[AppData.SYSSAVEI_KUMAX] = 1;
 						ChangeState(0);
 						return true;
 					}
@@ -349,16 +349,16 @@ namespace form
 						fishes_.RemoveElementAt(fishIndex);
 					}
 				}
-				if (apdat_.save_.ints[23] == 2 && main.Util.Random(5) == 0)
+				if (apdat_.save_.ints[AppData.SAVEI_FLOORLEVEL] == 2 && main.Util.Random(5) == 0)
 				{
-					int fishY = -main.Util.Random(TOWNLAND_H);
+					int fishY = -main.Util.Random(20);
 					int fishZ = AppData.ClampMin(-5 + main.Util.Random(25), 0);
 					int fishSpeed = main.Util.Random(2) * 2 - 1;
 					if (main.Util.Random(8) == 0)
 					{
 						fishSpeed *= 2;
 					}
-					int fishX = PINCH_SACLE_PADDING;
+					int fishX = 40;
 					if (fishSpeed > 0)
 					{
 						fishX *= -1;
@@ -380,15 +380,15 @@ namespace form
 						}
 						
 						int diffX = Math.Abs(fishX - other[3]);
-						if (fishSpeed * other[4] > 0 && diffX < TOWNLAND_H)
+						if (fishSpeed * other[4] > 0 && diffX < 20)
 						{
 							canAdd = false;
 						}
-						if (fishSpeed > 0 && other[4] < 0 && fishX - TOWNLAND_XNUM < other[3])
+						if (fishSpeed > 0 && other[4] < 0 && fishX - 10 < other[3])
 						{
 							canAdd = false;
 						}
-						if (fishSpeed < 0 && other[4] > 0 && fishX + TOWNLAND_XNUM > other[3])
+						if (fishSpeed < 0 && other[4] > 0 && fishX + 10 > other[3])
 						{
 							canAdd = false;
 						}
@@ -410,7 +410,7 @@ namespace form
 					data.Character chara = apdat_.characters_[charaIndex];
 					chara.pointBonusTime_ = AppData.ClampMin(chara.pointBonusTime_ - 1, 0);
 				}
-				if (apdat_.save_.ints[48] == -1)
+				if (apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT] == -1)
 				{
 					bool scheduled = false;
 					for (int spotDataIndex = 0; spotDataIndex < apdat_.spotData_.Length && !scheduled; spotDataIndex++)
@@ -429,9 +429,9 @@ namespace form
 							spotData.completeLvupScripts_[level] = true;
 							if (spotData.lvupScripts_[level].Length > 0)
 							{
-								apdat_.save_.ints[48] = spotData.id_;
-								apdat_.save_.ints[49] = level;
-								apdat_.save_.ints[47] = PINCH_SACLE_PADDING + main.Util.Random(PINCH_SACLE_PADDING);
+								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT] = spotData.id_;
+								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_LEVEL] = level;
+								apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_WAIT] = 40 + main.Util.Random(40);
 								scheduled = true;
 								break;
 							}
@@ -440,41 +440,41 @@ namespace form
 				}
 				else
 				{
-					if ((apdat_.save_.ints[47] -= 1) <= 0)
+					if ((apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_WAIT] -= 1) <= 0)
 					{
-						data.SpotData lvupSpot = apdat_.spotData_[apdat_.save_.ints[48]];
-						int lvupLevel = apdat_.save_.ints[49];
-						apdat_.save_.ints[6] = lvupSpot.chara_;
+						data.SpotData lvupSpot = apdat_.spotData_[apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT]];
+						int lvupLevel = apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_LEVEL];
+						apdat_.save_.ints[AppData.SAVEI_TALK_CHARA] = lvupSpot.chara_;
 						apdat_.ExecuteScript(lvupSpot.lvupScripts_[lvupLevel], true, null, null, 0);
-						apdat_.save_.ints[48] = -1;
+						apdat_.save_.ints[AppData.SAVEI_LVUPSCRIPT_SPOT] = -1;
 					}
 				}
-				java.util.Vector models = apdat_.map_.modelTable_[3];
+				java.util.Vector models = apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING];
 				game.Building entrance = (game.Building)models.ElementAt(0);
 				if (apdat_.SearchHuman(1) == null)
 				{
 					int[] entrancePos = entrance.mapchip_.GetCenter();
-					game.Human npc1 = apdat_.CreateHuman(1, 1);
+					game.Human npc1 = apdat_.CreateHuman(game.Human.TYPE_NPC, 1);
 					npc1.SetPosition(entrancePos[0], entrancePos[1], 0);
-					npc1.ChangeState(2);
-					npc1.AddCommandState(0);
+					npc1.ChangeState(game.Human.STATE_ENTER);
+					npc1.AddCommandState(game.Human.STATE_FREE);
 					npc1.SetSeat((game.Building)apdat_.map_.modelTypeTable_[4].FirstElement());
 				}
 				if (apdat_.SearchHuman(0) == null)
 				{
 					int[] npc0Center = entrance.mapchip_.GetCenter();
-					game.Human npc0 = apdat_.CreateHuman(1, 0);
+					game.Human npc0 = apdat_.CreateHuman(game.Human.TYPE_NPC, 0);
 					npc0.SetPosition(npc0Center[0], npc0Center[1], 0);
-					npc0.ChangeState(2);
-					npc0.AddCommandState(0);
+					npc0.ChangeState(game.Human.STATE_ENTER);
+					npc0.AddCommandState(game.Human.STATE_FREE);
 					npc0.SetSeat((game.Building)apdat_.map_.modelTypeTable_[6].FirstElement());
-					if (apdat_.save_.ints[69] == 1)
+					if (apdat_.save_.ints[AppData.SAVEI_FIRST_SIT] == 1)
 					{
 						npc0.ClearScript();
 						npc0.visit_ = npc0.seat_;
 						int[] npc0Chair = npc0.seat_.GetChairPosition(0);
 						npc0.SetPosition(npc0Chair[0], npc0Chair[1], npc0.seat_.GetRotateDirect());
-						npc0.ChangeState(1);
+						npc0.ChangeState(game.Human.STATE_SIT);
 					}
 				}
 				for (int staffIndex = 0; staffIndex < apdat_.characters_.Length; staffIndex++)
@@ -485,24 +485,24 @@ namespace form
 						continue;
 					}
 					int[] staffCenter = entrance.mapchip_.GetCenter();
-					game.Human staffHuman = apdat_.CreateHuman(0, staffChara.id_);
+					game.Human staffHuman = apdat_.CreateHuman(game.Human.TYPE_STAFF, staffChara.id_);
 					staffHuman.SetPosition(staffCenter[0], staffCenter[1], 0);
-					staffHuman.ChangeState(2);
+					staffHuman.ChangeState(game.Human.STATE_ENTER);
 					staffHuman.SetSeat(staffChara.GetSeat());
-					staffHuman.AddCommandState(0);
-					if (apdat_.save_.ints[69] == 1)
+					staffHuman.AddCommandState(game.Human.STATE_FREE);
+					if (apdat_.save_.ints[AppData.SAVEI_FIRST_SIT] == 1)
 					{
 						staffHuman.ClearScript();
 						staffHuman.visit_ = staffHuman.seat_;
 						int[] staffChair = staffHuman.seat_.GetChairPosition(0);
 						staffHuman.SetPosition(staffChair[0], staffChair[1], staffHuman.seat_.GetRotateDirect());
-						staffHuman.ChangeState(1);
+						staffHuman.ChangeState(game.Human.STATE_SIT);
 						game.Building desk = staffHuman.visit_.GetDesk();
 						desk.deskState_ = 1;
-						desk.deskOpenFrame_ = TOWNLAND_H;
+						desk.deskOpenFrame_ = 20;
 					}
 				}
-				apdat_.save_.ints[69] = 0;
+				apdat_.save_.ints[AppData.SAVEI_FIRST_SIT] = 0;
 				UpdateExplore();
 				for (int spotIndex = 0; spotIndex < apdat_.town_.spots_.Size(); spotIndex++)
 				{
@@ -551,7 +551,7 @@ namespace form
 					}
 					if (project.Check(4))
 					{
-						apdat_.save_.ints[6] = apdat_.cityData_[project.target_].chara_;
+						apdat_.save_.ints[AppData.SAVEI_TALK_CHARA] = apdat_.cityData_[project.target_].chara_;
 					}
 					apdat_.ExecuteScript(project.execsScript_, true, projectArgs, null, 0);
 					if (project.Check(8) && !apdat_.CheckAlreadyEvent(160))
@@ -630,7 +630,7 @@ namespace form
 							}
 							data.AreaData newArea = apdat_.areaData_[city.areas_[newAreaIndex]];
 							newArea.Find();
-							SubForm areaForm = new SubForm(39);
+							SubForm areaForm = new SubForm(SubForm.TYPE_NEW_AREA);
 							areaForm.area_ = newArea;
 							Push(areaForm);
 						}
@@ -696,19 +696,19 @@ namespace form
 						apdat_.delayEvents_.RemoveElementAt(eventIndex);
 						eventIndex--;
 						eventCount--;
-						apdat_.save_.ints[6] = delayed.chara_;
-						apdat_.save_.ints[7] = -1;
+						apdat_.save_.ints[AppData.SAVEI_TALK_CHARA] = delayed.chara_;
+						apdat_.save_.ints[AppData.SAVEI_TALK_OPTION] = -1;
 						apdat_.ExecuteScript(delayed.script_, true, delayed.args_, delayed.argi_, delayed.line_);
 					}
 				}
 				errLine_ = 13;
 				if (frameCount == 0)
 				{
-					apdat_.resCom_.seb[3].Frame();
-					apdat_.resCom_.seb[4].Frame();
+					apdat_.resCom_.seb[AppData.RESCOM_FINGER_L].Frame();
+					apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Frame();
 					if (Config.DEBUG_MONEYUP && canvas_.CheckKeyRepeat(2048))
 					{
-						apdat_.save_.lngs[0] += 100000L;
+						apdat_.save_.lngs[AppData.SAVEL_MONEY] += 100000L;
 					}
 				}
 				apdat_.checkScriptIndex_[1] = 0;
@@ -728,7 +728,7 @@ namespace form
 							data.BaseData checkItem = checkData[checkIndex[checkType]];
 							if (checkItem.CheckNotFind() && checkItem.CheckTerm())
 							{
-								apdat_.checkScriptWait_ = PINCH_SACLE_PADDING + main.Util.Random(PINCH_SACLE_PADDING);
+								apdat_.checkScriptWait_ = 40 + main.Util.Random(40);
 								found = true;
 								break;
 							}
@@ -776,38 +776,38 @@ namespace form
 				}
 				if (apdat_.save_.ints[74] > 0)
 				{
-					if ((apdat_.save_.ints[74] -= 1) <= 0)
+					if ((apdat_.save_.ints[AppData.SAVEI_YEAR_COST_EVENT] -= 1) <= 0)
 					{
 						int upkeep = apdat_.GetReportersUpkeep();
 						apdat_.ExecEvent(193, YEN(upkeep, "万円"), new int[]{-upkeep});
-						apdat_.save_.ints[45] = apdat_.save_.ints[0];
+						apdat_.save_.ints[AppData.SAVEI_LASTYEAR_STAFF_COST] = apdat_.save_.ints[AppData.SAVEI_YEAR];
 						if (!apdat_.CheckAlreadyEvent(302))
 						{
 							apdat_.ExecEvent(302, YEN(upkeep, "万円"), new int[]{upkeep});
 						}
 					}
 				}
-				errLine_ = COMMENT_LINE_HEIGHT;
+				errLine_ = 15;
 				if (!Active())
 				{
 					return true;
 				}
 				errLine_ = 133;
-				if (apdat_.save_.ints[72] != -1 && apdat_.Check(4))
+				if (apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC] != -1 && apdat_.Check(AppData.FLAG_CITY))
 				{
-					apdat_.save_.ints[72]++;
-					if (apdat_.save_.ints[72] >= 3600)
+					apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC]++;
+					if (apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC] >= 3600)
 					{
 						apdat_.ExecEvent(312);
-						apdat_.save_.ints[72] = -1;
+						apdat_.save_.ints[AppData.SAVEI_PROJECT_NOEXEC] = -1;
 					}
 				}
-				if (apdat_.save_.ints[75] >= 0)
+				if (apdat_.save_.ints[AppData.SAVEI_HORAGAI] >= 0)
 				{
-					apdat_.save_.ints[75]--;
+					apdat_.save_.ints[AppData.SAVEI_HORAGAI]--;
 					data.Character chief = apdat_.characters_[apdat_.charaBririlin_];
 					game.Human chiefHuman = apdat_.SearchHuman(chief.id_);
-					if ((chiefHuman == null && apdat_.save_.ints[75] == 0) || (chiefHuman != null && apdat_.save_.ints[75] == TOWNLAND_H))
+					if ((chiefHuman == null && apdat_.save_.ints[AppData.SAVEI_HORAGAI] == 0) || (chiefHuman != null && apdat_.save_.ints[AppData.SAVEI_HORAGAI] == 20))
 					{
 						if (chief.state_ == 0)
 						{
@@ -834,14 +834,14 @@ namespace form
 							{
 								if (chiefHuman == null)
 								{
-									chiefHuman = apdat_.CreateHuman(0, chief.id_);
-									game.Building entranceBuilding = (game.Building)apdat_.map_.modelTable_[3].FirstElement();
+									chiefHuman = apdat_.CreateHuman(game.Human.TYPE_STAFF, chief.id_);
+									game.Building entranceBuilding = (game.Building)apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING].FirstElement();
 									int[] entranceCenter = entranceBuilding.mapchip_.GetCenter();
 									chiefHuman.SetPosition(entranceCenter[0], entranceCenter[1], 0);
 								}
-								chiefHuman.ChangeState(0);
+								chiefHuman.ChangeState(game.Human.STATE_FREE);
 								chiefHuman.SetSeat(null);
-								if (chiefHuman.SearchScript(COMMENT_HEIGHT) == -1)
+								if (chiefHuman.SearchScript(game.Human.SCRIPT_EMPLOY) == -1)
 								{
 									chiefHuman.ClearScript();
 									chiefHuman.AddCommandMoveRoute(chip.GetCenter());
@@ -855,7 +855,7 @@ namespace form
 							if (apdat_.CheckTalkChiefPossible() && chiefHuman != null)
 							{
 								chiefHuman.ClearScript();
-								chiefHuman.ChangeState(0);
+								chiefHuman.ChangeState(game.Human.STATE_FREE);
 								chiefHuman.AddCommandMoveRoute(chip.GetCenter());
 								chiefHuman.AddCommandRotate((direction + 2) % 4);
 								chiefHuman.AddCommandBririlinTalk();
@@ -957,7 +957,7 @@ namespace form
 						{
 							if (making.paramEff_[effIndex][effSub] != 0)
 							{
-								making.paramEff_[effIndex][effSub] = (making.paramEff_[effIndex][effSub] + 1) % TOWNLAND_XNUM;
+								making.paramEff_[effIndex][effSub] = (making.paramEff_[effIndex][effSub] + 1) % 10;
 							}
 						}
 					}
@@ -973,13 +973,13 @@ namespace form
 						{
 							int remaining = Math.Abs(paramUp[1]);
 							int step = 1;
-							if (remaining > AWARDAUDIENCE_INTERVAL)
+							if (remaining > 50)
 							{
 								step = 5;
 							}
 							else
 							{
-								if (remaining > PINCH_SACLE_PADDING)
+								if (remaining > 40)
 								{
 									step = 4;
 								}
@@ -991,7 +991,7 @@ namespace form
 									}
 									else
 									{
-										if (remaining > TOWNLAND_H)
+										if (remaining > 20)
 										{
 											step = 2;
 										}
@@ -1017,7 +1017,7 @@ namespace form
 					for (int featureIndex = 0; featureIndex < featureChargers.Length; featureIndex++)
 					{
 						game.Human featureHuman = apdat_.SearchHuman(featureChargers[featureIndex]);
-						if (featureHuman != null && featureHuman.state_ == 1)
+						if (featureHuman != null && featureHuman.state_ == game.Human.STATE_SIT)
 						{
 							featureWorkers++;
 						}
@@ -1026,7 +1026,7 @@ namespace form
 					for (int advertiseIndex = 0; advertiseIndex < advertiseChargers.Length; advertiseIndex++)
 					{
 						game.Human advertiseHuman = apdat_.SearchHuman(advertiseChargers[advertiseIndex]);
-						if (advertiseHuman != null && advertiseHuman.state_ == 1)
+						if (advertiseHuman != null && advertiseHuman.state_ == game.Human.STATE_SIT)
 						{
 							advertiseWorkers++;
 						}
@@ -1043,19 +1043,19 @@ namespace form
 						{
 							if (workers <= 2)
 							{
-								progress = TOWNLAND_XNUM;
+								progress = 10;
 							}
 							else
 							{
 								if (workers <= 4)
 								{
-									progress = COMMENT_LINE_HEIGHT;
+									progress = 15;
 								}
 								else
 								{
 									if (workers <= 6)
 									{
-										progress = TOWNLAND_H;
+										progress = 20;
 									}
 									else
 									{
@@ -1124,7 +1124,7 @@ namespace form
 									if (apdat_.fukidashiHideFrame_[14] > 10000 || main.Util.Random(3) == 0)
 									{
 										game.Human chosenTalker = (game.Human)talkers.ElementAt(main.Util.Random(talkers.Size()));
-										chosenTalker.SetFukidashi(14, TOWNLAND_H, 2 + main.Util.Random(TOWNLAND_XNUM));
+										chosenTalker.SetFukidashi(14, 20, 2 + main.Util.Random(10));
 									}
 								}
 							}
@@ -1132,8 +1132,8 @@ namespace form
 							making.featureTime_ = AppData.ClampMax(making.featureTime_ + progress, making.featureTimeMax_);
 							if (prevTime != making.featureTime_)
 							{
-								int prevPercent = prevTime * DLGID_TESTLIMIT / making.featureTimeMax_;
-								int percent = making.featureTime_ * DLGID_TESTLIMIT / making.featureTimeMax_;
+								int prevPercent = prevTime * 100 / making.featureTimeMax_;
+								int percent = making.featureTime_ * 100 / making.featureTimeMax_;
 								for (int recvIndex = 0; recvIndex < making.serials_.Length; recvIndex++)
 								{
 									if (making.serials_[recvIndex] == -1)
@@ -1152,7 +1152,7 @@ namespace form
 											}
 										}
 										apdat_.AddPopupMessage(0, LT("<co=60,100,200><0></co>が届きました", recvSerial.name_));
-										making.serialWait_[recvIndex] = TOWNLAND_XNUM;
+										making.serialWait_[recvIndex] = 10;
 									}
 								}
 								for (int taskIndex = making.experienceTask_.Size() - 1; taskIndex >= 0; taskIndex--)
@@ -1192,7 +1192,7 @@ namespace form
 										}
 									}
 								}
-								if (prevPercent < PINCH_SACLE_PADDING && PINCH_SACLE_PADDING <= percent)
+								if (prevPercent < 40 && 40 <= percent)
 								{
 									making.phaseResearve_ = 0;
 									making.phaseResearveFrame_ = 0;
@@ -1227,7 +1227,7 @@ namespace form
 								continue;
 							}
 							game.Human presentHuman = apdat_.SearchHuman(presentChara.id_);
-							if (presentHuman != null && presentHuman.state_ == 1 && present.IndexOf(presentHuman) == -1)
+							if (presentHuman != null && presentHuman.state_ == game.Human.STATE_SIT && present.IndexOf(presentHuman) == -1)
 							{
 								present.AddElement(presentHuman);
 							}
@@ -1250,7 +1250,7 @@ namespace form
 						if (happy.Size() > 0)
 						{
 							game.Human happySpeaker = (game.Human)happy.ElementAt(main.Util.Random(happy.Size()));
-							happySpeaker.SetFukidashi(0, TOWNLAND_H);
+							happySpeaker.SetFukidashi(0, 20);
 						}
 						making.phaseResearve_ = 3;
 						making.phaseResearveFrame_ = 0;
@@ -1261,32 +1261,32 @@ namespace form
 				{
 					game.Magazine phaseMagazine = apdat_.magazine_;
 					bool ready = true;
-					for (int staffPos = 0; staffPos < apdat_.humans_[0].Size(); staffPos++)
+					for (int staffPos = 0; staffPos < apdat_.humans_[game.Human.TYPE_STAFF].Size(); staffPos++)
 					{
-						game.Human staff = (game.Human)apdat_.humans_[0].ElementAt(staffPos);
-						if (staff.state_ != 0 && staff.state_ != 1)
+						game.Human staff = (game.Human)apdat_.humans_[game.Human.TYPE_STAFF].ElementAt(staffPos);
+						if (staff.state_ != game.Human.STATE_FREE && staff.state_ != game.Human.STATE_SIT)
 						{
 							continue;
 						}
-						if (staff.state_ == 1 && staff.CheckLowPriorityAction())
+						if (staff.state_ == game.Human.STATE_SIT && staff.CheckLowPriorityAction())
 						{
 							staff.ClearScript();
 						}
-						int reportScript = staff.SearchScript(23);
+						int reportScript = staff.SearchScript(game.Human.SCRIPT_REPORT);
 						if (reportScript != -1)
 						{
 							ready = false;
 						}
 						else
 						{
-							int[] script = staff.GetScript(COMMENT_LINE_HEIGHT);
+							int[] script = staff.GetScript(game.Human.SCRIPT_WRITE);
 							if (script == null)
 							{
-								script = staff.GetScript(16);
+								script = staff.GetScript(game.Human.SCRIPT_PHONE);
 							}
 							if (script == null)
 							{
-								script = staff.GetScript(TOWNLAND_XSTEP);
+								script = staff.GetScript(game.Human.SCRIPT_OPERATE);
 							}
 							if (script != null)
 							{
@@ -1298,19 +1298,19 @@ namespace form
 								staff.ClearScript();
 							}
 							int firstScript = staff.GetFirstScriptId();
-							if (firstScript == 24 || firstScript == 25)
+							if (firstScript == game.Human.SCRIPT_TALK || firstScript == game.Human.SCRIPT_HAPPY)
 							{
 								ready = false;
 							}
 						}
 					}
 					game.Human npc1Human = apdat_.SearchHuman(1);
-					if (npc1Human != null && npc1Human.state_ == 1)
+					if (npc1Human != null && npc1Human.state_ == game.Human.STATE_SIT)
 					{
 						npc1Human.ClearScript();
 					}
 					game.Human npc0Human = apdat_.SearchHuman(0);
-					if (npc0Human != null && npc0Human.state_ == 1)
+					if (npc0Human != null && npc0Human.state_ == game.Human.STATE_SIT)
 					{
 						npc0Human.ClearScript();
 					}
@@ -1375,7 +1375,7 @@ namespace form
 									researchForm.chara_ = researcher;
 									researchForm.arg1_ = 1;
 									Push(researchForm);
-									apdat_.save_.ints[70] = researcher.id_;
+									apdat_.save_.ints[AppData.SAVEI_LAST_COVER] = researcher.id_;
 								}
 								else
 								{
@@ -1403,7 +1403,7 @@ namespace form
 										reviewForm.chara_ = reviewer;
 										reviewForm.arg1_ = 1;
 										Push(reviewForm);
-										apdat_.save_.ints[71] = reviewer.id_;
+										apdat_.save_.ints[AppData.SAVEI_LAST_WRITER] = reviewer.id_;
 									}
 									else
 									{
@@ -1440,7 +1440,7 @@ namespace form
 										apdat_.magazine_ = null;
 										phaseMagazine.SetFeatureProcess(0);
 										phaseMagazine.SetAdvertiseProcess(0);
-										SubForm finishForm = new SubForm(AWARDAUDIENCE_INTERVAL);
+										SubForm finishForm = new SubForm(SubForm.TYPE_MAGAZINE_FINISH);
 										finishForm.magazine_ = phaseMagazine;
 										Push(finishForm);
 									}
@@ -1467,7 +1467,7 @@ namespace form
 							int[] obj = (int[])mag.objects_.ElementAt(objIndex);
 							if (obj[0] == 0)
 							{
-								if (mag.time_ < startTime - COMMENT_LINE_HEIGHT)
+								if (mag.time_ < startTime - 15)
 								{
 									int[] stopObj = mag.GetObject(2);
 									obj[2] -= 2;
@@ -1482,7 +1482,7 @@ namespace form
 								}
 								else
 								{
-									if (mag.time_ < startTime - TOWNLAND_XNUM)
+									if (mag.time_ < startTime - 10)
 									{
 										obj[4] = 4;
 										obj[5] = 0;
@@ -1517,7 +1517,7 @@ namespace form
 													}
 													else
 													{
-														if (mag.time_ < endTime + TOWNLAND_XNUM)
+														if (mag.time_ < endTime + 10)
 														{
 															obj[4] = 4;
 															obj[5] = 0;
@@ -1617,8 +1617,8 @@ namespace form
 						}
 						if ((mag.time_ += 1) >= mag.timeMax_)
 						{
-							int now = ((apdat_.save_.ints[0] * 12 + apdat_.save_.ints[1]) * 4 + apdat_.save_.ints[2]) * 24 * 60 * 60 + apdat_.save_.ints[3];
-							int release = ((mag.date_ / 1000 * 12 + mag.date_ % 1000 / TOWNLAND_XNUM) * 4 + mag.date_ % TOWNLAND_XNUM) * 24 * 60 * 60;
+							int now = ((apdat_.save_.ints[AppData.SAVEI_YEAR] * 12 + apdat_.save_.ints[AppData.SAVEI_MONTH]) * 4 + apdat_.save_.ints[AppData.SAVEI_WEEK]) * 24 * 60 * 60 + apdat_.save_.ints[AppData.SAVEI_TIME];
+							int release = ((mag.date_ / 1000 * 12 + mag.date_ % 1000 / 10) * 4 + mag.date_ % 10) * 24 * 60 * 60;
 							int frames = (release - now) / 540;
 							mag.time_ = 0;
 							mag.timeMax_ = frames;
@@ -1630,7 +1630,7 @@ namespace form
 					{
 						if (magState == 4)
 						{
-							int today = apdat_.save_.ints[0] * 1000 + apdat_.save_.ints[1] * TOWNLAND_XNUM + apdat_.save_.ints[2];
+							int today = apdat_.save_.ints[AppData.SAVEI_YEAR] * 1000 + apdat_.save_.ints[AppData.SAVEI_MONTH] * 10 + apdat_.save_.ints[AppData.SAVEI_WEEK];
 							if (today >= mag.date_)
 							{
 								mag.time_ = 0;
@@ -1654,13 +1654,13 @@ namespace form
 										if (!apdat_.CheckAlreadyEvent(285) && mag.chartTime_ >= 21600)
 										{
 											apdat_.ExecEvent(285);
-											int[] chart = new int[TOWNLAND_XNUM];
+											int[] chart = new int[10];
 											chart[1] = 3;
 											chart[0] = 5;
 											chart[3] = 9;
 											chart[2] = 9;
 											chart[5] = 8;
-											chart[4] = TOWNLAND_XNUM;
+											chart[4] = 10;
 											chart[7] = 8;
 											chart[6] = 8;
 											chart[9] = 6;
@@ -1671,7 +1671,7 @@ namespace form
 										}
 										if (mag.publicityBonus_ > 0)
 										{
-											if ((mag.publicityDecreaseFrame_ += 1) >= TOWNLAND_H)
+											if ((mag.publicityDecreaseFrame_ += 1) >= 20)
 											{
 												mag.publicityBonus_--;
 												mag.publicityDecreaseFrame_ = 0;
@@ -1749,8 +1749,8 @@ namespace form
 										{
 											int gain = mag.publicityChartSaleBonus_[mag.chartIndex_] + Graph.Easing(0, mag.chartSaleMax_[mag.chartIndex_], mag.GetChartTime(), mag.chartTime_, 25);
 											gain -= mag.chartSale_[mag.chartIndex_];
-											int publicityGain = Graph.Easing(0, TOWNLAND_XNUM, TOWNLAND_H, mag.publicityBonus_, 0);
-											publicityGain = gain * publicityGain / DLGID_TESTLIMIT;
+											int publicityGain = Graph.Easing(0, 10, 20, mag.publicityBonus_, 0);
+											publicityGain = gain * publicityGain / 100;
 											gain += publicityGain;
 											if (gain > 0)
 											{
@@ -1759,21 +1759,21 @@ namespace form
 												int profit = mag.GetSaleProfit(gain, mag.sales_);
 												mag.profit_ += profit;
 												mag.sales_ += gain;
-												apdat_.save_.lngs[4] += gain;
-												apdat_.save_.lngs[5] += gain;
-												apdat_.save_.ints[COMMENT_HEIGHT] += profit;
-												int money = apdat_.save_.ints[COMMENT_HEIGHT] / 10000;
-												apdat_.save_.ints[COMMENT_HEIGHT] %= 10000;
+												apdat_.save_.lngs[AppData.SAVEL_YEAR_SALES] += gain;
+												apdat_.save_.lngs[AppData.SAVEL_TOTAL_SALES] += gain;
+												apdat_.save_.ints[AppData.SAVEI_MAGAZINE_POFIT_DECIMAL] += profit;
+												int money = apdat_.save_.ints[AppData.SAVEI_MAGAZINE_POFIT_DECIMAL] / 10000;
+												apdat_.save_.ints[AppData.SAVEI_MAGAZINE_POFIT_DECIMAL] %= 10000;
 												apdat_.AddMoney(money, 1);
-												if (mag.sales_ > apdat_.save_.ints[60])
+												if (mag.sales_ > apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_SALES])
 												{
-													if (apdat_.save_.ints[73] != -1 && apdat_.save_.ints[73] != mag.number_)
+													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_NUMBER] != -1 && apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_NUMBER] != mag.number_)
 													{
 														apdat_.AddPopupMessage(0, LT("最高売り上げ部数を更新しました!!"));
 													}
-													apdat_.save_.ints[73] = mag.number_;
-													apdat_.save_.ints[60] = mag.sales_;
-													apdat_.save_.strs[2] = mag.GetName();
+													apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_NUMBER] = mag.number_;
+													apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_SALES] = mag.sales_;
+													apdat_.save_.strs[AppData.SAVES_BEST_NAME] = mag.GetName();
 												}
 											}
 											if (mag.chartTime_ > mag.GetChartTime())
@@ -1800,7 +1800,7 @@ namespace form
 												}
 												if (!apdat_.CheckAlreadyEvent(287))
 												{
-													if (mag.chartIndex_ == DLGID_TESTLIMIT)
+													if (mag.chartIndex_ == 100)
 													{
 														apdat_.ExecEvent(286, mag.GetName() + "\t" + MyFormBase.Comma(mag.sales_));
 													}
@@ -1810,20 +1810,20 @@ namespace form
 													}
 													apdat_.eventNum_[287] = apdat_.eventNum_[286] = 1;
 												}
-												if (mag.chartRanking_ < apdat_.save_.ints[59])
+												if (mag.chartRanking_ < apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK])
 												{
-													apdat_.save_.ints[59] = mag.chartRanking_;
-													if (apdat_.save_.ints[59] == 1 && !apdat_.CheckAlreadyEvent(290))
+													apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] = mag.chartRanking_;
+													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] == 1 && !apdat_.CheckAlreadyEvent(290))
 													{
 														apdat_.ExecEvent(290, mag.GetName());
 														apdat_.eventNum_[289] = apdat_.eventNum_[288] = 1;
 													}
-													if (apdat_.save_.ints[59] <= 3 && !apdat_.CheckAlreadyEvent(289))
+													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] <= 3 && !apdat_.CheckAlreadyEvent(289))
 													{
 														apdat_.ExecEvent(289, mag.GetName());
 														apdat_.eventNum_[288] = 1;
 													}
-													if (apdat_.save_.ints[59] <= TOWNLAND_XNUM && !apdat_.CheckAlreadyEvent(288))
+													if (apdat_.save_.ints[AppData.SAVEI_MAGAZINE_BEST_RANK] <= 10 && !apdat_.CheckAlreadyEvent(288))
 													{
 														apdat_.ExecEvent(288, mag.GetName());
 													}
@@ -1836,7 +1836,7 @@ namespace form
 								{
 									if (magState == 6)
 									{
-										if (mag.time_ == TOWNLAND_H)
+										if (mag.time_ == 20)
 										{
 											if (!apdat_.CheckAlreadyEvent(299))
 											{
@@ -1896,7 +1896,7 @@ namespace form
 												{
 													saleObj[2] += 3;
 													saleObj[4] = 7;
-													if (saleObj[2] > DLGID_TESTLIMIT)
+													if (saleObj[2] > 100)
 													{
 														mag.objects_.RemoveElementAt(saleObjIndex);
 													}
@@ -1934,7 +1934,7 @@ namespace form
 						if (research.researchWait_ == 0)
 						{
 							apdat_.AddPopupMessage(0, LT("<co=0,0,200><0></co>の研究完了", research.name_));
-							research.researchWait_ = TOWNLAND_H;
+							research.researchWait_ = 20;
 						}
 						else
 						{
@@ -1963,15 +1963,15 @@ namespace form
 						}
 					}
 				}
-				if (apdat_.save_.ints[41] != -1)
+				if (apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID] != -1)
 				{
-					apdat_.save_.ints[42] = AppData.ClampMax(apdat_.save_.ints[42] + 1, apdat_.save_.ints[43]);
-					if (apdat_.save_.ints[42] >= apdat_.save_.ints[43] && apdat_.IsTopForm(this))
+					apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] = AppData.ClampMax(apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] + 1, apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX]);
+					if (apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] >= apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX] && apdat_.IsTopForm(this))
 					{
-						data.RecruitData recruit = apdat_.recruitData_[apdat_.save_.ints[41]];
-						apdat_.save_.ints[41] = -1;
-						apdat_.save_.ints[42] = 0;
-						apdat_.save_.ints[43] = 0;
+						data.RecruitData recruit = apdat_.recruitData_[apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID]];
+						apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID] = -1;
+						apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] = 0;
+						apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX] = 0;
 						int[] applicants = main.Util.IntegerVectorToIntAry(apdat_.GetRecruitList(recruit.entryRank_, recruit.entryNum_));
 						if (applicants.Length == 0)
 						{
@@ -1986,9 +1986,9 @@ namespace form
 						}
 					}
 				}
-				if (apdat_.save_.ints[66] > 0)
+				if (apdat_.save_.ints[AppData.SAVEI_REEXPLORE_WAIT] > 0)
 				{
-					if ((apdat_.save_.ints[66] -= 1) <= 0)
+					if ((apdat_.save_.ints[AppData.SAVEI_REEXPLORE_WAIT] -= 1) <= 0)
 					{
 						if (apdat_.popupMessages_.Size() == 0 && apdat_.popupScriptBuffer_.Size() == 0)
 						{
@@ -1996,7 +1996,7 @@ namespace form
 						}
 						else
 						{
-							apdat_.save_.ints[66] = 1;
+							apdat_.save_.ints[AppData.SAVEI_REEXPLORE_WAIT] = 1;
 						}
 					}
 				}
@@ -2009,7 +2009,7 @@ namespace form
 				result = Key();
 			}
 			int[] contents = GetInfoContents();
-			int targetScroll = apdat_.save_.ints[26] * DLGID_TESTLIMIT;
+			int targetScroll = apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * 100;
 			if (scrollPosition_ != targetScroll)
 			{
 				int speed = 25;
@@ -2022,7 +2022,7 @@ namespace form
 				{
 					scrollPosition_ = AppData.ClampMin(scrollPosition_ - speed, targetScroll);
 				}
-				scrollPosition_ = AppData.Clamp(scrollPosition_, 0, (contents.Length - 1) * DLGID_TESTLIMIT);
+				scrollPosition_ = AppData.Clamp(scrollPosition_, 0, (contents.Length - 1) * 100);
 			}
 			errLine_ = 10001;
 			apdat_.UpdateTakeData(false);

@@ -17,14 +17,14 @@ namespace form
 	public partial class GameForm : MyFormBase, java.lang.JRunnable
 	{
 		// 値（使われている所の数値と同じ）
-		public const int DLGID_TESTLIMIT = 100;			// 体験版終了のダイアログ（百分率などの 100）
+		public const int DLGID_TESTLIMIT = 100;			// 体験版終了のダイアログ
 		public const int DLGID_RACE_READY = 101;			// エンディング開始のイベント
 		public const int TOWNLAND_XNUM = 10;				// 区の土地の横の数
 		public const int TOWNLAND_XSTEP = 17;				// 土地の横の間隔（小さい窓）
 		public const int TOWNLAND_YSTEP = 19;				// 土地の縦の間隔
 		public const int TOWNLAND_W = 18;					// 土地の幅
 		public const int TOWNLAND_H = 20;					// 土地の高さ
-		public const int PINCH_SACLE_PADDING = 40;			// 土地の数（10 x 4）・待ち 40 フレーム
+		public const int TOWNLAND_NUM = 40;				// 土地の数（10 x 4）
 		public const int AWARDAUDIENCE_INTERVAL = 50;		// 表彰式の観客の間隔
 		public const int COMMENT_LINE_HEIGHT = 15;			// コメントの行の高さ
 		public const int COMMENT_HEIGHT = 27;				// コメントの高さ
@@ -38,7 +38,7 @@ namespace form
 		private const int INFO_NEWS = 0;					// 日付とニュース
 		private const int INFO_MAGAZINE = 1;				// 制作中の雑誌
 		private const int INFO_SALES = 2;					// 販売中の雑誌
-		private const int INFO_EXPLORE = 3;				// 探検（GameForm.4.cs の FocusInfo(3)）
+		private const int INFO_EXPLORE = 3;				// 探検
 		private const int INFO_RESEARCH = 4;				// 研究
 		private const int INFO_RECRUIT = 5;				// 求人
 
@@ -134,7 +134,7 @@ namespace form
 			townInfoEnter_ = 0;
 			townScroll_ = 0;
 			townLandCursor_ = new int[2];
-			scrollPosition_ = apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * DLGID_TESTLIMIT;
+			scrollPosition_ = apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * 100;
 			VIEW_W = view_.GetGameWidth() - VIEW_X;
 			VIEW_H = view_.GetGameHeight() - VIEW_Y;
 			camY_ = VIEW_W / 4 + 28;
@@ -162,14 +162,14 @@ namespace form
 			loopCounter_ = (loopCounter_ + 1) % int.MaxValue;
 			if (fadeType_ != -1)
 			{
-				if ((fadeFrame_ += 1) >= TOWNLAND_H)
+				if ((fadeFrame_ += 1) >= 20)
 				{
 					fadeType_ = -1;
 				}
 			}
 			if (bonusFade_)
 			{
-				if ((bonusFadeFrame_ += 1) >= 30 + TOWNLAND_XNUM)
+				if ((bonusFadeFrame_ += 1) >= 30 + 10)
 				{
 					bonusFade_ = false;
 				}
@@ -287,7 +287,7 @@ namespace form
 					{
 						ChangeState(1);
 					}
-					else if (touchValue == TOWNLAND_H)
+					else if (touchValue == 20)
 					{
 						EnterTown();
 					}
@@ -634,7 +634,7 @@ namespace form
 			awardStart_ = false;
 			apdat_.save_.ints[AppData.SAVEI_AWARD_START] = 0;
 			int[] ints = apdat_.save_.ints;
-			int since = (ints[AppData.SAVEI_YEAR] - 1) * 1000 + ints[AppData.SAVEI_MONTH] * TOWNLAND_XNUM + ints[AppData.SAVEI_WEEK];
+			int since = (ints[AppData.SAVEI_YEAR] - 1) * 1000 + ints[AppData.SAVEI_MONTH] * 10 + ints[AppData.SAVEI_WEEK];
 			Vector table = new Vector();
 			for (int i = 0; i < apdat_.awardData_.Length; i++)
 			{
@@ -766,7 +766,7 @@ namespace form
 			if (index < 0)
 			{
 				g.SetColor(255, 255, 255);
-				g.DrawString(LT("<0>年目の表彰式を始めます", (long)apdat_.save_.ints[AppData.SAVEI_YEAR] + 1), width / 2, top + 120, 2);
+				g.DrawString(LT("<0>年目の表彰式を始めます", apdat_.save_.ints[AppData.SAVEI_YEAR] + 1), width / 2, top + 120, 2);
 				return;
 			}
 			if (index >= awardTable_.Length)
@@ -804,7 +804,7 @@ namespace form
 				g.DrawString(LT("「<0>」", magazine.featureName_), width / 2, top + 156, 2);
 				if (award.bonus_.Length > 0 && !award.bonusGet_)
 				{
-					string bonus = award.bonus_[0] == 0 ? LT("知識ﾃﾞｰﾀ<0>ﾎﾟｲﾝﾄ", (long)award.bonus_[1]) : apdat_.itemData_[award.bonus_[1]].name_;
+					string bonus = award.bonus_[0] == 0 ? LT("知識ﾃﾞｰﾀ<0>ﾎﾟｲﾝﾄ", award.bonus_[1]) : apdat_.itemData_[award.bonus_[1]].name_;
 					g.DrawString(LT("副賞 <0>", bonus), width / 2, top + 172, 2);
 				}
 			}
@@ -862,7 +862,7 @@ namespace form
 			{
 				list.AddElement(new JInteger(INFO_SALES));
 			}
-			if (apdat_.exploreMode_ != 0)
+			if (apdat_.exploreMode_ != (int)ExploreMode.NON)
 			{
 				list.AddElement(new JInteger(INFO_EXPLORE));
 			}
@@ -933,7 +933,7 @@ namespace form
 			g.SetClip(0, y, width, BOTTOM_INFO_BAR);
 			for (int i = 0; i < contents.Length; i++)
 			{
-				int x = (i * DLGID_TESTLIMIT - scrollPosition_) * width / DLGID_TESTLIMIT;
+				int x = (i * 100 - scrollPosition_) * width / 100;
 				if (x <= -width || x >= width)
 				{
 					continue;
@@ -966,7 +966,7 @@ namespace form
 			if (content == INFO_MAGAZINE)
 			{
 				Magazine magazine = apdat_.magazine_;
-				int percent = magazine.featureTimeMax_ > 0 ? magazine.featureTime_ * DLGID_TESTLIMIT / magazine.featureTimeMax_ : 0;
+				int percent = magazine.featureTimeMax_ > 0 ? magazine.featureTime_ * 100 / magazine.featureTimeMax_ : 0;
 				return LT("制作中 <0> <1>%", magazine.GetName() + "\t" + percent);
 			}
 			if (content == INFO_SALES)
@@ -978,19 +978,19 @@ namespace form
 			{
 				AreaData area = apdat_.areaData_[apdat_.exploreArea_];
 				int length = area.GetExploreLength(apdat_.exploreStage_);
-				int percent = length > 0 ? AppData.Clamp(apdat_.explorePos_ * DLGID_TESTLIMIT / length, 0, DLGID_TESTLIMIT) : 0;
+				int percent = length > 0 ? AppData.Clamp(apdat_.explorePos_ * 100 / length, 0, 100) : 0;
 				return LT("探検中 <0> <1>%", area.GetName(apdat_.exploreStage_) + "\t" + percent);
 			}
 			if (content == INFO_RESEARCH)
 			{
 				ItemData item = GetResearchItem();
-				int percent = item.researchTimeMax_ > 0 ? item.researchTime_ * DLGID_TESTLIMIT / item.researchTimeMax_ : 0;
+				int percent = item.researchTimeMax_ > 0 ? item.researchTime_ * 100 / item.researchTimeMax_ : 0;
 				return LT("研究中 <0> <1>%", item.name_ + "\t" + percent);
 			}
 			if (content == INFO_RECRUIT)
 			{
 				RecruitData recruit = apdat_.recruitData_[ints[AppData.SAVEI_RECRUIT_ID]];
-				int percent = ints[AppData.SAVEI_RECRUIT_TIMEMAX] > 0 ? ints[AppData.SAVEI_RECRUIT_TIME] * DLGID_TESTLIMIT / ints[AppData.SAVEI_RECRUIT_TIMEMAX] : 0;
+				int percent = ints[AppData.SAVEI_RECRUIT_TIMEMAX] > 0 ? ints[AppData.SAVEI_RECRUIT_TIME] * 100 / ints[AppData.SAVEI_RECRUIT_TIMEMAX] : 0;
 				return LT("求人中 <0> <1>%", recruit.name_ + "\t" + percent);
 			}
 			string text = LT("<0>年目 <1>月 <2>週", (ints[AppData.SAVEI_YEAR] + 1) + "\t" + (ints[AppData.SAVEI_MONTH] + 1) + "\t" + (ints[AppData.SAVEI_WEEK] + 1));
@@ -1050,7 +1050,7 @@ namespace form
 		public int[] GetLandMap()
 		{
 			TownSpot[] land = apdat_.town_.landMap_;
-			int[] parts = new int[Math.Max(land.Length, PINCH_SACLE_PADDING)];
+			int[] parts = new int[Math.Max(land.Length, TOWNLAND_NUM)];
 			for (int i = 1; i < land.Length; i++)
 			{
 				if (land[i] != null && land[i] == land[i - 1])
@@ -1119,7 +1119,7 @@ namespace form
 				}
 			}
 			g.ClearClip();
-			if (apdat_.exploreMode_ == 0 || GetFocusContents() != INFO_EXPLORE || state_ != 0)
+			if (apdat_.exploreMode_ == (int)ExploreMode.NON || GetFocusContents() != INFO_EXPLORE || state_ != 0)
 			{
 				return null;
 			}
@@ -1212,7 +1212,7 @@ namespace form
 				{
 					int body = GetExploreBody(obj);
 					int charaId = obj[AppData.EOBJP_ID];
-					apdat_.InsertGameObject(1, AppData.GOBJTYPE_CHARA, charaId, DLGID_TESTLIMIT + depth, body, apdat_.GetBodyFrame(body, obj[AppData.EOBJP_FRAME]), x, y);
+					apdat_.InsertGameObject(1, AppData.GOBJTYPE_CHARA, charaId, 100 + depth, body, apdat_.GetBodyFrame(body, obj[AppData.EOBJP_FRAME]), x, y);
 					if (obj[AppData.EOBJP_FUKI_TIME] > 0 && obj[AppData.EOBJP_FUKI_ID] >= 0 && exploreFukidashiNum_ < exploreFukidashiList_.Length)
 					{
 						exploreFukidashiList_[exploreFukidashiNum_++] = new int[] { x, y - 32, obj[AppData.EOBJP_FUKI_ID] };
@@ -1241,7 +1241,7 @@ namespace form
 				}
 				else if (type == (int)ExploreObject.EFFECT)
 				{
-					apdat_.InsertGameObject(1, AppData.GOBJTYPE_EXPLORE, obj[AppData.EOBJP_ID], DLGID_TESTLIMIT * 2 + depth, obj[AppData.EOBJP_ID], obj[AppData.EOBJP_FRAME], x, y);
+					apdat_.InsertGameObject(1, AppData.GOBJTYPE_EXPLORE, obj[AppData.EOBJP_ID], 100 * 2 + depth, obj[AppData.EOBJP_ID], obj[AppData.EOBJP_FRAME], x, y);
 				}
 				else
 				{
@@ -1251,9 +1251,9 @@ namespace form
 			if (exploreWallDamage_ != null)
 			{
 				exploreWallDamage_[1]++;
-				if (exploreWallDamage_[1] < PINCH_SACLE_PADDING)
+				if (exploreWallDamage_[1] < 40)
 				{
-					apdat_.InsertGameObject(1, AppData.GOBJTYPE_ADVERTISEUP, exploreWallDamage_[0], DLGID_TESTLIMIT * 3, 0, 0, clip[0] + clip[2] / 2, clip[1] + 4 - exploreWallDamage_[1] / 4);
+					apdat_.InsertGameObject(1, AppData.GOBJTYPE_ADVERTISEUP, exploreWallDamage_[0], 100 * 3, 0, 0, clip[0] + clip[2] / 2, clip[1] + 4 - exploreWallDamage_[1] / 4);
 				}
 			}
 		}
@@ -1270,7 +1270,7 @@ namespace form
 			{
 				return AppData.RESBODY_HAPPY;
 			}
-			if (state == 5)
+			if (state == AppData.ECHARASTATE_ATTACK)
 			{
 				return AppData.RESBODY_RUN_R;
 			}
@@ -1298,7 +1298,7 @@ namespace form
 			apdat_.resGame_.DrawSeb(g, 2, 2, AppData.RESGAME_CALENDER, ints[AppData.SAVEI_MONTH]);
 			g.SetColor(255, 255, 255);
 			g.DrawString(LT("<0>年<1>月<2>週", (ints[AppData.SAVEI_YEAR] + 1) + "\t" + (ints[AppData.SAVEI_MONTH] + 1) + "\t" + (ints[AppData.SAVEI_WEEK] + 1)), 4, 5);
-			g.DrawString(apdat_.save_.strs[0], 72, 5);
+			g.DrawString(apdat_.save_.strs[AppData.SAVES_NAME], 72, 5);
 			offGameScreen_.Capture(g);
 		}
 	}

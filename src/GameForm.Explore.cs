@@ -27,9 +27,9 @@ namespace form
 			apdat_.exploreFrame_++;
 			if (apdat_.exploreMode_ == (int)ExploreMode.OPEN)
 			{
-				// When save_.ints[77] is 4 or more the opening runs three times as fast, so later
+				// When save_.ints[AppData.SAVEI_EXPLORE_COUNT] is 4 or more the opening runs three times as fast, so later
 				// checks in OPEN use >= or a crossing test rather than equality.
-				if (apdat_.save_.ints[77] >= 4)
+				if (apdat_.save_.ints[AppData.SAVEI_EXPLORE_COUNT] >= 4)
 				{
 					apdat_.exploreFrame_ += 2;
 				}
@@ -40,32 +40,32 @@ namespace form
 			{
 				int[] obj = (int[])apdat_.exploreObjects_.ElementAt(i);
 				// オブジェクトの蓄積時間をカウント
-				if (obj[0] != (int)ExploreObject.WALL)
+				if (obj[AppData.EOBJP_TYPE] != (int)ExploreObject.WALL)
 				{
 					// Walls never accumulate time, so their slot 5 stays put unless it is set
 					// below.
-					obj[5]++;
+					obj[AppData.EOBJP_FRAME]++;
 				}
 
-				if (obj[0] == (int)ExploreObject.EVENT)
+				if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.EVENT)
 				{
-					data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[obj[1]];
+					data.ExploreEventData evd = apdat_.exploreEventData_[obj[AppData.EOBJP_ID]];
 					if (evd.type_ == (int)ExploreEventType.WALL)
 					{
 						// In state 1 the wall shows a hit, and it returns to state 0 after
-						// TOWNLAND_XNUM frames. In state 2 it is broken and is removed once
-						// PINCH_SACLE_PADDING frames have passed.
-						if (obj[6] == 1)
+						// 10 frames. In state 2 it is broken and is removed once
+						// 40 frames have passed.
+						if (obj[AppData.EOBJP_STATE] == AppData.EWALLSTATE_DAMAGE)
 						{
-							if (obj[5] >= TOWNLAND_XNUM)
+							if (obj[AppData.EOBJP_FRAME] >= 10)
 							{
-								obj[6] = 0;
-								obj[5] = 0;
+								obj[AppData.EOBJP_STATE] = 0;
+								obj[AppData.EOBJP_FRAME] = 0;
 							}
 						}
-						else if (obj[6] == 2)
+						else if (obj[AppData.EOBJP_STATE] == AppData.EWALLSTATE_DESTROY)
 						{
-							if (obj[5] >= PINCH_SACLE_PADDING)
+							if (obj[AppData.EOBJP_FRAME] >= 40)
 							{
 								apdat_.exploreObjects_.RemoveElementAt(i);
 							}
@@ -74,33 +74,33 @@ namespace form
 
 					if (evd.chara_ != -1)
 					{
-						if (obj[6] == 1)
+						if (obj[AppData.EOBJP_STATE] == 1)
 						{
 							// Slot 3 is decremented before the comparison, so the object rises one
 							// unit per frame until it reaches -15, then goes back to state 0.
-							if ((obj[3] -= 1) <= -15)
+							if ((obj[AppData.EOBJP_Y] -= 1) <= -15)
 							{
-								obj[6] = 0;
-								obj[5] = 0;
+								obj[AppData.EOBJP_STATE] = 0;
+								obj[AppData.EOBJP_FRAME] = 0;
 							}
 						}
 					}
 				}
-				else if (obj[0] == (int)ExploreObject.CHARA)
+				else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 				{
-					if (obj[13] > 0)
+					if (obj[AppData.EOBJP_FUKI_TIME] > 0)
 					{
-						obj[13]--;
+						obj[AppData.EOBJP_FUKI_TIME]--;
 					}
 
-					if (obj[6] == (int)ExploreCharaState.EVENT_START)
+					if (obj[AppData.EOBJP_STATE] == (int)ExploreCharaState.EVENT_START)
 					{
 						// The equality fires exactly once, on the frame the counter reaches
-						// TOWNLAND_XNUM. Example: difficulty 10 and difficultyRatio_ 150 give ap =
+						// 10. Example: difficulty 10 and difficultyRatio_ 150 give ap =
 						// 1200, diffiz = 200, and 1200*200/100/100 = 24 points.
-						if (obj[5] == TOWNLAND_XNUM)
+						if (obj[AppData.EOBJP_FRAME] == 10)
 						{
-							data.AreaData area = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+							data.AreaData area = apdat_.areaData_[apdat_.exploreArea_];
 							int diffi = area.GetDifficulty(apdat_.exploreStage_);
 							int ap = 500 + (diffi * 70);
 							int diffiz = 100 + (apdat_.exploreEvent_.difficultyRatio_ - 100) * 2;
@@ -109,29 +109,29 @@ namespace form
 							StartPointEffect();
 						}
 
-						if (obj[5] == TOWNLAND_XNUM)
+						if (obj[AppData.EOBJP_FRAME] == 10)
 						{
-							obj[12] = 0;
-							obj[13] = TOWNLAND_H;
+							obj[AppData.EOBJP_FUKI_ID] = 0;
+							obj[AppData.EOBJP_FUKI_TIME] = 20;
 						}
 
 						// Movement resumes only after frame 46, and that is the sole exit from
 						// EVENT_START for a character.
-						if (obj[5] >= 46)
+						if (obj[AppData.EOBJP_FRAME] >= 46)
 						{
 							SetExploreCharaState(ExploreCharaState.IDLE);
 							SetExploreMode(ExploreMode.MOVE);
 						}
 					}
-					else if (obj[6] == (int)ExploreCharaState.EVENT_END)
+					else if (obj[AppData.EOBJP_STATE] == (int)ExploreCharaState.EVENT_END)
 					{
-						if (obj[5] >= TOWNLAND_H)
+						if (obj[AppData.EOBJP_FRAME] >= 20)
 						{
 							// Clearing slot 1 of the matching member marks that party member as
 							// gone, before its object is removed.
 							for (int m = 0; m < apdat_.exploreMembers_.Length; m++)
 							{
-								if (apdat_.exploreMembers_[m][0] == obj[1])
+								if (apdat_.exploreMembers_[m][0] == obj[AppData.EOBJP_ID])
 								{
 									apdat_.exploreMembers_[m][1] = 0;
 								}
@@ -146,7 +146,7 @@ namespace form
 							for (int ac = 0; ac < apdat_.exploreObjects_.Size(); ac++)
 							{
 								int[] objs = (int[])apdat_.exploreObjects_.ElementAt(ac);
-								if (objs[0] == (int)ExploreObject.CHARA)
+								if (objs[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 								{
 									restCharaNum++;
 								}
@@ -163,35 +163,35 @@ namespace form
 						}
 					}
 				}
-				else if (obj[0] == (int)ExploreObject.EFFECT)
+				else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.EFFECT)
 				{
-					if (obj[5] >= apdat_.resExplore_.seb[obj[1]].GetMaxFrame())
+					if (obj[AppData.EOBJP_FRAME] >= apdat_.resExplore_.seb[obj[AppData.EOBJP_ID]].GetMaxFrame())
 					{
 						apdat_.exploreObjects_.RemoveElementAt(i);
 					}
 				}
-				else if (obj[0] == (int)ExploreObject.MONEY
-					|| obj[0] == (int)ExploreObject.POINT
-					|| obj[0] == (int)ExploreObject.THEME)
+				else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.MONEY
+					|| obj[AppData.EOBJP_TYPE] == (int)ExploreObject.POINT
+					|| obj[AppData.EOBJP_TYPE] == (int)ExploreObject.THEME)
 				{
-					if (obj[6] == (int)ExploreGiftBoxState.OPENING)
+					if (obj[AppData.EOBJP_STATE] == (int)ExploreGiftBoxState.OPENING)
 					{
 						// The reward is granted only on frame 5 of the opening animation. OPENING
 						// resets the frame to 0, so each box pays out exactly once.
-						if (obj[5] == 5)
+						if (obj[AppData.EOBJP_FRAME] == 5)
 						{
-							if (obj[0] == (int)ExploreObject.MONEY)
+							if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.MONEY)
 							{
-								apdat_.AddMoney(obj[9], 2);
+								apdat_.AddMoney(obj[AppData.EOBJP_VALUE], 2);
 							}
-							else if (obj[0] == (int)ExploreObject.POINT)
+							else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.POINT)
 							{
-								apdat_.AddPoint(obj[9]);
+								apdat_.AddPoint(obj[AppData.EOBJP_VALUE]);
 								StartPointEffect(10);
 							}
-							else if (obj[0] == (int)ExploreObject.THEME)
+							else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.THEME)
 							{
-								data.ThemeData td = apdat_.themeData_[obj[1]];
+								data.ThemeData td = apdat_.themeData_[obj[AppData.EOBJP_ID]];
 								int nextExp = td.GetNextExp();
 								if (nextExp != -1)
 								{
@@ -199,7 +199,7 @@ namespace form
 									// box raises the theme by at most one level. Example: exp 80,
 									// next 100, box 50 gives 20 and a level-up. A nextExp of -1
 									// means no further level, and nothing is added.
-									int up = AppData.ClampMax(obj[9], nextExp - td.exp_);
+									int up = AppData.ClampMax(obj[AppData.EOBJP_VALUE], nextExp - td.exp_);
 									if (up > 0)
 									{
 										td.exp_ += up;
@@ -217,15 +217,15 @@ namespace form
 						}
 					}
 				}
-				else if (obj[0] == (int)ExploreObject.BANK)
+				else if (obj[AppData.EOBJP_TYPE] == (int)ExploreObject.BANK)
 				{
-					if (obj[6] == 1)
+					if (obj[AppData.EOBJP_STATE] == 1)
 					{
-						// The bank event is chosen on frame TOWNLAND_H. Event 328 runs when the
+						// The bank event is chosen on frame 20. Event 328 runs when the
 						// last bank entry has debt, otherwise 329.
-						if (obj[5] == TOWNLAND_H)
+						if (obj[AppData.EOBJP_FRAME] == 20)
 						{
-							data.BankData bd = (data.BankData)apdat_.bankData_[apdat_.bankData_.Length - 1];
+							data.BankData bd = apdat_.bankData_[apdat_.bankData_.Length - 1];
 							if (bd.CheckDebt())
 							{
 								apdat_.ExecEvent(328);
@@ -236,7 +236,7 @@ namespace form
 							}
 						}
 
-						if (obj[5] == PINCH_SACLE_PADDING)
+						if (obj[AppData.EOBJP_FRAME] == 40)
 						{
 							SetExploreCharaState(ExploreCharaState.IDLE);
 							SetExploreMode(ExploreMode.MOVE);
@@ -245,9 +245,9 @@ namespace form
 				}
 			}
 
-			// START waits until every member exists and is in state 6. Members not yet there are
-			// sent once to the first building and put into state 6, unless their script 4 already
-			// targets state 6.
+			// START waits until every member exists and is in STATE_AWAY. Members not yet there are
+			// sent once to the entrance and put into STATE_AWAY, unless their SCRIPT_STATE already
+			// targets STATE_AWAY.
 			if (apdat_.exploreMode_ == (int)ExploreMode.START)
 			{
 				bool allArrived = true;
@@ -255,29 +255,28 @@ namespace form
 				{
 					int humanId = apdat_.exploreMembers_[n][0];
 					game.Human human = apdat_.SearchHuman(humanId);
-					if (human == null || human.state_ != 6) // 6 == StateSleepFree
+					if (human == null || human.state_ != game.Human.STATE_AWAY)
 					{
 						allArrived = false;
 					}
 
-					if (human != null && human.state_ != 6) // 6 == StateSleepFree
+					if (human != null && human.state_ != game.Human.STATE_AWAY)
 					{
-						int[] currentScript = human.GetScript(4);
-						if (currentScript == null || currentScript[1] != 6)
+						int[] currentScript = human.GetScript(game.Human.SCRIPT_STATE);
+						if (currentScript == null || currentScript[1] != game.Human.STATE_AWAY)
 						{
-							game.Building bd2 = (game.Building)((Vector)apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING]).ElementAt(0);
+							game.Building entrance = (game.Building)apdat_.map_.modelTable_[(int)map.MapData.Type.BUILDING].ElementAt(0);
 							human.ClearScript();
-							human.ChangeState(0);
-							human.AddCommandMoveRoute(bd2.mapchip_.GetCenter(), (int)(human.GetMoveSpeed() * 2f), 0);
-							// 6 == StateSleepFree
-							human.AddCommandState(6);
+							human.ChangeState(game.Human.STATE_FREE);
+							human.AddCommandMoveRoute(entrance.mapchip_.GetCenter(), (int)(human.GetMoveSpeed() * 2f), 0);
+							human.AddCommandState(game.Human.STATE_AWAY);
 
 							int sleepFukidashiType = 14;
 							// The sleep bubble shows on about half the checks, and only if that
 							// bubble type has been hidden for more than 200 frames.
 							if (main.Util.Random(2) == 0 && apdat_.fukidashiHideFrame_[sleepFukidashiType] > 200)
 							{
-								human.SetFukidashi(sleepFukidashiType, TOWNLAND_H, 3);
+								human.SetFukidashi(sleepFukidashiType, 20, 3);
 							}
 						}
 					}
@@ -293,11 +292,11 @@ namespace form
 						apdat_.explorePos_ -= 4;
 					}
 
-					data.AreaData ad = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+					data.AreaData ad = apdat_.areaData_[apdat_.exploreArea_];
 					ad.exploreCount_[apdat_.exploreStage_]++;
 					SetExploreMode(ExploreMode.OPEN);
 					SetExploreCharaState(ExploreCharaState.APPEAR);
-					FocusInfo(3);
+					FocusInfo(INFO_EXPLORE);
 				}
 			}
 			else if (apdat_.exploreMode_ == (int)ExploreMode.OPEN)
@@ -309,23 +308,23 @@ namespace form
 					SetExploreCharaState(ExploreCharaState.IDLE);
 				}
 
-				if (apdat_.exploreFrame_ >= DLGID_TESTLIMIT)
+				if (apdat_.exploreFrame_ >= 100)
 				{
 					SetExploreMode(ExploreMode.MOVE);
 				}
 			}
 			else if (apdat_.exploreMode_ == (int)ExploreMode.MOVE)
 			{
-				data.AreaData area = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+				data.AreaData area = apdat_.areaData_[apdat_.exploreArea_];
 				int mpos = apdat_.explorePos_;
 				for (int o = 0; o < apdat_.exploreObjects_.Size(); o++)
 				{
-					int[] ooo = (int[])apdat_.exploreObjects_.ElementAt(o);
+					int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(o);
 					// The target is the first character object's x. With no character the target
 					// is the current position.
-					if (ooo[0] == 3)
+					if (charaObj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 					{
-						mpos = ooo[2];
+						mpos = charaObj[AppData.EOBJP_X];
 						break;
 					}
 				}
@@ -341,31 +340,31 @@ namespace form
 					// まず各イベントを探す
 					for (int p = 0; p < apdat_.exploreObjects_.Size(); p++)
 					{
-						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(p);
+						int[] eventObj = (int[])apdat_.exploreObjects_.ElementAt(p);
 						// Only idle event objects with a nonzero stop position can halt the party.
 						// Events with state_ 2 are already done and are passed over.
-						if (obj2[6] != 0 || obj2[(int)ExploreObjectIndex.MOVING_X] == 0 || obj2[0] != (int)ExploreObject.EVENT)
+						if (eventObj[AppData.EOBJP_STATE] != 0 || eventObj[(int)ExploreObjectIndex.MOVING_X] == 0 || eventObj[AppData.EOBJP_TYPE] != (int)ExploreObject.EVENT)
 						{
 							continue;
 						}
 						
-						data.ExploreEventData eved = (data.ExploreEventData)apdat_.exploreEventData_[obj2[1]];
+						data.ExploreEventData eved = apdat_.exploreEventData_[eventObj[AppData.EOBJP_ID]];
 						
 						if (eved.state_ == 2)
 						{
 							// 完了済みの採掘場だったら通らない
 							continue;
 						}
-						if (apdat_.explorePos_ < obj2[(int)ExploreObjectIndex.MOVING_X] && obj2[(int)ExploreObjectIndex.MOVING_X] <= npos)
+						if (apdat_.explorePos_ < eventObj[(int)ExploreObjectIndex.MOVING_X] && eventObj[(int)ExploreObjectIndex.MOVING_X] <= npos)
 						{
 							// 街以降で、移動開始座標より採掘場がホント少し手前に出てきてたら、制限をかける
-							if (movedObj == null || obj2[(int)ExploreObjectIndex.MOVING_X] < movedObj[(int)ExploreObjectIndex.MOVING_X])
+							if (movedObj == null || eventObj[(int)ExploreObjectIndex.MOVING_X] < movedObj[(int)ExploreObjectIndex.MOVING_X])
 							{
-								// When neither Check(4) nor the event's project condition holds,
+								// When neither the FLAG_CITY check nor the event's project condition holds,
 								// the party does not stop there and event 314 plays once.
 								// Otherwise the nearest qualifying event inside the step becomes
 								// the stopping point.
-								if (!(apdat_.Check(4) || !eved.CheckProject()))
+								if (!(apdat_.Check(AppData.FLAG_CITY) || !eved.CheckProject()))
 								{
 									if (!apdat_.CheckAlreadyEvent(314))
 									{
@@ -374,7 +373,7 @@ namespace form
 								}
 								else
 								{
-									movedObj = obj2;
+									movedObj = eventObj;
 								}
 							}
 						}
@@ -390,21 +389,21 @@ namespace form
 
 					for (int q = 0; q < apdat_.exploreObjects_.Size(); q++)
 					{
-						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(q);
-						if (obj2[6] != 0 || obj2[(int)ExploreObjectIndex.MOVING_X] == 0)
+						int[] reachedObj = (int[])apdat_.exploreObjects_.ElementAt(q);
+						if (reachedObj[AppData.EOBJP_STATE] != 0 || reachedObj[(int)ExploreObjectIndex.MOVING_X] == 0)
 						{
 							continue;
 						}
 
-						if (apdat_.explorePos_ < obj2[(int)ExploreObjectIndex.MOVING_X] && obj2[(int)ExploreObjectIndex.MOVING_X] <= npos)
+						if (apdat_.explorePos_ < reachedObj[(int)ExploreObjectIndex.MOVING_X] && reachedObj[(int)ExploreObjectIndex.MOVING_X] <= npos)
 						{
-							if (obj2[0] == (int)ExploreObject.EVENT)
+							if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.EVENT)
 							{
-								data.ExploreEventData evd = (data.ExploreEventData)apdat_.exploreEventData_[obj2[1]];
+								data.ExploreEventData evd = apdat_.exploreEventData_[reachedObj[AppData.EOBJP_ID]];
 								if( evd.state_ == 2 ){
 									continue;
 								}
-								if (!(apdat_.Check(4) || !evd.CheckProject()))
+								if (!(apdat_.Check(AppData.FLAG_CITY) || !evd.CheckProject()))
 								{
 									continue;
 								}
@@ -412,65 +411,65 @@ namespace form
 								apdat_.exploreEvent_ = evd;
 								apdat_.exploreEventResult_ = -1;
 								SetExploreCharaState(ExploreCharaState.EVENT_WAIT);
-								apdat_.exploreEventObject_ = obj2;
+								apdat_.exploreEventObject_ = reachedObj;
 								apdat_.exploreEventChara_ = null;
-								apdat_.PlaySe(24);
+								apdat_.PlaySe(AppData.RESSOUND_SE03);
 							}
-							else if (obj2[0] == (int)ExploreObject.MONEY)
+							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.MONEY)
 							{
-								obj2[6] = (int)ExploreGiftBoxState.OPENING;
-								obj2[(int)ExploreObjectIndex.FRAME] = 0;
-								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(obj2));
-								apdat_.PlaySe(10);
+								reachedObj[AppData.EOBJP_STATE] = (int)ExploreGiftBoxState.OPENING;
+								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
+								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
+								apdat_.PlaySe(AppData.RESSOUND_SE01);
 							}
-							else if (obj2[0] == (int)ExploreObject.POINT)
+							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.POINT)
 							{
-								// Point boxes are capped so save_.ints[COMMENT_LINE_HEIGHT] plus
+								// Point boxes are capped so save_.ints[AppData.SAVEI_POINT] plus
 								// the gain stays within 999. A box with nothing left to give
 								// becomes a money box (type 5) with the area's gift money.
-								int px = AppData.ClampMax(obj2[9], 999 - apdat_.save_.ints[COMMENT_LINE_HEIGHT]);
+								int px = AppData.ClampMax(reachedObj[AppData.EOBJP_VALUE], 999 - apdat_.save_.ints[AppData.SAVEI_POINT]);
 								if (px <= 0)
 								{
-									int[] pdata = area.GetExploreGiftMoney(obj2[11]);
-									obj2[0] = 5;
-									obj2[9] = pdata[0];
+									int[] pdata = area.GetExploreGiftMoney(reachedObj[AppData.EOBJP_RANK]);
+									reachedObj[AppData.EOBJP_TYPE] = (int)ExploreObject.MONEY;
+									reachedObj[AppData.EOBJP_VALUE] = pdata[0];
 								}
 								else
 								{
-									obj2[9] = px;
+									reachedObj[AppData.EOBJP_VALUE] = px;
 								}
 
-								obj2[6] = (int)ExploreGiftBoxState.OPENING;
-								obj2[(int)ExploreObjectIndex.FRAME] = 0;
-								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(obj2));
-								apdat_.PlaySe(10);
+								reachedObj[AppData.EOBJP_STATE] = (int)ExploreGiftBoxState.OPENING;
+								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
+								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
+								apdat_.PlaySe(AppData.RESSOUND_SE01);
 							}
-							else if (obj2[0] == (int)ExploreObject.THEME)
+							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.THEME)
 							{
-								data.ThemeData td = apdat_.themeData_[obj2[1]];
+								data.ThemeData td = apdat_.themeData_[reachedObj[AppData.EOBJP_ID]];
 								// A theme box whose theme is already at max level also turns into
 								// money.
 								if (td.CheckLevelMax())
 								{
-									int[] pdata = area.GetExploreGiftMoney(obj2[11]);
-									obj2[0] = 5;
-									obj2[9] = pdata[0];
+									int[] pdata = area.GetExploreGiftMoney(reachedObj[AppData.EOBJP_RANK]);
+									reachedObj[AppData.EOBJP_TYPE] = (int)ExploreObject.MONEY;
+									reachedObj[AppData.EOBJP_VALUE] = pdata[0];
 								}
 
-								obj2[6] = (int)ExploreGiftBoxState.OPENING;
-								obj2[(int)ExploreObjectIndex.FRAME] = 0;
-								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(obj2));
-								apdat_.PlaySe(10);
+								reachedObj[AppData.EOBJP_STATE] = (int)ExploreGiftBoxState.OPENING;
+								reachedObj[(int)ExploreObjectIndex.FRAME] = 0;
+								apdat_.exploreObjectLog_.AddElement(main.Util.ArrayCopy(reachedObj));
+								apdat_.PlaySe(AppData.RESSOUND_SE01);
 							}
-							else if (obj2[0] == (int)ExploreObject.BANK)
+							else if (reachedObj[AppData.EOBJP_TYPE] == (int)ExploreObject.BANK)
 							{
-								obj2[6] = 1;
-								obj2[5] = 0;
+								reachedObj[AppData.EOBJP_STATE] = 1;
+								reachedObj[AppData.EOBJP_FRAME] = 0;
 								SetExploreMode(ExploreMode.BANK_BREAK);
 								SetExploreCharaState(ExploreCharaState.IDLE);
-								apdat_.exploreEventObject_ = obj2;
+								apdat_.exploreEventObject_ = reachedObj;
 								apdat_.exploreEventChara_ = null;
-								apdat_.PlaySe(10);
+								apdat_.PlaySe(AppData.RESSOUND_SE01);
 								// A bank stops the party at its current position for this frame.
 								npos = apdat_.explorePos_;
 							}
@@ -483,30 +482,30 @@ namespace form
 				int bikeCnt = 0;
 				for (int r = 0; r < apdat_.exploreObjects_.Size(); r++)
 				{
-					int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(r);
-					if (obj2[0] != (int)ExploreObject.CHARA)
+					int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(r);
+					if (charaObj[AppData.EOBJP_TYPE] != (int)ExploreObject.CHARA)
 					{
 						continue;
 					}
 
-					// Each following character trails TOWNLAND_W further behind and moves at most
+					// Each following character trails 18 further behind and moves at most
 					// 8 per frame, never overshooting its slot.
-					mpos = apdat_.explorePos_ - bikeCnt * TOWNLAND_W;
-					int prevx = obj2[2];
-					if (obj2[2] < mpos)
+					mpos = apdat_.explorePos_ - bikeCnt * 18;
+					int prevx = charaObj[AppData.EOBJP_X];
+					if (charaObj[AppData.EOBJP_X] < mpos)
 					{
-						obj2[2] = main.AppData.ClampMax(obj2[2] + 8, mpos);
+						charaObj[AppData.EOBJP_X] = main.AppData.ClampMax(charaObj[AppData.EOBJP_X] + 8, mpos);
 					}
-					if (prevx != obj2[2] && obj2[6] == 0)
+					if (prevx != charaObj[AppData.EOBJP_X] && charaObj[AppData.EOBJP_STATE] == (int)ExploreCharaState.IDLE)
 					{
-						obj2[6] = (int)ExploreCharaState.MOVE;
-						obj2[(int)ExploreObjectIndex.FRAME] = main.AppData.BODY_PARAMS[7][1] * 1;
+						charaObj[AppData.EOBJP_STATE] = (int)ExploreCharaState.MOVE;
+						charaObj[(int)ExploreObjectIndex.FRAME] = main.AppData.BODY_PARAMS[7][1];
 					}
 
-					if (prevx == obj2[2] && obj2[6] == 1)
+					if (prevx == charaObj[AppData.EOBJP_X] && charaObj[AppData.EOBJP_STATE] == (int)ExploreCharaState.MOVE)
 					{
-						obj2[6] = 0;
-						obj2[5] = 0;
+						charaObj[AppData.EOBJP_STATE] = (int)ExploreCharaState.IDLE;
+						charaObj[AppData.EOBJP_FRAME] = 0;
 					}
 
 					bikeCnt++;
@@ -521,11 +520,11 @@ namespace form
 					SetExploreCharaState(ExploreCharaState.WIN);
 					for (int s = 0; s < apdat_.exploreObjects_.Size(); s++)
 					{
-						int[] sooo = (int[])apdat_.exploreObjects_.ElementAt(s);
-						if (sooo[0] == 3)
+						int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(s);
+						if (charaObj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 						{
-							sooo[(int)ExploreObjectIndex.EMOTION_X] = 27;
-							sooo[(int)ExploreObjectIndex.EMOTION_Y] = 20;
+							charaObj[(int)ExploreObjectIndex.EMOTION_X] = 27;
+							charaObj[(int)ExploreObjectIndex.EMOTION_Y] = 20;
 							break;
 						}
 					}
@@ -534,7 +533,7 @@ namespace form
 			else if (apdat_.exploreMode_ == (int)ExploreMode.EVENT_START)
 			{
 				// 行けるイベント
-				data.AreaData ad = (data.AreaData)apdat_.areaData_[apdat_.exploreArea_];
+				data.AreaData ad = apdat_.areaData_[apdat_.exploreArea_];
 				data.ExploreEventData eved = apdat_.exploreEvent_;
 				// A result of -1 means the event is not yet resolved; the dialog or wall flow sets
 				// it, and then resets the frame. Steps happen on exact frames 1, 5, 6 and 8 after
@@ -567,7 +566,7 @@ namespace form
 						apdat_.ExecuteScript(eved.findsScript_, true, ad.GetName(apdat_.exploreStage_), null, 0);
 						if (eved.type_ == (int)ExploreEventType.HIDDEN)
 						{
-							dialog_ = new SubForm(74);
+							dialog_ = new SubForm(SubForm.TYPE_EXPLORE_EVENT);
 							dialog_.object_ = apdat_.exploreEventObject_;
 							dialog_.area_ = ad;
 							dialog_.exploreEvent_ = eved;
@@ -579,8 +578,8 @@ namespace form
 							exploreWallDamage_ = null;
 							// Slot 78 counts break attempts for this wall. Slot 79 holds the last
 							// animation chosen, with -1 meaning none.
-							apdat_.save_.ints[78] = 0;
-							apdat_.save_.ints[79] = -1;
+							apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] = 0;
+							apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_FUKIDASHI] = -1;
 						}
 						else if(eved.type_ == (int)ExploreEventType.LOG)
 						{
@@ -625,15 +624,15 @@ namespace form
 							for (int u = 0; u < apdat_.exploreObjects_.Size(); u++)
 							{
 								int[] fobj = (int[])apdat_.exploreObjects_.ElementAt(u);
-								if (fobj[0] == (int)ExploreObject.BANK)
+								if (fobj[AppData.EOBJP_TYPE] == (int)ExploreObject.BANK)
 								{
 									// When the bank path is taken, every bank object is turned
 									// into a money box placed 16 units before it.
 									int[] pdata = ad.GetExploreGiftMoney(1);
-									fobj[0] = 5;
-									fobj[9] = pdata[0];
-									fobj[11] = pdata[1];
-									fobj[10] = fobj[2] - 16;
+									fobj[AppData.EOBJP_TYPE] = (int)ExploreObject.MONEY;
+									fobj[AppData.EOBJP_VALUE] = pdata[0];
+									fobj[AppData.EOBJP_RANK] = pdata[1];
+									fobj[(int)ExploreObjectIndex.MOVING_X] = fobj[AppData.EOBJP_X] - 16;
 								}
 							}
 						}
@@ -644,9 +643,9 @@ namespace form
 						if (apdat_.exploreEventResult_ == 1)
 						{
 							int[] evob = apdat_.exploreEventObject_;
-							evob[6] = 1;
-							evob[5] = 0;
-							apdat_.save_.ints[6] = eved.chara_;
+							evob[AppData.EOBJP_STATE] = 1;
+							evob[AppData.EOBJP_FRAME] = 0;
+							apdat_.save_.ints[AppData.SAVEI_TALK_CHARA] = eved.chara_;
 							apdat_.ExecuteScript(eved.execsScript_, true, apdat_.characters_[eved.chara_].name_, null, 0);
 						}
 					}
@@ -679,8 +678,8 @@ namespace form
 					int charaNum = 0;
 					for (int t = 0; t < apdat_.exploreObjects_.Size(); t++)
 					{
-						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(t);
-						if (obj2[0] == 3)
+						int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(t);
+						if (charaObj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 						{
 							charaNum++;
 						}
@@ -688,12 +687,12 @@ namespace form
 			
 					for (int v = 0; v < apdat_.exploreObjects_.Size(); v++)
 					{
-						int[] obj2 = (int[])apdat_.exploreObjects_.ElementAt(v);
-						if (obj2[0] == 3)
+						int[] charaObj = (int[])apdat_.exploreObjects_.ElementAt(v);
+						if (charaObj[AppData.EOBJP_TYPE] == (int)ExploreObject.CHARA)
 						{
-							apdat_.exploreEventChara_ = obj2;
-							obj2[6] = 5;
-							obj2[5] = 0;
+							apdat_.exploreEventChara_ = charaObj;
+							charaObj[AppData.EOBJP_STATE] = AppData.ECHARASTATE_ATTACK;
+							charaObj[AppData.EOBJP_FRAME] = 0;
 							Vector ibreakList = new Vector();
 							
 							const int BREAK_SUCCESS = 22;
@@ -703,20 +702,20 @@ namespace form
 							
 							// Gauge is remaining durability as a percent. A max value of 0 in slot
 							// 8 would divide by zero.
-							int gauge = apdat_.exploreEventObject_[7] * 100 / apdat_.exploreEventObject_[8];
+							int gauge = apdat_.exploreEventObject_[AppData.EOBJP_DURABIL] * 100 / apdat_.exploreEventObject_[AppData.EOBJP_DURABIL_MAX];
 
-							if (apdat_.save_.ints[78] == 0 && charaNum > 1)
+							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] == 0 && charaNum > 1)
 							{
-								ibreakList.AddElement(new int[] { BREAK_MISS_OTHERS, AWARDAUDIENCE_INTERVAL });
+								ibreakList.AddElement(new int[] { BREAK_MISS_OTHERS, 50 });
 							}
 
-							if (apdat_.save_.ints[78] > 0 && charaNum == 1)
+							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] > 0 && charaNum == 1)
 							{
 								// 後ろだけ
 								ibreakList.AddElement(new int[] { BREAK_MISS_FRIEND, 100 });
 							}
 
-							if (apdat_.save_.ints[78] >= 1)
+							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] >= 1)
 							{
 								if (gauge > 80)
 								{
@@ -726,18 +725,18 @@ namespace form
 
 							if (gauge < 30)
 							{
-								ibreakList.AddElement(new int[] { 15, AWARDAUDIENCE_INTERVAL });
+								ibreakList.AddElement(new int[] { 15, 50 });
 							}
 
-							if (apdat_.save_.ints[78] > 0)
+							if (apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT] > 0)
 							{
-								ibreakList.AddElement(new int[] { BREAK_MISS_SELF, TOWNLAND_H });
+								ibreakList.AddElement(new int[] { BREAK_MISS_SELF, 20 });
 							}
 
 							// 普通の
-							ibreakList.AddElement(new int[] { 14, TOWNLAND_XNUM });
-							ibreakList.AddElement(new int[] { 21, TOWNLAND_XNUM });
-							ibreakList.AddElement(new int[] { 23, TOWNLAND_XNUM });
+							ibreakList.AddElement(new int[] { 14, 10 });
+							ibreakList.AddElement(new int[] { 21, 10 });
+							ibreakList.AddElement(new int[] { 23, 10 });
 							int total = 0;
 							for (int u = 0; u < ibreakList.Size(); u++)
 							{
@@ -745,7 +744,7 @@ namespace form
 								// The animation picked last time gets weight 0, so it never
 								// repeats twice in a row. The three plain entries keep total above
 								// zero.
-								if (breakData[0] == apdat_.save_.ints[79])
+								if (breakData[0] == apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_FUKIDASHI])
 								{
 									breakData[1] = 0;
 								}
@@ -755,22 +754,22 @@ namespace form
 							// Weighted pick: dice in [0,total) falls into the first entry whose
 							// running sum exceeds it.
 							int dice = main.Util.Random(total);
-							int total2 = 0;
+							int runningTotal = 0;
 							for (int w = 0; w < ibreakList.Size(); w++)
 							{
 								int[] breakData = (int[])ibreakList.ElementAt(w);
-								total2 += breakData[1];
-								if (dice < total2)
+								runningTotal += breakData[1];
+								if (dice < runningTotal)
 								{
-									obj2[12] = breakData[0];
-									apdat_.save_.ints[79] = breakData[0];
+									charaObj[AppData.EOBJP_FUKI_ID] = breakData[0];
+									apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_FUKIDASHI] = breakData[0];
 									break;
 								}
 							}
 
-						    obj2[13] = TOWNLAND_XNUM;
+						    charaObj[AppData.EOBJP_FUKI_TIME] = 10;
 
-							apdat_.save_.ints[78]++;
+							apdat_.save_.ints[AppData.SAVEI_WALL_ATTACK_COUNT]++;
 							// Only the first character attacks each round.
 							break;
 						}
@@ -779,49 +778,49 @@ namespace form
 				
 				if (apdat_.exploreEventChara_ != null)
 				{
-					int[] toki = apdat_.exploreEventChara_;
-					if (toki[6] == 6)
+					int[] attacker = apdat_.exploreEventChara_;
+					if (attacker[AppData.EOBJP_STATE] == (int)ExploreCharaState.EVENT_START)
 					{
 						// ぼっこーん移動中
 						int add = 0;
-						if (toki[5] < 1)
+						if (attacker[AppData.EOBJP_FRAME] < 1)
 						{
 							add = 8;
 						}
-						else if (toki[5] < 2)
+						else if (attacker[AppData.EOBJP_FRAME] < 2)
 						{
 							add = 3;
 						}
 
-						toki[2] += add;
+						attacker[AppData.EOBJP_X] += add;
 					}
-					else if (toki[6] == 5)
+					else if (attacker[AppData.EOBJP_STATE] == AppData.ECHARASTATE_ATTACK)
 					{
 						// 準備中
 						int add = 0;
 						// Wind-up curve: back off for 7 frames, hold, then accelerate into the
 						// wall.
-						if (toki[5] < 7)
+						if (attacker[AppData.EOBJP_FRAME] < 7)
 						{
 							add = -1;
 						}
-						else if (toki[5] < 15)
+						else if (attacker[AppData.EOBJP_FRAME] < 15)
 						{
 							add = 0;
 						}
-						else if (toki[5] < 16)
+						else if (attacker[AppData.EOBJP_FRAME] < 16)
 						{
 							add = 2;
 						}
-						else if (toki[5] < 17)
+						else if (attacker[AppData.EOBJP_FRAME] < 17)
 						{
 							add = 3;
 						}
-						else if (toki[5] < 18)
+						else if (attacker[AppData.EOBJP_FRAME] < 18)
 						{
 							add = 4;
 						}
-						else if (toki[5] < 19)
+						else if (attacker[AppData.EOBJP_FRAME] < 19)
 						{
 							add = 8;
 						}
@@ -830,50 +829,50 @@ namespace form
 							add = 15;
 						}
 
-						toki[2] += add;
-						if (toki[2] >= apdat_.exploreEventObject_[2])
+						attacker[AppData.EOBJP_X] += add;
+						if (attacker[AppData.EOBJP_X] >= apdat_.exploreEventObject_[AppData.EOBJP_X])
 						{
 							// Damage is capped at the wall's remaining durability, so it never
 							// goes below 0. The character's power in slot 7 drops by the damage
 							// dealt.
-							int dmg = AppData.ClampMax(toki[7], apdat_.exploreEventObject_[7]);
+							int dmg = AppData.ClampMax(attacker[AppData.EOBJP_DURABIL], apdat_.exploreEventObject_[AppData.EOBJP_DURABIL]);
 							exploreWallDamage_ = new int[] { dmg, 0 };
-							apdat_.exploreEventObject_[7] -= dmg;
-							if (apdat_.exploreEventObject_[7] <= 0)
+							apdat_.exploreEventObject_[AppData.EOBJP_DURABIL] -= dmg;
+							if (apdat_.exploreEventObject_[AppData.EOBJP_DURABIL] <= 0)
 							{
-								apdat_.exploreEventObject_[6] = 2;
-								apdat_.exploreEventObject_[5] = 0;
+								apdat_.exploreEventObject_[AppData.EOBJP_STATE] = AppData.EWALLSTATE_DESTROY;
+								apdat_.exploreEventObject_[AppData.EOBJP_FRAME] = 0;
 								apdat_.exploreEventObject_[9] = dmg;
-								apdat_.PlaySe(14);
+								apdat_.PlaySe(AppData.RESSOUND_DESTRUCT);
 								apdat_.exploreEvent_.ChangeState(2);
-								toki[6] = 6;
-								toki[5] = 0;
+								attacker[AppData.EOBJP_STATE] = (int)ExploreCharaState.EVENT_START;
+								attacker[AppData.EOBJP_FRAME] = 0;
 								// 爆発エフェクト
 								int[] effectObj = new int[14];
-								effectObj[0] = 4;
-								effectObj[1] = 14;
-								effectObj[(int)ExploreObjectIndex.EVENT_X] = apdat_.exploreEventObject_[2];
-								effectObj[(int)ExploreObjectIndex.EVENT_Y] = apdat_.exploreEventObject_[3];
+								effectObj[AppData.EOBJP_TYPE] = (int)ExploreObject.EFFECT;
+								effectObj[AppData.EOBJP_ID] = 14;
+								effectObj[(int)ExploreObjectIndex.EVENT_X] = apdat_.exploreEventObject_[AppData.EOBJP_X];
+								effectObj[(int)ExploreObjectIndex.EVENT_Y] = apdat_.exploreEventObject_[AppData.EOBJP_Y];
 								effectObj[4] = 22;
 								apdat_.exploreObjects_.AddElement(effectObj);
 							}
 							else
 							{
-								apdat_.exploreEventObject_[6] = 1;
-								apdat_.exploreEventObject_[5] = 0;
+								apdat_.exploreEventObject_[AppData.EOBJP_STATE] = AppData.EWALLSTATE_DAMAGE;
+								apdat_.exploreEventObject_[AppData.EOBJP_FRAME] = 0;
 								apdat_.exploreEventObject_[9] = dmg;
-								apdat_.PlaySe(23);
-								toki[7] -= dmg;
-								toki[6] = 7;
-								toki[5] = 0;
-								toki[2] = apdat_.exploreEventObject_[2];
+								apdat_.PlaySe(AppData.RESSOUND_DAMAGE);
+								attacker[AppData.EOBJP_DURABIL] -= dmg;
+								attacker[AppData.EOBJP_STATE] = (int)ExploreCharaState.EVENT_END;
+								attacker[AppData.EOBJP_FRAME] = 0;
+								attacker[AppData.EOBJP_X] = apdat_.exploreEventObject_[AppData.EOBJP_X];
 								// ボロボロエフェクト
 								int[] effectObj = new int[14];
-								effectObj[0] = 4;
-								effectObj[1] = 13;
-								effectObj[(int)ExploreObjectIndex.EVENT_X] = toki[2];
-								effectObj[(int)ExploreObjectIndex.EVENT_Y] = toki[3];
-								effectObj[4] = TOWNLAND_XNUM;
+								effectObj[AppData.EOBJP_TYPE] = (int)ExploreObject.EFFECT;
+								effectObj[AppData.EOBJP_ID] = 13;
+								effectObj[(int)ExploreObjectIndex.EVENT_X] = attacker[AppData.EOBJP_X];
+								effectObj[(int)ExploreObjectIndex.EVENT_Y] = attacker[AppData.EOBJP_Y];
+								effectObj[4] = 10;
 								apdat_.exploreObjects_.AddElement(effectObj);
 							}
 						}
@@ -885,7 +884,7 @@ namespace form
 				if (apdat_.exploreFrame_ >= 54)
 				{
 					// 動けないので、探検終了画面をポップ
-					Push(new SubForm(75));
+					Push(new SubForm(SubForm.TYPE_EXPLORE_RESULT));
 				}
 			}
 			else if (apdat_.exploreMode_ == (int)ExploreMode.OUT)
@@ -893,7 +892,7 @@ namespace form
 				if (apdat_.exploreFrame_ >= 30)
 				{
 					// 脱出完了
-					Push(new SubForm(75));
+					Push(new SubForm(SubForm.TYPE_EXPLORE_RESULT));
 				}
 			}
 			else if (apdat_.exploreMode_ == (int)ExploreMode.BANK_BREAK)

@@ -22,10 +22,10 @@ namespace form
 			Town town = this.apdat_.town_;
 			this.errLine_ = 2;
 			bool forceRender = false;
-			int windowWidth = this.view_.GetGameWidth() * DLGID_TESTLIMIT / 60 + 1;
+			int windowWidth = this.view_.GetGameWidth() * 100 / 60 + 1;
 			if (!this.Active() || this.state_ != 0)
 			{
-				this.scrollPosition_ = this.apdat_.save_.ints[26] * DLGID_TESTLIMIT;
+				this.scrollPosition_ = this.apdat_.save_.ints[AppData.SAVEI_INFOSCROLL] * 100;
 			}
 			if (!this.Active())
 			{
@@ -106,9 +106,9 @@ namespace form
 					this.MakeZObjects(this.frontClips_, clips);
 					for (int layer = 0; layer < 4; layer++)
 					{
-						this.apdat_.Zsort(layer, offsetY * DLGID_TESTLIMIT);
+						this.apdat_.Zsort(layer, offsetY * 100);
 					}
-					this.apdat_.resGame_.DrawSeb(g, 130f, (float)(3 + 3 * (this.apdat_.save_.ints[3] / 14400 % 6)), 11);
+					this.apdat_.resGame_.DrawSeb(g, 130f, (float)(3 + 3 * (this.apdat_.save_.ints[AppData.SAVEI_TIME] / 14400 % 6)), AppData.RESGAME_WATCH);
 					g.SetClip(VIEW_X, VIEW_Y, VIEW_W, this.view_.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR);
 					Seb.SetClip(VIEW_X, VIEW_Y, VIEW_W, this.view_.GetGameHeight() - VIEW_Y - BOTTOM_INFO_BAR);
 					surface.GameView.AddTouch(7, 22);
@@ -123,7 +123,7 @@ namespace form
 						}
 					}
 					this.apdat_.DrawZSortObjects(g, 0, BitUtil.Off(65535, 1));
-					this.errLine_ = TOWNLAND_H;
+					this.errLine_ = 20;
 					if (active)
 					{
 						this.apdat_.DrawZSortObjects(g, 0, 1);
@@ -138,23 +138,23 @@ namespace form
 					Seb.ClearClip();
 					g.ClearClip();
 					int pointX = 185;
-					if (this.apdat_.Check(4))
+					if (this.apdat_.Check(AppData.FLAG_CITY))
 					{
 						pointX -= 4;
 					}
-					this.apdat_.resCom_.DrawSeb(g, (float)pointX, (float)(VIEW_Y + 2), 80, 0);
-					this.apdat_.resCom_.DrawSeb(g, (float)(pointX + 5), (float)(VIEW_Y + 2 + 4), 79);
-					pointX += AWARDAUDIENCE_INTERVAL;
+					this.apdat_.resCom_.DrawSeb(g, (float)pointX, (float)(VIEW_Y + 2), AppData.RESCOM_DATA_BG, 0);
+					this.apdat_.resCom_.DrawSeb(g, (float)(pointX + 5), (float)(VIEW_Y + 2 + 4), AppData.RESCOM_DATA);
+					pointX += 50;
 					int pointY = VIEW_Y + 2 + 6;
 					if (this.pointEffectFrame_ > 0)
 					{
 						pointY -= main.Util.Around(FastMath.Sin(this.pointEffectFrame_ * 60) * Graph.Easing(2f, 0f, 10f, (float)this.pointEffectFrame_, 0f));
 					}
-					this.apdat_.DrawNumImage(g, 32, (long)this.apdat_.save_.ints[COMMENT_LINE_HEIGHT], pointX, pointY, 0, 4);
-					if (this.apdat_.exploreMode_ != 0 && this.apdat_.exploreMode_ != 1)
+					this.apdat_.DrawNumImage(g, AppData.RESCOM_NUM12, this.apdat_.save_.ints[AppData.SAVEI_POINT], pointX, pointY, 0, 4);
+					if (this.apdat_.exploreMode_ != (int)ExploreMode.NON && this.apdat_.exploreMode_ != (int)ExploreMode.START)
 					{
 						int exploreMode = this.apdat_.exploreMode_;
-						if (exploreMode == 4 || exploreMode == 6 || exploreMode == 5)
+						if (exploreMode == (int)ExploreMode.EVENT_START || exploreMode == (int)ExploreMode.EVENT_BREAK || exploreMode == (int)ExploreMode.CLOSE)
 						{
 							this.exploreJumpFrame_++;
 						}
@@ -162,26 +162,26 @@ namespace form
 						{
 							this.exploreJumpFrame_ = 0;
 						}
-						if (this.GetFocusContents() != 3)
+						if (this.GetFocusContents() != INFO_EXPLORE)
 						{
 							AreaData area = this.apdat_.areaData_[this.apdat_.exploreArea_];
 							int barY = VIEW_Y + 33;
-							int barWidth = this.apdat_.resGame_.seb[64].GetSprite(0, 0)[4];
+							int barWidth = this.apdat_.resGame_.seb[AppData.RESGAME_METER_SMALL].GetSprite(0, 0)[4];
 							int barX = 240 - barWidth;
-							this.apdat_.resGame_.DrawSeb(g, (float)barX, (float)barY, 64);
+							this.apdat_.resGame_.DrawSeb(g, (float)barX, (float)barY, AppData.RESGAME_METER_SMALL);
 							int markerX = Graph.Easing(barX + 7, barX + barWidth - 8, area.GetExploreLength(this.apdat_.exploreStage_), this.apdat_.explorePos_, 0);
 							int markerY = barY + 5;
 							if (this.exploreJumpFrame_ > 0 && this.exploreJumpFrame_ % 12 < 8)
 							{
 								markerY -= main.Util.Easing2(0, 4, 8, this.exploreJumpFrame_ % 12, 80);
 							}
-							if (this.apdat_.exploreMode_ == 4 || this.apdat_.exploreMode_ == 6)
+							if (this.apdat_.exploreMode_ == (int)ExploreMode.EVENT_START || this.apdat_.exploreMode_ == (int)ExploreMode.EVENT_BREAK)
 							{
-								this.apdat_.resCom_.DrawSebAnchor(g, (float)(markerX + 1), (float)(markerY + 2), 97, 0, 66);
+								this.apdat_.resCom_.DrawSebAnchor(g, (float)(markerX + 1), (float)(markerY + 2), AppData.RESCOM_SURPRISE, 0, 66);
 							}
 							else
 							{
-								this.apdat_.resExplore_.DrawSeb(g, (float)markerX, (float)markerY, 3);
+								this.apdat_.resExplore_.DrawSeb(g, (float)markerX, (float)markerY, AppData.RESEXPLORE_EXPLORER);
 							}
 						}
 					}
@@ -196,7 +196,7 @@ namespace form
 					g.DrawScaledImage(this.offGameScreen_.Image, 0f, 0f, (float)gameWidth, (float)gameHeight, 0, 0, gameWidth, gameHeight);
 				}
 			}
-			if (this.apdat_.save_.lngs[0] >= 0L)
+			if (this.apdat_.save_.lngs[AppData.SAVEL_MONEY] >= 0L)
 			{
 				g.SetColor(Graphics.GetColorOfRGB(0, 0, 0));
 			}
@@ -204,7 +204,7 @@ namespace form
 			{
 				g.SetColor(Graphics.GetColorOfRGB(255, 0, 0));
 			}
-			g.DrawString(MyFormBase.YEN(this.apdat_.save_.lngs[0], "万円"), 231f, 6f, 4);
+			g.DrawString(MyFormBase.YEN(this.apdat_.save_.lngs[AppData.SAVEL_MONEY], "万円"), 231f, 6f, 4);
 			this.DrawInfo(g, true);
 			bool showTownMoney = false;
 			if (!this.Active())
@@ -212,7 +212,7 @@ namespace form
 				for (int formCount = this.formMan_.GetFormsNum(), formIndex = 0; formIndex < formCount; formIndex++)
 				{
 					FormBase openForm = this.formMan_.GetForm(formIndex);
-					if (openForm.GetId() != 4)
+					if (openForm.GetId() != AppData.FORMID_SUB)
 					{
 						continue;
 					}
@@ -230,7 +230,7 @@ namespace form
 			}
 			if (showTownMoney)
 			{
-				this.apdat_.resGame_.DrawSeb(g, 0f, 0f, 57);
+				this.apdat_.resGame_.DrawSeb(g, 0f, 0f, AppData.RESGAME_TOPBAR_TOWN);
 				if (this.apdat_.town_.money_ >= 0L)
 				{
 					g.SetColor(255, 255, 255);
@@ -248,9 +248,9 @@ namespace form
 					g.DrawString(MyFormBase.YENU(this.apdat_.town_.money_, "万円", false), 231f, 6f, 4);
 				}
 			}
-			if (this.apdat_.Check(4))
+			if (this.apdat_.Check(AppData.FLAG_CITY))
 			{
-				int left = AWARDAUDIENCE_INTERVAL;
+				int left = 50;
 				int right = this.view_.GetGameWidth() - 1;
 				int top = VIEW_Y + (this.view_.GetGameHeight() - 240);
 				int bottom = this.view_.GetGameHeight() - BOTTOM_INFO_BAR - 1;
@@ -271,23 +271,23 @@ namespace form
 					{
 						return;
 					}
-					surface.GameView.AddTouch(g, 23, left - this.loopCounter_ / TOWNLAND_XNUM % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 3, 16, TouchOption.Create().Margin(COMMENT_LINE_HEIGHT, 30, 25, 25));
+					surface.GameView.AddTouch(g, 23, left - this.loopCounter_ / 10 % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 3, 16, TouchOption.Create().Margin(15, 30, 25, 25));
 				}
 				if (this.state_ == 1)
 				{
-					surface.GameView.AddTouch(g, 23, left + this.loopCounter_ / TOWNLAND_XNUM % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 1, TOWNLAND_W, TouchOption.Create().Margin(COMMENT_LINE_HEIGHT, 30, 25, 25));
+					surface.GameView.AddTouch(g, 23, left + this.loopCounter_ / 10 % 2, top + (bottom - top) / 2 + 2, this.apdat_.resCom_.seb[0], 1, 18, TouchOption.Create().Margin(15, 30, 25, 25));
 				}
 				if (this.state_ == 0)
 				{
-					surface.GameView.AddTouch(g, 4, left - TOWNLAND_H, top, right - left + 11, bottom - top + 1, TOWNLAND_W, TouchOption.Create(32));
+					surface.GameView.AddTouch(g, 4, left - 20, top, right - left + 11, bottom - top + 1, 18, TouchOption.Create(32));
 				}
 				if (this.townInfoEnter_ > 0)
 				{
 					int innerX = left + 3;
 					int innerY = top + 3;
 					int innerWidth = windowWidth - 4;
-					int titleHeight = TOWNLAND_W;
-					int[] sprite = this.apdat_.resGame_.seb[31].GetSprite(0, 0);
+					int titleHeight = 18;
+					int[] sprite = this.apdat_.resGame_.seb[AppData.RESGAME_TOWNWND_CAP].GetSprite(0, 0);
 					int titleDrawn = 0;
 					while (titleDrawn < innerWidth)
 					{
@@ -295,15 +295,15 @@ namespace form
 						g.DrawImage(this.apdat_.resGame_.img[sprite[1]], (float)(innerX + titleDrawn), (float)innerY, sprite[2], sprite[3], piece, sprite[5]);
 						titleDrawn += piece;
 					}
-					if (this.apdat_.save_.ints[8] == 1)
+					if (this.apdat_.save_.ints[AppData.SAVEI_QUALITY] == 1)
 					{
 						g.SetColor(255, 255, 255);
-						g.DrawStringBold(this.apdat_.save_.strs[1], (float)(innerX + innerWidth / 2), (float)(innerY + titleHeight - 3), Graphics.GetColorOfRGB(30, 30, 30), 66);
+						g.DrawStringBold(this.apdat_.save_.strs[AppData.SAVES_TNAME], (float)(innerX + innerWidth / 2), (float)(innerY + titleHeight - 3), Graphics.GetColorOfRGB(30, 30, 30), 66);
 					}
 					else
 					{
 						g.SetColor(255, 255, 255);
-						g.DrawString(this.apdat_.save_.strs[1], (float)(innerX + innerWidth / 2), (float)(innerY + titleHeight - 3), 66);
+						g.DrawString(this.apdat_.save_.strs[AppData.SAVES_TNAME], (float)(innerX + innerWidth / 2), (float)(innerY + titleHeight - 3), 66);
 					}
 					g.SetColor(217, 206, 190);
 					g.DrawLine(left + 2, innerY + titleHeight, right - 1, innerY + titleHeight, 1f);
@@ -315,13 +315,13 @@ namespace form
 							surface.GameView.AddTouch(g, 12, right - 7, contentTop + 1, 3, bottom - contentTop - 4, 983040, TouchOption.Create(new int[] { 2, 1, 983040 }));
 							if (!townView && this.state_ != 3)
 							{
-								surface.GameView.AddTouch(g, 4, innerX - TOWNLAND_H, contentTop + 1, PINCH_SACLE_PADDING, bottom - contentTop - 4, 16);
-								surface.GameView.AddTouch(g, 4, innerX + TOWNLAND_H, contentTop + 1, right - 90, bottom - contentTop - 4, TOWNLAND_H);
+								surface.GameView.AddTouch(g, 4, innerX - 20, contentTop + 1, 40, bottom - contentTop - 4, 16);
+								surface.GameView.AddTouch(g, 4, innerX + 20, contentTop + 1, right - 90, bottom - contentTop - 4, 20);
 							}
 						}
 					}
 					right -= 8;
-					int textX = left + TOWNLAND_XNUM;
+					int textX = left + 10;
 					int textY = innerY + titleHeight + 6;
 					if (this.townScroll_ == 0)
 					{
@@ -359,7 +359,7 @@ namespace form
 									barHeight = 1;
 								}
 								int barX = textX + barIndex * 5;
-								g.SetColor(255, 60, TOWNLAND_H);
+								g.SetColor(255, 60, 20);
 								g.FillRect(barX, graphBottom - barHeight, 3f, barHeight);
 								g.SetColor(255, 160, 60);
 								g.FillRect(barX, graphBottom - barHeight, 1f, barHeight);
@@ -369,11 +369,11 @@ namespace form
 						}
 						int frameLeft = textX - 4;
 						int frameRight = right - 5 + 4;
-						this.apdat_.resGame_.DrawSeb(g, (float)frameLeft, (float)(textY - 2), 32, 2);
-						this.apdat_.resGame_.DrawSeb(g, (float)(frameRight - 4), (float)(textY - 2), 32, 4);
+						this.apdat_.resGame_.DrawSeb(g, (float)frameLeft, (float)(textY - 2), AppData.RESGAME_TOWNWND_BAR, 2);
+						this.apdat_.resGame_.DrawSeb(g, (float)(frameRight - 4), (float)(textY - 2), AppData.RESGAME_TOWNWND_BAR, 4);
 						frameLeft += 4;
 						frameRight -= 4;
-						sprite = this.apdat_.resGame_.seb[32].GetSprite(3, 0);
+						sprite = this.apdat_.resGame_.seb[AppData.RESGAME_TOWNWND_BAR].GetSprite(3, 0);
 						int frameWidth = frameRight - frameLeft;
 						int frameDrawn = 0;
 						while (frameDrawn < frameWidth)
@@ -382,7 +382,7 @@ namespace form
 							g.DrawImage(this.apdat_.resGame_.img[sprite[1]], (float)(frameLeft + frameDrawn), (float)(textY - 2), sprite[2], sprite[3], piece, sprite[5]);
 							frameDrawn += piece;
 						}
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業予算"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						if (!MyFormBase.Jp())
@@ -393,8 +393,8 @@ namespace form
 						{
 							g.DrawString(MyFormBase.YENU(this.apdat_.town_.money_, false), (float)(right - 5), (float)textY, 4);
 						}
-						textY += TOWNLAND_XSTEP;
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						textY += 17;
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("総人口"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>人", MyFormBase.Comma(this.apdat_.town_.GetPopulation())), (float)(right - 5), (float)textY, 4);
@@ -403,7 +403,7 @@ namespace form
 						int columnRight = right - 95;
 						top = graphBottom + 5 + 4;
 						int rowHeight = 21;
-						textX = left + TOWNLAND_XNUM;
+						textX = left + 10;
 						textY = top;
 						int barStartX = textX + 62;
 						int columnWidth = columnRight;
@@ -411,12 +411,12 @@ namespace form
 						if (townView)
 						{
 							columnWidth -= 5;
-							valueX += TOWNLAND_H;
+							valueX += 20;
 						}
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0> 件", (long)this.apdat_.town_.GetRunningProject()), (float)valueX, (float)textY, 4);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0> 件", this.apdat_.town_.GetRunningProject()), (float)valueX, (float)textY, 4);
 						textY += rowHeight;
 						int count = 0;
 						main.Util.ArrayInit(this.nowProjectList_, -1);
@@ -434,17 +434,17 @@ namespace form
 							int[] area = this.apdat_.GetEvenlyDivisionArea(textX, columnWidth, 1, slot, 2);
 							if (project == null)
 							{
-								this.apdat_.resGame_.DrawSeb(g, (float)area[0], (float)textY, 66);
+								this.apdat_.resGame_.DrawSeb(g, (float)area[0], (float)textY, AppData.RESGAME_PROJECT_BOX);
 							}
 							else
 							{
-								this.apdat_.resCom_.DrawSeb(g, (float)area[0], (float)textY, 13, project.icon_);
+								this.apdat_.resCom_.DrawSeb(g, (float)area[0], (float)textY, AppData.RESCOM_ICON, project.icon_);
 							}
 							barStartX = area[0] + 14;
 							this.apdat_.DrawProjectBar(g, barStartX, textY + 8, area[1] - barStartX, 6, project);
 						}
 						textY += rowHeight;
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("土地"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>/<1> ﾏｽ", this.apdat_.town_.buildLand_ + "\t" + this.apdat_.town_.totalLand_), (float)valueX, (float)textY, 4);
@@ -464,11 +464,11 @@ namespace form
 							TownSpot spot = this.nowSpotList_[slot] == -1 ? null : (TownSpot)this.apdat_.town_.spots_.ElementAt(this.nowSpotList_[slot]);
 							SpotData spotData = spot != null ? spot.GetData() : null;
 							int[] area = this.apdat_.GetEvenlyDivisionArea(textX - (!townView ? 5 : 0), columnWidth, 1, slot, 3);
-							barStartX = area[0] + TOWNLAND_XSTEP;
+							barStartX = area[0] + 17;
 							this.apdat_.DrawConstructBar(g, barStartX, textY + 8, area[1] - barStartX, 6, spot);
 							if (spot == null)
 							{
-								this.apdat_.resGame_.DrawSeb(g, (float)area[0], (float)(textY - 6), 65);
+								this.apdat_.resGame_.DrawSeb(g, (float)area[0], (float)(textY - 6), AppData.RESGAME_SHOP_BOX);
 							}
 							else
 							{
@@ -482,19 +482,19 @@ namespace form
 						for (int cultureIndex = 0; cultureIndex < 4; cultureIndex++)
 						{
 							CultureData culture = this.apdat_.cultureData_[cultureIndex];
-							this.apdat_.resGame_.DrawSebAnchor(g, (float)(textX + (columnRight - textX) / 2), (float)(textY - 5), 32, 1, 2);
-							this.apdat_.resCom_.DrawSeb(g, (float)textX, (float)(textY - 2), 54, culture.icon_);
-							g.SetColor(60, DLGID_TESTLIMIT, 200);
-							g.DrawString(this.LF("10,-3,+1"), culture.name_, (float)(textX + TOWNLAND_H), (float)textY);
+							this.apdat_.resGame_.DrawSebAnchor(g, (float)(textX + (columnRight - textX) / 2), (float)(textY - 5), AppData.RESGAME_TOWNWND_BAR, 1, 2);
+							this.apdat_.resCom_.DrawSeb(g, (float)textX, (float)(textY - 2), AppData.RESCOM_ICON_CULTURE, culture.icon_);
+							g.SetColor(60, 100, 200);
+							g.DrawString(this.LF("10,-3,+1"), culture.name_, (float)(textX + 20), (float)textY);
 							g.SetColor(30, 30, 30);
-							this.apdat_.DrawNumImage(g, 37, (long)town.culture_[cultureIndex], columnRight, textY, 0, 4);
+							this.apdat_.DrawNumImage(g, AppData.RESCOM_NUM22, town.culture_[cultureIndex], columnRight, textY, 0, 4);
 							textY += rowHeight;
 						}
 						if (townView)
 						{
-							textY = bottom - TOWNLAND_W;
-							g.SetColor(60, DLGID_TESTLIMIT, 200);
-							int[] commandRect = this.apdat_.DrawCommand(g, MyFormBase.LT("事業を推進する"), (float)(left + (right - left) / 2), (float)textY, 2, this.Active(), TOWNLAND_XNUM, this.Active(), this, this.loopCounter_);
+							textY = bottom - 18;
+							g.SetColor(60, 100, 200);
+							int[] commandRect = this.apdat_.DrawCommand(g, MyFormBase.LT("事業を推進する"), (float)(left + (right - left) / 2), (float)textY, 2, this.Active(), 10, this.Active(), this, this.loopCounter_);
 							surface.GameView.AddTouch(g, 2, commandRect[0], commandRect[1], commandRect[2], commandRect[3]);
 							bool hasNewProject = false;
 							for (int projectIndex = 0; projectIndex < this.apdat_.projectData_.Length; projectIndex++)
@@ -540,20 +540,20 @@ namespace form
 							}
 							if (hasNewProject)
 							{
-								this.apdat_.resCom_.DrawSeb(g, (float)(left + (right - left) / 2 - 76 + (!MyFormBase.Jp() ? TOWNLAND_H : 0)), (float)(textY + 3), TOWNLAND_YSTEP);
+								this.apdat_.resCom_.DrawSeb(g, (float)(left + (right - left) / 2 - 76 + (!MyFormBase.Jp() ? 20 : 0)), (float)(textY + 3), AppData.RESCOM_NEW);
 							}
 						}
 					}
 					else if (this.townScroll_ == 1)
 					{
-						int lineHeight = TOWNLAND_XSTEP;
+						int lineHeight = 17;
 						int frameLeft = textX - 4;
 						int frameRight = right - 5 + 4;
-						this.apdat_.resGame_.DrawSeb(g, (float)frameLeft, (float)(textY - 2), 32, 2);
-						this.apdat_.resGame_.DrawSeb(g, (float)(frameRight - 4), (float)(textY - 2), 32, 4);
+						this.apdat_.resGame_.DrawSeb(g, (float)frameLeft, (float)(textY - 2), AppData.RESGAME_TOWNWND_BAR, 2);
+						this.apdat_.resGame_.DrawSeb(g, (float)(frameRight - 4), (float)(textY - 2), AppData.RESGAME_TOWNWND_BAR, 4);
 						frameLeft += 4;
 						frameRight -= 4;
-						sprite = this.apdat_.resGame_.seb[32].GetSprite(3, 0);
+						sprite = this.apdat_.resGame_.seb[AppData.RESGAME_TOWNWND_BAR].GetSprite(3, 0);
 						int frameWidth = frameRight - frameLeft;
 						int frameDrawn = 0;
 						while (frameDrawn < frameWidth)
@@ -562,7 +562,7 @@ namespace form
 							g.DrawImage(this.apdat_.resGame_.img[sprite[1]], (float)(frameLeft + frameDrawn), (float)(textY - 2), sprite[2], sprite[3], piece, sprite[5]);
 							frameDrawn += piece;
 						}
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業予算"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
 						if (!MyFormBase.Jp())
@@ -576,7 +576,7 @@ namespace form
 						textY += lineHeight;
 						int x = 0;
 						int y = 0;
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("今年の収支"), (float)textX, (float)textY);
 						long balance = this.apdat_.town_.balanceSheet_[1][0] - this.apdat_.town_.balanceSheet_[1][1];
 						if (balance > 0L)
@@ -603,15 +603,15 @@ namespace form
 						int valueX = textX + 52;
 						if (townView)
 						{
-							valueX += TOWNLAND_H;
+							valueX += 20;
 						}
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("お店"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", (long)town.GetFacilityNum()), (float)valueX, (float)textY, 4);
-						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 5), 42, 1);
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("法人税"), (float)(valueX + COMMENT_LINE_HEIGHT), (float)textY);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", town.GetFacilityNum()), (float)valueX, (float)textY, 4);
+						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 5), AppData.RESCOM_SCROLL_ARROW, 1);
+						g.SetColor(60, 100, 200);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("法人税"), (float)(valueX + 15), (float)textY);
 						g.SetColor(30, 30, 30);
 						if (!MyFormBase.Jp())
 						{
@@ -622,13 +622,13 @@ namespace form
 							g.DrawString(MyFormBase.YENU(town.tax_, false), (float)(right - 4), (float)textY, 4);
 						}
 						textY += lineHeight;
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(this.LF("11,,"), MyFormBase.LT("事業"), (float)textX, (float)textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", (long)town.GetRunningProject()), (float)valueX, (float)textY, 4);
-						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 4), 42, 1);
-						g.SetColor(60, DLGID_TESTLIMIT, 200);
-						g.DrawString(this.LF("11,,"), MyFormBase.LT("維持費"), (float)(valueX + COMMENT_LINE_HEIGHT), (float)textY);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("<0>件", town.GetRunningProject()), (float)valueX, (float)textY, 4);
+						this.apdat_.resCom_.DrawSeb(g, (float)(valueX + 4), (float)(textY + 4), AppData.RESCOM_SCROLL_ARROW, 1);
+						g.SetColor(60, 100, 200);
+						g.DrawString(this.LF("11,,"), MyFormBase.LT("維持費"), (float)(valueX + 15), (float)textY);
 						g.SetColor(30, 30, 30);
 						if (!MyFormBase.Jp())
 						{
@@ -652,7 +652,7 @@ namespace form
 							{
 								TownSpot spot = this.apdat_.town_.landMap_[cell];
 								SpotData spotData = spot.GetData();
-								int boxLeft = left + TOWNLAND_XNUM;
+								int boxLeft = left + 10;
 								int boxRight = right;
 								int boxBottom = mapY - 3;
 								if (townView)
@@ -662,39 +662,39 @@ namespace form
 								int boxTop = boxBottom - 79;
 								int dividerX = boxRight - 60;
 								this.apdat_.DrawBox(g, boxLeft, boxTop, boxRight, boxBottom);
-								x = boxLeft + TOWNLAND_H;
+								x = boxLeft + 20;
 								y = boxTop + 7;
 								this.apdat_.DrawSpotIcon(g, x, y, spotData);
-								this.apdat_.resCom_.DrawSebAnchor(g, (float)(dividerX - 30), (float)y, 14, 4);
-								this.apdat_.DrawSpotLevel(g, dividerX - TOWNLAND_XNUM + (spotData.CheckLevelMax() ? TOWNLAND_XNUM : 0), y + 1, spotData.level_, 4);
-								y += TOWNLAND_W;
+								this.apdat_.resCom_.DrawSebAnchor(g, (float)(dividerX - 30), (float)y, AppData.RESCOM_LEVEL, 4);
+								this.apdat_.DrawSpotLevel(g, dividerX - 10 + (spotData.CheckLevelMax() ? 10 : 0), y + 1, spotData.level_, 4);
+								y += 18;
 								g.SetColor(30, 30, 30);
-								g.DrawString(spot.GetName(), (float)(x + (dividerX - TOWNLAND_XNUM - x) / 2), (float)y, 2);
-								y += TOWNLAND_W;
-								g.SetColor(60, DLGID_TESTLIMIT, 200);
+								g.DrawString(spot.GetName(), (float)(x + (dividerX - 10 - x) / 2), (float)y, 2);
+								y += 18;
+								g.SetColor(60, 100, 200);
 								g.DrawString(MyFormBase.LT("税収"), (float)x, (float)y);
 								int tax = spotData.GetTax();
 								if (tax == -1)
 								{
 									g.SetColor(128, 128, 128);
-									g.DrawString(MyFormBase.LT("なし"), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+									g.DrawString(MyFormBase.LT("なし"), (float)(dividerX - 10), (float)y, 4);
 								}
 								else
 								{
 									g.SetColor(30, 30, 30);
 									if (!MyFormBase.Jp())
 									{
-										g.DrawString(MyFormBase.YEN(spot.tax_), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+										g.DrawString(MyFormBase.YEN(spot.tax_), (float)(dividerX - 10), (float)y, 4);
 									}
 									else
 									{
-										g.DrawString(MyFormBase.YENU(spot.tax_), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+										g.DrawString(MyFormBase.YENU(spot.tax_), (float)(dividerX - 10), (float)y, 4);
 									}
 								}
-								y += TOWNLAND_W;
+								y += 18;
 								if (spot.state_ == 0)
 								{
-									g.SetColor(60, DLGID_TESTLIMIT, 200);
+									g.SetColor(60, 100, 200);
 									g.DrawString(MyFormBase.LT("立退"), (float)x, (float)y);
 									int evictionCost = spotData.GetEvictionCost();
 									g.SetColor(30, 30, 30);
@@ -704,46 +704,46 @@ namespace form
 									}
 									if (!MyFormBase.Jp())
 									{
-										g.DrawString(MyFormBase.YEN((long)evictionCost), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+										g.DrawString(MyFormBase.YEN(evictionCost), (float)(dividerX - 10), (float)y, 4);
 									}
 									else
 									{
-										g.DrawString(MyFormBase.YENU((long)evictionCost), (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+										g.DrawString(MyFormBase.YENU(evictionCost), (float)(dividerX - 10), (float)y, 4);
 									}
 								}
 								else if (spot.state_ == 1)
 								{
-									g.SetColor(60, DLGID_TESTLIMIT, 200);
+									g.SetColor(60, 100, 200);
 									g.DrawString(MyFormBase.LT("誘致中"), (float)x, (float)y);
 									g.SetColor(30, 30, 30);
-									g.DrawString(spot.time_ * DLGID_TESTLIMIT / spot.timeMax_ + "%", (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+									g.DrawString(spot.time_ * 100 / spot.timeMax_ + "%", (float)(dividerX - 10), (float)y, 4);
 								}
 								else if (spot.state_ == 2)
 								{
-									g.SetColor(60, DLGID_TESTLIMIT, 200);
+									g.SetColor(60, 100, 200);
 									g.DrawString(MyFormBase.LT("立退き"), (float)x, (float)y);
 									g.SetColor(30, 30, 30);
-									g.DrawString(spot.time_ * DLGID_TESTLIMIT / spot.timeMax_ + "%", (float)(dividerX - TOWNLAND_XNUM), (float)y, 4);
+									g.DrawString(spot.time_ * 100 / spot.timeMax_ + "%", (float)(dividerX - 10), (float)y, 4);
 								}
 								g.SetColor(200, 200, 200);
 								g.DrawLine(dividerX + 4, boxTop + 5, dividerX + 4, boxBottom - 5, 1f);
 								for (int cultureIndex = 0; cultureIndex < spotData.cultures_.Length; cultureIndex++)
 								{
 									CultureData culture = this.apdat_.cultureData_[cultureIndex];
-									int iconX = dividerX + TOWNLAND_XNUM;
-									int iconY = boxTop + 7 + cultureIndex * TOWNLAND_W;
-									this.apdat_.resCom_.DrawSeb(g, (float)iconX, (float)(iconY - 2), 54, culture.icon_);
+									int iconX = dividerX + 10;
+									int iconY = boxTop + 7 + cultureIndex * 18;
+									this.apdat_.resCom_.DrawSeb(g, (float)iconX, (float)(iconY - 2), AppData.RESCOM_ICON_CULTURE, culture.icon_);
 									int rank = spotData.GetCultureRank(cultureIndex);
 									if (rank != -1)
 									{
-										this.apdat_.resCom_.DrawSebAnchor(g, (float)(boxRight - TOWNLAND_XNUM), (float)(iconY + 1), 72, rank, 4);
+										this.apdat_.resCom_.DrawSebAnchor(g, (float)(boxRight - 10), (float)(iconY + 1), AppData.RESCOM_RANK, rank, 4);
 									}
 								}
 							}
 						}
 						if (townView)
 						{
-							mapY -= TOWNLAND_H;
+							mapY -= 20;
 						}
 						if (townView)
 						{
@@ -758,7 +758,7 @@ namespace form
 						g.DrawRect2(mapX + 1, mapY + 1, mapWidth - 2, mapHeight - 2);
 						g.SetColor(64, 64, 64);
 						g.DrawRect2(mapX + 2, mapY + 2, mapWidth - 4, mapHeight - 4);
-						for (int groundIndex = 0; groundIndex < PINCH_SACLE_PADDING; groundIndex++)
+						for (int groundIndex = 0; groundIndex < TOWNLAND_NUM; groundIndex++)
 						{
 							x = mapX + groundIndex % TOWNLAND_XNUM * (townView ? 22 : TOWNLAND_XSTEP);
 							y = mapY + groundIndex / TOWNLAND_XNUM * TOWNLAND_YSTEP;
@@ -767,7 +767,7 @@ namespace form
 								this.apdat_.resSpot_.DrawSeb(g, (float)x, (float)y, 0, 0);
 							}
 						}
-						for (int usedIndex = 0; usedIndex < PINCH_SACLE_PADDING; usedIndex++)
+						for (int usedIndex = 0; usedIndex < TOWNLAND_NUM; usedIndex++)
 						{
 							x = mapX + usedIndex % TOWNLAND_XNUM * (townView ? 22 : TOWNLAND_XSTEP);
 							y = mapY + usedIndex / TOWNLAND_XNUM * TOWNLAND_YSTEP;
@@ -777,7 +777,7 @@ namespace form
 							}
 						}
 						cell = 0;
-						int cellCount = PINCH_SACLE_PADDING;
+						int cellCount = TOWNLAND_NUM;
 						int iconOffset = 0;
 						int barOffset = 0;
 						project_none = (this.state_ == 3 || this.state_ == 4) && town.landMap_[cell] == null;
@@ -850,8 +850,8 @@ namespace form
 								if (landSpot.state_ != 0)
 								{
 									int elapsed = landSpot.state_ == 1 ? landSpot.time_ : landSpot.timeMax_ - landSpot.time_;
-									int progress = elapsed * (landData.buildLand_ * DLGID_TESTLIMIT) / landSpot.timeMax_ - landParts[cell] * DLGID_TESTLIMIT;
-									int range = (landParts[next - 1] + 1) * DLGID_TESTLIMIT - landParts[cell] * DLGID_TESTLIMIT;
+									int progress = elapsed * (landData.buildLand_ * 100) / landSpot.timeMax_ - landParts[cell] * 100;
+									int range = (landParts[next - 1] + 1) * 100 - landParts[cell] * 100;
 									float roundUp = landSpot.state_ == 1 ? 0f : 0.999f;
 									int barLength = drawEnd - drawX;
 									barLength = AppData.ClampMax((int)((float)barLength * (float)progress / range + roundUp), barLength);
@@ -971,11 +971,11 @@ namespace form
 						g.DrawString(this.LF("10,,+1"), MyFormBase.LT("<0>/<1> マス", this.apdat_.town_.buildLand_ + "\t" + this.apdat_.town_.totalLand_), (float)(mapX + mapWidth - 2), (float)(mapY + mapHeight - 2 - 12), 4);
 						if (townView)
 						{
-							textY = bottom - TOWNLAND_W;
+							textY = bottom - 18;
 							if (this.state_ == 4 || this.state_ == 2)
 							{
 								cell = this.townLandCursor_[1] * TOWNLAND_XNUM + this.townLandCursor_[0];
-								g.SetColor(60, DLGID_TESTLIMIT, 200);
+								g.SetColor(60, 100, 200);
 								if (cell < town.landMap_.Length)
 								{
 									if (town.landMap_[cell] != null)
@@ -990,7 +990,7 @@ namespace form
 							}
 							else
 							{
-								g.SetColor(60, DLGID_TESTLIMIT, 200);
+								g.SetColor(60, 100, 200);
 								g.DrawString(MyFormBase.LT("タッチでお店を誘致"), (float)(left + (right - left) / 2), (float)textY, 2);
 							}
 						}
@@ -1000,11 +1000,11 @@ namespace form
 			if (!townView)
 			{
 				bool showFukidashi = this.apdat_.IsTopForm(this) && active && this.state_ == 0 && this.exploreFukidashiNum_ > 0;
-				if (this.apdat_.save_.ints[8] == 0 && this.apdat_.popupMessages_.Size() > 0)
+				if (this.apdat_.save_.ints[AppData.SAVEI_QUALITY] == 0 && this.apdat_.popupMessages_.Size() > 0)
 				{
 					showFukidashi = false;
 				}
-				if (this.GetFocusContents() != 3)
+				if (this.GetFocusContents() != INFO_EXPLORE)
 				{
 					showFukidashi = false;
 				}
@@ -1035,7 +1035,7 @@ namespace form
 					string text = MyFormBase.LT("", magazineName);
 					int textWidth = font.StringWidth(text);
 					g.SetColor(255, 255, 255);
-					g.SetRenderMode(1, 155, DLGID_TESTLIMIT);
+					g.SetRenderMode(1, 155, 100);
 					g.FillRect(noticeX, noticeY - 1, textWidth + 4, 14f);
 					g.SetRenderMode();
 					if (!MyFormBase.Jp())
@@ -1051,13 +1051,13 @@ namespace form
 					text = MyFormBase.LT("売上は     <0>部でした", MyFormBase.Comma(this.saleNoticeMagazine_.sales_));
 					textWidth = font.StringWidth(text);
 					g.SetColor(255, 255, 255);
-					g.SetRenderMode(1, 155, DLGID_TESTLIMIT);
+					g.SetRenderMode(1, 155, 100);
 					g.FillRect(noticeX, noticeY - 1, textWidth + 4, 14f);
 					g.SetRenderMode();
 					g.SetColor(30, 30, 30);
 					g.DrawString(text, (float)(noticeX + 2), (float)noticeY);
 				}
-				if (showFukidashi && this.apdat_.save_.ints[8] == 1)
+				if (showFukidashi && this.apdat_.save_.ints[AppData.SAVEI_QUALITY] == 1)
 				{
 					g.SetRenderMode(1, 55, 200);
 					for (int bubbleIndex = 0; bubbleIndex < this.exploreFukidashiNum_; bubbleIndex++)

@@ -18,7 +18,7 @@ namespace form
 		// 事務所の画面がいちばん上の時だけ来る（Update から）
 		private void UpdateVisit()
 		{
-			if (state_ != 0 || apdat_.exploreMode_ != 0 || !apdat_.IsTopForm(this))
+			if (state_ != 0 || apdat_.exploreMode_ != (int)ExploreMode.NON || !apdat_.IsTopForm(this))
 			{
 				return;
 			}
@@ -48,7 +48,7 @@ namespace form
 			{
 				Character chara = apdat_.characters_[i];
 				Human human = apdat_.SearchHuman(chara.id_);
-				if (chara.state_ != 2 || chara.CheckExplorer() || human == null || human.state_ != 1 || !apdat_.CheckMoney(chara.GetChallengeCost()))
+				if (chara.state_ != 2 || chara.CheckExplorer() || human == null || human.state_ != Human.STATE_SIT || !apdat_.CheckMoney(chara.GetChallengeCost()))
 				{
 					continue;
 				}
