@@ -142,7 +142,7 @@ namespace form
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
+                    int enabled = result [1];
                     if (r == 18) {
                         return Push (new SubForm (3, x_ + ww, y_ + 25 * select_));
                     } else if (r == 10) {
@@ -150,7 +150,7 @@ namespace form
                     } else if (r == 21) {
                         return Push (new SubForm (6, x_ + ww, y_ + 25 * select_));
                     } else if (r == 25) {
-                        if (r2 == 0) {
+                        if (enabled == 0) {
                             if (apdat_.save_.ints [TYPE_MERGER_SELECT] > 0) {
                                 apdat_.ExecEvent (264);
                             } else {
@@ -181,7 +181,7 @@ namespace form
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
+                    int enabled = result [1];
                     if (r == 29) {
                         Push (new SubForm (23));
                     } else if (r == 30) {
@@ -191,7 +191,7 @@ namespace form
                     } else if (r == 33) {
                         Push (new SubForm (TYPE_AWARD_INFO));
                     } else if (r == 13) {
-                        if (r2 == 0) {
+                        if (enabled == 0) {
                             return Push (LT ("過去に発行済みの\n雑誌はありません"));
                         }
                         Push (new SubForm (TYPE_BACKNUMBER));
@@ -258,8 +258,8 @@ namespace form
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
-                    if (r2 == 0) {
+                    int enabled = result [1];
+                    if (enabled == 0) {
                         if (r == 11) {
                             apdat_.ExecEvent (189);
                             return true;
@@ -292,9 +292,9 @@ namespace form
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
+                    int enabled = result [1];
                     if (r == 15) {
-                        if (r2 == 0) {
+                        if (enabled == 0) {
                             if (apdat_.GetReporterNum () == 0) {
                                 apdat_.ExecEvent (241);
                             } else {
@@ -309,7 +309,7 @@ namespace form
                     } else if (r == 32) {
                         Push (new SubForm (TYPE_MAGAZINE_INFO));
                     } else if (r == 24) {
-                        if (r2 == 0) {
+                        if (enabled == 0) {
                             apdat_.ExecEvent (304, apdat_.magazine_.GetName ());
                             return true;
                         }
@@ -324,13 +324,13 @@ namespace form
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
+                    int enabled = result [1];
                     if (r == 22) {
                         Push (new SubForm (TYPE_BANK));
                     } else if (r == 23) {
                         Push (new SubForm (TYPE_PUBLICITY_SELECT));
                     } else if (r == 28) {
-                        if (r2 == 0) {
+                        if (enabled == 0) {
                             if (apdat_.save_.ints [TYPE_NEW_CITY] == 0) {
                                 apdat_.ExecEvent (239);
                             } else {
@@ -342,7 +342,7 @@ namespace form
                         
                         Push (new SubForm (TYPE_RESEARCH));
                     } else if (r == 27) {
-                        if (r2 == 0) {
+                        if (enabled == 0) {
                             return Push (LT ("アイテムを所有していません"));
                         }
                         
@@ -463,19 +463,19 @@ namespace form
                 if (eventId == 5) {
                     if (frame_ == 20) {
                         ary1_ = new Vector ();
-                        int bx2 = 0;
-                        int bx3 = 4;
+                        int yOffset = 0;
+                        int yStep = 4;
                         int bdx = -6;
                         int bx = -14;
                         while (bx >= -180) {
-                            for (int by = 10; by < 240; by += bx3) {
-                                int y = by + bx2 + Util.Random (6) - 3;
+                            for (int by = 10; by < 240; by += yStep) {
+                                int y = by + yOffset + Util.Random (6) - 3;
                                 int x = bx + Util.Random (6) - 3;
                                 ary1_.AddElement (new int[] { y, x, Util.Random (9), Util.Random (20) });
                             }
                             
-                            bx2 = (bx2 + 8) % 20;
-                            bx3 += 3;
+                            yOffset = (yOffset + 8) % 20;
+                            yStep += 3;
                             bx += bdx;
                         }
                     }
@@ -748,14 +748,14 @@ namespace form
                             
                             apdat_.SubMoney (chara.GetContractCost (), 4);
                             
-                            Vector newVector2 = new Vector ();
+                            Vector remaining = new Vector ();
                             for (int i = 0; i < list1_.Length; i++) {
                                 if (page_ != i) {
-                                    newVector2.AddElement (new JInteger (list1_ [i]));
+                                    remaining.AddElement (new JInteger (list1_ [i]));
                                 }
                             }
                             
-                            list1_ = Util.IntegerVectorToIntAry (newVector2);
+                            list1_ = Util.IntegerVectorToIntAry (remaining);
                             if (list1_.Length == 0) {
                                 return Pop ();
                             }
@@ -813,14 +813,14 @@ namespace form
                     
                     apdat_.SubMoney (chara.GetContractCost (), 4);
                     
-                    Vector newVector2 = new Vector ();
+                    Vector remaining = new Vector ();
                     for (int i = 0; i < list1_.Length; i++) {
                         if (page_ != i) {
-                            newVector2.AddElement (new JInteger (list1_ [i]));
+                            remaining.AddElement (new JInteger (list1_ [i]));
                         }
                     }
                     
-                    list1_ = Util.IntegerVectorToIntAry (newVector2);
+                    list1_ = Util.IntegerVectorToIntAry (remaining);
                     if (list1_.Length == 0) {
                         return Pop ();
                     }
@@ -861,14 +861,14 @@ namespace form
                             return Pop (0);
                         }
                         
-                        Vector newVector2 = new Vector ();
+                        Vector remaining = new Vector ();
                         for (int i = 0; i < list1_.Length; i++) {
                             if (page_ != i) {
-                                newVector2.AddElement (new JInteger (list1_ [i]));
+                                remaining.AddElement (new JInteger (list1_ [i]));
                             }
                         }
                         
-                        list1_ = Util.IntegerVectorToIntAry (newVector2);
+                        list1_ = Util.IntegerVectorToIntAry (remaining);
                         if (list1_.Length == 0) {
                             return Pop ();
                         }
@@ -1549,16 +1549,16 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] courses = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + courses.Length) % courses.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + courses.Length) % courses.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        TrainingData training = apdat_.trainingData_ [array [select_]];
+                    if (courses [select_] != -1) {
+                        TrainingData training = apdat_.trainingData_ [courses [select_]];
                         if (chara_.energy_ < training.energy_) {
                             apdat_.save_.ints [6] = chara_.id_;
                             apdat_.ExecEvent (130);
@@ -1762,7 +1762,7 @@ namespace form
             else if (type_ == 36) {
                 if (dialog_ != null) {
                     int mx = list1_ [select_] / 100;
-                    int my2 = list1_ [select_] % 100;
+                    int my = list1_ [select_] % 100;
                     if (dialog_.type_ == TYPE_ADVERT_LIST || dialog_.type_ == TYPE_SERIAL_LIST) {
                         if (dialog_.result_ != -1) {
                             int cf = dialog_.result_ == -99 ? -1 : dialog_.result_;
@@ -1780,11 +1780,11 @@ namespace form
                                 }
                             }
                             
-                            qlist1_ [mx] [my2] = cf;
+                            qlist1_ [mx] [my] = cf;
                         }
                     } else {
                         if (dialog_.result_ == 0) {
-                            qlist1_ [mx] [my2] = -1;
+                            qlist1_ [mx] [my] = -1;
                         }
                     }
                     
@@ -2280,9 +2280,9 @@ namespace form
                             }
                             
                             if (vec.Size () > 0) {
-                                int index1 = ((JInteger)vec.ElementAt (Util.Random (vec.Size ()))).IntValue ();
-                                apdat_.save_.ints [6] = index1;
-                                apdat_.ExecEvent (301, apdat_.characters_ [index1].name_);
+                                int charaId = ((JInteger)vec.ElementAt (Util.Random (vec.Size ()))).IntValue ();
+                                apdat_.save_.ints [6] = charaId;
+                                apdat_.ExecEvent (301, apdat_.characters_ [charaId].name_);
                             }
                         }
                         
@@ -2350,10 +2350,10 @@ namespace form
                     dialog_ = null;
                 }
                 
-                int len3 = 4;
-                if (len3 < qlist1_.Length && ( (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) | (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)))) {
+                int visible = 4;
+                if (visible < qlist1_.Length && ( (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) | (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)))) {
                     if (scrollValue_ == 0) {
-                        scrollValue_ = qlist1_.Length - len3;
+                        scrollValue_ = qlist1_.Length - visible;
                     } else {
                         scrollValue_ = 0;
                     }
@@ -2383,10 +2383,10 @@ namespace form
                     dialog_ = null;
                 }
                 
-                int len2 = 4;
-                if (len2 < qlist1_.Length && ( (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) | (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)))) {
+                int visible = 4;
+                if (visible < qlist1_.Length && ( (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) | (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)))) {
                     if (scrollValue_ == 0) {
-                        scrollValue_ = qlist1_.Length - len2;
+                        scrollValue_ = qlist1_.Length - visible;
                     } else {
                         scrollValue_ = 0;
                     }
@@ -2420,11 +2420,11 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int mx2 = qlist1_ [page_].Length;
+                int rowCount = qlist1_ [page_].Length;
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + mx2) % mx2;
+                    select_ = (select_ - 1 + rowCount) % rowCount;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + mx2) % mx2;
+                    select_ = (select_ + 1 + rowCount) % rowCount;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
@@ -2445,16 +2445,16 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] themes = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + themes.Length) % themes.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + themes.Length) % themes.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        return Pop (array [select_]);
+                    if (themes [select_] != -1) {
+                        return Pop (themes [select_]);
                     }
                 } else if (apdat_.IsPushSoftLabel (3)) {
                     return Pop ();
@@ -2468,16 +2468,16 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] keywords = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + keywords.Length) % keywords.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + keywords.Length) % keywords.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        return Pop (array [select_]);
+                    if (keywords [select_] != -1) {
+                        return Pop (keywords [select_]);
                     }
                 } else if (apdat_.IsPushSoftLabel (3)) {
                     return Pop ();
@@ -2503,8 +2503,8 @@ namespace form
                         }
                     }
                     
-                    bool flag = false;
-                    int[] dd = new int[10];
+                    bool changed = false;
+                    int[] changes = new int[10];
                     for (int i = 0; i < pd.effect_.Length; i++) {
                         int value = pd.effect_ [i] [0];
                         if (value > 0) {
@@ -2516,13 +2516,13 @@ namespace form
                                 value += Util.Random (value / 4);
                             }
                         } else if (value < 0) {
-                            int v2 = JMath.Abs (value);
-                            if (v2 <= 3) {
+                            int loss = JMath.Abs (value);
+                            if (loss <= 3) {
                                 value -= Util.Random (2);
-                            } else if (v2 <= 8) {
-                                value -= Util.Random (v2 / 2);
+                            } else if (loss <= 8) {
+                                value -= Util.Random (loss / 2);
                             } else {
-                                value -= Util.Random (v2 / 4);
+                                value -= Util.Random (loss / 4);
                             }
                         }
                         
@@ -2543,16 +2543,16 @@ namespace form
                             }
                         }
 
-                        dd [i] = AppData.Clamp (value, -apdat_.subscribers_ [i], 999 - apdat_.subscribers_ [i]);
-                        if (dd [i] != 0) {
-                            flag = true;
+                        changes [i] = AppData.Clamp (value, -apdat_.subscribers_ [i], 999 - apdat_.subscribers_ [i]);
+                        if (changes [i] != 0) {
+                            changed = true;
                         }
                     }
                     
-                    if (flag) {
+                    if (changed) {
                         apdat_.ExecEvent (151, pd.name_);
                         SubForm ssf = new SubForm (35);
-                        ssf.list1_ = dd;
+                        ssf.list1_ = changes;
                         return Push (ssf);
                     } else {
                         apdat_.ExecEvent (355, pd.name_);
@@ -2599,33 +2599,33 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] pageSpots = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + pageSpots.Length) % pageSpots.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + pageSpots.Length) % pageSpots.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        int cost = 0;
-                        Vector newVec = new Vector ();
+                    if (pageSpots [select_] != -1) {
+                        int selectedIndex = 0;
+                        Vector spotIds = new Vector ();
                         for (int n = 0; n < qlist1_.Length; n++) {
                             for (int i = 0; i < qlist1_ [n].Length; i++) {
                                 if (qlist1_ [n] [i] == -1) {
                                     continue;
                                 }
                                 
-                                newVec.AddElement (new JInteger (qlist1_ [n] [i]));
+                                spotIds.AddElement (new JInteger (qlist1_ [n] [i]));
                                 if (page_ == n && select_ == i) {
-                                    cost = newVec.Size () - 1;
+                                    selectedIndex = spotIds.Size () - 1;
                                 }
                             }
                         }
                         
                         dialog_ = new SubForm (TYPE_ATTRACT_SELECT);
-                        dialog_.list1_ = Util.IntegerVectorToIntAry (newVec);
-                        dialog_.page_ = cost;
+                        dialog_.list1_ = Util.IntegerVectorToIntAry (spotIds);
+                        dialog_.page_ = selectedIndex;
                         dialog_.arg1_ = arg1_;
                         dialog_.arg2_ = arg2_;
                         return Push (dialog_);
@@ -2666,33 +2666,33 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] pageSpots = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + pageSpots.Length) % pageSpots.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + pageSpots.Length) % pageSpots.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        int cost = 0;
-                        Vector newVec = new Vector ();
+                    if (pageSpots [select_] != -1) {
+                        int selectedIndex = 0;
+                        Vector spotIds = new Vector ();
                         for (int n = 0; n < qlist1_.Length; n++) {
                             for (int i = 0; i < qlist1_ [n].Length; i++) {
                                 if (qlist1_ [n] [i] == -1) {
                                     continue;
                                 }
                                 
-                                newVec.AddElement (new JInteger (qlist1_ [n] [i]));
+                                spotIds.AddElement (new JInteger (qlist1_ [n] [i]));
                                 if (page_ == n && select_ == i) {
-                                    cost = newVec.Size () - 1;
+                                    selectedIndex = spotIds.Size () - 1;
                                 }
                             }
                         }
                         
                         dialog_ = new SubForm (TYPE_TOWNSPOT_SELECT);
-                        dialog_.list1_ = Util.IntegerVectorToIntAry (newVec);
-                        dialog_.page_ = cost;
+                        dialog_.list1_ = Util.IntegerVectorToIntAry (spotIds);
+                        dialog_.page_ = selectedIndex;
                         return Push (dialog_);
                     }
                 } else {
@@ -3150,7 +3150,7 @@ namespace form
             
             else if (type_ == TYPE_ADVERTISE_RESULT) {
                 frame_ += 1;
-                int[][] array = clist1_ [page_];
+                int[][] rows = clist1_ [page_];
                 bool finished = false;
                 bool skip = !switch1_ && canvas_.CheckKeyPulse (Canvas.KEY_ENTER);
                 
@@ -3160,46 +3160,46 @@ namespace form
                     }
                     
                     if (frame_ > 20) {
-                        for (int i = 0; i < array.Length; i++) {
-                            int[] aa = array [i];
-                            if (aa [2] == 0) {
-                                aa [9] += 1;
+                        for (int i = 0; i < rows.Length; i++) {
+                            int[] row = rows [i];
+                            if (row [2] == 0) {
+                                row [9] += 1;
                             } else {
-                                SpotData spot = apdat_.spotData_ [aa [0]];
-                                int vl1 = aa [2];
-                                int vl2 = 1;
-                                if (aa [1] >= spot.GetExpect ()) {
-                                    vl2 = AppData.Clamp (vl1 / 5, 5, 100);
+                                SpotData spot = apdat_.spotData_ [row [0]];
+                                int amount = row [2];
+                                int speed = 1;
+                                if (row [1] >= spot.GetExpect ()) {
+                                    speed = AppData.Clamp (amount / 5, 5, 100);
                                 } else {
-                                    vl2 = AppData.Clamp (vl1 / 20, 1, 5);
+                                    speed = AppData.Clamp (amount / 20, 1, 5);
                                 }
                                 
                                 if (skip) {
-                                    vl2 = vl1;
+                                    speed = amount;
                                 }
                                 
-                                vl1 = AppData.ClampMax (vl2, vl1);
-                                aa [1] = AppData.ClampMax (aa [1] + vl1, spot.GetExpect ());
-                                aa [2] -= vl1;
-                                aa [3] = spot.GetPay () + spot.GetPayBonus (aa [1]);
+                                amount = AppData.ClampMax (speed, amount);
+                                row [1] = AppData.ClampMax (row [1] + amount, spot.GetExpect ());
+                                row [2] -= amount;
+                                row [3] = spot.GetPay () + spot.GetPayBonus (row [1]);
                             }
                         }
                     }
                     
                     if (mode_ == 0) {
-                        bool flag2 = true;
-                        for (int i = 0; i < array.Length; i++) {
-                            if (array [i] [2] != 0) {
-                                flag2 = false;
+                        bool allDone = true;
+                        for (int i = 0; i < rows.Length; i++) {
+                            if (rows [i] [2] != 0) {
+                                allDone = false;
                             }
                         }
                         
-                        if (flag2) {
+                        if (allDone) {
                             mode_ = 1;
                             frame2_ = 0;
                             value1_ = 0;
-                            for (int i2 = 0; i2 < array.Length; i2++) {
-                                value1_ += array [i2] [3];
+                            for (int i = 0; i < rows.Length; i++) {
+                                value1_ += rows [i] [3];
                             }
                             
                             if (skip) {
@@ -3234,82 +3234,82 @@ namespace form
                     if (skip && frame_ < 21) {
                         frame_ = 21;
                     }
-                    for (int i = 0; i < array.Length; i++) {
-                        int[] aa2 = array [i];
-                        if (aa2 [9] != 0) {
-                            aa2 [9] = (aa2 [9] + 1) % 20;
+                    for (int i = 0; i < rows.Length; i++) {
+                        int[] row = rows [i];
+                        if (row [9] != 0) {
+                            row [9] = (row [9] + 1) % 20;
                         }
-                        if (aa2 [8] > 0) {
-                            aa2 [7] += 1;
+                        if (row [8] > 0) {
+                            row [7] += 1;
                         }
                     }
                     
                     if (frame_ > 20) {
-                        for (int i = 0; i < array.Length; i++) {
-                            int[] aa3 = array [i];
-                            if (aa3 [2] == 0) {
+                        for (int i = 0; i < rows.Length; i++) {
+                            int[] row = rows [i];
+                            if (row [2] == 0) {
                                 continue;
                             }
 
-                            SpotData spot = apdat_.spotData_ [aa3 [0]];
-                            int vl1 = aa3 [2];
-                            int vl2 = 1;
+                            SpotData spot = apdat_.spotData_ [row [0]];
+                            int amount = row [2];
+                            int speed = 1;
                             if (spot.CheckLevelMax ()) {
-                                vl2 = AppData.Clamp (vl1 / 5, 5, 100);
+                                speed = AppData.Clamp (amount / 5, 5, 100);
                             } else {
-                                vl2 = AppData.Clamp (vl1 / 20, 1, 5);
+                                speed = AppData.Clamp (amount / 20, 1, 5);
                             }
                             
                             if (skip) {
-                                vl2 = vl1;
+                                speed = amount;
                             }
                             
-                            vl1 = AppData.ClampMax (vl2, vl1);
+                            amount = AppData.ClampMax (speed, amount);
                             if (!spot.CheckLevelMax ()) {
-                                aa3 [1] += vl1;
+                                row [1] += amount;
                             }
-                            aa3 [2] -= vl1;
+                            row [2] -= amount;
                             
-                            value2_ += vl1;
-                            while (!spot.CheckLevelMax () && aa3 [1] >= spot.GetNextExp ()) {
-                                aa3 [1] %= spot.GetNextExp ();
+                            value2_ += amount;
+                            while (!spot.CheckLevelMax () && row [1] >= spot.GetNextExp ()) {
+                                row [1] %= spot.GetNextExp ();
                                 int oldTax = spot.GetTax ();
-                                int[] cr = new int[apdat_.cultureData_.Length];
-                                for (int k = 0; k < cr.Length; k++) {
-                                    cr [k] = spot.GetCultureRank (k);
+                                int[] cultureRanks = new int[apdat_.cultureData_.Length];
+                                for (int k = 0; k < cultureRanks.Length; k++) {
+                                    cultureRanks [k] = spot.GetCultureRank (k);
                                 }
                                 
                                 spot.LevelUp ();
-                                aa3 [8] += 1;
-                                aa3 [9] = 1;
+                                row [8] += 1;
+                                row [9] = 1;
                                 if (list1_ == null) {
                                     list1_ = new int[2];
                                 }
                                 if (oldTax != spot.GetTax ()) {
                                     list1_ [0] = 1;
                                 }
-                                for (int k = 0; k < cr.Length; k++) {
-                                    if (cr [k] != spot.GetCultureRank (k)) {
+                                for (int k = 0; k < cultureRanks.Length; k++) {
+                                    if (cultureRanks [k] != spot.GetCultureRank (k)) {
                                         list1_ [1] = 1;
                                     }
                                 }
                                 
                                 if (spot.CheckLevelMax ()) {
-                                    aa3 [1] = 0;
+                                    row [1] = 0;
                                 }
                             }
                         }
                     }
                     
                     if (mode_ == 0) {
-                        bool flag2 = true;
-                        for (int i = 0; i < array.Length; i++) {
-                            if (array [i] [2] != 0) {
-                                flag2 = false;
+                        bool allDone = true;
+                        for (int i = 0; i < rows.Length; i++) {
+                            if (rows [i] [2] != 0) {
+                                allDone = false;
                             }
                         }
                         
-                        if (flag2) {
+                        if (allDone) {
                             mode_ = 1;
                             frame2_ = 0;
                             if (skip) {
@@ -3324,10 +3324,10 @@ namespace form
                             switch1_ = true;
                         }
                         if (switch1_ && canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                            for (int i = 0; i < array.Length; i++) {
-                                int[] aa4 = array [i];
-                                SpotData spot = apdat_.spotData_ [aa4 [0]];
-                                spot.exp_ = aa4 [1];
+                            for (int i = 0; i < rows.Length; i++) {
+                                int[] row = rows [i];
+                                SpotData spot = apdat_.spotData_ [row [0]];
+                                spot.exp_ = row [1];
                                 if (spot.CheckLevelMax () && !apdat_.CheckAlreadyEvent (338)) {
                                     apdat_.ExecEvent (338, spot.name_);
                                 }
@@ -3388,14 +3388,14 @@ namespace form
                     selectList_ [select_] = !selectList_ [select_];
                 } else if (apdat_.IsPushSoftLabel (3)) {
                     int max = apdat_.GetExplorerMax ();
-                    int num = 0;
+                    int count = 0;
                     for (int i = 0; i < selectList_.Length; i++) {
                         if (selectList_ [i]) {
-                            num++;
+                            count++;
                         }
                     }
                     
-                    if (num > max) {
+                    if (count > max) {
                         return Push (LT ("参加出来る最大人数を\n超えています"));
                     } else {
                         return Pop ();
@@ -3773,40 +3773,40 @@ namespace form
                 frame_++;
                 if (mode_ == 0) {
                     if (frame_ >= TYPE_NEW_THEME) {
-                        int l1 = qlist1_ [1] [0] * 100 - list1_ [0];
-                        int l2 = qlist1_ [1] [1] * 100 - list1_ [1];
+                        int restX = qlist1_ [1] [0] * 100 - list1_ [0];
+                        int restY = qlist1_ [1] [1] * 100 - list1_ [1];
                         int v = 10;
-                        int v1 = 0;
-                        int v2 = 0;
-                        if (l1 > 0) {
-                            v1 = AppData.ClampMax (v, l1);
+                        int stepX = 0;
+                        int stepY = 0;
+                        if (restX > 0) {
+                            stepX = AppData.ClampMax (v, restX);
                         }
                         
-                        if (l1 < 0) {
-                            v1 = AppData.ClampMin (-v, l1);
+                        if (restX < 0) {
+                            stepX = AppData.ClampMin (-v, restX);
                         }
                         
-                        if (l2 > 0) {
-                            v2 = AppData.ClampMax (v, l2);
+                        if (restY > 0) {
+                            stepY = AppData.ClampMax (v, restY);
                         }
                         
-                        if (l2 < 0) {
-                            v2 = AppData.ClampMin (-v, l2);
+                        if (restY < 0) {
+                            stepY = AppData.ClampMin (-v, restY);
                         }
                         
-                        if (v1 != 0 && v2 != 0) {
-                            int d1 = JMath.Abs (l1 / v1);
-                            int d2 = JMath.Abs (l2 / v2);
-                            if (d1 > d2) {
-                                v2 = v2 * d2 / d1;
-                            } else if (d1 < d2) {
-                                v1 = v1 * d1 / d2;
+                        if (stepX != 0 && stepY != 0) {
+                            int stepsX = JMath.Abs (restX / stepX);
+                            int stepsY = JMath.Abs (restY / stepY);
+                            if (stepsX > stepsY) {
+                                stepY = stepY * stepsY / stepsX;
+                            } else if (stepsX < stepsY) {
+                                stepX = stepX * stepsX / stepsY;
                             }
                         }
                         
-                        list1_ [0] += v1;
-                        list1_ [1] += v2;
-                        if (v1 == 0 && v2 == 0) {
+                        list1_ [0] += stepX;
+                        list1_ [1] += stepY;
+                        if (stepX == 0 && stepY == 0) {
                             mode_ = 1;
                             frame_ = 0;
                             if (list2_ [0] == list2_ [1]) {
@@ -3976,30 +3976,30 @@ namespace form
                                     }
                                     
                                     int value = rnd;
-                                    Vector list7 = new Vector ();
+                                    Vector chosen = new Vector ();
                                     for (int i = allList.Length - 1; i >= 0; i--) {
-                                        Vector list8 = allList [i];
-                                        while (list8.Size () > 0 && list7.Size () < value) {
-                                            int num2 = Util.Random (list8.Size ());
-                                            list7.AddElement (list8.ElementAt (num2));
-                                            list8.RemoveElementAt (num2);
+                                        Vector group = allList [i];
+                                        while (group.Size () > 0 && chosen.Size () < value) {
+                                            int pick = Util.Random (group.Size ());
+                                            chosen.AddElement (group.ElementAt (pick));
+                                            group.RemoveElementAt (pick);
                                         }
                                     }
                                     
-                                    for (int i = 0; i < list7.Size (); i++) {
-                                        int num3 = ((JInteger)list7.ElementAt (i)).IntValue ();
-                                        Character chara5 = apdat_.characters_ [num3];
-                                        chara5.reserveFire_ = true;
-                                        chara5.reserveFireWait_ = 10;
+                                    for (int i = 0; i < chosen.Size (); i++) {
+                                        int charaId = ((JInteger)chosen.ElementAt (i)).IntValue ();
+                                        Character target = apdat_.characters_ [charaId];
+                                        target.reserveFire_ = true;
+                                        target.reserveFireWait_ = 10;
                                         if (apdat_.CheckMakingMagazine () && apdat_.magazine_.featureProcess_ == 1) {
-                                            var human = apdat_.SearchHuman (chara5.id_);
+                                            var human = apdat_.SearchHuman (target.id_);
                                             if (human != null && human.CheckLowPriorityAction ()) {
                                                 human.ClearScript ();
                                             }
                                         }
                                     }
 
-                                    rnd = list7.Size ();
+                                    rnd = chosen.Size ();
                                 } else if (value1_ == 3) {
                                     if (useNum == 0) {
                                         rnd = magazine_.params_[3] / 3 + Util.Random(5);
@@ -4263,16 +4263,16 @@ namespace form
                         }
 
                         if (item.Check (256)) {
-                            int num = 0;
+                            int available = 0;
                             for (int i = 0; i < apdat_.characters_.Length; i++) {
                                 Character mch = apdat_.characters_ [i];
 
                                 if (mch.state_ == 2 && !mch.CheckExplorer ()) {
-                                    num++;
+                                    available++;
                                 }
                             }
 
-                            if (num == 0) {
+                            if (available == 0) {
                                 apdat_.ExecEvent (244);
                                 return true;
                             }
