@@ -104,11 +104,11 @@ namespace form
 				top = GetBoxHeaderY(infos[WNDRET_BOX_TOP]);
 
 				JobData oldJob = chara_.GetJob();
-				int oldLEV = chara_.GetJobLevel();
+				int oldLevel = chara_.GetJobLevel();
 
 				g.SetColor(30, 30, 30);
 				g.DrawString(LT("<0> Lv.<1>から", 
-							oldJob.name_ + "\t" + oldLEV),
+							oldJob.name_ + "\t" + oldLevel),
 						120, top - 16, 2);
 
 
@@ -250,18 +250,18 @@ namespace form
 
 						g.DrawString(qlist1_[1][chstatus], right1 - 7, top, 4);
 						
-						int kigou = 1;
+						int mark = 1;
 
 						//プラス/マイナス
 						if (qlist1_[0][chstatus] < qlist1_[1][chstatus])
 						{
-							kigou = 2;
+							mark = 2;
 						}
 						else if (qlist1_[0][chstatus] > qlist1_[1][chstatus])
 						{
-							kigou = 0;
+							mark = 0;
 						}
-						apdat_.resCom_.DrawSeb(g, right1 - idx + 2, top, 133, kigou);
+						apdat_.resCom_.DrawSeb(g, right1 - idx + 2, top, 133, mark);
 					}
 
 					top += 18;
@@ -291,7 +291,7 @@ namespace form
 				if (page_ == 0)
 				{
 					int right1 = 120;
-					int height2 = 19;
+					int lineHeight = 19;
 
 					if (area_ == null)
 					{
@@ -322,21 +322,21 @@ namespace form
 					g.SetClip(ex, ey, ew, eh);
 
 					AreaData area = area_;
-					int tmp = apdat_.resExplore_.seb[0].GetSprite(area.exploreBg_, 0)[4];
+					int tileWidth = apdat_.resExplore_.seb[0].GetSprite(area.exploreBg_, 0)[4];
 					
-					int cam = (loopCounter_ + tmp * 10) % tmp;
+					int cam = (loopCounter_ + tileWidth * 10) % tileWidth;
 					
-					for (int i = 0; i < ew + tmp; i += tmp)
+					for (int i = 0; i < ew + tileWidth; i += tileWidth)
 					{
 						apdat_.resExplore_.DrawSeb(g, i + ex - cam, ey,
 							0, area.exploreBg_);
 					}
 
-					tmp = apdat_.resExplore_.seb[1].GetSprite(area.exploreRoad_, 0)[4];
+					tileWidth = apdat_.resExplore_.seb[1].GetSprite(area.exploreRoad_, 0)[4];
 
-					cam = (loopCounter_ + tmp * 10) % tmp;
+					cam = (loopCounter_ + tileWidth * 10) % tileWidth;
 
-					for (int i = 0; i < ew + tmp; i += tmp)
+					for (int i = 0; i < ew + tileWidth; i += tileWidth)
 					{
 						apdat_.resExplore_.DrawSeb(g, i + ex - cam, ey + eh,
 								1, area.exploreRoad_);
@@ -403,7 +403,7 @@ namespace form
 							top,
 							4);
 
-					top += height2;
+					top += lineHeight;
 					g.SetColor(130, 100, 200);
 					g.DrawString(LF("10,,+1"),
 							LT("雑誌人気"),
@@ -439,7 +439,7 @@ namespace form
 							top,
 							4);
 
-					top += height2;
+					top += lineHeight;
 					g.SetColor(130, 100, 200);
 					g.DrawString(LF("10,,+1"),
 							LT("年俸"),
@@ -477,7 +477,7 @@ namespace form
 							4);
 
 
-					top += height2;
+					top += lineHeight;
 					g.SetColor(130, 100, 200);
 					g.DrawString(LF("10,,+1"),
 							LT("最高売上部数"),
@@ -517,10 +517,10 @@ namespace form
 				{
 					DrawScroll(g, infos, 2, 1, 0, 131072);
 					
-					string[] infos1 = new string[]{ LT("月間収支"), LT("年間収支")};
+					string[] termNames = new string[]{ LT("月間収支"), LT("年間収支")};
 
 					g.SetColor(Graphics.GetColorOfRGB(130, 100, 200));
-					g.DrawString(LF("11,-10,"), infos1[scrollValue_],
+					g.DrawString(LF("11,-10,"), termNames[scrollValue_],
 							left, top, 17);
 					
 					g.DrawString(LF("11,+5,"), LT("収入"),
@@ -534,7 +534,7 @@ namespace form
 					left = infos[WNDRET_BOX_LEFT] - 5;
 					top = infos[WNDRET_BOX_TOP];
 
-					long cnt1 = 0, cnt2 = 0;
+					long incomeTotal = 0, expenseTotal = 0;
 
 					long[][] recordReport = apdat_.recordReports_[scrollValue_];
 
@@ -542,28 +542,28 @@ namespace form
 					{
 						int ty = top + 9 + i * 16;
 
-						string rs = AppData.REPORTTEXT[i];
-						long mn = recordReport[0][i];
-						long ms = recordReport[1][i];
+						string reportName = AppData.REPORTTEXT[i];
+						long income = recordReport[0][i];
+						long expense = recordReport[1][i];
 
-						cnt1 += mn;
-						cnt2 += ms;
+						incomeTotal += income;
+						expenseTotal += expense;
 						
 						g.SetColor(Graphics.GetColorOfRGB(130, 100, 200));
-						g.DrawString(LF("11,+8,"), rs,
+						g.DrawString(LF("11,+8,"), reportName,
 							left + 120 + 6, ty, 4);
 						
 						if (BitUtil.Check(AppData.REPORTFLAGS[i], 1))
 						{
 							g.SetColor(Graphics.GetColorOfRGB(30, 30, 230));
-							g.DrawString(LF("11,+3,"), YEN(mn),
+							g.DrawString(LF("11,+3,"), YEN(income),
 								left + 119 + 6, ty, 4);
 						}
 						
 						if (BitUtil.Check(AppData.REPORTFLAGS[i], 2))
 						{
 							g.SetColor(Graphics.GetColorOfRGB(230, 30, 30));
-							g.DrawString(LF("11,+3,"), YEN(ms), 
+							g.DrawString(LF("11,+3,"), YEN(expense), 
 								left + 197, ty, 4);
 						}
 							
@@ -581,11 +581,11 @@ namespace form
 							4);
 					
 					g.SetColor(Graphics.GetColorOfRGB(30, 30, 230));
-					g.DrawString(LF(",+3,"), YEN(cnt1),
+					g.DrawString(LF(",+3,"), YEN(incomeTotal),
 							left + 119 + 6, top, 4);
 					
 					g.SetColor(Graphics.GetColorOfRGB(230, 30, 30));
-					g.DrawString(LF(",+3,"), YEN(cnt2),
+					g.DrawString(LF(",+3,"), YEN(expenseTotal),
 							left + 197, top, 4);
 				}
 				return;
@@ -607,7 +607,7 @@ namespace form
 
 				top = infos[WNDRET_BOX_TOP] + 10;
 
-				int height2 = 18;
+				int lineHeight = 18;
 
 				int topBack = top;
 
@@ -630,7 +630,7 @@ namespace form
 						left1 + (right - left1) / 2, top,
 						2);
 
-				top += height2;
+				top += lineHeight;
 
 				//レベル
 				apdat_.resCom_.DrawSebAnchor(g, left, top,
@@ -668,7 +668,7 @@ namespace form
 				}
 
 
-				top += height2;
+				top += lineHeight;
 				
 				g.SetColor(130, 100, 200);
 				g.DrawString(LF("10,,+1"), LT("広告料"), left,
@@ -680,7 +680,7 @@ namespace form
 						top,
 						4);
 
-				top += height2;
+				top += lineHeight;
 
 				g.SetColor(130, 100, 200);
 				g.DrawString(LF("10,,+1"), LT("期待品質"), left,
@@ -692,7 +692,7 @@ namespace form
 						4);
 
 
-				top += height2;
+				top += lineHeight;
 
 				g.SetColor(130, 100, 200);
 				g.DrawString(LF("10,,+1"), LT("読者傾向"), left,
@@ -721,7 +721,7 @@ namespace form
 					}
 				}
 				
-				top += height2;
+				top += lineHeight;
 
 				top = topBack;
 
@@ -762,7 +762,7 @@ namespace form
 						}
 					}
 
-					top += height2;
+					top += lineHeight;
 				}
 				
 				top = infos[WNDRET_BOX_BOTTOM] - 35;
@@ -814,13 +814,13 @@ namespace form
 					
 					g.SetColor(Graphics.GetColorOfRGB(255, 0, 0));
 					
-					int[] infos2 = DrawCommand(LF("11,,"), g, LT("契約解除"),
+					int[] touchSize = DrawCommand(LF("11,,"), g, LT("契約解除"),
 							infos[WNDRET_BOX_RIGHT] - 10 - 5,
 							top,
 							4,
 						true, 5, true);
 					
-					GameView.AddTouch(g, 2, infos2[0], infos2[1], infos2[2], infos2[3]);
+					GameView.AddTouch(g, 2, touchSize[0], touchSize[1], touchSize[2], touchSize[3]);
 				}
 				else
 				{
@@ -836,12 +836,12 @@ namespace form
 					if (!apdat_.CheckMoney(cost))
 						g.SetColor(128, 128, 128);
 						
-					int[] infos2 = DrawCommand(LF("11,,"), g, LT("契約を結ぶ"),
+					int[] touchSize = DrawCommand(LF("11,,"), g, LT("契約を結ぶ"),
 							infos[WNDRET_BOX_RIGHT] - 10 - 5,
 							top,
 							4, true, 5, true);
 					
-					GameView.AddTouch(g, 2, infos2[0], infos2[1], infos2[2], infos2[3]);
+					GameView.AddTouch(g, 2, touchSize[0], touchSize[1], touchSize[2], touchSize[3]);
 				}
 				
 				return;
@@ -856,31 +856,31 @@ namespace form
 				int left = infos[WNDRET_BOX_LEFT] + 10;
 				int top = GetBoxHeaderY(infos[WNDRET_BOX_TOP]);
 
-				AwardData trope = apdat_.awardData_[list1_[page_]];
+				AwardData award = apdat_.awardData_[list1_[page_]];
 
 				top = GetBoxHeaderY(infos[WNDRET_BOX_TOP]);
 				
 				g.SetColor(130, 100, 200);
 				g.DrawString(LF("11,,"),
-						LT("<0> <1>", "全国ﾀｳﾝ誌ｶｯﾌﾟ" + "\t" + trope.name_),
+						LT("<0> <1>", "全国ﾀｳﾝ誌ｶｯﾌﾟ" + "\t" + award.name_),
 						120, top, 2);
 				
 				top = infos[WNDRET_BOX_TOP] + 8;
 				
-				int height2 = 18;
+				int lineHeight = 18;
 
-				if (trope.new_)
+				if (award.new_)
 				{
 					apdat_.resCom_.DrawSeb(g, left - 4, top - 2, 19);
-					newFlag_[trope.id_] = true;
+					newFlag_[award.id_] = true;
 				}
 
-				if (trope.prizeCount_ == 0)
+				if (award.prizeCount_ == 0)
 				{
 					int middle = infos[WNDRET_BOX_TOP] +
 						(infos[WNDRET_BOX_BOTTOM] - infos[WNDRET_BOX_TOP])/2;
 					
-					TextLayout.Draw(g, trope.explain_,
+					TextLayout.Draw(g, award.explain_,
 							infos[WNDRET_BOX_LEFT] + 5,
 							middle - 7 * 2,
 							infos[WNDRET_BOX_WIDTH] - 10,
@@ -893,15 +893,15 @@ namespace form
 
 					for (int i = 0; i < 5; i++)
 					{
-						string name_ = trope.prizeName_[i];
-						int year_ = trope.prizeYear_[i];
+						string prizeName = award.prizeName_[i];
+						int prizeYear = award.prizeYear_[i];
 
-						if (year_ != -1)
+						if (prizeYear != -1)
 						{
 							if (!Language.Japanese())
 							{
 								TextLayout.Draw(LF("10,,"), g,
-										name_,
+										prizeName,
 										left + 25,
 										top - 1,
 										120,
@@ -912,19 +912,19 @@ namespace form
 							else
 							{
 								g.SetColor(30, 30, 30);
-								g.DrawString(name_, left + 25, top);
+								g.DrawString(prizeName, left + 25, top);
 							}
 
-							g.DrawString(LF("11,,"), LT("<0>年目", year_ + 1),
+							g.DrawString(LF("11,,"), LT("<0>年目", prizeYear + 1),
 									infos[WNDRET_BOX_RIGHT] - 5,
 									top,
 									4);
 						}
 
-						top += height2;
+						top += lineHeight;
 					}
 
-					apdat_.DrawTropy(g, trope, left + 8,
+					apdat_.DrawTropy(g, award, left + 8,
 							infos[WNDRET_BOX_BOTTOM] - 6,
 							loopCounter_);
 					
@@ -933,14 +933,14 @@ namespace form
 				top = GetBoxFooterY(infos[WNDRET_BOX_BOTTOM]);	
 				
 				g.SetColor(30, 30, 30);
-				if (trope.prizeCount_ == 0)
+				if (award.prizeCount_ == 0)
 				{
 					g.DrawString(LT("まだ受賞していません"), 120, top, 2);
 				}
 				else
 				{
 					g.DrawString(LT("過去に <0>回受賞しました",
-						trope.prizeCount_), 120, top, 2);
+						award.prizeCount_), 120, top, 2);
 				}
 
 				return;
@@ -975,21 +975,21 @@ namespace form
 
 				g.SetClip(ex, ey, ew, eh);
 
-				int tmp = apdat_.resExplore_.seb[0].GetSprite(area.exploreBg_, 0)[4];
+				int tileWidth = apdat_.resExplore_.seb[0].GetSprite(area.exploreBg_, 0)[4];
 
-				int cam = (val + tmp * 10) % tmp;
+				int cam = (val + tileWidth * 10) % tileWidth;
 
-				for (int i = 0; i < ew + tmp; i += tmp)
+				for (int i = 0; i < ew + tileWidth; i += tileWidth)
 				{
 					apdat_.resExplore_.DrawSeb(g, i  + ex - cam, ey,
 						0, area.exploreBg_);
 				}
 
-				tmp = apdat_.resExplore_.seb[1].GetSprite(area.exploreRoad_, 0)[4];
+				tileWidth = apdat_.resExplore_.seb[1].GetSprite(area.exploreRoad_, 0)[4];
 
-				cam = (val + tmp * 10) % tmp;
+				cam = (val + tileWidth * 10) % tileWidth;
 
-				for (int i = 0; i < ew + tmp; i += tmp)
+				for (int i = 0; i < ew + tileWidth; i += tileWidth)
 				{
 					apdat_.resExplore_.DrawSeb(g, i + ex - cam, by, 1, area.exploreRoad_);
 				}
@@ -1257,7 +1257,7 @@ namespace form
 
 				tp += 18;
 
-				int height2 = 19;
+				int lineHeight = 19;
 
 				top = infos[WNDRET_BOX_BOTTOM] - 50 + 12;
 
@@ -1269,7 +1269,7 @@ namespace form
 							infos[WNDRET_BOX_RIGHT] - 10,
 							top, 4);
 				
-				top += height2;
+				top += lineHeight;
 				
 				g.SetColor(130, 100, 200);
 				g.DrawString(LT("売上額"), right2, top);
@@ -1280,7 +1280,7 @@ namespace form
 						top, 4);
 
 				right2 = left;
-				top -= height2;
+				top -= lineHeight;
 				
 				g.SetColor(130, 100, 200);
 				g.DrawString(LT("広告"), right2, top);
@@ -1304,7 +1304,7 @@ namespace form
 				}
 				
 
-				top += height2;
+				top += lineHeight;
 				
 				g.SetColor(130, 100, 200);
 				g.DrawString(LT("連載"), right2, top);
@@ -1330,13 +1330,13 @@ namespace form
 
 				top = GetBoxFooterY(infos[WNDRET_BOX_BOTTOM]);
 				
-				int yr = magazine.date_ / 1000;
-				int mon = magazine.date_ % 1000 / 10;
-				int we = magazine.date_ % 10;
+				int year = magazine.date_ / 1000;
+				int month = magazine.date_ % 1000 / 10;
+				int week = magazine.date_ % 10;
 				
 				g.SetColor(130, 100, 200);
 				g.DrawString(LT("発売 <0>年 <1>月 <2>週",
-							Format(yr + 1, 2) + "\t" + Format(mon + 1, 2) + "\t" + Format(we + 1, 1)),
+							Format(year + 1, 2) + "\t" + Format(month + 1, 2) + "\t" + Format(week + 1, 1)),
 							infos[WNDRET_BOX_LEFT] + 10,
 							top);
 
