@@ -79,7 +79,7 @@ namespace form
                     select_ = (select_ + 1) % selectButtons_.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_LEFT)) {
                     select_ = (select_ - 1 + selectButtons_.Length) % selectButtons_.Length;
-                } else if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                } else if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                     if (type_ == TYPE_COMMITTEE_DIALOG) {
                         if (select_ == 0) {
                             fm.Pop ();
@@ -137,7 +137,7 @@ namespace form
                     }
                 }
                 
-                int ww = TYPE_USE_ITEM_SELECT;
+                int ww = 81;
                 
                 int[] result = FrameMenu ();
                 if (result != null) {
@@ -151,7 +151,7 @@ namespace form
                         return Push (new SubForm (6, x_ + ww, y_ + 25 * select_));
                     } else if (r == 25) {
                         if (enabled == 0) {
-                            if (apdat_.save_.ints [TYPE_MERGER_SELECT] > 0) {
+                            if (apdat_.save_.ints [AppData.SAVEI_REEXPLORE_WAIT] > 0) {
                                 apdat_.ExecEvent (264);
                             } else {
                                 apdat_.ExecEvent (265);
@@ -268,9 +268,9 @@ namespace form
                     }
                     
                     if (r == 16) {
-                        if (apdat_.save_.ints [TYPE_ADVERTISE_SELECT] == 0) {
+                        if (apdat_.save_.ints [AppData.SAVEI_CAREER] == 0) {
                             Push (MakeTalkForm (0, LT ("良い雑誌を制作するために記者を教育することができます。\nスクロールすると職務経歴書も確認できますよ。"), null));
-                            apdat_.save_.ints [TYPE_ADVERTISE_SELECT] = 1;
+                            apdat_.save_.ints [AppData.SAVEI_CAREER] = 1;
                         }
                         
                         Push (new SubForm (24));
@@ -331,7 +331,7 @@ namespace form
                         Push (new SubForm (TYPE_PUBLICITY_SELECT));
                     } else if (r == 28) {
                         if (enabled == 0) {
-                            if (apdat_.save_.ints [TYPE_NEW_CITY] == 0) {
+                            if (apdat_.save_.ints [AppData.SAVEI_RESEARCH_COUNT] == 0) {
                                 apdat_.ExecEvent (239);
                             } else {
                                 apdat_.ExecEvent (240);
@@ -385,7 +385,7 @@ namespace form
                 Character chara = apdat_.characters_ [humanCharaIndex_];
                 
                 textLay_.Frame ();
-                apdat_.resCom_.seb [TYPE_NEW_THEME].Frame ();
+                apdat_.resCom_.seb [AppData.RESCOM_PUSH].Frame ();
                 frame_ += 1;
                 
                 if (mode_ == 1) {
@@ -397,7 +397,7 @@ namespace form
                     return true;
                 }
                 
-                if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                     if (textLay_.IsEnd ()) {
                         textIdx_ += 1;
                         if (textIdx_ < textAry_.Length) {
@@ -455,7 +455,7 @@ namespace form
             
             //*** エンディング*************************************************
             else if (type_ == 10) {
-                if (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE)) {
+                if (Config.DEBUG_CMD && canvas_.CheckKeyState (64)) {
                     frame_ = 17;
                 }
                 
@@ -488,7 +488,7 @@ namespace form
                                 a [1] -= 1;
                             }
                             
-                            a [3] = (a [3] + 1 + Util.Random (5)) % TYPE_TOWNSPOT_SELECT;
+                            a [3] = (a [3] + 1 + Util.Random (5)) % 60;
                             if (a [3] < 30) {
                                 a [2] = a [2] / 2 * 2;
                             }
@@ -498,7 +498,7 @@ namespace form
                             if (10 < a [3] && a [3] < 20) {
                                 a [0] += 1;
                             }
-                            if (30 < a [3] && a [3] < TYPE_MAGAZINE_FINISH) {
+                            if (30 < a [3] && a [3] < 50) {
                                 a [0] -= 1;
                             }
                             
@@ -510,8 +510,8 @@ namespace form
                 }
                 
                 if (frame_ >= 17) {
-                    apdat_.resCom_.seb [TYPE_NEW_THEME].Frame ();
-                    if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                    apdat_.resCom_.seb [AppData.RESCOM_PUSH].Frame ();
+                    if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                         page_ += 1;
                         if (page_ < eventIds_.Length) {
                             try {
@@ -650,7 +650,7 @@ namespace form
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_RIGHT)) {
                     page_ = (page_ + 1 + pagesNum_) % pagesNum_;
                 }
-                if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                     page_ += 1;
                     if (page_ >= pagesNum_) {
                         return Pop ();
@@ -1012,9 +1012,9 @@ namespace form
                     Push (subf);
                     apdat_.SubMoney (arg1_, 1);
                     if (type_ == 30) {
-                        apdat_.save_.ints [TYPE_ADVERTISE_RESULT] = chara.id_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_COVER] = chara.id_;
                     } else if (type_ == 31) {
-                        apdat_.save_.ints [TYPE_EXPLORE_AREA] = chara.id_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_WRITER] = chara.id_;
                     }
                     
                     return Pop (1);
@@ -1163,7 +1163,7 @@ namespace form
                             }
                             if (list1_ [0] >= 3) {
                                 if (list1_ [0] == 3) {
-                                    if (exp <= TYPE_MAGAZINE_FINISH && Util.Random (3) <= 1 || Util.Random (9) == 0) {
+                                    if (exp <= 50 && Util.Random (3) <= 1 || Util.Random (9) == 0) {
                                         if (Util.Random (2) == 0) {
                                             if (ad) {
                                                 text_ = LT ("お腹が減ってきたな…");
@@ -1262,7 +1262,7 @@ namespace form
                                 }
                             }
                             if (list1_ [4] == 2) {
-                                if (exp <= TYPE_TOWNSPOT_SELECT || Util.Random (3) <= 1) {
+                                if (exp <= 60 || Util.Random (3) <= 1) {
                                     list1_ [6] = 4;
                                     list1_ [5] = 5 + Util.Random (3);
                                 } else if (exp > 100) {
@@ -1418,7 +1418,7 @@ namespace form
                                 list2_ [2] = 16;
                             }
                             if (list1_ [0] == 4) {
-                                list2_ [2] = TYPE_TOWN_CHANGE;
+                                list2_ [2] = 64;
                             }
                         }
                     }
@@ -1454,7 +1454,7 @@ namespace form
                         apdat_.PlaySe (10);
                     }
                     
-                    if (frame_ > TYPE_MAGAZINE_FINISH) {
+                    if (frame_ > 50) {
                         mode_ = 1;
                         frame_ = 0;
                     }
@@ -1486,7 +1486,7 @@ namespace form
             else if (type_ == TYPE_TOWN_CHANGE) {
                 frame_ += 1;
                 if (mode_ == 0) {
-                    if (frame_ > TYPE_MAGAZINE_FINISH) {
+                    if (frame_ > 50) {
                         mode_ = 1;
                         frame_ = 0;
                     }
@@ -1666,7 +1666,7 @@ namespace form
                                 }
                             }
                             
-                            if (frame_ >= TYPE_NEW_THEME) {
+                            if (frame_ >= 40) {
                                 qlist1_ [i] [addIdx] -= step;
                                 qlist1_ [i] [baseIdx] += step;
                             }
@@ -1911,7 +1911,7 @@ namespace form
                             SubForm subform = new SubForm (TYPE_CHANGE_TENDENCY);
                             subform.qlist1_ = new int[][] { tend, apdat_.magazineTendency_ };
                             Push (subform);
-                            apdat_.save_.ints [TYPE_USE_ITEM_SELECT] = 1;
+                            apdat_.save_.ints [AppData.SAVEI_REVISION_AFTER] = 1;
                         }
                         
                         return true;
@@ -1990,12 +1990,12 @@ namespace form
             }
 
             else if (type_ == TYPE_NEW_SPOT || type_ == TYPE_NEW_THEME || type_ == TYPE_NEW_AREA || type_ == TYPE_NEW_KEYWORD || type_ == TYPE_NEW_BANK || type_ == TYPE_GIFT || type_ == TYPE_NEW_CITY || type_ == TYPE_NEW_AWARD || type_ == TYPE_NEW_SERIAL || type_ == TYPE_NEW_PROJECT) {
-                if (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE)) {
+                if (Config.DEBUG_CMD && canvas_.CheckKeyState (64)) {
                     frame_ = 17;
                 }
                 if (frame_ >= 17) {
-                    apdat_.resCom_.seb [TYPE_NEW_THEME].Frame ();
-                    if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                    apdat_.resCom_.seb [AppData.RESCOM_PUSH].Frame ();
+                    if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                         return Pop ();
                     }
                 }
@@ -2532,10 +2532,10 @@ namespace form
                                 value = 0;
                             }
                             
-                            if (dr >= TYPE_EXPLORE_RESULT) {
+                            if (dr >= 75) {
                                 value /= 2;
                             } else {
-                                if (dr >= TYPE_MAGAZINE_FINISH) {
+                                if (dr >= 50) {
                                     if (Util.Random (2) == 0) {
                                         value /= 2;
                                     }
@@ -2719,7 +2719,7 @@ namespace form
                         }
                         
                         apdat_.SubTownMoney (cost);
-                        game.TownSpot townSpot = apdat_.town_.AttractSpot (spot.id_, charaId, spot.buildWeek_ * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + apdat_.town_.GetWorkingSpot () * TYPE_SHOP);
+                        game.TownSpot townSpot = apdat_.town_.AttractSpot (spot.id_, charaId, spot.buildWeek_ * 24 * 60 * 60 / 540 + apdat_.town_.GetWorkingSpot () * 80);
                         
                         SubForm subFrom = new SubForm (TYPE_CONSTRUCT_START);
                         subFrom.townSpot_ = townSpot;
@@ -2771,7 +2771,7 @@ namespace form
                         }
                         
                         apdat_.SubTownMoney (cost);
-                        apdat_.town_.EvictionSpot (townSpot, spot.GetEvictionWeek () * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + apdat_.town_.GetWorkingSpot () * TYPE_SHOP);
+                        apdat_.town_.EvictionSpot (townSpot, spot.GetEvictionWeek () * 24 * 60 * 60 / 540 + apdat_.town_.GetWorkingSpot () * 80);
                         
                         SubForm subFrom = new SubForm (TYPE_CONSTRUCT_START);
                         subFrom.townSpot_ = townSpot;
@@ -2865,13 +2865,13 @@ namespace form
                         int cost = project.GetInitialCost (dialogLevel);
                         if (project.state_ == 1) {
                             int oldWorking = apdat_.town_.GetReadyProjectNum ();
-                            apdat_.save_.ints [TYPE_EXPLORE_CHARA] = -1;
+                            apdat_.save_.ints [AppData.SAVEI_PROJECT_NOEXEC] = -1;
                             if (!apdat_.CheckAlreadyEvent (315)) {
                                 apdat_.ExecEvent (315, project.name_);
                             }
                             apdat_.SubTownMoney (cost);
                             project.enforceLevel_ = dialogLevel;
-                            project.ChangeState (2, project.readyWeeks_ * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + oldWorking * TYPE_SHOP);
+                            project.ChangeState (2, project.readyWeeks_ * 24 * 60 * 60 / 540 + oldWorking * 80);
                             apdat_.ExecEvent (152, project.name_);
                             return Pop (1);
                         } else if (project.state_ == 3) {
@@ -2974,7 +2974,7 @@ namespace form
                         CityData city = apdat_.cityData_ [list1_ [page_]];
                         apdat_.SubTownMoney (city.GetExchangeInitialCost ());
 
-                        project_.ChangeState (2, project_.readyWeeks_ * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + apdat_.town_.GetReadyProjectNum () * TYPE_SHOP);
+                        project_.ChangeState (2, project_.readyWeeks_ * 24 * 60 * 60 / 540 + apdat_.town_.GetReadyProjectNum () * 80);
                         project_.target_ = city.id_;
                         project_.enforceLevel_ = 1;
                         apdat_.ExecEvent (152, project_.name_);
@@ -3013,7 +3013,7 @@ namespace form
                     if (dialog_.result_ == 0) {
                         CityData city = apdat_.cityData_ [list1_ [page_]];
                         apdat_.SubTownMoney (city.mergerCost_);
-                        project_.ChangeState (2, project_.readyWeeks_ * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + apdat_.town_.GetReadyProjectNum () * TYPE_SHOP);
+                        project_.ChangeState (2, project_.readyWeeks_ * 24 * 60 * 60 / 540 + apdat_.town_.GetReadyProjectNum () * 80);
                         project_.target_ = city.id_;
                         apdat_.ExecEvent (152, project_.name_);
                         return Pop (1);
@@ -3514,7 +3514,7 @@ namespace form
                                 pressFrame_ = 0;
                             } else {
                                 pressFrame_++;
-                                if (pressFrame_ > TYPE_TOWNSPOT_SELECT) {
+                                if (pressFrame_ > 60) {
                                     minus *= 5;
                                 } else if (pressFrame_ > 10) {
                                     minus *= 2;
@@ -3552,11 +3552,11 @@ namespace form
                                     explorePoint_ = value3_;
                                     apdat_.SubPoint (explorePoint_);
                                     value3_ = 0;
-                                    apdat_.save_.ints [36] += 1;
+                                    apdat_.save_.ints [AppData.SAVEI_MYSTERY_TRY_COUNT] += 1;
                                     if (value1_ == 0) {
-                                        apdat_.save_.ints [TYPE_NEWGAME] += 1;
+                                        apdat_.save_.ints [AppData.SAVEI_MYSTERY_FAILED_COUNT] += 1;
                                     } else {
-                                        apdat_.save_.ints [TYPE_NEWGAME] = 0;
+                                        apdat_.save_.ints [AppData.SAVEI_MYSTERY_FAILED_COUNT] = 0;
                                     }
                                 } else if (select_ == cancelButton) {
                                     return Pop ();
@@ -3603,11 +3603,11 @@ namespace form
                                     explorePoint_ = value3_;
                                     apdat_.SubPoint (explorePoint_);
                                     value3_ = 0;
-                                    apdat_.save_.ints [36] += 1;
+                                    apdat_.save_.ints [AppData.SAVEI_MYSTERY_TRY_COUNT] += 1;
                                     if (value1_ == 0) {
-                                        apdat_.save_.ints [TYPE_NEWGAME] += 1;
+                                        apdat_.save_.ints [AppData.SAVEI_MYSTERY_FAILED_COUNT] += 1;
                                     } else {
-                                        apdat_.save_.ints [TYPE_NEWGAME] = 0;
+                                        apdat_.save_.ints [AppData.SAVEI_MYSTERY_FAILED_COUNT] = 0;
                                     }
                                 } else if (apdat_.IsPushSoftLabel (34)) {
                                     return Pop ();
@@ -3615,16 +3615,16 @@ namespace form
                             }
                         }
                     } else if (mode_ == 1) {
-                        if (frame_ == TYPE_CITY_PLANNING) {
+                        if (frame_ == 56) {
                             list5_ = new int[] { 10, 16, 0, 0 };
                         }
                         
-                        if (frame_ >= TYPE_ATTRACT_SELECT) {
+                        if (frame_ >= 58) {
                             mode_ = 2;
                             frame_ = 0;
                         }
                     } else if (mode_ == 2) {
-                        if (frame_ >= TYPE_SHOP) {
+                        if (frame_ >= 80) {
                             frame_ = 0;
                             if (value1_ == 1) {
                                 mode_ = 3;
@@ -3772,7 +3772,7 @@ namespace form
             else if (type_ == TYPE_CHANGE_TENDENCY) {
                 frame_++;
                 if (mode_ == 0) {
-                    if (frame_ >= TYPE_NEW_THEME) {
+                    if (frame_ >= 40) {
                         int restX = qlist1_ [1] [0] * 100 - list1_ [0];
                         int restY = qlist1_ [1] [1] * 100 - list1_ [1];
                         int v = 10;
@@ -3899,7 +3899,7 @@ namespace form
                         }
                     } else if (mode_ == 2) {
                         frame_ += 1;
-                        if (frame_ == TYPE_SHOP) {
+                        if (frame_ == 80) {
                             int mp = value1_;
                             int rnd = 0;
                             if (type_ == TYPE_CHALLENGE) {
@@ -3910,15 +3910,15 @@ namespace form
                                     challangeResult_ [0] = 0;
                                 }
                                 
-                                if (challangeResult_ [0] == 0 && ratios [1] >= TYPE_SHOP) {
-                                    if (apdat_.save_.ints [TYPE_ITEM_CHARA_SELECT] == 1) {
+                                if (challangeResult_ [0] == 0 && ratios [1] >= 80) {
+                                    if (apdat_.save_.ints [AppData.SAVEI_CHALLENGE_HELP] == 1) {
                                         challangeResult_ [0] = 1;
-                                        apdat_.save_.ints [TYPE_ITEM_CHARA_SELECT] = 0;
+                                        apdat_.save_.ints [AppData.SAVEI_CHALLENGE_HELP] = 0;
                                     } else {
-                                        apdat_.save_.ints [TYPE_ITEM_CHARA_SELECT] = 1;
+                                        apdat_.save_.ints [AppData.SAVEI_CHALLENGE_HELP] = 1;
                                     }
                                 } else {
-                                    apdat_.save_.ints [TYPE_ITEM_CHARA_SELECT] = 0;
+                                    apdat_.save_.ints [AppData.SAVEI_CHALLENGE_HELP] = 0;
                                 }
                                 
                                 int pw = GetChallengePower ();
@@ -4080,7 +4080,7 @@ namespace form
                             challangeResult_ [2] = 0;
                             challangeResult_ [3] = rnd;
                         }
-                        if (frame_ == TYPE_NEXT_STAGE) {
+                        if (frame_ == 90) {
                             switch1_ = true;
                         }
                         
@@ -4092,11 +4092,11 @@ namespace form
                             list1_ = new int[2];
                             skipLock_ = true;
                             if (type_ == TYPE_CHALLENGE) {
-                                apdat_.save_.ints [TYPE_NEW_AREA]++;
+                                apdat_.save_.ints [AppData.SAVEI_CHALLENGE_COUNT]++;
                                 if (challangeResult_ [0] == 1) {
-                                    apdat_.save_.ints [TYPE_NEW_THEME] = 0;
+                                    apdat_.save_.ints [AppData.SAVEI_CHALLENGE_FAILED_COUNT] = 0;
                                 } else {
-                                    apdat_.save_.ints [TYPE_NEW_THEME]++;
+                                    apdat_.save_.ints [AppData.SAVEI_CHALLENGE_FAILED_COUNT]++;
                                 }
                                 
                                 int[] last = (int[])magazine_.challengeLog_.LastElement ();
@@ -4283,7 +4283,7 @@ namespace form
                         return Push (dialog_);
                     } else if (item.itemId_ == 9) {
                         apdat_.PlaySe (26);
-                        apdat_.save_.ints [TYPE_EXPLORE_RESULT] = TYPE_TOWNSPOT_SELECT;
+                        apdat_.save_.ints [AppData.SAVEI_HORAGAI] = 60;
                         return Pop (1);
                     } else if (item.itemId_ == 11) {
                         //交流都市が存在してない場合でも正常に動くように
@@ -4300,7 +4300,7 @@ namespace form
                             apdat_.save_.ints [6] = ((JInteger)vector2.ElementAt (ind5)).IntValue ();
                             apdat_.ExecEvent (341, city.name_);
                             item.AddStock (-1);
-                            city.friendshipBonus_ += TYPE_ADVERTISE_RESULT;
+                            city.friendshipBonus_ += 70;
                             return Pop (1);
                         }
                     } else {
@@ -4323,7 +4323,7 @@ namespace form
                 } else {
                     if (apdat_.IsPushSoftLabel (3)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (TYPE_NEW_SPOT)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_AITE)) {
                         CityData city = apdat_.town_.GetExchangeCity ();
                         if (city != null) {
                             SubForm sfsub = new SubForm (TYPE_CITY_INFO);
