@@ -17,17 +17,17 @@ namespace form
 				int[] window = DrawWindow(g, 218, 186, LT("作業班の変更"), 8, 8, 8, 0);
 				int cx = window[WNDRET_BOX_LEFT]+10;
 				int cy = GetBoxHeaderY(window[WNDRET_BOX_TOP]);
-				int charaHeight = TYPE_TOWNSPOT_SELECT;
+				int charaHeight = 60;
 				apdat_.DrawBox(g, window[WNDRET_BOX_LEFT], window[WNDRET_BOX_TOP],
 					window[WNDRET_BOX_RIGHT], window[WNDRET_BOX_TOP]+charaHeight);
 				int charaTop = window[WNDRET_BOX_TOP];
 				int charaWrapTop = window[WNDRET_BOX_TOP]+charaHeight;
-				int charaWidth = TYPE_NEW_THEME;
+				int charaWidth = 40;
 				g.SetClip(window[WNDRET_BOX_LEFT]+1, window[WNDRET_BOX_TOP]+1,
 					charaWidth-1, charaHeight-1);
 				apdat_.resGame_.DrawSebAnchor(g,
 					window[WNDRET_BOX_LEFT]+charaWidth/2, charaWrapTop+1,
-					10, 0, TYPE_MERGER_SELECT);
+					10, 0, 66);
 				int charaId = qlist1_[selects_[1]][selects_[0]];
 				data.Character chara = null;
 				if (charaId != -1) {
@@ -48,7 +48,7 @@ namespace form
 					g.DrawString(LF("10,-3,+1"), chara.name_,
 						infoX, cy);
 					data.JobData job = chara.GetJob();
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("10,-10,+1"), job.name_,
 						window[WNDRET_BOX_RIGHT]-80, cy);
 					apdat_.resCom_.DrawSebAnchor(g,
@@ -73,7 +73,7 @@ namespace form
 					if (icon != -1) {
 						apdat_.resCom_.DrawSeb(g, pos[0]-1, by-2, 13, icon);
 					}
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("9,-3,+1"), data.Character.STATUSNAME[status],
 						pos[0]+20-3, by);
 					if (chara != null) {
@@ -90,7 +90,7 @@ namespace form
 				int bw = 2;
 				cy = window[WNDRET_BOX_TOP]+charaHeight+7;
 				charaWidth = (tableRight-tableLeft-bw*(cols-1))/cols;
-				charaHeight = TYPE_NEW_THEME;
+				charaHeight = 40;
 				int arrowX = int.MaxValue;
 				int arrowY = int.MaxValue;
 				int hammerX = int.MaxValue;
@@ -115,11 +115,11 @@ namespace form
 					string charge = data.Character.CHARGENAMES[y];
 					int labelX = window[WNDRET_BOX_LEFT]+(tableLeft-window[WNDRET_BOX_LEFT])/2+2;
 					int labelY = cy+2;
-					apdat_.resGame_.DrawSeb(g, labelX-10, labelY-2, TYPE_PUBLICITY_SELECT, y);
+					apdat_.resGame_.DrawSeb(g, labelX-10, labelY-2, AppData.RESGAME_CHARGE_NAME, y);
 					cx = tableLeft;
 					for (int x = 0; x < qlist1_[y].Length; x++) {
 						bool focus = selects_[1] == y && selects_[0] == x;
-						apdat_.resGame_.DrawSeb(g, cx, cy, TYPE_CITY_PLANNING, focus?1:0);
+						apdat_.resGame_.DrawSeb(g, cx, cy, AppData.RESGAME_CHARGE_BG, focus?1:0);
 						g.SetClip(cx+1, cy+1, charaWidth-2, charaHeight-2);
 						if (focus) {
 							arrowX = cx+charaWidth+3;
@@ -128,7 +128,7 @@ namespace form
 						GameView.AddTouch(g, 28, cx+1, cy+1, charaWidth-2, charaHeight-2,
 						                  0x100000|(x << 8)|y);
 						int charaBaseX = cx+charaWidth/2;
-						int charaBaseY = cy+TYPE_NEW_SPOT;
+						int charaBaseY = cy+38;
 						chara = null;
 						if (qlist1_[y][x] != -1) {
 							chara = apdat_.characters_[qlist1_[y][x]];
@@ -152,7 +152,7 @@ namespace form
 							sprayX = charaBaseY-28+loopCounter_/2%2;
 							apdat_.resCom_.DrawSeb(g,
 								hammerX, sprayX+heightOffset,
-								TYPE_JOB_SELECT);
+								AppData.RESCOM_FINGER_CATCH);
 							if (chara != null) {
 								apdat_.DrawHuman(g,
 									charaBaseX-1, charaBaseY-3+loopCounter_/2%2+heightOffset,
@@ -220,7 +220,7 @@ namespace form
 								} else {
 									frame = 11;
 								}
-								int len = loopCounter_%TYPE_NEW_AWARD;
+								int len = loopCounter_%45;
 								int option = 0;
 								if (len < 30 && len/3%2 == 0) {
 									option |= 512;
@@ -264,26 +264,26 @@ namespace form
 				int nums = 7;
 				int tableWidth = tiw*(nums-1)+tw;
 				int tableHeight = tih*(nums-1)+th;
-				int tx = window[WNDRET_BOX_LEFT]+(window[WNDRET_BOX_WIDTH]-tableWidth)/2+TYPE_NEW_THEME;
+				int tx = window[WNDRET_BOX_LEFT]+(window[WNDRET_BOX_WIDTH]-tableWidth)/2+40;
 				int ty = window[WNDRET_BOX_TOP]+30;
 				apdat_.resGame_.DrawSebAnchor(g,
 					tx, ty,
-					TYPE_ATTRACT_SELECT, 0);
+					AppData.RESGAME_TENDENCY_GRID, 0);
 				int conx = tx+list1_[0]*tiw/100+tw/2;
 				int cony = ty+list1_[1]*tih/100+th/2;
 				if (mode_ == 0) {
 					if (frame_ < 30 && frame_/6%2 == 0) {
 						apdat_.resGame_.DrawSeb(g,
 							conx, cony,
-							TYPE_TOWNSPOT_LIST, 1);
+							AppData.RESGAME_TENDENCY_MARKER, 1);
 					} else {
 						apdat_.resGame_.DrawSeb(g,
 							conx, cony,
-							TYPE_TOWNSPOT_LIST, 0);
+							AppData.RESGAME_TENDENCY_MARKER, 0);
 					}
 				} else {
 					apdat_.resGame_.DrawSeb(g,
-						conx, cony, TYPE_TOWNSPOT_LIST, 0);
+						conx, cony, AppData.RESGAME_TENDENCY_MARKER, 0);
 				}
 				if (Language.GetLanguageCode() == "en-US") {
 					// 男性
@@ -334,18 +334,18 @@ namespace form
 				int updateCharY = msgY+3;
 				if (mode_ == 1) {
 					g.SetClip(msgX-27+1, msgY+1, 53, 40);
-					int len = AppData.ClampMax(frame_*3, TYPE_NEW_AWARD);
+					int len = AppData.ClampMax(frame_*3, 45);
 					apdat_.DrawBook(g, msgX+len, updateCharY, updatedChar, apdat_.GetSampleBookArea().image_,
 						false, 2);
-					apdat_.DrawBook(g, msgX+len-TYPE_NEW_AWARD, updateCharY, list2_[1], apdat_.GetSampleBookArea().image_,
+					apdat_.DrawBook(g, msgX+len-45, updateCharY, list2_[1], apdat_.GetSampleBookArea().image_,
 						false, 2);
 					g.ClearClip();
 				} else {
 					apdat_.DrawBook(g, msgX, updateCharY, updatedChar,
 						apdat_.GetSampleBookArea().image_, false, 2);
 				}
-				msgY += TYPE_PRODUCE_AREA;
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				msgY += 52;
+				g.SetColor(60, 100, 200);
 				g.DrawString(LF("10,+5,+1"), LT("対象読者"), msgX, msgY, 2);
 				msgY += 15;
 				g.SetColor(30, 30, 30);
@@ -398,8 +398,8 @@ namespace form
 				if (switch1_) {
 					apdat_.resCom_.DrawSeb(g,
 						window[WNDRET_BOX_RIGHT]-5, window[WNDRET_BOTTOM]-3,
-						TYPE_NEW_THEME);
-					apdat_.resCom_.seb[TYPE_NEW_THEME].Frame();
+						AppData.RESCOM_PUSH);
+					apdat_.resCom_.seb[AppData.RESCOM_PUSH].Frame();
 				}
 				GameView.AddTouch(2);
 			} else if (type_ == TYPE_CHALLENGE || type_ == TYPE_USE_TECHNOROGY) {
@@ -416,7 +416,7 @@ namespace form
 				}
 				
 				int nameWidth = g.GetFont(null).StringWidth(name);
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				g.DrawString(name,AppData.MAIN_WIDTH/2, cy, 2);
 				if (value1_ != -1) {
 					apdat_.resCom_.DrawSebAnchor(g,
@@ -443,11 +443,11 @@ namespace form
 							break;
 						}
 					}
-					int arrowShowFrame = TYPE_TOWNSPOT_SELECT;
-					int challengeFrame = TYPE_SHOP;
+					int arrowShowFrame = 60;
+					int challengeFrame = 80;
 					cy = window[WNDRET_BOX_TOP]+12;
-					int cw = TYPE_EXPLORE_CHARA;
-					int ch = TYPE_PROJECT_LIST;
+					int cw = 72;
+					int ch = 62;
 					int deskX = window[WNDRET_BOX_LEFT]+10;
 					int deskBaseY = window[WNDRET_BOX_BOTTOM]-30+10-ch;
 					int charaFrame = 0;
@@ -475,7 +475,7 @@ namespace form
 						13, 6, chara_.id_);
 					int fuki_ey = charaWrapY-35;
 					if (mode_ == 2) {
-						if (frame_ < TYPE_NEW_THEME) {
+						if (frame_ < 40) {
 							apdat_.DrawFukidashi(g, charaX, fuki_ey, 4, frame_);
 						}
 						if (type_ == TYPE_CHALLENGE && challangeResult_[0] == 1 && frame_ >= challengeFrame+10) {
@@ -555,8 +555,8 @@ namespace form
 					if (mode_ == 2) {
 						apdat_.DrawGauge(g,
 							window[WNDRET_BOX_RIGHT]-100, window[WNDRET_BOX_TOP]+30,
-							TYPE_SHOP, frame_, arrowShowFrame, 0);
-						int tx = window[WNDRET_BOX_RIGHT]-100+TYPE_NEW_THEME;
+							80, frame_, arrowShowFrame, 0);
+						int tx = window[WNDRET_BOX_RIGHT]-100+40;
 						int ty = window[WNDRET_BOX_TOP]+30+18;
 						if (type_ == TYPE_CHALLENGE) {
 							if (challangeResult_[0] == 0) {
@@ -580,13 +580,13 @@ namespace form
 						if (challangeResult_[0] == 0) {
 							icon = 3;
 						}
-						int stx = window[WNDRET_BOX_RIGHT]-100+TYPE_NEW_THEME;
-						int sty = window[WNDRET_BOX_BOTTOM]-TYPE_MAGAZINE_FINISH;
+						int stx = window[WNDRET_BOX_RIGHT]-100+40;
+						int sty = window[WNDRET_BOX_BOTTOM]-50;
 						apdat_.resCom_.DrawSebAnchor(g,
-							stx, sty+main.Util.Easing2(0, 2, 5, list1_[1], TYPE_SHOP),
+							stx, sty+main.Util.Easing2(0, 2, 5, list1_[1], 80),
 							13, game.Magazine.PARAMICONS[icon], 2);
 						apdat_.DrawArticleNum(g,
-							icon == 3 ? TYPE_MERGER_SELECT : TYPE_TOWN_CHANGE,
+							icon == 3 ? AppData.RESCOM_NUM14 : AppData.RESCOM_NUM13,
 							list1_[0],
 							stx, sty+23, 2);
 						g.SetClip(0, window[WNDRET_BOX_TOP]+1,
@@ -603,7 +603,7 @@ namespace form
 					cy = GetBoxFooterY(window[WNDRET_BOX_BOTTOM]);
 					if (mode_ == 2) {
 						if (type_ == TYPE_CHALLENGE && challangeResult_[0] == -1) {
-							g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+							g.SetColor(60, 100, 200);
 							g.DrawString(LT("挑戦中…"), AppData.MAIN_WIDTH/2, cy, 2);
 						}
 					} else if (mode_ == 3) {
@@ -625,7 +625,7 @@ namespace form
 				} else {
 					int rx = window[WNDRET_BOX_RIGHT]-100;
 					int charaHeight = 18;
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("11,-5,"),LT("費用"), window[WNDRET_BOX_LEFT]+10, headerY);
 					g.SetColor(30, 30, 30);
 					if (!apdat_.CheckMoney(value2_)) {
@@ -648,7 +648,7 @@ namespace form
 							if (icon != -1) {
 								apdat_.resCom_.DrawSeb(g, rx+5, headerY-2, 13, icon);
 							}
-							g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+							g.SetColor(60, 100, 200);
 							g.DrawString(LF("10,,+1"), data.Character.STATUSNAME[status],
 								rx+5+20, headerY);
 							apdat_.DrawNumImage(g, 34,
@@ -660,24 +660,24 @@ namespace form
 					} else if (mode_ == 1) {
 						headerY = cy;
 						rx += 10;
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,-22,+1"),LT("使う<0>", "知識ﾃﾞｰﾀ"), rx+5, headerY);
 						headerY += charaHeight+10;
 						GameView.AddTouch(g, 23,
-							window[WNDRET_BOX_RIGHT]-TYPE_CITY_INFO-loopCounter_/10%2,
+							window[WNDRET_BOX_RIGHT]-93-loopCounter_/10%2,
 							headerY+4, apdat_.resCom_.seb[0], 3, 16, TouchOption.Create().Margin(30, 30, 25, 25)); // -
 						GameView.AddTouch(g, 23,
 							window[WNDRET_BOX_RIGHT]-10+loopCounter_/10%2,
 							headerY+4, apdat_.resCom_.seb[0], 1, 18, TouchOption.Create().Margin(30, 30, 25, 25)); // +
 						g.SetColor(247, 221, 177);
 						g.DrawRect2(rx+10, headerY-6, 60, 23);
-						apdat_.resCom_.DrawSeb(g, rx+13, headerY-4, TYPE_RECRUIT_SELECT, 0);
+						apdat_.resCom_.DrawSeb(g, rx+13, headerY-4, AppData.RESCOM_DATA, 0);
 						DrawInputValue(g,
 							window[WNDRET_BOX_RIGHT]-25, headerY,
 							value3_, true, true, 3);
 						headerY = cy+charaHeight*3;
 						int[] ratio = GetChallengeRatio(value3_);
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("11,-18,+1"), LT("成功率"), rx, headerY);
 						g.SetColor(30, 30, 30);
 						if (ratio[2] == -1) {
@@ -692,7 +692,7 @@ namespace form
 					cy = GetBoxFooterY(window[WNDRET_BOX_BOTTOM]);
 					if (mode_ == 0) {
 						g.SetColor(0, 0, 0);
-						int[] touchSize = DrawCommand(g, LT("はい"), TYPE_SHOP, cy, 2,
+						int[] touchSize = DrawCommand(g, LT("はい"), 80, cy, 2,
 							select_ == 0, 5, select_ == 0);
 						GameView.AddTouch(g, 10, touchSize[0], touchSize[1], touchSize[2], touchSize[3],
 							0x20000, TouchOption.Create().Margin(20, 20, 20, 20));
@@ -712,8 +712,8 @@ namespace form
 				if (switch1_) {
 					apdat_.resCom_.DrawSeb(g,
 						window[WNDRET_BOX_RIGHT]-5, window[WNDRET_BOTTOM]-3,
-						TYPE_NEW_THEME);
-					apdat_.resCom_.seb[TYPE_NEW_THEME].Frame();
+						AppData.RESCOM_PUSH);
+					apdat_.resCom_.seb[AppData.RESCOM_PUSH].Frame();
 				}
 			} else if (type_ == TYPE_SHOP || type_ == TYPE_USE_ITEM_SELECT) {
 				int[] window = DrawWindow(g, 198, 132, LT("アイテム一覧"), 8, 24, 21,
@@ -727,10 +727,10 @@ namespace form
 				my = window[WNDRET_BOX_TOP]+8;
 				int itemX = window[WNDRET_BOX_LEFT]+7;
 				int itemY = window[WNDRET_BOX_TOP]+7;
-				int iw = TYPE_NEW_PROJECT;
+				int iw = 46;
 				apdat_.resCom_.DrawSeb(g,
 					itemX, itemY,
-					TYPE_OFFICE_INFO, item.image_);
+					AppData.RESCOM_ITEM, item.image_);
 				if (item.new_) {
 					apdat_.resCom_.DrawSeb(g,
 						itemX-6, itemY-2,
@@ -740,10 +740,10 @@ namespace form
 				int tx = itemX+iw+10;
 				TextLayout.Draw(LF("11,,"), g, item.explain_,
 					tx, itemY+8, window[WNDRET_BOX_RIGHT]-8-tx, 28,
-					Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, 100, 200), 4, 34);
+					Graphics.GetColorOfRGB(60, 100, 200), 4, 34);
 				int mess_bottom = window[WNDRET_BOX_BOTTOM]-17;
 				if (type_ == TYPE_SHOP) {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("11,-2,"), LT("所有"), itemX-1, mess_bottom);
 					g.SetColor(30, 30, 30);
 					g.DrawString(LF("11,+5,"),
@@ -765,24 +765,24 @@ namespace form
 						true, 10, true);
 					GameView.AddTouch(g, 2, touchSize[0], touchSize[1], touchSize[2], touchSize[3]);
 				} else {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("11,-2,"), LT("所有"), itemX-1, mess_bottom);
 					g.SetColor(30, 30, 30);
 					g.DrawString(LF("11,-1,"),
 						item.CheckUseInfinity()?LT("済み"):LT("<0>個", item.GetStock()),
 						itemX+iw+2, mess_bottom, 4);
 					if (item.itemId_ == 9) {
-						g.SetColor(255, TYPE_PROJECT_SELECT, 171);
+						g.SetColor(255, 63, 171);
 						g.DrawString(LF("11,,"), LT("ずっと使えます"),
 							tx+(window[WNDRET_BOX_RIGHT]-8-tx)/2, mess_bottom, 2);
 					} else if (item.points_ <= 0) {
-						g.SetColor(255, TYPE_PROJECT_SELECT, 171);
+						g.SetColor(255, 63, 171);
 						g.DrawString(LF("11,,"), LT("使うと数が減ります"),
 							tx+(window[WNDRET_BOX_RIGHT]-8-tx)/2, mess_bottom, 2);
 					} else {
 						apdat_.resCom_.DrawSeb(g,
 							tx-(!Jp()?3:0), mess_bottom-4,
-							TYPE_RECRUIT_SELECT);
+							AppData.RESCOM_DATA);
 						g.SetColor(30, 30, 30);
 						g.DrawString(LF("10,-7,+1"), LT("使う知識"),
 							tx+25, mess_bottom);
@@ -800,11 +800,11 @@ namespace form
 								true, 10, true);
 							GameView.AddTouch(g, 2, touchSize[0], touchSize[1], touchSize[2], touchSize[3]);
 						}else{
-							g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+							g.SetColor(60, 100, 200);
 							g.DrawString(LT("隣町と交流中に使用可能"), AppData.MAIN_WIDTH/2, my, 2);
 						}
 					} else {
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						int[] touchSize = DrawCommand(g, LT("使う"), AppData.MAIN_WIDTH/2, my, 2,
 							true, 10, true);
 						GameView.AddTouch(g, 2, touchSize[0], touchSize[1], touchSize[2], touchSize[3]);
@@ -816,10 +816,10 @@ namespace form
 				int my = GetBoxHeaderY(window[WNDRET_BOX_TOP]);
 				DrawScroll(g, window, list1_.Length, 5, 0, 131072);
 				my = GetBoxHeaderY(window[WNDRET_BOX_TOP]);
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				g.DrawString(LT("全"), window[WNDRET_BOX_LEFT]+10, my);
-				g.DrawString(LT("<0>種", list1_.Length), window[WNDRET_BOX_LEFT]+10+TYPE_NEW_BANK, my, 4);
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.DrawString(LT("<0>種", list1_.Length), window[WNDRET_BOX_LEFT]+10+42, my, 4);
+				g.SetColor(60, 100, 200);
 				g.DrawString(LT("費用"), window[WNDRET_BOX_RIGHT]-10, my, 4);
 				my = window[WNDRET_BOX_TOP]+9;
 				int i;
@@ -853,8 +853,8 @@ namespace form
 					} else {
 						int itemPrice = item.GetLabCost();
 						apdat_.resCom_.DrawSebAnchor(g,
-							window[WNDRET_BOX_RIGHT]-TYPE_MAGAZINE_FINISH, my-4,
-							TYPE_RECRUIT_SELECT, 0, 4);
+							window[WNDRET_BOX_RIGHT]-50, my-4,
+							AppData.RESCOM_DATA, 0, 4);
 						int fc = 32;
 						if (itemPrice > apdat_.save_.ints[15]) {
 							fc = 33;
@@ -888,7 +888,7 @@ namespace form
 				if (folder != null) {
 					if (folder.labType_ == 1) {
 						data.SpotData spot = folder.GetScriptSpot();
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						for (i = 0; i < spot.cultures_.Length+1; i++) {
 							int[] pos = apdat_.GetEvenlyDivisionArea(
 								window[WNDRET_BOX_LEFT]+5, window[WNDRET_BOX_RIGHT]-5, 3,
@@ -896,18 +896,18 @@ namespace form
 							if (i < spot.cultures_.Length) {
 								apdat_.resCom_.DrawSeb(g,
 									pos[0], my-2,
-									TYPE_KEYWORD_SELECT, apdat_.cultureData_[i].icon_);
+									AppData.RESCOM_ICON_CULTURE, apdat_.cultureData_[i].icon_);
 								if (spot.GetCultureRank(i) != -1) {
 									apdat_.resCom_.DrawSebAnchor(g, pos[1], my+1,
-										TYPE_EXPLORE_CHARA,
+										AppData.RESCOM_RANK,
 										spot.GetCultureRank(i), 4);
 								}
 							} else {
-								g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+								g.SetColor(60, 100, 200);
 								g.DrawString(LF("11,-2,"), LT("税"), pos[0], my);
 								if (spot.GetTax() != -1) {
 									apdat_.resCom_.DrawSebAnchor(g, pos[1], my+1,
-										TYPE_EXPLORE_CHARA,
+										AppData.RESCOM_RANK,
 										spot.GetTax(), 4);
 								}
 							}
@@ -922,7 +922,7 @@ namespace form
 				my = GetBoxFooterY(window[WNDRET_BOX_BOTTOM]);
 				int[] researches = apdat_.GetResearchInfo();
 				int remains = apdat_.GetResearchMax()-researches[1];
-				g.SetColor(Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, 100, 200));
+				g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 				if (remains == 0) {
 					g.DrawString(LF("11,,"), LT("これ以上は同時に研究出来ません"),
 						AppData.MAIN_WIDTH/2, my, 2);
