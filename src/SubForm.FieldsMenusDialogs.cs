@@ -342,7 +342,7 @@ namespace form
 		public int[] FrameMenu()
 		{
 			if (menus_ == null || menus_.Length == 0) {
-				if (apdat_.IsPushSoftLabel(3)) {
+				if (apdat_.IsPushSoftLabel(AppData.SOFT_MODORU)) {
 					Pop();
 				}
 				return null;
@@ -358,7 +358,7 @@ namespace form
 			if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER)) {
 				return new int[] { menus_[select_][0], menus_[select_][1] };
 			}
-			if (apdat_.IsPushSoftLabel(3)) {
+			if (apdat_.IsPushSoftLabel(AppData.SOFT_MODORU)) {
 				Pop();
 			}
 			return null;

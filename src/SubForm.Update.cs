@@ -121,7 +121,7 @@ namespace form
                             Canvas.OpenBrowser ("http://game-site.example/android/en/faq.html#licence");
                         }
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     fm.Pop ();
                 }
             }
@@ -170,7 +170,7 @@ namespace form
                     }
 
                     return apdat_.RemoveAllMenuForms ();
-                } else if (apdat_.IsPushSoftLabel (7)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_SAVE)) {
                     Push (new SubForm (13));
                     return apdat_.RemoveAllMenuForms ();
                 }
@@ -248,7 +248,7 @@ namespace form
                     }
                     
                     return apdat_.RemoveAllMenuForms ();
-                } else if (apdat_.IsPushSoftLabel (11)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_SITE)) {
                     Canvas.OpenBrowser (GameDefines.URL_SITE);
                     return true;
                 }
@@ -581,7 +581,7 @@ namespace form
                     SetTouchValue (CONFIG_VALUES [select_], value);
                 }
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     try {
                         apdat_.SaveSystem ();
                     } catch (System.Exception e) {
@@ -612,7 +612,7 @@ namespace form
                     textLay_.Flush ();
                 }
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -635,7 +635,7 @@ namespace form
                     
                     saveState_ = 2;
                 } else if (saveState_ == 2) {
-                    if (apdat_.IsPushSoftLabel (3, Canvas.KEY_ENTER)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU, Canvas.KEY_ENTER)) {
                         return Pop ();
                     }
                 }
@@ -657,7 +657,7 @@ namespace form
                     } 
                 }
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }                                                                  
             }
@@ -711,7 +711,7 @@ namespace form
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     if (arg1_ == 1) {
                         apdat_.ExecEvent (108);
                     }
@@ -825,11 +825,11 @@ namespace form
                         return Pop ();
                     }
                     page_ = AppData.ClampMax (page_, list1_.Length - 1);
-                } else if (apdat_.IsPushSoftLabel (25)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_STOP)) {
                     dialog_ = MakeDialog (LT ("雇用を終了します"), LT ("はい\tいいえ"));
                     dialog_.dialogId_ = 100;
                     return Push (dialog_);
-                } else if (apdat_.IsPushSoftLabel (8)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MENU)) {
                     var menu = new SubForm (TYPE_EMPLOY_MENU);
                     return Push (menu);
                 }
@@ -897,7 +897,7 @@ namespace form
                     if (!chara.CheckExplorer ()) {
                         return Push (LT ("<0>さんを解雇します", chara.name_), LT ("はい\tいいえ"));
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     if (arg1_ == 1) {
                         apdat_.ExecEvent (108);
                     }
@@ -922,7 +922,7 @@ namespace form
                         Push (subForm);
                         return Pop ();
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -1018,9 +1018,9 @@ namespace form
                     }
                     
                     return Pop (1);
-                } else if (apdat_.IsPushSoftLabel (25)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_STOP)) {
                     return Push (LT ("プロジェクトを中止します"), LT ("はい\tいいえ"), 1);
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -1536,7 +1536,7 @@ namespace form
                     dialog_.tab_ = page_;
                     return Push (dialog_);
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -1577,9 +1577,9 @@ namespace form
                         return Push (subf);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (36)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_NEXT)) {
                         tab_ = (tab_ + 1) % tabs_.Length;
                         chara_ = apdat_.characters_ [tabs_ [tab_]];
                     }
@@ -1616,7 +1616,7 @@ namespace form
                             return Push (subf);
                         }
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -1887,7 +1887,7 @@ namespace form
                         return Push (dialog_);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (15)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_HAZUSU)) {
                         if (select_ != 5) {
                             int cx = list1_ [select_] / 100;
                             int cy = list1_ [select_] % 100;
@@ -1898,7 +1898,7 @@ namespace form
                                 return Push (LT ("<co=60,100,200><0></co>の\n連載を中止します", apdat_.serialData_ [as_].name_), LT ("はい\tいいえ"), 1);
                             }
                         }
-                    } else if (apdat_.IsPushSoftLabel (29)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_KANRYOU)) {
                         JSystem.Arraycopy (qlist1_ [0], 0, apdat_.magazineAdvertisements_, 0, qlist1_ [0].Length);
                         JSystem.Arraycopy (qlist1_ [1], 0, apdat_.magazineSerials_, 0, qlist1_ [1].Length);
                         Pop ();
@@ -1984,7 +1984,7 @@ namespace form
                 apdat_.frmTitle_.Update ();
                 formMan_.DrawAllForms ();
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2220,7 +2220,7 @@ namespace form
                     return Push (LT ("<0>から\n融資を受けます", bank.name_), LT ("はい\tいいえ"));
                 }
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2330,11 +2330,11 @@ namespace form
                         return Push (LT ("この内容で作成します"), LT ("はい\tいいえ"));
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                     
-                    if (apdat_.IsPushSoftLabel (33)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_REVISION)) {
                         return Push (new SubForm (36));
                     }
                 }
@@ -2363,7 +2363,7 @@ namespace form
                     magazine_.Publish ();
                         
                     return Pop ();
-                } else if (apdat_.IsPushSoftLabel (25)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_STOP)) {
                     return Push (LT ("プロジェクトを中止します"), LT ("はい\tいいえ"), 1);
                 }
             }
@@ -2405,9 +2405,9 @@ namespace form
                         apdat_.ExecEvent (163);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (25)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_STOP)) {
                         return Push (LT ("プロジェクトを中止します"), LT ("はい\tいいえ"), 1);
-                    } else if (apdat_.IsPushSoftLabel (3)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -2433,7 +2433,7 @@ namespace form
                     if (wt != -1) {
                         return Pop (wt);
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2456,7 +2456,7 @@ namespace form
                     if (themes [select_] != -1) {
                         return Pop (themes [select_]);
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2479,7 +2479,7 @@ namespace form
                     if (keywords [select_] != -1) {
                         return Pop (keywords [select_]);
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2558,9 +2558,9 @@ namespace form
                         apdat_.ExecEvent (355, pd.name_);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (35)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_SUBSCR)) {
                         SubForm sf = new SubForm (TYPE_OFFICE_INFO);
                         sf.arg1_ = 1;
                         sf.page_ = 1;
@@ -2631,9 +2631,9 @@ namespace form
                         return Push (dialog_);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (22)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_KIRIKAE)) {
                         tab_ = (tab_ + 1) % tabs_.Length;
                     }
                 }
@@ -2696,9 +2696,9 @@ namespace form
                         return Push (dialog_);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (22)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_KIRIKAE)) {
                         tab_ = (tab_ + 1) % tabs_.Length;
                     }
                 }
@@ -2754,7 +2754,7 @@ namespace form
                         return Push (LT ("同時に工事出来るのは\n最大<0>件までです", (long)apdat_.town_.GetWorkingMax ()));
                     }
                     return Push (LT ("<0>の\n誘致を提案します", spot.name_), LT ("はい\tいいえ"));
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2804,7 +2804,7 @@ namespace form
                         
                         return Push (LT ("<0>の\n立退きを提案します", townSpot.GetName ()), LT ("はい\tいいえ"));
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2848,7 +2848,7 @@ namespace form
                         dialog_.page_ = select_;
                         return Push (dialog_);
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2963,7 +2963,7 @@ namespace form
                             }
                         }
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -3002,7 +3002,7 @@ namespace form
                         }
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3040,7 +3040,7 @@ namespace form
                         }
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3056,7 +3056,7 @@ namespace form
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
                     return Pop ();
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3104,7 +3104,7 @@ namespace form
                     dialog_.page_ = cost;
                     return Push (dialog_);
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3142,7 +3142,7 @@ namespace form
                         }
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3371,7 +3371,7 @@ namespace form
                     dialog_.qlist1_ = qlist1_;
                     dialog_.page_ = select_;
                     return Push (dialog_);
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -3386,7 +3386,7 @@ namespace form
                 ScrollControl (list1_.Length, 6);
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
                     selectList_ [select_] = !selectList_ [select_];
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     int max = apdat_.GetExplorerMax ();
                     int count = 0;
                     for (int i = 0; i < selectList_.Length; i++) {
@@ -3468,7 +3468,7 @@ namespace form
                         
                         return Push (LT ("<0>を支払い\n<1>を探検します", YEN (cost) + "\t" + area.name_), LT ("はい\tいいえ"));
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -3488,7 +3488,7 @@ namespace form
                         int cancelButton = 1;
                         int inputSelect = 2;
                         
-                        if (apdat_.IsPushSoftLabel (34)) {
+                        if (apdat_.IsPushSoftLabel (AppData.SOFT_THROUGH)) {
                             return Pop ();
                         }
                         
@@ -3560,7 +3560,7 @@ namespace form
                                     }
                                 } else if (select_ == cancelButton) {
                                     return Pop ();
-                                } else if (apdat_.IsPushSoftLabel (34)) {
+                                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_THROUGH)) {
                                     return Pop ();
                                 }
                             }
@@ -3609,7 +3609,7 @@ namespace form
                                     } else {
                                         apdat_.save_.ints [AppData.SAVEI_MYSTERY_FAILED_COUNT] = 0;
                                     }
-                                } else if (apdat_.IsPushSoftLabel (34)) {
+                                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_THROUGH)) {
                                     return Pop ();
                                 }
                             }
@@ -3749,7 +3749,7 @@ namespace form
                         mode_ = 0;
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         if (mode_ == 0) {
                             for (int i = 0; i < qlist1_.Length; i++) {
                                 for (int j = 0; j < qlist1_ [i].Length; j++) {
@@ -3894,7 +3894,7 @@ namespace form
                             mode_ = 2;
                             frame_ = 0;
                             skipLock_ = true;
-                        } else if (apdat_.IsPushSoftLabel (3)) {
+                        } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                             mode_ = 0;
                         }
                     } else if (mode_ == 2) {
@@ -4216,10 +4216,10 @@ namespace form
                         return Pop ();
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         apdat_.ExecEvent (184);
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (31)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_BANK)) {
                         return Push (new SubForm (TYPE_BANK));
                     }
                 }
@@ -4321,7 +4321,7 @@ namespace form
                         }
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     } else if (apdat_.IsPushSoftLabel (AppData.SOFT_AITE)) {
                         CityData city = apdat_.town_.GetExchangeCity ();

@@ -43,7 +43,7 @@ namespace form
 						
 						return Push (LT ("<co=60,100,200><0></co>で\n記者を募集します", recruit.name_), LT ("はい\tいいえ"));
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -114,7 +114,7 @@ namespace form
 						UseItem ();
 						return Pop (1);
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -144,7 +144,7 @@ namespace form
 						JobData job = apdat_.jobData_ [list1_ [select_]];
 						return Push (LT ("<co=60,100,200><0></co>に\n転職します", job.name_), LT ("はい\tいいえ"));
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -182,7 +182,7 @@ namespace form
 					}
 					
 					return Push (LT ("<co=60,100,200><0></co>と\n広告の契約を結びます", spot.name_), LT ("はい\tいいえ"));
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -233,7 +233,7 @@ namespace form
 					page_ = (page_ + 1 + list1_.Length) % list1_.Length;
 				}
 				
-				if (apdat_.IsPushSoftLabel (3)) {
+				if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -280,7 +280,7 @@ namespace form
 						dialog_.page_ = page_ * 6 + select_;
 						return Push (dialog_);
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -293,7 +293,7 @@ namespace form
 					page_ = (page_ + 1 + list1_.Length) % list1_.Length;
 				}
 				
-				if (apdat_.IsPushSoftLabel (3, Canvas.KEY_ENTER)) {
+				if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU, Canvas.KEY_ENTER)) {
 					return Pop ();
 				}
 			}
@@ -318,7 +318,7 @@ namespace form
 					ScrollControl (2, 1);
 				}
 				
-				if (apdat_.IsPushSoftLabel (3)) {
+				if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -368,7 +368,7 @@ namespace form
 						
 						return Push (LT ("<co=60,100,200><0></co>の\n研究を開始します", item.name_), LT ("はい\tいいえ"));
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -398,7 +398,7 @@ namespace form
 			
 			//*** どこからも開かれない種類 *********************************
 			else {
-				if (apdat_.IsPushSoftLabel (3, Canvas.KEY_ENTER)) {
+				if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU, Canvas.KEY_ENTER)) {
 					return Pop ();
 				}
 			}
