@@ -787,7 +787,7 @@ namespace form
 						g.DrawString(LF("10,-7,+1"), LT("使う知識"),
 							tx+25, mess_bottom);
 						apdat_.DrawNumImage(g,
-							item.points_ <= apdat_.save_.ints[15]?32:33,
+							item.points_ <= apdat_.save_.ints[AppData.SAVEI_POINT]?32:33,
 							item.points_, window[WNDRET_BOX_RIGHT]-8, mess_bottom,
 							0, 4);
 					}
@@ -856,7 +856,7 @@ namespace form
 							window[WNDRET_BOX_RIGHT]-50, my-4,
 							AppData.RESCOM_DATA, 0, 4);
 						int fc = 32;
-						if (itemPrice > apdat_.save_.ints[15]) {
+						if (itemPrice > apdat_.save_.ints[AppData.SAVEI_POINT]) {
 							fc = 33;
 						}
 						apdat_.DrawNumImage(g, fc,

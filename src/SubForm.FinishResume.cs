@@ -1,4 +1,4 @@
-
+using main;
 
 namespace form
 {
@@ -262,10 +262,10 @@ namespace form
             // all New flags already cleared.
             if (delayEvent_ != null)
             {
-                // ints[6] and ints[7] are set before the script starts, so they hold the event's
+                // The talk character and option slots are set before the script starts, so they hold the event's
                 // character and -1 when it runs.
-                apdat_.save_.ints[6] = delayEvent_.chara_;
-                apdat_.save_.ints[7] = -1;
+                apdat_.save_.ints[AppData.SAVEI_TALK_CHARA] = delayEvent_.chara_;
+                apdat_.save_.ints[AppData.SAVEI_TALK_OPTION] = -1;
                 apdat_.ExecuteScript(delayEvent_.script_, true,
                     delayEvent_.args_, delayEvent_.argi_, delayEvent_.line_);
             }

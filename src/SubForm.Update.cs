@@ -420,7 +420,7 @@ namespace form
                                 int chr = JInteger.ParseInt (commands [0]);
                                 int opt = JInteger.ParseInt (commands [1]);
                                 if (chr == -1) {
-                                    chr = apdat_.save_.ints [6];
+                                    chr = apdat_.save_.ints [AppData.SAVEI_TALK_CHARA];
                                 }
                                 
                                 if (chr == -1) {
@@ -428,7 +428,7 @@ namespace form
                                 }
                                 
                                 if (opt == -1) {
-                                    opt = apdat_.save_.ints [7];
+                                    opt = apdat_.save_.ints [AppData.SAVEI_TALK_OPTION];
                                 }
                                 
                                 if (opt == -1) {
@@ -729,7 +729,7 @@ namespace form
                     } else {
                         if (dialog_.result_ == 0) {
                             Character chara = apdat_.characters_ [list1_ [page_]];
-                            apdat_.save_.ints [6] = chara.id_;
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara.id_;
                             
                             // 特殊な条件で雇用したときのスクリプト
                             if (chara.employScript_.Length > 0) {
@@ -795,7 +795,7 @@ namespace form
                         return Push (dialog_);
                     }
                     
-                    apdat_.save_.ints [6] = chara.id_;
+                    apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara.id_;
                     //特殊な条件で雇用したときのスクリプト
                     if (chara.employScript_.Length > 0) {
                         apdat_.ExecuteScript (chara.employScript_, true, null, null, 0);
@@ -841,7 +841,7 @@ namespace form
                 if (dialog_ != null) {
                     if (dialog_.result_ == 0) {
                         Character chara = apdat_.characters_ [list1_ [page_]];
-                        apdat_.save_.ints [6] = chara.id_;
+                        apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara.id_;
                         
                         // 特殊な条件で解雇したときのスクリプト
                         if (chara.layoffScript_.Length > 0) {
@@ -1560,7 +1560,7 @@ namespace form
                     if (courses [select_] != -1) {
                         TrainingData training = apdat_.trainingData_ [courses [select_]];
                         if (chara_.energy_ < training.energy_) {
-                            apdat_.save_.ints [6] = chara_.id_;
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara_.id_;
                             apdat_.ExecEvent (130);
                             return true;
                         }
@@ -1606,7 +1606,7 @@ namespace form
                     if (scrollValue_ == 0) {
                         int cost = ch.GetLevelUpCost ();
                         if (cost != -1) {
-                            if (apdat_.save_.ints [15] < cost) {
+                            if (apdat_.save_.ints [AppData.SAVEI_POINT] < cost) {
                                 return Push (LT ("<0>が不足しています", "知識ﾃﾞｰﾀ"));
                             }
                             
@@ -1770,12 +1770,12 @@ namespace form
                                 if (dialog_.type_ == TYPE_ADVERT_LIST) {
                                     SpotData spot = apdat_.spotData_ [cf];
                                     apdat_.SubMoney (spot.contract_, 6);
-                                    apdat_.save_.ints [6] = spot.chara_;
+                                    apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = spot.chara_;
                                     apdat_.ExecuteScript (spot.contractScript_, true, spot.name_ + "\t" + apdat_.characters_ [spot.chara_].name_, null, 0);
                                 } else if (dialog_.type_ == TYPE_SERIAL_LIST) {
                                     SerialData spot = apdat_.serialData_ [cf];
                                     apdat_.SubMoney (spot.contract_, 6);
-                                    apdat_.save_.ints [6] = spot.chara_;
+                                    apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = spot.chara_;
                                     apdat_.ExecuteScript (spot.contractScript_, true, spot.name_, null, 0);
                                 }
                             }
@@ -2067,7 +2067,7 @@ namespace form
                         int oldFriendship = city.friendship_;
                         city.friendship_ = AppData.Clamp (city.friendship_ + add, 0, 100);
                         if (oldFriendship != city.friendship_ && city.friendship_ >= 100) {
-                            apdat_.save_.ints [6] = city.chara_;
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = city.chara_;
                             if (!apdat_.CheckAlreadyEvent (161)) {
                                 apdat_.ExecEvent (161, city.name_ + "\t" + apdat_.characters_ [city.chara_].name_);
                             } else {
@@ -2156,13 +2156,13 @@ namespace form
                             apdat_.SubMoney (amount, 6);
                             if (bank.Check (2)) {
                                 bank.sofcoDebt_ = 0;
-                                apdat_.save_.ints [6] = bank.chara_;
+                                apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
                                 apdat_.ExecEvent (231);
                                 list1_ = Util.ArrayRemove (list1_, select_);
                                 select_ = AppData.ClampMin (select_ - 1, 0);
                             } else {
                                 bank.repayDate_ = -1;
-                                apdat_.save_.ints [6] = bank.chara_;
+                                apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
                                 apdat_.ExecEvent (141);
                             }
                             
@@ -2178,12 +2178,12 @@ namespace form
                             apdat_.AddMoney (bank.sofcoSuppleDebt_, 6);
                             bank.sofcoDebt_ += interest;
                             bank.sofcoSuppleDebt_ = 0;
-                            apdat_.save_.ints [6] = bank.chara_;
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
                             apdat_.ExecEvent (eventId, (bank.repayDate_ / 100 + 1) + "\t" + (bank.repayDate_ % 100 + 1) + "\t" + YEN (bank.sofcoDebt_));
                         } else {
                             apdat_.AddMoney (bank.debt_, 6);
                             bank.repayDate_ = bank.GetRepayDate ();
-                            apdat_.save_.ints [6] = bank.chara_;
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
                             apdat_.ExecEvent (140, (bank.repayDate_ / 100 + 1) + "\t" + (bank.repayDate_ % 100 + 1) + "\t" + YEN (bank.repay_));
                         }
                         
@@ -2244,12 +2244,12 @@ namespace form
                         apdat_.SubMoney (cost, 1);
                         apdat_.ExecEvent (113);
                         apdat_.magazine_ = new game.Magazine ().Init ();
-                        apdat_.magazine_.number_ = apdat_.save_.ints [24] + 1;
+                        apdat_.magazine_.number_ = apdat_.save_.ints [AppData.SAVEI_MAGAZINE_NUMBER] + 1;
                         apdat_.magazine_.StartDevelop (area_.id_, theme_.id_, keyword_.id_);
                         apdat_.magazine_.cost_ = cost;
-                        apdat_.save_.ints [33] = apdat_.magazine_.theme_;
-                        apdat_.save_.ints [34] = apdat_.magazine_.keyword_;
-                        apdat_.save_.ints [32] = apdat_.magazine_.area_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_MAGAZINE_THEME] = apdat_.magazine_.theme_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_MAGAZINE_KEYWORD] = apdat_.magazine_.keyword_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_MAGAZINE_AREA] = apdat_.magazine_.area_;
                         apdat_.themeData_ [apdat_.magazine_.theme_].count_ = AppData.ClampMax (apdat_.themeData_ [apdat_.magazine_.theme_].count_ + 1, 100);
                         apdat_.keywordData_ [apdat_.magazine_.keyword_].count_ = AppData.ClampMax (apdat_.keywordData_ [apdat_.magazine_.keyword_].count_ + 1, 100);
                         apdat_.areaData_ [apdat_.magazine_.area_].count_ = AppData.ClampMax (apdat_.areaData_ [apdat_.magazine_.area_].count_ + 1, 100);
@@ -2281,12 +2281,12 @@ namespace form
                             
                             if (vec.Size () > 0) {
                                 int charaId = ((JInteger)vec.ElementAt (Util.Random (vec.Size ()))).IntValue ();
-                                apdat_.save_.ints [6] = charaId;
+                                apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = charaId;
                                 apdat_.ExecEvent (301, apdat_.characters_ [charaId].name_);
                             }
                         }
                         
-                        if (apdat_.save_.ints [24] >= 2) {
+                        if (apdat_.save_.ints [AppData.SAVEI_MAGAZINE_NUMBER] >= 2) {
                             if (!apdat_.CheckAlreadyEvent (358)) {
                                 apdat_.ExecEvent (358);
                             }
@@ -3522,7 +3522,7 @@ namespace form
                             }
                             
                             if (minus != 0) {
-                                value3_ = AppData.Clamp (value3_ + minus, 0, apdat_.save_.ints [15]);
+                                value3_ = AppData.Clamp (value3_ + minus, 0, apdat_.save_.ints [AppData.SAVEI_POINT]);
                             }
                         } else if (select2_ == buttonRow) {
                             inputMode_ = false;
@@ -3868,7 +3868,7 @@ namespace form
                                 if (!apdat_.CheckMoney (value2_)) {
                                     return Push (LT ("お金が足りません"));
                                 }
-                                value3_ = AppData.ClampMax (5, apdat_.save_.ints [15]);
+                                value3_ = AppData.ClampMax (5, apdat_.save_.ints [AppData.SAVEI_POINT]);
                                 mode_ = 1;
                             } else if (select_ == 1) {
                                 game.Human human = apdat_.SearchHuman (chara_.id_);
@@ -3885,7 +3885,7 @@ namespace form
                         }
                         
                         if (vl != 0) {
-                            value3_ = AppData.Clamp (value3_ + vl, 0, apdat_.save_.ints [15]);
+                            value3_ = AppData.Clamp (value3_ + vl, 0, apdat_.save_.ints [AppData.SAVEI_POINT]);
                         }
                         
                         if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
@@ -4156,7 +4156,7 @@ namespace form
                         
                         if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) && switch1_) {
                             if (type_ == TYPE_CHALLENGE) {
-                                apdat_.save_.ints [6] = chara_.id_;
+                                apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara_.id_;
                                 if (challangeResult_ [0] == 1) {
                                     magazine_.params_ [value1_] += challangeResult_ [3];
                                     apdat_.ExecEvent (380 + Util.Random (5));
@@ -4297,7 +4297,7 @@ namespace form
                             }
                             
                             int ind5 = Util.Random (vector2.Size ());
-                            apdat_.save_.ints [6] = ((JInteger)vector2.ElementAt (ind5)).IntValue ();
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = ((JInteger)vector2.ElementAt (ind5)).IntValue ();
                             apdat_.ExecEvent (341, city.name_);
                             item.AddStock (-1);
                             city.friendshipBonus_ += 70;

@@ -17,9 +17,9 @@ namespace form
 					if (dialog_.result_ == 0) {
 						// 募集を始める。期間が来ると GameForm が応募者を連れてくる
 						RecruitData recruit = apdat_.recruitData_ [list1_ [select_]];
-						apdat_.save_.ints [41] = recruit.id_;
-						apdat_.save_.ints [42] = 0;
-						apdat_.save_.ints [43] = recruit.GetTimeMax ();
+						apdat_.save_.ints [AppData.SAVEI_RECRUIT_ID] = recruit.id_;
+						apdat_.save_.ints [AppData.SAVEI_RECRUIT_TIME] = 0;
+						apdat_.save_.ints [AppData.SAVEI_RECRUIT_TIMEMAX] = recruit.GetTimeMax ();
 						apdat_.SubMoney (recruit.cost_, 4);
 						apdat_.ExecEvent (189, recruit.name_);
 						return Pop (1);
@@ -32,7 +32,7 @@ namespace form
 				if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
 					if (select_ < list1_.Length) {
 						RecruitData recruit = apdat_.recruitData_ [list1_ [select_]];
-						if (apdat_.save_.ints [41] != -1) {
+						if (apdat_.save_.ints [AppData.SAVEI_RECRUIT_ID] != -1) {
 							apdat_.ExecEvent (189);
 							return true;
 						}
@@ -108,7 +108,7 @@ namespace form
 							return true;
 						}
 						
-						apdat_.save_.ints [6] = chara.id_;
+						apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara.id_;
 						apdat_.scriptArgCharacter_ = chara.id_;
 						apdat_.ExecuteScript (item_.execsScript_, true, chara.name_ + "\t" + item_.name_, null, 0);
 						UseItem ();
@@ -130,7 +130,7 @@ namespace form
 						}
 						chara_.jobNew_ [job.id_] = false;
 						chara_.energy_ = AppData.ClampMax (chara_.energy_, chara_.GetStatus (0));
-						apdat_.save_.ints [6] = chara_.id_;
+						apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara_.id_;
 						apdat_.PlaySe (10);
 						return Pop (job.id_);
 					}
@@ -361,7 +361,7 @@ namespace form
 								return Push (LT ("お金が足りません"));
 							}
 						} else {
-							if (apdat_.save_.ints [15] < cost) {
+							if (apdat_.save_.ints [AppData.SAVEI_POINT] < cost) {
 								return Push (LT ("<0>が不足しています", "知識ﾃﾞｰﾀ"));
 							}
 						}
