@@ -746,7 +746,7 @@ namespace form
                                 human.ClearScript ();
                             }
                             
-                            apdat_.SubMoney (chara.GetContractCost (), 4);
+                            apdat_.SubMoney (chara.GetContractCost (), AppData.REPORT_STAFF);
                             
                             Vector remaining = new Vector ();
                             for (int i = 0; i < list1_.Length; i++) {
@@ -811,7 +811,7 @@ namespace form
                         human.ClearScript ();
                     }
                     
-                    apdat_.SubMoney (chara.GetContractCost (), 4);
+                    apdat_.SubMoney (chara.GetContractCost (), AppData.REPORT_STAFF);
                     
                     Vector remaining = new Vector ();
                     for (int i = 0; i < list1_.Length; i++) {
@@ -997,7 +997,7 @@ namespace form
                             return Push (LT ("お金が足りません"));
                         }
                         
-                        apdat_.SubMoney (cost, 1);
+                        apdat_.SubMoney (cost, AppData.REPORT_MAGAZINE);
                     }
                     
                     SubForm subf = null;
@@ -1010,7 +1010,7 @@ namespace form
                     subf.magazine_ = magazine_;
                     subf.chara_ = chara;
                     Push (subf);
-                    apdat_.SubMoney (arg1_, 1);
+                    apdat_.SubMoney (arg1_, AppData.REPORT_MAGAZINE);
                     if (type_ == 30) {
                         apdat_.save_.ints [AppData.SAVEI_LAST_COVER] = chara.id_;
                     } else if (type_ == 31) {
@@ -1570,7 +1570,7 @@ namespace form
                         }
                         
                         chara_.energy_ -= training.energy_;
-                        apdat_.SubMoney (training.cost_, 4);
+                        apdat_.SubMoney (training.cost_, AppData.REPORT_STAFF);
                         SubForm subf = new SubForm (26);
                         subf.chara_ = chara_;
                         subf.training_ = training;
@@ -1677,7 +1677,7 @@ namespace form
                             mode_ = 3;
                             frame_ = 0;
                             if (training_ != null && training_.cost_ < 0) {
-                                apdat_.AddMoney (-training_.cost_, 4);
+                                apdat_.AddMoney (-training_.cost_, AppData.REPORT_STAFF);
                             }
                         }
                     } else if (mode_ == 3) {
@@ -1769,12 +1769,12 @@ namespace form
                             if (cf != -1) {
                                 if (dialog_.type_ == TYPE_ADVERT_LIST) {
                                     SpotData spot = apdat_.spotData_ [cf];
-                                    apdat_.SubMoney (spot.contract_, 6);
+                                    apdat_.SubMoney (spot.contract_, AppData.REPORT_ETC);
                                     apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = spot.chara_;
                                     apdat_.ExecuteScript (spot.contractScript_, true, spot.name_ + "\t" + apdat_.characters_ [spot.chara_].name_, null, 0);
                                 } else if (dialog_.type_ == TYPE_SERIAL_LIST) {
                                     SerialData spot = apdat_.serialData_ [cf];
-                                    apdat_.SubMoney (spot.contract_, 6);
+                                    apdat_.SubMoney (spot.contract_, AppData.REPORT_ETC);
                                     apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = spot.chara_;
                                     apdat_.ExecuteScript (spot.contractScript_, true, spot.name_, null, 0);
                                 }
@@ -2153,7 +2153,7 @@ namespace form
                         if (repay) {
                             long amount = bank.Check (2) ? bank.sofcoDebt_ : bank.repay_;
                             apdat_.PlaySe (17);
-                            apdat_.SubMoney (amount, 6);
+                            apdat_.SubMoney (amount, AppData.REPORT_ETC);
                             if (bank.Check (2)) {
                                 bank.sofcoDebt_ = 0;
                                 apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
@@ -2175,13 +2175,13 @@ namespace form
                         if (bank.Check (2)) {
                             long interest = bank.sofcoSuppleDebt_ * bank.GetRate () / 100;
                             int eventId = bank.sofcoDebt_ > 0 ? 232 : 230;
-                            apdat_.AddMoney (bank.sofcoSuppleDebt_, 6);
+                            apdat_.AddMoney (bank.sofcoSuppleDebt_, AppData.REPORT_ETC);
                             bank.sofcoDebt_ += interest;
                             bank.sofcoSuppleDebt_ = 0;
                             apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
                             apdat_.ExecEvent (eventId, (bank.repayDate_ / 100 + 1) + "\t" + (bank.repayDate_ % 100 + 1) + "\t" + YEN (bank.sofcoDebt_));
                         } else {
-                            apdat_.AddMoney (bank.debt_, 6);
+                            apdat_.AddMoney (bank.debt_, AppData.REPORT_ETC);
                             bank.repayDate_ = bank.GetRepayDate ();
                             apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
                             apdat_.ExecEvent (140, (bank.repayDate_ / 100 + 1) + "\t" + (bank.repayDate_ % 100 + 1) + "\t" + YEN (bank.repay_));
@@ -2241,7 +2241,7 @@ namespace form
                             }
                         }
                         
-                        apdat_.SubMoney (cost, 1);
+                        apdat_.SubMoney (cost, AppData.REPORT_MAGAZINE);
                         apdat_.ExecEvent (113);
                         apdat_.magazine_ = new game.Magazine ().Init ();
                         apdat_.magazine_.number_ = apdat_.save_.ints [AppData.SAVEI_MAGAZINE_NUMBER] + 1;
@@ -2492,7 +2492,7 @@ namespace form
                         return Push (LT ("お金が足りません"));
                     }
                     
-                    apdat_.SubMoney (pd.cost_, 5);
+                    apdat_.SubMoney (pd.cost_, AppData.REPORT_PUBLICITY);
                     for (int i = 0; i < apdat_.magazines_.Size () && i < 3; i++) {
                         game.Magazine ma = (game.Magazine)apdat_.magazines_.ElementAt (i);
                         if (ma != null) {
@@ -3217,7 +3217,7 @@ namespace form
                             switch1_ = true;
                         }
                         if (switch1_ && canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                            apdat_.AddMoney (value1_, 1);
+                            apdat_.AddMoney (value1_, AppData.REPORT_MAGAZINE);
                             magazine_.profit_ += value1_ * 10000;
                             if (clist1_ [1].Length == 0) {
                                 finished = true;
@@ -3422,7 +3422,7 @@ namespace form
                             int stage = qlist1_ [page_] [1];
                             int cost = apdat_.GetExploreCost (exploreArea, stage, list2_);
                             
-                            apdat_.SubMoney (cost, 2);
+                            apdat_.SubMoney (cost, AppData.REPORT_EXPLORE);
                             apdat_.StartExplore (exploreArea.id_, stage, list2_);
                             apdat_.ExecEvent (171, exploreArea.name_);
                             
@@ -3889,7 +3889,7 @@ namespace form
                         }
                         
                         if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                            apdat_.SubMoney (value2_, 1);
+                            apdat_.SubMoney (value2_, AppData.REPORT_MAGAZINE);
                             apdat_.SubPoint (value3_);
                             mode_ = 2;
                             frame_ = 0;
@@ -4195,7 +4195,7 @@ namespace form
                         return Push (LT ("お金が足りません"));
                     }
                     
-                    apdat_.SubMoney (cost, 6);
+                    apdat_.SubMoney (cost, AppData.REPORT_ETC);
                     item.AddStock (1);
                     if (!item.CheckBuyInfinity ()) {
                         list1_ = Util.ArrayRemove (list1_, page_);

@@ -20,7 +20,7 @@ namespace form
 						apdat_.save_.ints [AppData.SAVEI_RECRUIT_ID] = recruit.id_;
 						apdat_.save_.ints [AppData.SAVEI_RECRUIT_TIME] = 0;
 						apdat_.save_.ints [AppData.SAVEI_RECRUIT_TIMEMAX] = recruit.GetTimeMax ();
-						apdat_.SubMoney (recruit.cost_, 4);
+						apdat_.SubMoney (recruit.cost_, AppData.REPORT_STAFF);
 						apdat_.ExecEvent (189, recruit.name_);
 						return Pop (1);
 					}
