@@ -83,29 +83,29 @@ namespace form
                     if (type_ == TYPE_COMMITTEE_DIALOG) {
                         if (select_ == 0) {
                             fm.Pop ();
-                            apdat_.ExecEvent (220);
+                            apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_OK);
 
                             return true;
                         } else if (select_ == 1) {
                             value1_ ++;
                             if (value1_ == 2) {
-                                apdat_.ExecEvent (306);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG2);
                             } else if (value1_ == 4) {
-                                apdat_.ExecEvent (307);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG3);
                             } else if (value1_ == 7) {
-                                apdat_.ExecEvent (308);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG4);
                             } else if (value1_ == 8) {
-                                apdat_.ExecEvent (309, YEN (1000), new int[] { 1000 });
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG5, YEN (1000), new int[] { 1000 });
                             } else if (value1_ == 9) {
-                                apdat_.ExecEvent (310);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG6);
                                 selectButtons_ [1] = LT ("喜んで");
                             } else if (value1_ == 10) {
                                 fm.Pop ();
-                                apdat_.ExecEvent (220);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_OK);
 
                                 return true;
                             } else {
-                                apdat_.ExecEvent (219);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG);
                             }
                             
                             return true;
@@ -152,9 +152,9 @@ namespace form
                     } else if (r == 25) {
                         if (enabled == 0) {
                             if (apdat_.save_.ints [AppData.SAVEI_REEXPLORE_WAIT] > 0) {
-                                apdat_.ExecEvent (264);
+                                apdat_.ExecEvent (AppData.EVENT_EXPLORE_MAINTE);
                             } else {
-                                apdat_.ExecEvent (265);
+                                apdat_.ExecEvent (AppData.EVENT_EXPLORING);
                             }
                             
                             return true;
@@ -261,7 +261,7 @@ namespace form
                     int enabled = result [1];
                     if (enabled == 0) {
                         if (r == 11) {
-                            apdat_.ExecEvent (189);
+                            apdat_.ExecEvent (AppData.EVENT_RECRUIT_NOW);
                             return true;
                         }
                         return Push (LT ("記者を雇っていません"));
@@ -296,9 +296,9 @@ namespace form
                     if (r == 15) {
                         if (enabled == 0) {
                             if (apdat_.GetReporterNum () == 0) {
-                                apdat_.ExecEvent (241);
+                                apdat_.ExecEvent (AppData.EVENT_NGMAKE_EMPTY);
                             } else {
-                                apdat_.ExecEvent (242);
+                                apdat_.ExecEvent (AppData.EVENT_NGMAKE_EXPLORE);
                             }
                             
                             return true;
@@ -310,7 +310,7 @@ namespace form
                         Push (new SubForm (TYPE_MAGAZINE_INFO));
                     } else if (r == 24) {
                         if (enabled == 0) {
-                            apdat_.ExecEvent (304, apdat_.magazine_.GetName ());
+                            apdat_.ExecEvent (AppData.EVENT_REVISION_NG, apdat_.magazine_.GetName ());
                             return true;
                         }
                         Push (new SubForm (36));
@@ -332,9 +332,9 @@ namespace form
                     } else if (r == 28) {
                         if (enabled == 0) {
                             if (apdat_.save_.ints [AppData.SAVEI_RESEARCH_COUNT] == 0) {
-                                apdat_.ExecEvent (239);
+                                apdat_.ExecEvent (AppData.EVENT_LAB_EMPTY_FIRST);
                             } else {
-                                apdat_.ExecEvent (240);
+                                apdat_.ExecEvent (AppData.EVENT_LAB_EMPTY);
                             }
                             
                             return true;
@@ -687,7 +687,7 @@ namespace form
                                 eventId = 102;
                             }
                             apdat_.ExecEvent (eventId, apdat_.save_.strs [0] + "\t" + AppData.CommaSeparate (edPoints_ [11]), null);
-                            apdat_.ExecEvent (106, null, null);
+                            apdat_.ExecEvent (AppData.EVENT_ED_FIN, null, null);
                             apdat_.UpdateTakeData (true);
                             return Pop ();
                         }
@@ -713,7 +713,7 @@ namespace form
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
                 } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     if (arg1_ == 1) {
-                        apdat_.ExecEvent (108);
+                        apdat_.ExecEvent (AppData.EVENT_EMPLOY_CONTINUE);
                     }
                     return Pop ();
                 }
@@ -735,7 +735,7 @@ namespace form
                             if (chara.employScript_.Length > 0) {
                                 apdat_.ExecuteScript (chara.employScript_, true, null, null, 0);
                             } else {
-                                apdat_.ExecEvent (400 + chara.id_ % 10);
+                                apdat_.ExecEvent (AppData.EVENT_EMPLOY1 + chara.id_ % 10);
                             }
                             
                             chara.ChangeState (2);
@@ -789,7 +789,7 @@ namespace form
                     }
                     
                     if (apdat_.GetReporterMax () <= apdat_.GetReporterNum ()) {
-                        apdat_.ExecEvent (107, chara.name_);
+                        apdat_.ExecEvent (AppData.EVENT_EMPLOY_MAX, chara.name_);
                         dialog_ = new SubForm (22);
                         dialog_.arg1_ = 1;
                         return Push (dialog_);
@@ -800,7 +800,7 @@ namespace form
                     if (chara.employScript_.Length > 0) {
                         apdat_.ExecuteScript (chara.employScript_, true, null, null, 0);
                     } else {
-                        apdat_.ExecEvent (400 + chara.id_ % 10);
+                        apdat_.ExecEvent (AppData.EVENT_EMPLOY1 + chara.id_ % 10);
                     }
                     
                     chara.ChangeState (2);
@@ -847,7 +847,7 @@ namespace form
                         if (chara.layoffScript_.Length > 0) {
                             apdat_.ExecuteScript (chara.layoffScript_, true, null, null, 0);
                         } else {
-                            apdat_.ExecEvent (410 + chara.id_ % 10);
+                            apdat_.ExecEvent (AppData.EVENT_LAYOFF1 + chara.id_ % 10);
                         }
                         
                         chara.ChangeState (1);
@@ -899,7 +899,7 @@ namespace form
                     }
                 } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     if (arg1_ == 1) {
-                        apdat_.ExecEvent (108);
+                        apdat_.ExecEvent (AppData.EVENT_EMPLOY_CONTINUE);
                     }
                     return Pop ();
                 }
@@ -1561,7 +1561,7 @@ namespace form
                         TrainingData training = apdat_.trainingData_ [courses [select_]];
                         if (chara_.energy_ < training.energy_) {
                             apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara_.id_;
-                            apdat_.ExecEvent (130);
+                            apdat_.ExecEvent (AppData.EVENT_RACK_ENERGY);
                             return true;
                         }
                         
@@ -1873,7 +1873,7 @@ namespace form
                         }
                         
                         if (newVector.Size () == 0) {
-                            apdat_.ExecEvent (298);
+                            apdat_.ExecEvent (AppData.EVENT_SERIAL_EMPTY);
                             return true;
                         }
                         
@@ -1904,8 +1904,8 @@ namespace form
                         Pop ();
                         int[] tend = apdat_.UpdateMagazineTendency ();
                         if (tend [0] != apdat_.magazineTendency_ [0] || tend [1] != apdat_.magazineTendency_ [1]) {
-                            if (!apdat_.CheckAlreadyEvent (178)) {
-                                apdat_.ExecEvent (178);
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_REVISION_FINISH)) {
+                                apdat_.ExecEvent (AppData.EVENT_REVISION_FINISH);
                             }
                             
                             SubForm subform = new SubForm (TYPE_CHANGE_TENDENCY);
@@ -2036,8 +2036,8 @@ namespace form
                         mode_ = 2;
                         frame_ = 20;
                         switch1_ = true;
-                        if (!apdat_.CheckAlreadyEvent (354)) {
-                            apdat_.ExecEvent (354);
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_POPULATION_RESULT)) {
+                            apdat_.ExecEvent (AppData.EVENT_POPULATION_RESULT);
                         }
                     }
                 } else if (tab == 1) {
@@ -2068,14 +2068,14 @@ namespace form
                         city.friendship_ = AppData.Clamp (city.friendship_ + add, 0, 100);
                         if (oldFriendship != city.friendship_ && city.friendship_ >= 100) {
                             apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = city.chara_;
-                            if (!apdat_.CheckAlreadyEvent (161)) {
-                                apdat_.ExecEvent (161, city.name_ + "\t" + apdat_.characters_ [city.chara_].name_);
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_FRIENDSHIP_MAX_FIRST)) {
+                                apdat_.ExecEvent (AppData.EVENT_FRIENDSHIP_MAX_FIRST, city.name_ + "\t" + apdat_.characters_ [city.chara_].name_);
                             } else {
-                                apdat_.ExecEvent (249, city.name_ + "\t" + apdat_.characters_ [city.chara_].name_);
+                                apdat_.ExecEvent (AppData.EVENT_FRIENDSHIP_MAX, city.name_ + "\t" + apdat_.characters_ [city.chara_].name_);
                             }
                             
-                            if (!apdat_.CheckAlreadyEvent (248)) {
-                                apdat_.ExecEvent (248);
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_MERGER_EXPLAIN)) {
+                                apdat_.ExecEvent (AppData.EVENT_MERGER_EXPLAIN);
                             }
                         }
                         
@@ -2118,7 +2118,7 @@ namespace form
                         }
                     }
                     
-                    if (!apdat_.CheckAlreadyEvent (247) && exchange.target_ != -1) {
+                    if (!apdat_.CheckAlreadyEvent (AppData.EVENT_EXCHANGE_RESULT) && exchange.target_ != -1) {
                         CityData target = apdat_.cityData_ [exchange.target_];
                         int top = 0;
                         for (int i = 1; i < target.cultures_.Length; i++) {
@@ -2127,7 +2127,7 @@ namespace form
                             }
                         }
                         
-                        apdat_.ExecEvent (247, target.name_ + "\t" + apdat_.cultureData_ [top].name_);
+                        apdat_.ExecEvent (AppData.EVENT_EXCHANGE_RESULT, target.name_ + "\t" + apdat_.cultureData_ [top].name_);
                     }
                     
                     return Pop ();
@@ -2157,13 +2157,13 @@ namespace form
                             if (bank.Check (2)) {
                                 bank.sofcoDebt_ = 0;
                                 apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
-                                apdat_.ExecEvent (231);
+                                apdat_.ExecEvent (AppData.EVENT_SOFCO_PAY_SELF);
                                 list1_ = Util.ArrayRemove (list1_, select_);
                                 select_ = AppData.ClampMin (select_ - 1, 0);
                             } else {
                                 bank.repayDate_ = -1;
                                 apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
-                                apdat_.ExecEvent (141);
+                                apdat_.ExecEvent (AppData.EVENT_BANK_PAYMENT);
                             }
                             
                             dialog_ = null;
@@ -2184,7 +2184,7 @@ namespace form
                             apdat_.AddMoney (bank.debt_, AppData.REPORT_ETC);
                             bank.repayDate_ = bank.GetRepayDate ();
                             apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
-                            apdat_.ExecEvent (140, (bank.repayDate_ / 100 + 1) + "\t" + (bank.repayDate_ % 100 + 1) + "\t" + YEN (bank.repay_));
+                            apdat_.ExecEvent (AppData.EVENT_BANK_BORROW, (bank.repayDate_ / 100 + 1) + "\t" + (bank.repayDate_ % 100 + 1) + "\t" + YEN (bank.repay_));
                         }
                         
                         dialog_ = null;
@@ -2242,7 +2242,7 @@ namespace form
                         }
                         
                         apdat_.SubMoney (cost, AppData.REPORT_MAGAZINE);
-                        apdat_.ExecEvent (113);
+                        apdat_.ExecEvent (AppData.EVENT_PRODUCE_START);
                         apdat_.magazine_ = new game.Magazine ().Init ();
                         apdat_.magazine_.number_ = apdat_.save_.ints [AppData.SAVEI_MAGAZINE_NUMBER] + 1;
                         apdat_.magazine_.StartDevelop (area_.id_, theme_.id_, keyword_.id_);
@@ -2260,7 +2260,7 @@ namespace form
                         subf.magazine_ = apdat_.magazine_;
                         Push (subf);
                         
-                        if (!apdat_.CheckAlreadyEvent (301) && apdat_.magazine_.number_ >= 2) {
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_TRAINING_TUTO) && apdat_.magazine_.number_ >= 2) {
                             Vector vec = new Vector ();
                             Vector all = new Vector ();
                             for (int i = 0; i < apdat_.characters_.Length; i++) {
@@ -2282,13 +2282,13 @@ namespace form
                             if (vec.Size () > 0) {
                                 int charaId = ((JInteger)vec.ElementAt (Util.Random (vec.Size ()))).IntValue ();
                                 apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = charaId;
-                                apdat_.ExecEvent (301, apdat_.characters_ [charaId].name_);
+                                apdat_.ExecEvent (AppData.EVENT_TRAINING_TUTO, apdat_.characters_ [charaId].name_);
                             }
                         }
                         
                         if (apdat_.save_.ints [AppData.SAVEI_MAGAZINE_NUMBER] >= 2) {
-                            if (!apdat_.CheckAlreadyEvent (358)) {
-                                apdat_.ExecEvent (358);
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_EMPLOY_TUTO)) {
+                                apdat_.ExecEvent (AppData.EVENT_EMPLOY_TUTO);
                             }
                         }
                         
@@ -2402,7 +2402,7 @@ namespace form
                             return Push (dialog_);
                         }
                     } else {
-                        apdat_.ExecEvent (163);
+                        apdat_.ExecEvent (AppData.EVENT_UNFINISHED);
                     }
                 } else {
                     if (apdat_.IsPushSoftLabel (AppData.SOFT_STOP)) {
@@ -2550,12 +2550,12 @@ namespace form
                     }
                     
                     if (changed) {
-                        apdat_.ExecEvent (151, pd.name_);
+                        apdat_.ExecEvent (AppData.EVENT_PUBLICITY_EXEC, pd.name_);
                         SubForm ssf = new SubForm (35);
                         ssf.list1_ = changes;
                         return Push (ssf);
                     } else {
-                        apdat_.ExecEvent (355, pd.name_);
+                        apdat_.ExecEvent (AppData.EVENT_PUBLICITY_NOCHANGE, pd.name_);
                     }
                 } else {
                     if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
@@ -2714,8 +2714,8 @@ namespace form
                             charaId = arg2_;
                         }
 
-                        if (!apdat_.CheckAlreadyEvent (316)) {
-                            apdat_.ExecEvent (316, spot.name_);
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_PROPOSE_ATTRACT)) {
+                            apdat_.ExecEvent (AppData.EVENT_PROPOSE_ATTRACT, spot.name_);
                         }
                         
                         apdat_.SubTownMoney (cost);
@@ -2766,8 +2766,8 @@ namespace form
                         SpotData spot = townSpot.GetData ();
                         int cost = spot.GetEvictionCost ();
 
-                        if (!apdat_.CheckAlreadyEvent (317)) {
-                            apdat_.ExecEvent (317, townSpot.GetName ());
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_PROPOSE_EVACUATION)) {
+                            apdat_.ExecEvent (AppData.EVENT_PROPOSE_EVACUATION, townSpot.GetName ());
                         }
                         
                         apdat_.SubTownMoney (cost);
@@ -2866,19 +2866,19 @@ namespace form
                         if (project.state_ == 1) {
                             int oldWorking = apdat_.town_.GetReadyProjectNum ();
                             apdat_.save_.ints [AppData.SAVEI_PROJECT_NOEXEC] = -1;
-                            if (!apdat_.CheckAlreadyEvent (315)) {
-                                apdat_.ExecEvent (315, project.name_);
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_PROPOSE_PROJECT)) {
+                                apdat_.ExecEvent (AppData.EVENT_PROPOSE_PROJECT, project.name_);
                             }
                             apdat_.SubTownMoney (cost);
                             project.enforceLevel_ = dialogLevel;
                             project.ChangeState (2, project.readyWeeks_ * 24 * 60 * 60 / 540 + oldWorking * 80);
-                            apdat_.ExecEvent (152, project.name_);
+                            apdat_.ExecEvent (AppData.EVENT_PROJECT_START, project.name_);
                             return Pop (1);
                         } else if (project.state_ == 3) {
                             if (project.enforceLevel_ == dialogLevel) {
                                 apdat_.BeginWatchTownChange ();
                                 project.ChangeState (1);
-                                apdat_.ExecEvent (153, project.name_);
+                                apdat_.ExecEvent (AppData.EVENT_PROJECT_STOP, project.name_);
                                 apdat_.town_.UpdateCulture ();
                                 SubForm subFrom = apdat_.EndWatchTownChange (LT ("<0>の中止", project.name_));
                                 if (subFrom != null) {
@@ -2886,9 +2886,9 @@ namespace form
                                 }
                             } else {
                                 if (project.enforceLevel_ < dialogLevel) {
-                                    apdat_.ExecEvent (157, project.name_);
+                                    apdat_.ExecEvent (AppData.EVENT_PROJECT_LEVEL_UP, project.name_);
                                 } else {
-                                    apdat_.ExecEvent (158, project.name_);
+                                    apdat_.ExecEvent (AppData.EVENT_PROJECT_LEVEL_DOWN, project.name_);
                                 }
 
                                 apdat_.BeginWatchTownChange ();
@@ -2977,7 +2977,7 @@ namespace form
                         project_.ChangeState (2, project_.readyWeeks_ * 24 * 60 * 60 / 540 + apdat_.town_.GetReadyProjectNum () * 80);
                         project_.target_ = city.id_;
                         project_.enforceLevel_ = 1;
-                        apdat_.ExecEvent (152, project_.name_);
+                        apdat_.ExecEvent (AppData.EVENT_PROJECT_START, project_.name_);
                         return Pop (1);
                     }
                     
@@ -3015,7 +3015,7 @@ namespace form
                         apdat_.SubTownMoney (city.mergerCost_);
                         project_.ChangeState (2, project_.readyWeeks_ * 24 * 60 * 60 / 540 + apdat_.town_.GetReadyProjectNum () * 80);
                         project_.target_ = city.id_;
-                        apdat_.ExecEvent (152, project_.name_);
+                        apdat_.ExecEvent (AppData.EVENT_PROJECT_START, project_.name_);
                         return Pop (1);
                     }
                     
@@ -3328,8 +3328,8 @@ namespace form
                                 int[] row = rows [i];
                                 SpotData spot = apdat_.spotData_ [row [0]];
                                 spot.exp_ = row [1];
-                                if (spot.CheckLevelMax () && !apdat_.CheckAlreadyEvent (338)) {
-                                    apdat_.ExecEvent (338, spot.name_);
+                                if (spot.CheckLevelMax () && !apdat_.CheckAlreadyEvent (AppData.EVENT_SHOP_LEVELMAX)) {
+                                    apdat_.ExecEvent (AppData.EVENT_SHOP_LEVELMAX, spot.name_);
                                 }
                             }
                             
@@ -3340,8 +3340,8 @@ namespace form
                 }
                 
                 if (finished) {
-                    if (!apdat_.CheckAlreadyEvent (291)) {
-                        apdat_.ExecEvent (291, YEN (value1_));
+                    if (!apdat_.CheckAlreadyEvent (AppData.EVENT_ADVERTISE_RESULT_EXPL)) {
+                        apdat_.ExecEvent (AppData.EVENT_ADVERTISE_RESULT_EXPL, YEN (value1_));
                     }
                     return Pop ();
                 }
@@ -3424,7 +3424,7 @@ namespace form
                             
                             apdat_.SubMoney (cost, AppData.REPORT_EXPLORE);
                             apdat_.StartExplore (exploreArea.id_, stage, list2_);
-                            apdat_.ExecEvent (171, exploreArea.name_);
+                            apdat_.ExecEvent (AppData.EVENT_EXPLORE_START, exploreArea.name_);
                             
                             return Pop (0);
                         }
@@ -3688,7 +3688,7 @@ namespace form
                     if (switch1_) {
                         if (stage == area.arrivalStage_ && apdat_.exploreFinishInfo_ [0] == 0) {
                             area.level_++;
-                            apdat_.ExecEvent (176, area.name_ + "\t" + area.level_);
+                            apdat_.ExecEvent (AppData.EVENT_EXPLORE_LEVELUP, area.name_ + "\t" + area.level_);
                             
                             SubForm subForm = null;
                             if (area.arrivalStage_ + 1 < area.GetStageNum ()) {
@@ -3707,8 +3707,8 @@ namespace form
                             Push (subForm);
                         }
                         
-                        if (apdat_.exploreFinishInfo_ [0] == 1 && !apdat_.CheckAlreadyEvent (337)) {
-                            apdat_.ExecEvent (337, area.name_);
+                        if (apdat_.exploreFinishInfo_ [0] == 1 && !apdat_.CheckAlreadyEvent (AppData.EVENT_EXPLORE_RETIRE)) {
+                            apdat_.ExecEvent (AppData.EVENT_EXPLORE_RETIRE, area.name_);
                         }
                         
                         apdat_.EndExplore ();
@@ -3824,8 +3824,8 @@ namespace form
                 }
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
                     if (switch1_) {
-                        if (!apdat_.CheckAlreadyEvent (179)) {
-                            apdat_.ExecEvent (179);
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_CHANGE_TENDENCY)) {
+                            apdat_.ExecEvent (AppData.EVENT_CHANGE_TENDENCY);
                         }
                         
                         return Pop ();
@@ -4105,9 +4105,9 @@ namespace form
                             
                             if (type_ == TYPE_USE_TECHNOROGY && item_.itemId_ == 4) {
                                 if (challangeResult_ [3] > 0) {
-                                    apdat_.ExecEvent (199, JString.ValueOf (challangeResult_ [3]));
+                                    apdat_.ExecEvent (AppData.EVENT_FIRE_TECHNOROGY_OK, JString.ValueOf (challangeResult_ [3]));
                                 } else {
-                                    apdat_.ExecEvent (200);
+                                    apdat_.ExecEvent (AppData.EVENT_FIRE_TECHNOROGY_NG);
                                 }
                                 
                                 return Pop (1);
@@ -4119,13 +4119,13 @@ namespace form
                                     p += LT ("数");
                                 }
                                 
-                                apdat_.ExecEvent (197, p);
+                                apdat_.ExecEvent (AppData.EVENT_NOTCHANGE_MAGAPARAM, p);
                                 return Pop (1);
                             }
                             
                             if (type_ == TYPE_USE_TECHNOROGY && value1_ == 3) {
                                 magazine_.params_ [3] += challangeResult_ [3];
-                                apdat_.ExecEvent (198, JString.ValueOf (-challangeResult_ [3]));
+                                apdat_.ExecEvent (AppData.EVENT_AMEND_TYPO, JString.ValueOf (-challangeResult_ [3]));
                                 return Pop (1);
                             }
                         }
@@ -4159,10 +4159,10 @@ namespace form
                                 apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara_.id_;
                                 if (challangeResult_ [0] == 1) {
                                     magazine_.params_ [value1_] += challangeResult_ [3];
-                                    apdat_.ExecEvent (380 + Util.Random (5));
+                                    apdat_.ExecEvent (AppData.EVENT_CHALLENGE_S1 + Util.Random (5));
                                 } else {
                                     magazine_.params_ [3] += challangeResult_ [3];
-                                    apdat_.ExecEvent (390 + Util.Random (5));
+                                    apdat_.ExecEvent (AppData.EVENT_CHALLENGE_F1 + Util.Random (5));
                                 }
                                 
                                 game.Human human = apdat_.SearchHuman (chara_.id_);
@@ -4202,7 +4202,7 @@ namespace form
                         page_ = AppData.ClampMax (page_, list1_.Length - 1);
                     }
                     
-                    apdat_.ExecEvent (186, item.name_);
+                    apdat_.ExecEvent (AppData.EVENT_MERCHANT_PURCHASE, item.name_);
                     try {
                         apdat_.ExecuteScript (item.purchaseScript_, true, null, null, 0);
                     } catch (System.Exception) {
@@ -4210,14 +4210,14 @@ namespace form
                     
                     value1_ += 1;
                     if (value1_ < 3 && list1_.Length > 0) {
-                        apdat_.ExecEvent (187);
+                        apdat_.ExecEvent (AppData.EVENT_MERCHANT_CONTINUE);
                     } else {
-                        apdat_.ExecEvent (185);
+                        apdat_.ExecEvent (AppData.EVENT_MERCHANT_TIMELIMIT);
                         return Pop ();
                     }
                 } else {
                     if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
-                        apdat_.ExecEvent (184);
+                        apdat_.ExecEvent (AppData.EVENT_MERCHANT_EXIT);
                         return Pop ();
                     } else if (apdat_.IsPushSoftLabel (AppData.SOFT_BANK)) {
                         return Push (new SubForm (TYPE_BANK));
@@ -4252,13 +4252,13 @@ namespace form
                 ItemData item = apdat_.itemData_ [list1_ [page_]];
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
                     if (item.Check (32) && !apdat_.CheckMakingMagazine ()) {
-                        apdat_.ExecEvent (245);
+                        apdat_.ExecEvent (AppData.EVENT_NGITEM_NOMAKE);
                         return true;
                     }
                     
                     if (item.Check (16)) {
                         if (apdat_.GetReporterNum () == 0) {
-                            apdat_.ExecEvent (243);
+                            apdat_.ExecEvent (AppData.EVENT_NGITEM_EMPTY);
                             return true;
                         }
 
@@ -4273,7 +4273,7 @@ namespace form
                             }
 
                             if (available == 0) {
-                                apdat_.ExecEvent (244);
+                                apdat_.ExecEvent (AppData.EVENT_NGITEM_EXPLORE);
                                 return true;
                             }
                         }
@@ -4298,7 +4298,7 @@ namespace form
                             
                             int ind5 = Util.Random (vector2.Size ());
                             apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = ((JInteger)vector2.ElementAt (ind5)).IntValue ();
-                            apdat_.ExecEvent (341, city.name_);
+                            apdat_.ExecEvent (AppData.EVENT_USE_KAIROLAND, city.name_);
                             item.AddStock (-1);
                             city.friendshipBonus_ += 70;
                             return Pop (1);
@@ -4316,7 +4316,7 @@ namespace form
                             }
                             
                             item.AddStock (-1);
-                            apdat_.ExecEvent (194);
+                            apdat_.ExecEvent (AppData.EVENT_DRINK);
                             return Pop (1);
                         }
                     }

@@ -21,7 +21,7 @@ namespace form
 						apdat_.save_.ints [AppData.SAVEI_RECRUIT_TIME] = 0;
 						apdat_.save_.ints [AppData.SAVEI_RECRUIT_TIMEMAX] = recruit.GetTimeMax ();
 						apdat_.SubMoney (recruit.cost_, AppData.REPORT_STAFF);
-						apdat_.ExecEvent (189, recruit.name_);
+						apdat_.ExecEvent (AppData.EVENT_RECRUIT_NOW, recruit.name_);
 						return Pop (1);
 					}
 					
@@ -33,7 +33,7 @@ namespace form
 					if (select_ < list1_.Length) {
 						RecruitData recruit = apdat_.recruitData_ [list1_ [select_]];
 						if (apdat_.save_.ints [AppData.SAVEI_RECRUIT_ID] != -1) {
-							apdat_.ExecEvent (189);
+							apdat_.ExecEvent (AppData.EVENT_RECRUIT_NOW);
 							return true;
 						}
 						
