@@ -366,28 +366,28 @@ namespace form
 					if (list2_[0] != list2_[1]) {
 						s = LT("雑誌の対象読者が変化しました");
 					} else {
-						int md = qlist1_[1][0] - qlist1_[0][0];
-						int fd = qlist1_[1][1] - qlist1_[0][1];
-						if (md == 0) {
-							if (fd > 0) {
+						int genderShift = qlist1_[1][0] - qlist1_[0][0];
+						int ageShift = qlist1_[1][1] - qlist1_[0][1];
+						if (genderShift == 0) {
+							if (ageShift > 0) {
 								s += LT("中年");
-							} else if (fd < 0) {
+							} else if (ageShift < 0) {
 								s += LT("若者");
 							}
-						} else if (md > 0) {
-							if (fd > 0) {
+						} else if (genderShift > 0) {
+							if (ageShift > 0) {
 								s += LT("中年女性");
-							} else if (fd < 0) {
+							} else if (ageShift < 0) {
 								s += LT("若い女性");
-							} else if (fd == 0) {
+							} else if (ageShift == 0) {
 								s += LT("女性");
 							}
-						} else if (md < 0) {
-							if (fd > 0) {
+						} else if (genderShift < 0) {
+							if (ageShift > 0) {
 								s += LT("中年男性");
-							} else if (fd < 0) {
+							} else if (ageShift < 0) {
 								s += LT("若い男性");
-							} else if (fd == 0) {
+							} else if (ageShift == 0) {
 								s += LT("男性");
 							}
 						}
