@@ -1765,22 +1765,22 @@ namespace form
                     int my = list1_ [select_] % 100;
                     if (dialog_.type_ == TYPE_ADVERT_LIST || dialog_.type_ == TYPE_SERIAL_LIST) {
                         if (dialog_.result_ != -1) {
-                            int cf = dialog_.result_ == -99 ? -1 : dialog_.result_;
-                            if (cf != -1) {
+                            int chosenId = dialog_.result_ == -99 ? -1 : dialog_.result_;
+                            if (chosenId != -1) {
                                 if (dialog_.type_ == TYPE_ADVERT_LIST) {
-                                    SpotData spot = apdat_.spotData_ [cf];
+                                    SpotData spot = apdat_.spotData_ [chosenId];
                                     apdat_.SubMoney (spot.contract_, AppData.REPORT_ETC);
                                     apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = spot.chara_;
                                     apdat_.ExecuteScript (spot.contractScript_, true, spot.name_ + "\t" + apdat_.characters_ [spot.chara_].name_, null, 0);
                                 } else if (dialog_.type_ == TYPE_SERIAL_LIST) {
-                                    SerialData spot = apdat_.serialData_ [cf];
+                                    SerialData spot = apdat_.serialData_ [chosenId];
                                     apdat_.SubMoney (spot.contract_, AppData.REPORT_ETC);
                                     apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = spot.chara_;
                                     apdat_.ExecuteScript (spot.contractScript_, true, spot.name_, null, 0);
                                 }
                             }
                             
-                            qlist1_ [mx] [my] = cf;
+                            qlist1_ [mx] [my] = chosenId;
                         }
                     } else {
                         if (dialog_.result_ == 0) {
@@ -2428,10 +2428,10 @@ namespace form
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    int wt = qlist1_ [page_] [select_];
+                    int areaId = qlist1_ [page_] [select_];
                     
-                    if (wt != -1) {
-                        return Pop (wt);
+                    if (areaId != -1) {
+                        return Pop (areaId);
                     }
                 } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
@@ -4009,18 +4009,18 @@ namespace form
                                         rnd = 2 + Util.Random(3);
                                     }
                                     
-                                    int ratio3 = 100;
+                                    int jobRatio = 100;
                                     if (value1_ == 3) {
                                         if (chara_.job_ == 3) {
-                                            ratio3 = 150;
+                                            jobRatio = 150;
                                         }
                                         
                                         if (chara_.job_ == 7) {
-                                            ratio3 = 180;
+                                            jobRatio = 180;
                                         }
                                     }
                                     
-                                    rnd = -(rnd * ratio3 / 100);
+                                    rnd = -(rnd * jobRatio / 100);
                                 } else {
                                     if (useNum == 0) {
                                         rnd = 12 + Util.Random (4);
@@ -4032,38 +4032,38 @@ namespace form
                                         rnd = Util.Random (3);
                                     }
                                     
-                                    int ratio2 = 100;
+                                    int jobRatio = 100;
                                     if (value1_ == 2) {
                                         if (chara_.job_ == 0) {
-                                            ratio2 = 150;
+                                            jobRatio = 150;
                                         }
                                         
                                         if (chara_.job_ == 4) {
-                                            ratio2 = 180;
+                                            jobRatio = 180;
                                         }
                                     }
                                     
                                     if (value1_ == 0) {
                                         if (chara_.job_ == 1) {
-                                            ratio2 = 150;
+                                            jobRatio = 150;
                                         }
                                         
                                         if (chara_.job_ == 5) {
-                                            ratio2 = 180;
+                                            jobRatio = 180;
                                         }
                                     }
                                     
                                     if (value1_ == 1) {
                                         if (chara_.job_ == 2) {
-                                            ratio2 = 150;
+                                            jobRatio = 150;
                                         }
                                         
                                         if (chara_.job_ == 6) {
-                                            ratio2 = 180;
+                                            jobRatio = 180;
                                         }
                                     }
                                     
-                                    rnd = rnd * ratio2 / 100;
+                                    rnd = rnd * jobRatio / 100;
                                 }
 
                                 challangeResult_ [0] = 1;
@@ -4289,15 +4289,15 @@ namespace form
                         //交流都市が存在してない場合でも正常に動くように
                         CityData city = apdat_.town_.GetExchangeCity ();
                         if (city != null) {
-                            Vector vector2 = new Vector ();
+                            Vector candidates = new Vector ();
                             for (int l = 0; l < apdat_.characters_.Length; l++) {
                                 if (apdat_.characters_ [l].Check (16)) {
-                                    vector2.AddElement (new JInteger (l));
+                                    candidates.AddElement (new JInteger (l));
                                 }
                             }
                             
-                            int ind5 = Util.Random (vector2.Size ());
-                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = ((JInteger)vector2.ElementAt (ind5)).IntValue ();
+                            int pick = Util.Random (candidates.Size ());
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = ((JInteger)candidates.ElementAt (pick)).IntValue ();
                             apdat_.ExecEvent (AppData.EVENT_USE_KAIROLAND, city.name_);
                             item.AddStock (-1);
                             city.friendshipBonus_ += 70;
@@ -4307,11 +4307,11 @@ namespace form
                         apdat_.ExecuteScript (item.execsScript_, true, null, null, 0);
                         if (item.itemId_ == 5) {
                             for (int l = 0; l < apdat_.characters_.Length; l++) {
-                                Character chara1 = apdat_.characters_ [l];
-                                if (chara1.state_ == 2) {
-                                    chara1.energy_ = chara1.GetStatus (0);
-                                    chara1.energyDecimal_ = 99;
-                                    chara1.pointBonusTime_ = 600;
+                                Character reporter = apdat_.characters_ [l];
+                                if (reporter.state_ == 2) {
+                                    reporter.energy_ = reporter.GetStatus (0);
+                                    reporter.energyDecimal_ = 99;
+                                    reporter.pointBonusTime_ = 600;
                                 }
                             }
                             
