@@ -60,7 +60,7 @@ namespace form
 			}
 			g.DrawString(text, tx, y, anchor);
 			if (cursor && apdat_.IsTopForm(this)) {
-				apdat_.resCom_.seb[4].Draw(g, x - 10, y + 6, apdat_.resCom_.img, -1);
+				apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, x - 10, y + 6, apdat_.resCom_.img, -1);
 			}
 		}
 
@@ -127,7 +127,7 @@ namespace form
 					g.FillRect(left + 18, y - 1, right - 10 - (left + 18) + 1, 14);
 				}
 				if (selected != null && selected[i]) {
-					apdat_.resCom_.DrawSeb(g, left + 2, y - 2, 48, 0);
+					apdat_.resCom_.DrawSeb(g, left + 2, y - 2, AppData.RESCOM_CHECK, 0);
 				}
 				g.SetColor(select_ == i ? AppData.COLOR_SELECT_TEXT : AppData.COLOR_FONT_BLACK);
 				g.DrawString(chara.name_, left + 20, y);
@@ -144,7 +144,7 @@ namespace form
 					g.DrawString(chara.GetJob().name_, right - 10, y, 4);
 				}
 				if (select_ == i && apdat_.IsTopForm(this)) {
-					apdat_.resCom_.seb[4].Draw(g, left + 8, y + 6, apdat_.resCom_.img, -1);
+					apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, left + 8, y + 6, apdat_.resCom_.img, -1);
 				}
 				GameView.AddTouch(g, 11, left + 18, y - 2, right - 10 - (left + 18) + 3, 16, TOUCHKEY_SELECT | i);
 				y += 19;

@@ -63,12 +63,12 @@ namespace form
 					g.DrawString(YEN(recruit.cost_),  infos[WNDRET_BOX_RIGHT] - 10, top, 4);
 					if (recruit.new_)
 					{
-						apdat_.resCom_.DrawSeb(g, left - 6, top - 2, 19);
+						apdat_.resCom_.DrawSeb(g, left - 6, top - 2, AppData.RESCOM_NEW);
 						newFlag_[recruit.id_] = true;
 					}
 					if (select_ == i)
 					{
-						apdat_.resCom_.seb[4].Draw(g, left - 10, top + 6, apdat_.resCom_.img, -1);
+						apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, left - 10, top + 6, apdat_.resCom_.img, -1);
 					}
 
 
@@ -136,7 +136,7 @@ namespace form
 				
 				g.DrawString(LF("11,,"), LT("転職職業"), left, top);
 				
-				apdat_.resCom_.DrawSebAnchor(g, right1 - 10, top + 4, 14, 4, 4);
+				apdat_.resCom_.DrawSebAnchor(g, right1 - 10, top + 4, AppData.RESCOM_LEVEL, 4, 4);
 				
 				top = infos[WNDRET_BOX_TOP] + 10;
 
@@ -185,7 +185,7 @@ namespace form
 						
 						if (chara_.jobNew_[job.id_])
 						{
-							apdat_.resCom_.DrawSeb(g, left - 5, top - 4, 19);
+							apdat_.resCom_.DrawSeb(g, left - 5, top - 4, AppData.RESCOM_NEW);
 							
 							jobNewErase_
 								[chara_.id_]
@@ -194,7 +194,7 @@ namespace form
 					}
 					if (select_ == i)
 					{
-						apdat_.resCom_.seb[4].Draw(g, left - 10, top + 6, apdat_.resCom_.img, -1);
+						apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, left - 10, top + 6, apdat_.resCom_.img, -1);
 					}
 
 					top += 18;
@@ -237,7 +237,7 @@ namespace form
 
 					int icon = Character.GetStatusIcon(chstatus);
 
-					apdat_.resCom_.DrawSeb(g, left - 3, top - 2, 13, icon);
+					apdat_.resCom_.DrawSeb(g, left - 3, top - 2, AppData.RESCOM_ICON, icon);
 
 					int idx = 17;
 
@@ -415,7 +415,7 @@ namespace form
 							top,
 							4);
 
-					apdat_.resCom_.DrawSeb(g, right1 + 5, top - 2, 13,
+					apdat_.resCom_.DrawSeb(g, right1 + 5, top - 2, AppData.RESCOM_ICON,
 							apdat_.themeData_[0].icon_);
 
 					g.SetColor(130, 100, 200);
@@ -620,7 +620,7 @@ namespace form
 
 				if (spot.new_)
 				{
-					apdat_.resCom_.DrawSeb(g, left + 3 - 6, top - 2, 19);
+					apdat_.resCom_.DrawSeb(g, left + 3 - 6, top - 2, AppData.RESCOM_NEW);
 				}
 
 				int left1 = left + 20;
@@ -634,7 +634,7 @@ namespace form
 
 				//レベル
 				apdat_.resCom_.DrawSebAnchor(g, left, top,
-						14,
+						AppData.RESCOM_LEVEL,
 						0);
 				
 				apdat_.DrawSpotLevel(g, 
@@ -871,7 +871,7 @@ namespace form
 
 				if (award.new_)
 				{
-					apdat_.resCom_.DrawSeb(g, left - 4, top - 2, 19);
+					apdat_.resCom_.DrawSeb(g, left - 4, top - 2, AppData.RESCOM_NEW);
 					newFlag_[award.id_] = true;
 				}
 
@@ -1077,8 +1077,8 @@ namespace form
 				apdat_.resCom_.DrawSeb(g,
 							infos[WNDRET_BOX_RIGHT] - 5,
 							infos[WNDRET_BOTTOM] - 3,
-							 4);
-				apdat_.resCom_.seb[4].Frame();
+							 AppData.RESCOM_FINGER_R);
+				apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Frame();
 				
 				GameView.AddTouch(2);
 
@@ -1157,7 +1157,7 @@ namespace form
 				
 				if (apdat_.IsTopForm(this))
 				{
-					apdat_.resCom_.seb[3].Draw(g, cx + 20, cy - 2 + 6,
+					apdat_.resCom_.seb[AppData.RESCOM_FINGER_L].Draw(g, cx + 20, cy - 2 + 6,
 							apdat_.resCom_.img, -1);
 
 				}
@@ -1236,7 +1236,7 @@ namespace form
 				tp += 18;
 
 				apdat_.resCom_.DrawSeb(g, right2, tp - 2,
-						13,
+						AppData.RESCOM_ICON,
 						theme.icon_);
 
 				g.SetColor(30, 30, 30);
@@ -1247,7 +1247,7 @@ namespace form
 				tp += 18;
 
 				apdat_.resCom_.DrawSeb(g, right2, tp - 2,
-						13,
+						AppData.RESCOM_ICON,
 						keyword.icon_);
 
 				g.SetColor(30, 30, 30);

@@ -53,7 +53,7 @@ namespace form
 						window[WNDRET_BOX_RIGHT]-80, cy);
 					apdat_.resCom_.DrawSebAnchor(g,
 						window[WNDRET_BOX_RIGHT]-10-12, cy+4,
-						14, 4, 4);
+						AppData.RESCOM_LEVEL, 4, 4);
 					apdat_.DrawJobLevel(g,
 						window[WNDRET_BOX_RIGHT]-10, cy,
 						chara.GetJobLevel(), 4);
@@ -71,7 +71,7 @@ namespace form
 					}
 					int icon = data.Character.GetStatusIcon(status);
 					if (icon != -1) {
-						apdat_.resCom_.DrawSeb(g, pos[0]-1, by-2, 13, icon);
+						apdat_.resCom_.DrawSeb(g, pos[0]-1, by-2, AppData.RESCOM_ICON, icon);
 					}
 					g.SetColor(60, 100, 200);
 					g.DrawString(LF("9,-3,+1"), data.Character.STATUSNAME[status],
@@ -144,7 +144,7 @@ namespace form
 						if (mode_ == 1 && selects_[3] == y && selects_[2] == x) {
 							if (chara != null) {
 								apdat_.resGame_.DrawSeb(g, charaBaseX, charaBaseY,
-									23);
+									AppData.RESGAME_SHADOW);
 							}
 							g.ClearClip();
 							int heightOffset = -5;
@@ -172,11 +172,11 @@ namespace form
 						if (y == 0) {
 						apdat_.resGame_.DrawSeb(g,
 							labelX+desktool_pos[0], labelY+desktool_pos[1]-desk3dModel.GetOnHeight(charaOn),
-							4, charaOn, 1);
+							AppData.RESGAME_PC, charaOn, 1);
 						}else{
 							apdat_.resGame_.DrawSeb(g,
 							labelX+desktool_pos[0], labelY+desktool_pos[1]-desk3dModel.GetOnHeight(charaOn),
-							15, chara==null?0:3);
+							AppData.RESGAME_ADDRESS_D, chara==null?0:3);
 						}
 						if (chara != null) {
 							if (mode_ == 1 && selects_[3] == y && selects_[2] == x) {
@@ -233,14 +233,14 @@ namespace form
 						if (y == 0) {
 						apdat_.resGame_.DrawSeb(g,
 							labelX+desktool_pos[0], labelY+desktool_pos[1]-desk3dModel.GetOnHeight(charaOn),
-							4, charaOn, 3);
+							AppData.RESGAME_PC, charaOn, 3);
 						}
 						int shadow_x = 12;
 						int shadow_y = 6;
 						if (y == 1) {
 							apdat_.resGame_.DrawSeb(g,
 									labelX+desktool_pos[0]+shadow_x, labelY+desktool_pos[1]-desk3dModel.GetOnHeight(charaOn)+shadow_y,
-									16, charaOn*2);
+									AppData.RESGAME_PHONE, charaOn*2);
 						}
 						g.ClearClip();
 						cx += bw+charaWidth;
@@ -250,7 +250,7 @@ namespace form
 				if (arrowX != int.MaxValue) {
 					apdat_.resCom_.DrawSeb(g,
 						arrowX, arrowY,
-						3, loopCounter_%apdat_.resCom_.seb[3].GetMaxFrame());
+						AppData.RESCOM_FINGER_L, loopCounter_%apdat_.resCom_.seb[AppData.RESCOM_FINGER_L].GetMaxFrame());
 				}
 			} else if (type_ == TYPE_CHANGE_TENDENCY) {
 				int[] window = DrawWindow(g, 218, 166, LT("読者層の変更"), 8, 8, 21);
@@ -421,7 +421,7 @@ namespace form
 				if (value1_ != -1) {
 					apdat_.resCom_.DrawSebAnchor(g,
 						AppData.MAIN_WIDTH/2-nameWidth/2-5, cy-3,
-						13, game.Magazine.PARAMICONS[value1_], 4);
+						AppData.RESCOM_ICON, game.Magazine.PARAMICONS[value1_], 4);
 				}
 				cy = window[WNDRET_BOX_TOP]+15;
 				int headerY = cy;
@@ -495,11 +495,11 @@ namespace form
 						if (value1_ == 3) {
 					apdat_.resGame_.DrawSeb(g,
 						imgx+desktool_pos[0], imgy+desktool_pos[1]-desk3dModel.GetOnHeight(charaOn),
-						8, charaOn);
+						AppData.RESGAME_PAPER, charaOn);
 						}else{
 					apdat_.resGame_.DrawSeb(g,
 						imgx+desktool_pos[0], imgy+desktool_pos[1]-desk3dModel.GetOnHeight(charaOn),
-						4, charaOn, 1);
+						AppData.RESGAME_PC, charaOn, 1);
 						}
 					}
 					if (challangeResult_[0] == -1) {
@@ -539,7 +539,7 @@ namespace form
 						if (value1_ != 3) {
 					apdat_.resGame_.DrawSeb(g,
 						imgx+desktool_pos[0], imgy+desktool_pos[1]-desk3dModel.GetOnHeight(charaOn),
-						4, charaOn, 3);
+						AppData.RESGAME_PC, charaOn, 3);
 						}
 					}
 					
@@ -584,7 +584,7 @@ namespace form
 						int sty = window[WNDRET_BOX_BOTTOM]-50;
 						apdat_.resCom_.DrawSebAnchor(g,
 							stx, sty+main.Util.Easing2(0, 2, 5, list1_[1], 80),
-							13, game.Magazine.PARAMICONS[icon], 2);
+							AppData.RESCOM_ICON, game.Magazine.PARAMICONS[icon], 2);
 						apdat_.DrawArticleNum(g,
 							icon == 3 ? AppData.RESCOM_NUM14 : AppData.RESCOM_NUM13,
 							list1_[0],
@@ -595,7 +595,7 @@ namespace form
 							int[] article = (int[])ary1_.ElementAt(i);
 							apdat_.resCom_.DrawSebAnchor(g,
 								stx, sty+article[0],
-								13, game.Magazine.PARAMICONS[icon], 2);
+								AppData.RESCOM_ICON, game.Magazine.PARAMICONS[icon], 2);
 						}
 						g.ClearClip();
 					}
@@ -646,7 +646,7 @@ namespace form
 							int status = data.Character.MAIN_STATUS[i];
 							int icon = data.Character.GetStatusIcon(status);
 							if (icon != -1) {
-								apdat_.resCom_.DrawSeb(g, rx+5, headerY-2, 13, icon);
+								apdat_.resCom_.DrawSeb(g, rx+5, headerY-2, AppData.RESCOM_ICON, icon);
 							}
 							g.SetColor(60, 100, 200);
 							g.DrawString(LF("10,,+1"), data.Character.STATUSNAME[status],
@@ -734,7 +734,7 @@ namespace form
 				if (item.new_) {
 					apdat_.resCom_.DrawSeb(g,
 						itemX-6, itemY-2,
-						19);
+						AppData.RESCOM_NEW);
 					newFlag_[item.id_] = true;
 				}
 				int tx = itemX+iw+10;
@@ -866,11 +866,11 @@ namespace form
 					if (item.new_) {
 						apdat_.resCom_.DrawSeb(g,
 							mx-6, my-2,
-							19);
+							AppData.RESCOM_NEW);
 						list2_[item.id_]++;
 					}
 					if (select_ == i) {
-						apdat_.resCom_.seb[4].Draw(g,
+						apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g,
 							mx-10, my+6, apdat_.resCom_.img);
 					}
 					GameView.AddTouch(g, 11, mx+20-2, my-2, window[WNDRET_BOX_RIGHT]-10-(mx+20-1)+3, 16,

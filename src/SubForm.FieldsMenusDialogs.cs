@@ -422,7 +422,7 @@ namespace form
 				string name = id >= 0 && id < MENU_NAMES.Length ? LT(MENU_NAMES[id]) : string.Empty;
 				g.DrawString(name, x + 14, ry + 5);
 				if (sel && cursor && Active()) {
-					apdat_.resCom_.seb[4].Draw(g, x + 4, ry + 11, apdat_.resCom_.img, -1);
+					apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, x + 4, ry + 11, apdat_.resCom_.img, -1);
 				}
 				GameView.AddTouch(g, 2, x, ry, w, pitch - 1, TOUCHKEY_SELECT | i);
 			}

@@ -66,8 +66,8 @@ namespace form
             jingle_ = -1;
 
             //ソフトラベルアニメ更新
-            apdat_.resCom_.seb [3].Frame ();
-            apdat_.resCom_.seb [4].Frame ();
+            apdat_.resCom_.seb [AppData.RESCOM_FINGER_L].Frame ();
+            apdat_.resCom_.seb [AppData.RESCOM_FINGER_R].Frame ();
             
             if (touchInvalidTime_ != 0 && JSystem.CurrentTimeMillis () - touchInvalidTime_ < 500) {
                 surface.GameView.GetInstance ().ClearTouchComponent ();
