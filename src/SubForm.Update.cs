@@ -1451,7 +1451,7 @@ namespace form
                 frame_ += 1;
                 if (mode_ == 0) {
                     if (frame_ == 8) {
-                        apdat_.PlaySe (10);
+                        apdat_.PlaySe (AppData.RESSOUND_SE01);
                     }
                     
                     if (frame_ > 50) {
@@ -1474,7 +1474,7 @@ namespace form
                         return Pop ();
                     } else {
                         if (mode_ == 0 && frame_ < 8) {
-                            apdat_.PlaySe (10);
+                            apdat_.PlaySe (AppData.RESSOUND_SE01);
                         }
                         mode_ = 2;
                         frame_ = 0;
@@ -1647,7 +1647,7 @@ namespace form
                     } else if (mode_ == 2) {
                         if (frame_ == 7) {
                             if (value2_ > 0 || training_.cost_ < 0) {
-                                apdat_.PlaySe (10);
+                                apdat_.PlaySe (AppData.RESSOUND_SE01);
                             }
                         }
                         
@@ -1718,7 +1718,7 @@ namespace form
                         int be = 20;
                         if (select_ < Character.MAIN_STATUS.Length && frame_ == 4) {
                             qlist1_ [select_] [baseColor] += qlist1_ [select_] [colorPtn];
-                            apdat_.PlaySe (10);
+                            apdat_.PlaySe (AppData.RESSOUND_SE01);
                         }
                         
                         if (frame_ >= be) {
@@ -2152,7 +2152,7 @@ namespace form
                         
                         if (repay) {
                             long amount = bank.Check (2) ? bank.sofcoDebt_ : bank.repay_;
-                            apdat_.PlaySe (17);
+                            apdat_.PlaySe (AppData.RESSOUND_SHUKKIN);
                             apdat_.SubMoney (amount, AppData.REPORT_ETC);
                             if (bank.Check (2)) {
                                 bank.sofcoDebt_ = 0;
@@ -2170,7 +2170,7 @@ namespace form
                             return true;
                         }
                         
-                        apdat_.PlaySe (16);
+                        apdat_.PlaySe (AppData.RESSOUND_NYUKIN);
                         bank.debtCount_ += 1;
                         if (bank.Check (2)) {
                             long interest = bank.sofcoSuppleDebt_ * bank.GetRate () / 100;
@@ -3206,7 +3206,7 @@ namespace form
                                 frame2_ = 12;
                             }
                             
-                            apdat_.PlaySe (16);
+                            apdat_.PlaySe (AppData.RESSOUND_NYUKIN);
                         }
                     } else if (mode_ == 1) {
                         frame2_ += 1;
@@ -3316,7 +3316,7 @@ namespace form
                                 frame2_ = 12;
                             }
                             
-                            apdat_.PlaySe (10);
+                            apdat_.PlaySe (AppData.RESSOUND_SE01);
                         }
                     } else if (mode_ == 1) {
                         frame2_ += 1;
@@ -4282,7 +4282,7 @@ namespace form
                         dialog_.item_ = item;
                         return Push (dialog_);
                     } else if (item.itemId_ == 9) {
-                        apdat_.PlaySe (26);
+                        apdat_.PlaySe (AppData.RESSOUND_HORAGAI);
                         apdat_.save_.ints [AppData.SAVEI_HORAGAI] = 60;
                         return Pop (1);
                     } else if (item.itemId_ == 11) {

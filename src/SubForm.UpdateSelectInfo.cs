@@ -131,7 +131,7 @@ namespace form
 						chara_.jobNew_ [job.id_] = false;
 						chara_.energy_ = AppData.ClampMax (chara_.energy_, chara_.GetStatus (0));
 						apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara_.id_;
-						apdat_.PlaySe (10);
+						apdat_.PlaySe (AppData.RESSOUND_SE01);
 						return Pop (job.id_);
 					}
 					
@@ -336,7 +336,7 @@ namespace form
 						}
 						
 						item.ChangeState (2);
-						apdat_.PlaySe (10);
+						apdat_.PlaySe (AppData.RESSOUND_SE01);
 					}
 					
 					dialog_ = null;
