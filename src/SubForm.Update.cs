@@ -3900,8 +3900,8 @@ namespace form
                     } else if (mode_ == 2) {
                         frame_ += 1;
                         if (frame_ == 80) {
-                            int mp = value1_;
-                            int rnd = 0;
+                            int param = value1_;
+                            int change = 0;
                             if (type_ == TYPE_CHALLENGE) {
                                 int[] ratios = GetChallengeRatio (value3_);
                                 if (Util.Random (100) < ratios [1]) {
@@ -3921,28 +3921,28 @@ namespace form
                                     apdat_.save_.ints [AppData.SAVEI_CHALLENGE_HELP] = 0;
                                 }
                                 
-                                int pw = GetChallengePower ();
-                                rnd = AppData.ClampMax (pw / 5, 20);
-                                rnd += magazine_.params_ [mp] / 10;
-                                rnd += AppData.ClampMax (value3_ / 2, 20);
-                                rnd += -5 + Util.Random (11);
-                                if (rnd < 12) {
-                                    rnd = 11 + Util.Random (6);
+                                int power = GetChallengePower ();
+                                change = AppData.ClampMax (power / 5, 20);
+                                change += magazine_.params_ [param] / 10;
+                                change += AppData.ClampMax (value3_ / 2, 20);
+                                change += -5 + Util.Random (11);
+                                if (change < 12) {
+                                    change = 11 + Util.Random (6);
                                 }
                                 
-                                if (challangeResult_ [0] == 0 && rnd >= 18) {
-                                    rnd = 18 + Util.Random (5);
+                                if (challangeResult_ [0] == 0 && change >= 18) {
+                                    change = 18 + Util.Random (5);
                                 }
                             } else if (type_ == TYPE_USE_TECHNOROGY) {
                                 int useNum = magazine_.useItemNum_ [item_.id_];
                                 
                                 if (item_.itemId_ == 4) {
                                     if (useNum == 0) {
-                                        rnd = 2;
+                                        change = 2;
                                     } else if (useNum == 1) {
-                                        rnd = 1 + Util.Random (2);
+                                        change = 1 + Util.Random (2);
                                     } else {
-                                        rnd = Util.Random (2);
+                                        change = Util.Random (2);
                                     }
 
                                     Vector[] allList = new Vector[4];
@@ -3975,7 +3975,7 @@ namespace form
                                         allList [type].AddElement (new JInteger (mch.id_));
                                     }
                                     
-                                    int value = rnd;
+                                    int value = change;
                                     Vector chosen = new Vector ();
                                     for (int i = allList.Length - 1; i >= 0; i--) {
                                         Vector group = allList [i];
@@ -3999,14 +3999,14 @@ namespace form
                                         }
                                     }
 
-                                    rnd = chosen.Size ();
+                                    change = chosen.Size ();
                                 } else if (value1_ == 3) {
                                     if (useNum == 0) {
-                                        rnd = magazine_.params_[3] / 3 + Util.Random(5);
+                                        change = magazine_.params_[3] / 3 + Util.Random(5);
                                     } else if (useNum == 1) {
-                                        rnd = magazine_.params_[3] / 6 + Util.Random(3);
+                                        change = magazine_.params_[3] / 6 + Util.Random(3);
                                     } else {
-                                        rnd = 2 + Util.Random(3);
+                                        change = 2 + Util.Random(3);
                                     }
                                     
                                     int jobRatio = 100;
@@ -4020,16 +4020,16 @@ namespace form
                                         }
                                     }
                                     
-                                    rnd = -(rnd * jobRatio / 100);
+                                    change = -(change * jobRatio / 100);
                                 } else {
                                     if (useNum == 0) {
-                                        rnd = 12 + Util.Random (4);
+                                        change = 12 + Util.Random (4);
                                     } else if (useNum == 1) {
-                                        rnd = 6 + Util.Random (3);
+                                        change = 6 + Util.Random (3);
                                     } else if (useNum == 2) {
-                                        rnd = 3 + Util.Random (3);
+                                        change = 3 + Util.Random (3);
                                     } else {
-                                        rnd = Util.Random (3);
+                                        change = Util.Random (3);
                                     }
                                     
                                     int jobRatio = 100;
@@ -4063,7 +4063,7 @@ namespace form
                                         }
                                     }
                                     
-                                    rnd = rnd * jobRatio / 100;
+                                    change = change * jobRatio / 100;
                                 }
 
                                 challangeResult_ [0] = 1;
@@ -4071,14 +4071,14 @@ namespace form
                             }
                             
                             if (challangeResult_ [0] == 0) {
-                                mp = 3;
+                                param = 3;
                             }
-                            if (mp != -1) {
-                                rnd = magazine_.GetClampParam (mp, rnd);
+                            if (param != -1) {
+                                change = magazine_.GetClampParam (param, change);
                             }
                             
                             challangeResult_ [2] = 0;
-                            challangeResult_ [3] = rnd;
+                            challangeResult_ [3] = change;
                         }
                         if (frame_ == 90) {
                             switch1_ = true;
