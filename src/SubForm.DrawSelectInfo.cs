@@ -233,31 +233,31 @@ namespace form
 
 				for (int i = 0; i < Character.MAIN_STATUS.Length; i++)
 				{
-					int chstatus = Character.MAIN_STATUS[i];
+					int status = Character.MAIN_STATUS[i];
 
-					int icon = Character.GetStatusIcon(chstatus);
+					int icon = Character.GetStatusIcon(status);
 
 					apdat_.resCom_.DrawSeb(g, left - 3, top - 2, AppData.RESCOM_ICON, icon);
 
 					int idx = 17;
 
 					g.SetColor(30, 30, 30);
-					g.DrawString(qlist1_[0][chstatus], right1 - idx, top, 4);
+					g.DrawString(qlist1_[0][status], right1 - idx, top, 4);
 
 					if (next != null)
 					{
 						g.SetColor(30, 30, 30);
 
-						g.DrawString(qlist1_[1][chstatus], right1 - 7, top, 4);
+						g.DrawString(qlist1_[1][status], right1 - 7, top, 4);
 						
 						int mark = 1;
 
 						//プラス/マイナス
-						if (qlist1_[0][chstatus] < qlist1_[1][chstatus])
+						if (qlist1_[0][status] < qlist1_[1][status])
 						{
 							mark = 2;
 						}
-						else if (qlist1_[0][chstatus] > qlist1_[1][chstatus])
+						else if (qlist1_[0][status] > qlist1_[1][status])
 						{
 							mark = 0;
 						}
@@ -492,21 +492,21 @@ namespace form
 
 					top = GetBoxFooterY(infos[WNDRET_BOX_BOTTOM]);
 
-					int cn = 0;
+					int awardedCount = 0;
 
 					for (int i = 0; i < apdat_.awardData_.Length; i++)
 					{
 						if (apdat_.awardData_[i].prizeCount_ > 0)
-							cn++;
+							awardedCount++;
 					}
 
 					g.SetColor(130, 100, 200);
 					
-					if (cn == 0)
+					if (awardedCount == 0)
 						g.DrawString(LT("受賞トロフィーはありません"),
 							120, top, 2);
 					else
-						g.DrawString(LT("", cn),
+						g.DrawString(LT("", awardedCount),
 							120, top, 2);
 				}
 				else if (page_ == 1)
