@@ -686,7 +686,7 @@ namespace form
 				g.DrawString(LF("10,,+1"), LT("期待品質"), left,
 						top);
 				g.SetColor(30, 30, 30);
-				g.DrawString(LF("10,,+1"), (long)spot.GetExpect(),
+				g.DrawString(LF("10,,+1"), spot.GetExpect(),
 					right,
 						top,
 						4);

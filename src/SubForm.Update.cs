@@ -2751,7 +2751,7 @@ namespace form
                     
                     //スロット最大判定
                     if (apdat_.town_.GetWorkingMax () <= apdat_.town_.GetWorkingSpot ()) {
-                        return Push (LT ("同時に工事出来るのは\n最大<0>件までです", (long)apdat_.town_.GetWorkingMax ()));
+                        return Push (LT ("同時に工事出来るのは\n最大<0>件までです", apdat_.town_.GetWorkingMax ()));
                     }
                     return Push (LT ("<0>の\n誘致を提案します", spot.name_), LT ("はい\tいいえ"));
                 } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
@@ -2799,7 +2799,7 @@ namespace form
                         }
                         
                         if (apdat_.town_.GetWorkingSpot () >= apdat_.town_.GetWorkingMax ()) {
-                            return Push (LT ("同時に工事出来るのは\n最大<0>件までです", (long)apdat_.town_.GetWorkingMax ()));
+                            return Push (LT ("同時に工事出来るのは\n最大<0>件までです", apdat_.town_.GetWorkingMax ()));
                         }
                         
                         return Push (LT ("<0>の\n立退きを提案します", townSpot.GetName ()), LT ("はい\tいいえ"));
