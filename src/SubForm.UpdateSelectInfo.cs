@@ -17,11 +17,11 @@ namespace form
 					if (dialog_.result_ == 0) {
 						// 募集を始める。期間が来ると GameForm が応募者を連れてくる
 						RecruitData recruit = apdat_.recruitData_ [list1_ [select_]];
-						apdat_.save_.ints [41] = recruit.id_;
-						apdat_.save_.ints [42] = 0;
-						apdat_.save_.ints [43] = recruit.GetTimeMax ();
-						apdat_.SubMoney (recruit.cost_, 4);
-						apdat_.ExecEvent (189, recruit.name_);
+						apdat_.save_.ints [AppData.SAVEI_RECRUIT_ID] = recruit.id_;
+						apdat_.save_.ints [AppData.SAVEI_RECRUIT_TIME] = 0;
+						apdat_.save_.ints [AppData.SAVEI_RECRUIT_TIMEMAX] = recruit.GetTimeMax ();
+						apdat_.SubMoney (recruit.cost_, AppData.REPORT_STAFF);
+						apdat_.ExecEvent (AppData.EVENT_RECRUIT_NOW, recruit.name_);
 						return Pop (1);
 					}
 					
@@ -32,8 +32,8 @@ namespace form
 				if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
 					if (select_ < list1_.Length) {
 						RecruitData recruit = apdat_.recruitData_ [list1_ [select_]];
-						if (apdat_.save_.ints [41] != -1) {
-							apdat_.ExecEvent (189);
+						if (apdat_.save_.ints [AppData.SAVEI_RECRUIT_ID] != -1) {
+							apdat_.ExecEvent (AppData.EVENT_RECRUIT_NOW);
 							return true;
 						}
 						
@@ -43,7 +43,7 @@ namespace form
 						
 						return Push (LT ("<co=60,100,200><0></co>で\n記者を募集します", recruit.name_), LT ("はい\tいいえ"));
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -108,13 +108,13 @@ namespace form
 							return true;
 						}
 						
-						apdat_.save_.ints [6] = chara.id_;
+						apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara.id_;
 						apdat_.scriptArgCharacter_ = chara.id_;
 						apdat_.ExecuteScript (item_.execsScript_, true, chara.name_ + "\t" + item_.name_, null, 0);
 						UseItem ();
 						return Pop (1);
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -130,8 +130,8 @@ namespace form
 						}
 						chara_.jobNew_ [job.id_] = false;
 						chara_.energy_ = AppData.ClampMax (chara_.energy_, chara_.GetStatus (0));
-						apdat_.save_.ints [6] = chara_.id_;
-						apdat_.PlaySe (10);
+						apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara_.id_;
+						apdat_.PlaySe (AppData.RESSOUND_SE01);
 						return Pop (job.id_);
 					}
 					
@@ -144,7 +144,7 @@ namespace form
 						JobData job = apdat_.jobData_ [list1_ [select_]];
 						return Push (LT ("<co=60,100,200><0></co>に\n転職します", job.name_), LT ("はい\tいいえ"));
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -182,7 +182,7 @@ namespace form
 					}
 					
 					return Push (LT ("<co=60,100,200><0></co>と\n広告の契約を結びます", spot.name_), LT ("はい\tいいえ"));
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -233,7 +233,7 @@ namespace form
 					page_ = (page_ + 1 + list1_.Length) % list1_.Length;
 				}
 				
-				if (apdat_.IsPushSoftLabel (3)) {
+				if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -280,7 +280,7 @@ namespace form
 						dialog_.page_ = page_ * 6 + select_;
 						return Push (dialog_);
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -293,7 +293,7 @@ namespace form
 					page_ = (page_ + 1 + list1_.Length) % list1_.Length;
 				}
 				
-				if (apdat_.IsPushSoftLabel (3, Canvas.KEY_ENTER)) {
+				if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU, Canvas.KEY_ENTER)) {
 					return Pop ();
 				}
 			}
@@ -318,7 +318,7 @@ namespace form
 					ScrollControl (2, 1);
 				}
 				
-				if (apdat_.IsPushSoftLabel (3)) {
+				if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -336,7 +336,7 @@ namespace form
 						}
 						
 						item.ChangeState (2);
-						apdat_.PlaySe (10);
+						apdat_.PlaySe (AppData.RESSOUND_SE01);
 					}
 					
 					dialog_ = null;
@@ -361,14 +361,14 @@ namespace form
 								return Push (LT ("お金が足りません"));
 							}
 						} else {
-							if (apdat_.save_.ints [15] < cost) {
+							if (apdat_.save_.ints [AppData.SAVEI_POINT] < cost) {
 								return Push (LT ("<0>が不足しています", "知識ﾃﾞｰﾀ"));
 							}
 						}
 						
 						return Push (LT ("<co=60,100,200><0></co>の\n研究を開始します", item.name_), LT ("はい\tいいえ"));
 					}
-				} else if (apdat_.IsPushSoftLabel (3)) {
+				} else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
 					return Pop ();
 				}
 			}
@@ -398,7 +398,7 @@ namespace form
 			
 			//*** どこからも開かれない種類 *********************************
 			else {
-				if (apdat_.IsPushSoftLabel (3, Canvas.KEY_ENTER)) {
+				if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU, Canvas.KEY_ENTER)) {
 					return Pop ();
 				}
 			}

@@ -342,7 +342,7 @@ namespace form
 		public int[] FrameMenu()
 		{
 			if (menus_ == null || menus_.Length == 0) {
-				if (apdat_.IsPushSoftLabel(3)) {
+				if (apdat_.IsPushSoftLabel(AppData.SOFT_MODORU)) {
 					Pop();
 				}
 				return null;
@@ -358,7 +358,7 @@ namespace form
 			if (canvas_.CheckKeyPulse(Canvas.KEY_ENTER)) {
 				return new int[] { menus_[select_][0], menus_[select_][1] };
 			}
-			if (apdat_.IsPushSoftLabel(3)) {
+			if (apdat_.IsPushSoftLabel(AppData.SOFT_MODORU)) {
 				Pop();
 			}
 			return null;
@@ -422,7 +422,7 @@ namespace form
 				string name = id >= 0 && id < MENU_NAMES.Length ? LT(MENU_NAMES[id]) : string.Empty;
 				g.DrawString(name, x + 14, ry + 5);
 				if (sel && cursor && Active()) {
-					apdat_.resCom_.seb[4].Draw(g, x + 4, ry + 11, apdat_.resCom_.img, -1);
+					apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, x + 4, ry + 11, apdat_.resCom_.img, -1);
 				}
 				GameView.AddTouch(g, 2, x, ry, w, pitch - 1, TOUCHKEY_SELECT | i);
 			}

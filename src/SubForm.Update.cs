@@ -66,8 +66,8 @@ namespace form
             jingle_ = -1;
 
             //ソフトラベルアニメ更新
-            apdat_.resCom_.seb [3].Frame ();
-            apdat_.resCom_.seb [4].Frame ();
+            apdat_.resCom_.seb [AppData.RESCOM_FINGER_L].Frame ();
+            apdat_.resCom_.seb [AppData.RESCOM_FINGER_R].Frame ();
             
             if (touchInvalidTime_ != 0 && JSystem.CurrentTimeMillis () - touchInvalidTime_ < 500) {
                 surface.GameView.GetInstance ().ClearTouchComponent ();
@@ -79,33 +79,33 @@ namespace form
                     select_ = (select_ + 1) % selectButtons_.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_LEFT)) {
                     select_ = (select_ - 1 + selectButtons_.Length) % selectButtons_.Length;
-                } else if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                } else if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                     if (type_ == TYPE_COMMITTEE_DIALOG) {
                         if (select_ == 0) {
                             fm.Pop ();
-                            apdat_.ExecEvent (220);
+                            apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_OK);
 
                             return true;
                         } else if (select_ == 1) {
                             value1_ ++;
                             if (value1_ == 2) {
-                                apdat_.ExecEvent (306);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG2);
                             } else if (value1_ == 4) {
-                                apdat_.ExecEvent (307);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG3);
                             } else if (value1_ == 7) {
-                                apdat_.ExecEvent (308);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG4);
                             } else if (value1_ == 8) {
-                                apdat_.ExecEvent (309, YEN (1000), new int[] { 1000 });
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG5, YEN (1000), new int[] { 1000 });
                             } else if (value1_ == 9) {
-                                apdat_.ExecEvent (310);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG6);
                                 selectButtons_ [1] = LT ("喜んで");
                             } else if (value1_ == 10) {
                                 fm.Pop ();
-                                apdat_.ExecEvent (220);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_OK);
 
                                 return true;
                             } else {
-                                apdat_.ExecEvent (219);
+                                apdat_.ExecEvent (AppData.EVENT_COMMITTEE_REQUEST_NG);
                             }
                             
                             return true;
@@ -121,7 +121,7 @@ namespace form
                             Canvas.OpenBrowser ("http://game-site.example/android/en/faq.html#licence");
                         }
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     fm.Pop ();
                 }
             }
@@ -137,12 +137,12 @@ namespace form
                     }
                 }
                 
-                int ww = TYPE_USE_ITEM_SELECT;
+                int ww = 81;
                 
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
+                    int enabled = result [1];
                     if (r == 18) {
                         return Push (new SubForm (3, x_ + ww, y_ + 25 * select_));
                     } else if (r == 10) {
@@ -150,11 +150,11 @@ namespace form
                     } else if (r == 21) {
                         return Push (new SubForm (6, x_ + ww, y_ + 25 * select_));
                     } else if (r == 25) {
-                        if (r2 == 0) {
-                            if (apdat_.save_.ints [TYPE_MERGER_SELECT] > 0) {
-                                apdat_.ExecEvent (264);
+                        if (enabled == 0) {
+                            if (apdat_.save_.ints [AppData.SAVEI_REEXPLORE_WAIT] > 0) {
+                                apdat_.ExecEvent (AppData.EVENT_EXPLORE_MAINTE);
                             } else {
-                                apdat_.ExecEvent (265);
+                                apdat_.ExecEvent (AppData.EVENT_EXPLORING);
                             }
                             
                             return true;
@@ -170,7 +170,7 @@ namespace form
                     }
 
                     return apdat_.RemoveAllMenuForms ();
-                } else if (apdat_.IsPushSoftLabel (7)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_SAVE)) {
                     Push (new SubForm (13));
                     return apdat_.RemoveAllMenuForms ();
                 }
@@ -181,7 +181,7 @@ namespace form
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
+                    int enabled = result [1];
                     if (r == 29) {
                         Push (new SubForm (23));
                     } else if (r == 30) {
@@ -191,7 +191,7 @@ namespace form
                     } else if (r == 33) {
                         Push (new SubForm (TYPE_AWARD_INFO));
                     } else if (r == 13) {
-                        if (r2 == 0) {
+                        if (enabled == 0) {
                             return Push (LT ("過去に発行済みの\n雑誌はありません"));
                         }
                         Push (new SubForm (TYPE_BACKNUMBER));
@@ -248,7 +248,7 @@ namespace form
                     }
                     
                     return apdat_.RemoveAllMenuForms ();
-                } else if (apdat_.IsPushSoftLabel (11)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_SITE)) {
                     Canvas.OpenBrowser (GameDefines.URL_SITE);
                     return true;
                 }
@@ -258,19 +258,19 @@ namespace form
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
-                    if (r2 == 0) {
+                    int enabled = result [1];
+                    if (enabled == 0) {
                         if (r == 11) {
-                            apdat_.ExecEvent (189);
+                            apdat_.ExecEvent (AppData.EVENT_RECRUIT_NOW);
                             return true;
                         }
                         return Push (LT ("記者を雇っていません"));
                     }
                     
                     if (r == 16) {
-                        if (apdat_.save_.ints [TYPE_ADVERTISE_SELECT] == 0) {
+                        if (apdat_.save_.ints [AppData.SAVEI_CAREER] == 0) {
                             Push (MakeTalkForm (0, LT ("良い雑誌を制作するために記者を教育することができます。\nスクロールすると職務経歴書も確認できますよ。"), null));
-                            apdat_.save_.ints [TYPE_ADVERTISE_SELECT] = 1;
+                            apdat_.save_.ints [AppData.SAVEI_CAREER] = 1;
                         }
                         
                         Push (new SubForm (24));
@@ -292,13 +292,13 @@ namespace form
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
+                    int enabled = result [1];
                     if (r == 15) {
-                        if (r2 == 0) {
+                        if (enabled == 0) {
                             if (apdat_.GetReporterNum () == 0) {
-                                apdat_.ExecEvent (241);
+                                apdat_.ExecEvent (AppData.EVENT_NGMAKE_EMPTY);
                             } else {
-                                apdat_.ExecEvent (242);
+                                apdat_.ExecEvent (AppData.EVENT_NGMAKE_EXPLORE);
                             }
                             
                             return true;
@@ -309,8 +309,8 @@ namespace form
                     } else if (r == 32) {
                         Push (new SubForm (TYPE_MAGAZINE_INFO));
                     } else if (r == 24) {
-                        if (r2 == 0) {
-                            apdat_.ExecEvent (304, apdat_.magazine_.GetName ());
+                        if (enabled == 0) {
+                            apdat_.ExecEvent (AppData.EVENT_REVISION_NG, apdat_.magazine_.GetName ());
                             return true;
                         }
                         Push (new SubForm (36));
@@ -324,17 +324,17 @@ namespace form
                 int[] result = FrameMenu ();
                 if (result != null) {
                     int r = result [0];
-                    int r2 = result [1];
+                    int enabled = result [1];
                     if (r == 22) {
                         Push (new SubForm (TYPE_BANK));
                     } else if (r == 23) {
                         Push (new SubForm (TYPE_PUBLICITY_SELECT));
                     } else if (r == 28) {
-                        if (r2 == 0) {
-                            if (apdat_.save_.ints [TYPE_NEW_CITY] == 0) {
-                                apdat_.ExecEvent (239);
+                        if (enabled == 0) {
+                            if (apdat_.save_.ints [AppData.SAVEI_RESEARCH_COUNT] == 0) {
+                                apdat_.ExecEvent (AppData.EVENT_LAB_EMPTY_FIRST);
                             } else {
-                                apdat_.ExecEvent (240);
+                                apdat_.ExecEvent (AppData.EVENT_LAB_EMPTY);
                             }
                             
                             return true;
@@ -342,7 +342,7 @@ namespace form
                         
                         Push (new SubForm (TYPE_RESEARCH));
                     } else if (r == 27) {
-                        if (r2 == 0) {
+                        if (enabled == 0) {
                             return Push (LT ("アイテムを所有していません"));
                         }
                         
@@ -385,7 +385,7 @@ namespace form
                 Character chara = apdat_.characters_ [humanCharaIndex_];
                 
                 textLay_.Frame ();
-                apdat_.resCom_.seb [TYPE_NEW_THEME].Frame ();
+                apdat_.resCom_.seb [AppData.RESCOM_PUSH].Frame ();
                 frame_ += 1;
                 
                 if (mode_ == 1) {
@@ -397,7 +397,7 @@ namespace form
                     return true;
                 }
                 
-                if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                     if (textLay_.IsEnd ()) {
                         textIdx_ += 1;
                         if (textIdx_ < textAry_.Length) {
@@ -420,7 +420,7 @@ namespace form
                                 int chr = JInteger.ParseInt (commands [0]);
                                 int opt = JInteger.ParseInt (commands [1]);
                                 if (chr == -1) {
-                                    chr = apdat_.save_.ints [6];
+                                    chr = apdat_.save_.ints [AppData.SAVEI_TALK_CHARA];
                                 }
                                 
                                 if (chr == -1) {
@@ -428,7 +428,7 @@ namespace form
                                 }
                                 
                                 if (opt == -1) {
-                                    opt = apdat_.save_.ints [7];
+                                    opt = apdat_.save_.ints [AppData.SAVEI_TALK_OPTION];
                                 }
                                 
                                 if (opt == -1) {
@@ -455,7 +455,7 @@ namespace form
             
             //*** エンディング*************************************************
             else if (type_ == 10) {
-                if (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE)) {
+                if (Config.DEBUG_CMD && canvas_.CheckKeyState (64)) {
                     frame_ = 17;
                 }
                 
@@ -463,19 +463,19 @@ namespace form
                 if (eventId == 5) {
                     if (frame_ == 20) {
                         ary1_ = new Vector ();
-                        int bx2 = 0;
-                        int bx3 = 4;
+                        int yOffset = 0;
+                        int yStep = 4;
                         int bdx = -6;
                         int bx = -14;
                         while (bx >= -180) {
-                            for (int by = 10; by < 240; by += bx3) {
-                                int y = by + bx2 + Util.Random (6) - 3;
+                            for (int by = 10; by < 240; by += yStep) {
+                                int y = by + yOffset + Util.Random (6) - 3;
                                 int x = bx + Util.Random (6) - 3;
                                 ary1_.AddElement (new int[] { y, x, Util.Random (9), Util.Random (20) });
                             }
                             
-                            bx2 = (bx2 + 8) % 20;
-                            bx3 += 3;
+                            yOffset = (yOffset + 8) % 20;
+                            yStep += 3;
                             bx += bdx;
                         }
                     }
@@ -488,7 +488,7 @@ namespace form
                                 a [1] -= 1;
                             }
                             
-                            a [3] = (a [3] + 1 + Util.Random (5)) % TYPE_TOWNSPOT_SELECT;
+                            a [3] = (a [3] + 1 + Util.Random (5)) % 60;
                             if (a [3] < 30) {
                                 a [2] = a [2] / 2 * 2;
                             }
@@ -498,7 +498,7 @@ namespace form
                             if (10 < a [3] && a [3] < 20) {
                                 a [0] += 1;
                             }
-                            if (30 < a [3] && a [3] < TYPE_MAGAZINE_FINISH) {
+                            if (30 < a [3] && a [3] < 50) {
                                 a [0] -= 1;
                             }
                             
@@ -510,8 +510,8 @@ namespace form
                 }
                 
                 if (frame_ >= 17) {
-                    apdat_.resCom_.seb [TYPE_NEW_THEME].Frame ();
-                    if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                    apdat_.resCom_.seb [AppData.RESCOM_PUSH].Frame ();
+                    if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                         page_ += 1;
                         if (page_ < eventIds_.Length) {
                             try {
@@ -581,7 +581,7 @@ namespace form
                     SetTouchValue (CONFIG_VALUES [select_], value);
                 }
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     try {
                         apdat_.SaveSystem ();
                     } catch (System.Exception e) {
@@ -612,7 +612,7 @@ namespace form
                     textLay_.Flush ();
                 }
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -635,7 +635,7 @@ namespace form
                     
                     saveState_ = 2;
                 } else if (saveState_ == 2) {
-                    if (apdat_.IsPushSoftLabel (3, Canvas.KEY_ENTER)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU, Canvas.KEY_ENTER)) {
                         return Pop ();
                     }
                 }
@@ -650,14 +650,14 @@ namespace form
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_RIGHT)) {
                     page_ = (page_ + 1 + pagesNum_) % pagesNum_;
                 }
-                if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                     page_ += 1;
                     if (page_ >= pagesNum_) {
                         return Pop ();
                     } 
                 }
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }                                                                  
             }
@@ -687,7 +687,7 @@ namespace form
                                 eventId = 102;
                             }
                             apdat_.ExecEvent (eventId, apdat_.save_.strs [0] + "\t" + AppData.CommaSeparate (edPoints_ [11]), null);
-                            apdat_.ExecEvent (106, null, null);
+                            apdat_.ExecEvent (AppData.EVENT_ED_FIN, null, null);
                             apdat_.UpdateTakeData (true);
                             return Pop ();
                         }
@@ -711,9 +711,9 @@ namespace form
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     if (arg1_ == 1) {
-                        apdat_.ExecEvent (108);
+                        apdat_.ExecEvent (AppData.EVENT_EMPLOY_CONTINUE);
                     }
                     return Pop ();
                 }
@@ -729,13 +729,13 @@ namespace form
                     } else {
                         if (dialog_.result_ == 0) {
                             Character chara = apdat_.characters_ [list1_ [page_]];
-                            apdat_.save_.ints [6] = chara.id_;
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara.id_;
                             
                             // 特殊な条件で雇用したときのスクリプト
                             if (chara.employScript_.Length > 0) {
                                 apdat_.ExecuteScript (chara.employScript_, true, null, null, 0);
                             } else {
-                                apdat_.ExecEvent (400 + chara.id_ % 10);
+                                apdat_.ExecEvent (AppData.EVENT_EMPLOY1 + chara.id_ % 10);
                             }
                             
                             chara.ChangeState (2);
@@ -746,16 +746,16 @@ namespace form
                                 human.ClearScript ();
                             }
                             
-                            apdat_.SubMoney (chara.GetContractCost (), 4);
+                            apdat_.SubMoney (chara.GetContractCost (), AppData.REPORT_STAFF);
                             
-                            Vector newVector2 = new Vector ();
+                            Vector remaining = new Vector ();
                             for (int i = 0; i < list1_.Length; i++) {
                                 if (page_ != i) {
-                                    newVector2.AddElement (new JInteger (list1_ [i]));
+                                    remaining.AddElement (new JInteger (list1_ [i]));
                                 }
                             }
                             
-                            list1_ = Util.IntegerVectorToIntAry (newVector2);
+                            list1_ = Util.IntegerVectorToIntAry (remaining);
                             if (list1_.Length == 0) {
                                 return Pop ();
                             }
@@ -789,18 +789,18 @@ namespace form
                     }
                     
                     if (apdat_.GetReporterMax () <= apdat_.GetReporterNum ()) {
-                        apdat_.ExecEvent (107, chara.name_);
+                        apdat_.ExecEvent (AppData.EVENT_EMPLOY_MAX, chara.name_);
                         dialog_ = new SubForm (22);
                         dialog_.arg1_ = 1;
                         return Push (dialog_);
                     }
                     
-                    apdat_.save_.ints [6] = chara.id_;
+                    apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara.id_;
                     //特殊な条件で雇用したときのスクリプト
                     if (chara.employScript_.Length > 0) {
                         apdat_.ExecuteScript (chara.employScript_, true, null, null, 0);
                     } else {
-                        apdat_.ExecEvent (400 + chara.id_ % 10);
+                        apdat_.ExecEvent (AppData.EVENT_EMPLOY1 + chara.id_ % 10);
                     }
                     
                     chara.ChangeState (2);
@@ -811,25 +811,25 @@ namespace form
                         human.ClearScript ();
                     }
                     
-                    apdat_.SubMoney (chara.GetContractCost (), 4);
+                    apdat_.SubMoney (chara.GetContractCost (), AppData.REPORT_STAFF);
                     
-                    Vector newVector2 = new Vector ();
+                    Vector remaining = new Vector ();
                     for (int i = 0; i < list1_.Length; i++) {
                         if (page_ != i) {
-                            newVector2.AddElement (new JInteger (list1_ [i]));
+                            remaining.AddElement (new JInteger (list1_ [i]));
                         }
                     }
                     
-                    list1_ = Util.IntegerVectorToIntAry (newVector2);
+                    list1_ = Util.IntegerVectorToIntAry (remaining);
                     if (list1_.Length == 0) {
                         return Pop ();
                     }
                     page_ = AppData.ClampMax (page_, list1_.Length - 1);
-                } else if (apdat_.IsPushSoftLabel (25)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_STOP)) {
                     dialog_ = MakeDialog (LT ("雇用を終了します"), LT ("はい\tいいえ"));
                     dialog_.dialogId_ = 100;
                     return Push (dialog_);
-                } else if (apdat_.IsPushSoftLabel (8)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MENU)) {
                     var menu = new SubForm (TYPE_EMPLOY_MENU);
                     return Push (menu);
                 }
@@ -841,13 +841,13 @@ namespace form
                 if (dialog_ != null) {
                     if (dialog_.result_ == 0) {
                         Character chara = apdat_.characters_ [list1_ [page_]];
-                        apdat_.save_.ints [6] = chara.id_;
+                        apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara.id_;
                         
                         // 特殊な条件で解雇したときのスクリプト
                         if (chara.layoffScript_.Length > 0) {
                             apdat_.ExecuteScript (chara.layoffScript_, true, null, null, 0);
                         } else {
-                            apdat_.ExecEvent (410 + chara.id_ % 10);
+                            apdat_.ExecEvent (AppData.EVENT_LAYOFF1 + chara.id_ % 10);
                         }
                         
                         chara.ChangeState (1);
@@ -861,14 +861,14 @@ namespace form
                             return Pop (0);
                         }
                         
-                        Vector newVector2 = new Vector ();
+                        Vector remaining = new Vector ();
                         for (int i = 0; i < list1_.Length; i++) {
                             if (page_ != i) {
-                                newVector2.AddElement (new JInteger (list1_ [i]));
+                                remaining.AddElement (new JInteger (list1_ [i]));
                             }
                         }
                         
-                        list1_ = Util.IntegerVectorToIntAry (newVector2);
+                        list1_ = Util.IntegerVectorToIntAry (remaining);
                         if (list1_.Length == 0) {
                             return Pop ();
                         }
@@ -897,9 +897,9 @@ namespace form
                     if (!chara.CheckExplorer ()) {
                         return Push (LT ("<0>さんを解雇します", chara.name_), LT ("はい\tいいえ"));
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     if (arg1_ == 1) {
-                        apdat_.ExecEvent (108);
+                        apdat_.ExecEvent (AppData.EVENT_EMPLOY_CONTINUE);
                     }
                     return Pop ();
                 }
@@ -922,7 +922,7 @@ namespace form
                         Push (subForm);
                         return Pop ();
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -997,7 +997,7 @@ namespace form
                             return Push (LT ("お金が足りません"));
                         }
                         
-                        apdat_.SubMoney (cost, 1);
+                        apdat_.SubMoney (cost, AppData.REPORT_MAGAZINE);
                     }
                     
                     SubForm subf = null;
@@ -1010,17 +1010,17 @@ namespace form
                     subf.magazine_ = magazine_;
                     subf.chara_ = chara;
                     Push (subf);
-                    apdat_.SubMoney (arg1_, 1);
+                    apdat_.SubMoney (arg1_, AppData.REPORT_MAGAZINE);
                     if (type_ == 30) {
-                        apdat_.save_.ints [TYPE_ADVERTISE_RESULT] = chara.id_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_COVER] = chara.id_;
                     } else if (type_ == 31) {
-                        apdat_.save_.ints [TYPE_EXPLORE_AREA] = chara.id_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_WRITER] = chara.id_;
                     }
                     
                     return Pop (1);
-                } else if (apdat_.IsPushSoftLabel (25)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_STOP)) {
                     return Push (LT ("プロジェクトを中止します"), LT ("はい\tいいえ"), 1);
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -1163,7 +1163,7 @@ namespace form
                             }
                             if (list1_ [0] >= 3) {
                                 if (list1_ [0] == 3) {
-                                    if (exp <= TYPE_MAGAZINE_FINISH && Util.Random (3) <= 1 || Util.Random (9) == 0) {
+                                    if (exp <= 50 && Util.Random (3) <= 1 || Util.Random (9) == 0) {
                                         if (Util.Random (2) == 0) {
                                             if (ad) {
                                                 text_ = LT ("お腹が減ってきたな…");
@@ -1262,7 +1262,7 @@ namespace form
                                 }
                             }
                             if (list1_ [4] == 2) {
-                                if (exp <= TYPE_TOWNSPOT_SELECT || Util.Random (3) <= 1) {
+                                if (exp <= 60 || Util.Random (3) <= 1) {
                                     list1_ [6] = 4;
                                     list1_ [5] = 5 + Util.Random (3);
                                 } else if (exp > 100) {
@@ -1418,7 +1418,7 @@ namespace form
                                 list2_ [2] = 16;
                             }
                             if (list1_ [0] == 4) {
-                                list2_ [2] = TYPE_TOWN_CHANGE;
+                                list2_ [2] = 64;
                             }
                         }
                     }
@@ -1451,10 +1451,10 @@ namespace form
                 frame_ += 1;
                 if (mode_ == 0) {
                     if (frame_ == 8) {
-                        apdat_.PlaySe (10);
+                        apdat_.PlaySe (AppData.RESSOUND_SE01);
                     }
                     
-                    if (frame_ > TYPE_MAGAZINE_FINISH) {
+                    if (frame_ > 50) {
                         mode_ = 1;
                         frame_ = 0;
                     }
@@ -1474,7 +1474,7 @@ namespace form
                         return Pop ();
                     } else {
                         if (mode_ == 0 && frame_ < 8) {
-                            apdat_.PlaySe (10);
+                            apdat_.PlaySe (AppData.RESSOUND_SE01);
                         }
                         mode_ = 2;
                         frame_ = 0;
@@ -1486,7 +1486,7 @@ namespace form
             else if (type_ == TYPE_TOWN_CHANGE) {
                 frame_ += 1;
                 if (mode_ == 0) {
-                    if (frame_ > TYPE_MAGAZINE_FINISH) {
+                    if (frame_ > 50) {
                         mode_ = 1;
                         frame_ = 0;
                     }
@@ -1536,7 +1536,7 @@ namespace form
                     dialog_.tab_ = page_;
                     return Push (dialog_);
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -1549,19 +1549,19 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] courses = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + courses.Length) % courses.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + courses.Length) % courses.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        TrainingData training = apdat_.trainingData_ [array [select_]];
+                    if (courses [select_] != -1) {
+                        TrainingData training = apdat_.trainingData_ [courses [select_]];
                         if (chara_.energy_ < training.energy_) {
-                            apdat_.save_.ints [6] = chara_.id_;
-                            apdat_.ExecEvent (130);
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara_.id_;
+                            apdat_.ExecEvent (AppData.EVENT_RACK_ENERGY);
                             return true;
                         }
                         
@@ -1570,16 +1570,16 @@ namespace form
                         }
                         
                         chara_.energy_ -= training.energy_;
-                        apdat_.SubMoney (training.cost_, 4);
+                        apdat_.SubMoney (training.cost_, AppData.REPORT_STAFF);
                         SubForm subf = new SubForm (26);
                         subf.chara_ = chara_;
                         subf.training_ = training;
                         return Push (subf);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (36)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_NEXT)) {
                         tab_ = (tab_ + 1) % tabs_.Length;
                         chara_ = apdat_.characters_ [tabs_ [tab_]];
                     }
@@ -1606,7 +1606,7 @@ namespace form
                     if (scrollValue_ == 0) {
                         int cost = ch.GetLevelUpCost ();
                         if (cost != -1) {
-                            if (apdat_.save_.ints [15] < cost) {
+                            if (apdat_.save_.ints [AppData.SAVEI_POINT] < cost) {
                                 return Push (LT ("<0>が不足しています", "知識ﾃﾞｰﾀ"));
                             }
                             
@@ -1616,7 +1616,7 @@ namespace form
                             return Push (subf);
                         }
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -1647,7 +1647,7 @@ namespace form
                     } else if (mode_ == 2) {
                         if (frame_ == 7) {
                             if (value2_ > 0 || training_.cost_ < 0) {
-                                apdat_.PlaySe (10);
+                                apdat_.PlaySe (AppData.RESSOUND_SE01);
                             }
                         }
                         
@@ -1666,7 +1666,7 @@ namespace form
                                 }
                             }
                             
-                            if (frame_ >= TYPE_NEW_THEME) {
+                            if (frame_ >= 40) {
                                 qlist1_ [i] [addIdx] -= step;
                                 qlist1_ [i] [baseIdx] += step;
                             }
@@ -1677,7 +1677,7 @@ namespace form
                             mode_ = 3;
                             frame_ = 0;
                             if (training_ != null && training_.cost_ < 0) {
-                                apdat_.AddMoney (-training_.cost_, 4);
+                                apdat_.AddMoney (-training_.cost_, AppData.REPORT_STAFF);
                             }
                         }
                     } else if (mode_ == 3) {
@@ -1718,7 +1718,7 @@ namespace form
                         int be = 20;
                         if (select_ < Character.MAIN_STATUS.Length && frame_ == 4) {
                             qlist1_ [select_] [baseColor] += qlist1_ [select_] [colorPtn];
-                            apdat_.PlaySe (10);
+                            apdat_.PlaySe (AppData.RESSOUND_SE01);
                         }
                         
                         if (frame_ >= be) {
@@ -1762,29 +1762,29 @@ namespace form
             else if (type_ == 36) {
                 if (dialog_ != null) {
                     int mx = list1_ [select_] / 100;
-                    int my2 = list1_ [select_] % 100;
+                    int my = list1_ [select_] % 100;
                     if (dialog_.type_ == TYPE_ADVERT_LIST || dialog_.type_ == TYPE_SERIAL_LIST) {
                         if (dialog_.result_ != -1) {
-                            int cf = dialog_.result_ == -99 ? -1 : dialog_.result_;
-                            if (cf != -1) {
+                            int chosenId = dialog_.result_ == -99 ? -1 : dialog_.result_;
+                            if (chosenId != -1) {
                                 if (dialog_.type_ == TYPE_ADVERT_LIST) {
-                                    SpotData spot = apdat_.spotData_ [cf];
-                                    apdat_.SubMoney (spot.contract_, 6);
-                                    apdat_.save_.ints [6] = spot.chara_;
+                                    SpotData spot = apdat_.spotData_ [chosenId];
+                                    apdat_.SubMoney (spot.contract_, AppData.REPORT_ETC);
+                                    apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = spot.chara_;
                                     apdat_.ExecuteScript (spot.contractScript_, true, spot.name_ + "\t" + apdat_.characters_ [spot.chara_].name_, null, 0);
                                 } else if (dialog_.type_ == TYPE_SERIAL_LIST) {
-                                    SerialData spot = apdat_.serialData_ [cf];
-                                    apdat_.SubMoney (spot.contract_, 6);
-                                    apdat_.save_.ints [6] = spot.chara_;
+                                    SerialData spot = apdat_.serialData_ [chosenId];
+                                    apdat_.SubMoney (spot.contract_, AppData.REPORT_ETC);
+                                    apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = spot.chara_;
                                     apdat_.ExecuteScript (spot.contractScript_, true, spot.name_, null, 0);
                                 }
                             }
                             
-                            qlist1_ [mx] [my2] = cf;
+                            qlist1_ [mx] [my] = chosenId;
                         }
                     } else {
                         if (dialog_.result_ == 0) {
-                            qlist1_ [mx] [my2] = -1;
+                            qlist1_ [mx] [my] = -1;
                         }
                     }
                     
@@ -1873,7 +1873,7 @@ namespace form
                         }
                         
                         if (newVector.Size () == 0) {
-                            apdat_.ExecEvent (298);
+                            apdat_.ExecEvent (AppData.EVENT_SERIAL_EMPTY);
                             return true;
                         }
                         
@@ -1887,7 +1887,7 @@ namespace form
                         return Push (dialog_);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (15)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_HAZUSU)) {
                         if (select_ != 5) {
                             int cx = list1_ [select_] / 100;
                             int cy = list1_ [select_] % 100;
@@ -1898,20 +1898,20 @@ namespace form
                                 return Push (LT ("<co=60,100,200><0></co>の\n連載を中止します", apdat_.serialData_ [as_].name_), LT ("はい\tいいえ"), 1);
                             }
                         }
-                    } else if (apdat_.IsPushSoftLabel (29)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_KANRYOU)) {
                         JSystem.Arraycopy (qlist1_ [0], 0, apdat_.magazineAdvertisements_, 0, qlist1_ [0].Length);
                         JSystem.Arraycopy (qlist1_ [1], 0, apdat_.magazineSerials_, 0, qlist1_ [1].Length);
                         Pop ();
                         int[] tend = apdat_.UpdateMagazineTendency ();
                         if (tend [0] != apdat_.magazineTendency_ [0] || tend [1] != apdat_.magazineTendency_ [1]) {
-                            if (!apdat_.CheckAlreadyEvent (178)) {
-                                apdat_.ExecEvent (178);
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_REVISION_FINISH)) {
+                                apdat_.ExecEvent (AppData.EVENT_REVISION_FINISH);
                             }
                             
                             SubForm subform = new SubForm (TYPE_CHANGE_TENDENCY);
                             subform.qlist1_ = new int[][] { tend, apdat_.magazineTendency_ };
                             Push (subform);
-                            apdat_.save_.ints [TYPE_USE_ITEM_SELECT] = 1;
+                            apdat_.save_.ints [AppData.SAVEI_REVISION_AFTER] = 1;
                         }
                         
                         return true;
@@ -1984,18 +1984,18 @@ namespace form
                 apdat_.frmTitle_.Update ();
                 formMan_.DrawAllForms ();
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
 
             else if (type_ == TYPE_NEW_SPOT || type_ == TYPE_NEW_THEME || type_ == TYPE_NEW_AREA || type_ == TYPE_NEW_KEYWORD || type_ == TYPE_NEW_BANK || type_ == TYPE_GIFT || type_ == TYPE_NEW_CITY || type_ == TYPE_NEW_AWARD || type_ == TYPE_NEW_SERIAL || type_ == TYPE_NEW_PROJECT) {
-                if (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE)) {
+                if (Config.DEBUG_CMD && canvas_.CheckKeyState (64)) {
                     frame_ = 17;
                 }
                 if (frame_ >= 17) {
-                    apdat_.resCom_.seb [TYPE_NEW_THEME].Frame ();
-                    if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (TYPE_TOWN_CHANGE))) {
+                    apdat_.resCom_.seb [AppData.RESCOM_PUSH].Frame ();
+                    if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) || (Config.DEBUG_CMD && canvas_.CheckKeyState (64))) {
                         return Pop ();
                     }
                 }
@@ -2036,8 +2036,8 @@ namespace form
                         mode_ = 2;
                         frame_ = 20;
                         switch1_ = true;
-                        if (!apdat_.CheckAlreadyEvent (354)) {
-                            apdat_.ExecEvent (354);
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_POPULATION_RESULT)) {
+                            apdat_.ExecEvent (AppData.EVENT_POPULATION_RESULT);
                         }
                     }
                 } else if (tab == 1) {
@@ -2067,15 +2067,15 @@ namespace form
                         int oldFriendship = city.friendship_;
                         city.friendship_ = AppData.Clamp (city.friendship_ + add, 0, 100);
                         if (oldFriendship != city.friendship_ && city.friendship_ >= 100) {
-                            apdat_.save_.ints [6] = city.chara_;
-                            if (!apdat_.CheckAlreadyEvent (161)) {
-                                apdat_.ExecEvent (161, city.name_ + "\t" + apdat_.characters_ [city.chara_].name_);
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = city.chara_;
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_FRIENDSHIP_MAX_FIRST)) {
+                                apdat_.ExecEvent (AppData.EVENT_FRIENDSHIP_MAX_FIRST, city.name_ + "\t" + apdat_.characters_ [city.chara_].name_);
                             } else {
-                                apdat_.ExecEvent (249, city.name_ + "\t" + apdat_.characters_ [city.chara_].name_);
+                                apdat_.ExecEvent (AppData.EVENT_FRIENDSHIP_MAX, city.name_ + "\t" + apdat_.characters_ [city.chara_].name_);
                             }
                             
-                            if (!apdat_.CheckAlreadyEvent (248)) {
-                                apdat_.ExecEvent (248);
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_MERGER_EXPLAIN)) {
+                                apdat_.ExecEvent (AppData.EVENT_MERGER_EXPLAIN);
                             }
                         }
                         
@@ -2118,7 +2118,7 @@ namespace form
                         }
                     }
                     
-                    if (!apdat_.CheckAlreadyEvent (247) && exchange.target_ != -1) {
+                    if (!apdat_.CheckAlreadyEvent (AppData.EVENT_EXCHANGE_RESULT) && exchange.target_ != -1) {
                         CityData target = apdat_.cityData_ [exchange.target_];
                         int top = 0;
                         for (int i = 1; i < target.cultures_.Length; i++) {
@@ -2127,7 +2127,7 @@ namespace form
                             }
                         }
                         
-                        apdat_.ExecEvent (247, target.name_ + "\t" + apdat_.cultureData_ [top].name_);
+                        apdat_.ExecEvent (AppData.EVENT_EXCHANGE_RESULT, target.name_ + "\t" + apdat_.cultureData_ [top].name_);
                     }
                     
                     return Pop ();
@@ -2152,39 +2152,39 @@ namespace form
                         
                         if (repay) {
                             long amount = bank.Check (2) ? bank.sofcoDebt_ : bank.repay_;
-                            apdat_.PlaySe (17);
-                            apdat_.SubMoney (amount, 6);
+                            apdat_.PlaySe (AppData.RESSOUND_SHUKKIN);
+                            apdat_.SubMoney (amount, AppData.REPORT_ETC);
                             if (bank.Check (2)) {
                                 bank.sofcoDebt_ = 0;
-                                apdat_.save_.ints [6] = bank.chara_;
-                                apdat_.ExecEvent (231);
+                                apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
+                                apdat_.ExecEvent (AppData.EVENT_SOFCO_PAY_SELF);
                                 list1_ = Util.ArrayRemove (list1_, select_);
                                 select_ = AppData.ClampMin (select_ - 1, 0);
                             } else {
                                 bank.repayDate_ = -1;
-                                apdat_.save_.ints [6] = bank.chara_;
-                                apdat_.ExecEvent (141);
+                                apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
+                                apdat_.ExecEvent (AppData.EVENT_BANK_PAYMENT);
                             }
                             
                             dialog_ = null;
                             return true;
                         }
                         
-                        apdat_.PlaySe (16);
+                        apdat_.PlaySe (AppData.RESSOUND_NYUKIN);
                         bank.debtCount_ += 1;
                         if (bank.Check (2)) {
                             long interest = bank.sofcoSuppleDebt_ * bank.GetRate () / 100;
                             int eventId = bank.sofcoDebt_ > 0 ? 232 : 230;
-                            apdat_.AddMoney (bank.sofcoSuppleDebt_, 6);
+                            apdat_.AddMoney (bank.sofcoSuppleDebt_, AppData.REPORT_ETC);
                             bank.sofcoDebt_ += interest;
                             bank.sofcoSuppleDebt_ = 0;
-                            apdat_.save_.ints [6] = bank.chara_;
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
                             apdat_.ExecEvent (eventId, (bank.repayDate_ / 100 + 1) + "\t" + (bank.repayDate_ % 100 + 1) + "\t" + YEN (bank.sofcoDebt_));
                         } else {
-                            apdat_.AddMoney (bank.debt_, 6);
+                            apdat_.AddMoney (bank.debt_, AppData.REPORT_ETC);
                             bank.repayDate_ = bank.GetRepayDate ();
-                            apdat_.save_.ints [6] = bank.chara_;
-                            apdat_.ExecEvent (140, (bank.repayDate_ / 100 + 1) + "\t" + (bank.repayDate_ % 100 + 1) + "\t" + YEN (bank.repay_));
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = bank.chara_;
+                            apdat_.ExecEvent (AppData.EVENT_BANK_BORROW, (bank.repayDate_ / 100 + 1) + "\t" + (bank.repayDate_ % 100 + 1) + "\t" + YEN (bank.repay_));
                         }
                         
                         dialog_ = null;
@@ -2220,7 +2220,7 @@ namespace form
                     return Push (LT ("<0>から\n融資を受けます", bank.name_), LT ("はい\tいいえ"));
                 }
                 
-                if (apdat_.IsPushSoftLabel (3)) {
+                if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2241,15 +2241,15 @@ namespace form
                             }
                         }
                         
-                        apdat_.SubMoney (cost, 1);
-                        apdat_.ExecEvent (113);
+                        apdat_.SubMoney (cost, AppData.REPORT_MAGAZINE);
+                        apdat_.ExecEvent (AppData.EVENT_PRODUCE_START);
                         apdat_.magazine_ = new game.Magazine ().Init ();
-                        apdat_.magazine_.number_ = apdat_.save_.ints [24] + 1;
+                        apdat_.magazine_.number_ = apdat_.save_.ints [AppData.SAVEI_MAGAZINE_NUMBER] + 1;
                         apdat_.magazine_.StartDevelop (area_.id_, theme_.id_, keyword_.id_);
                         apdat_.magazine_.cost_ = cost;
-                        apdat_.save_.ints [33] = apdat_.magazine_.theme_;
-                        apdat_.save_.ints [34] = apdat_.magazine_.keyword_;
-                        apdat_.save_.ints [32] = apdat_.magazine_.area_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_MAGAZINE_THEME] = apdat_.magazine_.theme_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_MAGAZINE_KEYWORD] = apdat_.magazine_.keyword_;
+                        apdat_.save_.ints [AppData.SAVEI_LAST_MAGAZINE_AREA] = apdat_.magazine_.area_;
                         apdat_.themeData_ [apdat_.magazine_.theme_].count_ = AppData.ClampMax (apdat_.themeData_ [apdat_.magazine_.theme_].count_ + 1, 100);
                         apdat_.keywordData_ [apdat_.magazine_.keyword_].count_ = AppData.ClampMax (apdat_.keywordData_ [apdat_.magazine_.keyword_].count_ + 1, 100);
                         apdat_.areaData_ [apdat_.magazine_.area_].count_ = AppData.ClampMax (apdat_.areaData_ [apdat_.magazine_.area_].count_ + 1, 100);
@@ -2260,7 +2260,7 @@ namespace form
                         subf.magazine_ = apdat_.magazine_;
                         Push (subf);
                         
-                        if (!apdat_.CheckAlreadyEvent (301) && apdat_.magazine_.number_ >= 2) {
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_TRAINING_TUTO) && apdat_.magazine_.number_ >= 2) {
                             Vector vec = new Vector ();
                             Vector all = new Vector ();
                             for (int i = 0; i < apdat_.characters_.Length; i++) {
@@ -2280,15 +2280,15 @@ namespace form
                             }
                             
                             if (vec.Size () > 0) {
-                                int index1 = ((JInteger)vec.ElementAt (Util.Random (vec.Size ()))).IntValue ();
-                                apdat_.save_.ints [6] = index1;
-                                apdat_.ExecEvent (301, apdat_.characters_ [index1].name_);
+                                int charaId = ((JInteger)vec.ElementAt (Util.Random (vec.Size ()))).IntValue ();
+                                apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = charaId;
+                                apdat_.ExecEvent (AppData.EVENT_TRAINING_TUTO, apdat_.characters_ [charaId].name_);
                             }
                         }
                         
-                        if (apdat_.save_.ints [24] >= 2) {
-                            if (!apdat_.CheckAlreadyEvent (358)) {
-                                apdat_.ExecEvent (358);
+                        if (apdat_.save_.ints [AppData.SAVEI_MAGAZINE_NUMBER] >= 2) {
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_EMPLOY_TUTO)) {
+                                apdat_.ExecEvent (AppData.EVENT_EMPLOY_TUTO);
                             }
                         }
                         
@@ -2330,11 +2330,11 @@ namespace form
                         return Push (LT ("この内容で作成します"), LT ("はい\tいいえ"));
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                     
-                    if (apdat_.IsPushSoftLabel (33)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_REVISION)) {
                         return Push (new SubForm (36));
                     }
                 }
@@ -2350,10 +2350,10 @@ namespace form
                     dialog_ = null;
                 }
                 
-                int len3 = 4;
-                if (len3 < qlist1_.Length && ( (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) | (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)))) {
+                int visible = 4;
+                if (visible < qlist1_.Length && ( (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) | (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)))) {
                     if (scrollValue_ == 0) {
-                        scrollValue_ = qlist1_.Length - len3;
+                        scrollValue_ = qlist1_.Length - visible;
                     } else {
                         scrollValue_ = 0;
                     }
@@ -2363,7 +2363,7 @@ namespace form
                     magazine_.Publish ();
                         
                     return Pop ();
-                } else if (apdat_.IsPushSoftLabel (25)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_STOP)) {
                     return Push (LT ("プロジェクトを中止します"), LT ("はい\tいいえ"), 1);
                 }
             }
@@ -2383,10 +2383,10 @@ namespace form
                     dialog_ = null;
                 }
                 
-                int len2 = 4;
-                if (len2 < qlist1_.Length && ( (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) | (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)))) {
+                int visible = 4;
+                if (visible < qlist1_.Length && ( (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) | (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)))) {
                     if (scrollValue_ == 0) {
-                        scrollValue_ = qlist1_.Length - len2;
+                        scrollValue_ = qlist1_.Length - visible;
                     } else {
                         scrollValue_ = 0;
                     }
@@ -2402,12 +2402,12 @@ namespace form
                             return Push (dialog_);
                         }
                     } else {
-                        apdat_.ExecEvent (163);
+                        apdat_.ExecEvent (AppData.EVENT_UNFINISHED);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (25)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_STOP)) {
                         return Push (LT ("プロジェクトを中止します"), LT ("はい\tいいえ"), 1);
-                    } else if (apdat_.IsPushSoftLabel (3)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -2420,20 +2420,20 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int mx2 = qlist1_ [page_].Length;
+                int rowCount = qlist1_ [page_].Length;
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + mx2) % mx2;
+                    select_ = (select_ - 1 + rowCount) % rowCount;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + mx2) % mx2;
+                    select_ = (select_ + 1 + rowCount) % rowCount;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    int wt = qlist1_ [page_] [select_];
+                    int areaId = qlist1_ [page_] [select_];
                     
-                    if (wt != -1) {
-                        return Pop (wt);
+                    if (areaId != -1) {
+                        return Pop (areaId);
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2445,18 +2445,18 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] themes = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + themes.Length) % themes.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + themes.Length) % themes.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        return Pop (array [select_]);
+                    if (themes [select_] != -1) {
+                        return Pop (themes [select_]);
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2468,18 +2468,18 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] keywords = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + keywords.Length) % keywords.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + keywords.Length) % keywords.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        return Pop (array [select_]);
+                    if (keywords [select_] != -1) {
+                        return Pop (keywords [select_]);
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2492,7 +2492,7 @@ namespace form
                         return Push (LT ("お金が足りません"));
                     }
                     
-                    apdat_.SubMoney (pd.cost_, 5);
+                    apdat_.SubMoney (pd.cost_, AppData.REPORT_PUBLICITY);
                     for (int i = 0; i < apdat_.magazines_.Size () && i < 3; i++) {
                         game.Magazine ma = (game.Magazine)apdat_.magazines_.ElementAt (i);
                         if (ma != null) {
@@ -2503,8 +2503,8 @@ namespace form
                         }
                     }
                     
-                    bool flag = false;
-                    int[] dd = new int[10];
+                    bool changed = false;
+                    int[] changes = new int[10];
                     for (int i = 0; i < pd.effect_.Length; i++) {
                         int value = pd.effect_ [i] [0];
                         if (value > 0) {
@@ -2516,13 +2516,13 @@ namespace form
                                 value += Util.Random (value / 4);
                             }
                         } else if (value < 0) {
-                            int v2 = JMath.Abs (value);
-                            if (v2 <= 3) {
+                            int loss = JMath.Abs (value);
+                            if (loss <= 3) {
                                 value -= Util.Random (2);
-                            } else if (v2 <= 8) {
-                                value -= Util.Random (v2 / 2);
+                            } else if (loss <= 8) {
+                                value -= Util.Random (loss / 2);
                             } else {
-                                value -= Util.Random (v2 / 4);
+                                value -= Util.Random (loss / 4);
                             }
                         }
                         
@@ -2532,10 +2532,10 @@ namespace form
                                 value = 0;
                             }
                             
-                            if (dr >= TYPE_EXPLORE_RESULT) {
+                            if (dr >= 75) {
                                 value /= 2;
                             } else {
-                                if (dr >= TYPE_MAGAZINE_FINISH) {
+                                if (dr >= 50) {
                                     if (Util.Random (2) == 0) {
                                         value /= 2;
                                     }
@@ -2543,24 +2543,24 @@ namespace form
                             }
                         }
 
-                        dd [i] = AppData.Clamp (value, -apdat_.subscribers_ [i], 999 - apdat_.subscribers_ [i]);
-                        if (dd [i] != 0) {
-                            flag = true;
+                        changes [i] = AppData.Clamp (value, -apdat_.subscribers_ [i], 999 - apdat_.subscribers_ [i]);
+                        if (changes [i] != 0) {
+                            changed = true;
                         }
                     }
                     
-                    if (flag) {
-                        apdat_.ExecEvent (151, pd.name_);
+                    if (changed) {
+                        apdat_.ExecEvent (AppData.EVENT_PUBLICITY_EXEC, pd.name_);
                         SubForm ssf = new SubForm (35);
-                        ssf.list1_ = dd;
+                        ssf.list1_ = changes;
                         return Push (ssf);
                     } else {
-                        apdat_.ExecEvent (355, pd.name_);
+                        apdat_.ExecEvent (AppData.EVENT_PUBLICITY_NOCHANGE, pd.name_);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (35)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_SUBSCR)) {
                         SubForm sf = new SubForm (TYPE_OFFICE_INFO);
                         sf.arg1_ = 1;
                         sf.page_ = 1;
@@ -2599,41 +2599,41 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] pageSpots = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + pageSpots.Length) % pageSpots.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + pageSpots.Length) % pageSpots.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        int cost = 0;
-                        Vector newVec = new Vector ();
+                    if (pageSpots [select_] != -1) {
+                        int selectedIndex = 0;
+                        Vector spotIds = new Vector ();
                         for (int n = 0; n < qlist1_.Length; n++) {
                             for (int i = 0; i < qlist1_ [n].Length; i++) {
                                 if (qlist1_ [n] [i] == -1) {
                                     continue;
                                 }
                                 
-                                newVec.AddElement (new JInteger (qlist1_ [n] [i]));
+                                spotIds.AddElement (new JInteger (qlist1_ [n] [i]));
                                 if (page_ == n && select_ == i) {
-                                    cost = newVec.Size () - 1;
+                                    selectedIndex = spotIds.Size () - 1;
                                 }
                             }
                         }
                         
                         dialog_ = new SubForm (TYPE_ATTRACT_SELECT);
-                        dialog_.list1_ = Util.IntegerVectorToIntAry (newVec);
-                        dialog_.page_ = cost;
+                        dialog_.list1_ = Util.IntegerVectorToIntAry (spotIds);
+                        dialog_.page_ = selectedIndex;
                         dialog_.arg1_ = arg1_;
                         dialog_.arg2_ = arg2_;
                         return Push (dialog_);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (22)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_KIRIKAE)) {
                         tab_ = (tab_ + 1) % tabs_.Length;
                     }
                 }
@@ -2666,39 +2666,39 @@ namespace form
                     page_ = (page_ + 1 + qlist1_.Length) % qlist1_.Length;
                 }
                 
-                int[] array = qlist1_ [page_];
+                int[] pageSpots = qlist1_ [page_];
                 if (canvas_.CheckKeyRepeat (Canvas.KEY_UP)) {
-                    select_ = (select_ - 1 + array.Length) % array.Length;
+                    select_ = (select_ - 1 + pageSpots.Length) % pageSpots.Length;
                 } else if (canvas_.CheckKeyRepeat (Canvas.KEY_DOWN)) {
-                    select_ = (select_ + 1 + array.Length) % array.Length;
+                    select_ = (select_ + 1 + pageSpots.Length) % pageSpots.Length;
                 }
                 
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                    if (array [select_] != -1) {
-                        int cost = 0;
-                        Vector newVec = new Vector ();
+                    if (pageSpots [select_] != -1) {
+                        int selectedIndex = 0;
+                        Vector spotIds = new Vector ();
                         for (int n = 0; n < qlist1_.Length; n++) {
                             for (int i = 0; i < qlist1_ [n].Length; i++) {
                                 if (qlist1_ [n] [i] == -1) {
                                     continue;
                                 }
                                 
-                                newVec.AddElement (new JInteger (qlist1_ [n] [i]));
+                                spotIds.AddElement (new JInteger (qlist1_ [n] [i]));
                                 if (page_ == n && select_ == i) {
-                                    cost = newVec.Size () - 1;
+                                    selectedIndex = spotIds.Size () - 1;
                                 }
                             }
                         }
                         
                         dialog_ = new SubForm (TYPE_TOWNSPOT_SELECT);
-                        dialog_.list1_ = Util.IntegerVectorToIntAry (newVec);
-                        dialog_.page_ = cost;
+                        dialog_.list1_ = Util.IntegerVectorToIntAry (spotIds);
+                        dialog_.page_ = selectedIndex;
                         return Push (dialog_);
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (22)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_KIRIKAE)) {
                         tab_ = (tab_ + 1) % tabs_.Length;
                     }
                 }
@@ -2714,12 +2714,12 @@ namespace form
                             charaId = arg2_;
                         }
 
-                        if (!apdat_.CheckAlreadyEvent (316)) {
-                            apdat_.ExecEvent (316, spot.name_);
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_PROPOSE_ATTRACT)) {
+                            apdat_.ExecEvent (AppData.EVENT_PROPOSE_ATTRACT, spot.name_);
                         }
                         
                         apdat_.SubTownMoney (cost);
-                        game.TownSpot townSpot = apdat_.town_.AttractSpot (spot.id_, charaId, spot.buildWeek_ * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + apdat_.town_.GetWorkingSpot () * TYPE_SHOP);
+                        game.TownSpot townSpot = apdat_.town_.AttractSpot (spot.id_, charaId, spot.buildWeek_ * 24 * 60 * 60 / 540 + apdat_.town_.GetWorkingSpot () * 80);
                         
                         SubForm subFrom = new SubForm (TYPE_CONSTRUCT_START);
                         subFrom.townSpot_ = townSpot;
@@ -2751,10 +2751,10 @@ namespace form
                     
                     //スロット最大判定
                     if (apdat_.town_.GetWorkingMax () <= apdat_.town_.GetWorkingSpot ()) {
-                        return Push (LT ("同時に工事出来るのは\n最大<0>件までです", (long)apdat_.town_.GetWorkingMax ()));
+                        return Push (LT ("同時に工事出来るのは\n最大<0>件までです", apdat_.town_.GetWorkingMax ()));
                     }
                     return Push (LT ("<0>の\n誘致を提案します", spot.name_), LT ("はい\tいいえ"));
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2766,12 +2766,12 @@ namespace form
                         SpotData spot = townSpot.GetData ();
                         int cost = spot.GetEvictionCost ();
 
-                        if (!apdat_.CheckAlreadyEvent (317)) {
-                            apdat_.ExecEvent (317, townSpot.GetName ());
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_PROPOSE_EVACUATION)) {
+                            apdat_.ExecEvent (AppData.EVENT_PROPOSE_EVACUATION, townSpot.GetName ());
                         }
                         
                         apdat_.SubTownMoney (cost);
-                        apdat_.town_.EvictionSpot (townSpot, spot.GetEvictionWeek () * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + apdat_.town_.GetWorkingSpot () * TYPE_SHOP);
+                        apdat_.town_.EvictionSpot (townSpot, spot.GetEvictionWeek () * 24 * 60 * 60 / 540 + apdat_.town_.GetWorkingSpot () * 80);
                         
                         SubForm subFrom = new SubForm (TYPE_CONSTRUCT_START);
                         subFrom.townSpot_ = townSpot;
@@ -2799,12 +2799,12 @@ namespace form
                         }
                         
                         if (apdat_.town_.GetWorkingSpot () >= apdat_.town_.GetWorkingMax ()) {
-                            return Push (LT ("同時に工事出来るのは\n最大<0>件までです", (long)apdat_.town_.GetWorkingMax ()));
+                            return Push (LT ("同時に工事出来るのは\n最大<0>件までです", apdat_.town_.GetWorkingMax ()));
                         }
                         
                         return Push (LT ("<0>の\n立退きを提案します", townSpot.GetName ()), LT ("はい\tいいえ"));
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2848,7 +2848,7 @@ namespace form
                         dialog_.page_ = select_;
                         return Push (dialog_);
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2865,20 +2865,20 @@ namespace form
                         int cost = project.GetInitialCost (dialogLevel);
                         if (project.state_ == 1) {
                             int oldWorking = apdat_.town_.GetReadyProjectNum ();
-                            apdat_.save_.ints [TYPE_EXPLORE_CHARA] = -1;
-                            if (!apdat_.CheckAlreadyEvent (315)) {
-                                apdat_.ExecEvent (315, project.name_);
+                            apdat_.save_.ints [AppData.SAVEI_PROJECT_NOEXEC] = -1;
+                            if (!apdat_.CheckAlreadyEvent (AppData.EVENT_PROPOSE_PROJECT)) {
+                                apdat_.ExecEvent (AppData.EVENT_PROPOSE_PROJECT, project.name_);
                             }
                             apdat_.SubTownMoney (cost);
                             project.enforceLevel_ = dialogLevel;
-                            project.ChangeState (2, project.readyWeeks_ * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + oldWorking * TYPE_SHOP);
-                            apdat_.ExecEvent (152, project.name_);
+                            project.ChangeState (2, project.readyWeeks_ * 24 * 60 * 60 / 540 + oldWorking * 80);
+                            apdat_.ExecEvent (AppData.EVENT_PROJECT_START, project.name_);
                             return Pop (1);
                         } else if (project.state_ == 3) {
                             if (project.enforceLevel_ == dialogLevel) {
                                 apdat_.BeginWatchTownChange ();
                                 project.ChangeState (1);
-                                apdat_.ExecEvent (153, project.name_);
+                                apdat_.ExecEvent (AppData.EVENT_PROJECT_STOP, project.name_);
                                 apdat_.town_.UpdateCulture ();
                                 SubForm subFrom = apdat_.EndWatchTownChange (LT ("<0>の中止", project.name_));
                                 if (subFrom != null) {
@@ -2886,9 +2886,9 @@ namespace form
                                 }
                             } else {
                                 if (project.enforceLevel_ < dialogLevel) {
-                                    apdat_.ExecEvent (157, project.name_);
+                                    apdat_.ExecEvent (AppData.EVENT_PROJECT_LEVEL_UP, project.name_);
                                 } else {
-                                    apdat_.ExecEvent (158, project.name_);
+                                    apdat_.ExecEvent (AppData.EVENT_PROJECT_LEVEL_DOWN, project.name_);
                                 }
 
                                 apdat_.BeginWatchTownChange ();
@@ -2963,7 +2963,7 @@ namespace form
                             }
                         }
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -2974,10 +2974,10 @@ namespace form
                         CityData city = apdat_.cityData_ [list1_ [page_]];
                         apdat_.SubTownMoney (city.GetExchangeInitialCost ());
 
-                        project_.ChangeState (2, project_.readyWeeks_ * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + apdat_.town_.GetReadyProjectNum () * TYPE_SHOP);
+                        project_.ChangeState (2, project_.readyWeeks_ * 24 * 60 * 60 / 540 + apdat_.town_.GetReadyProjectNum () * 80);
                         project_.target_ = city.id_;
                         project_.enforceLevel_ = 1;
-                        apdat_.ExecEvent (152, project_.name_);
+                        apdat_.ExecEvent (AppData.EVENT_PROJECT_START, project_.name_);
                         return Pop (1);
                     }
                     
@@ -3002,7 +3002,7 @@ namespace form
                         }
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3013,9 +3013,9 @@ namespace form
                     if (dialog_.result_ == 0) {
                         CityData city = apdat_.cityData_ [list1_ [page_]];
                         apdat_.SubTownMoney (city.mergerCost_);
-                        project_.ChangeState (2, project_.readyWeeks_ * 24 * TYPE_TOWNSPOT_SELECT * TYPE_TOWNSPOT_SELECT / 540 + apdat_.town_.GetReadyProjectNum () * TYPE_SHOP);
+                        project_.ChangeState (2, project_.readyWeeks_ * 24 * 60 * 60 / 540 + apdat_.town_.GetReadyProjectNum () * 80);
                         project_.target_ = city.id_;
-                        apdat_.ExecEvent (152, project_.name_);
+                        apdat_.ExecEvent (AppData.EVENT_PROJECT_START, project_.name_);
                         return Pop (1);
                     }
                     
@@ -3040,7 +3040,7 @@ namespace form
                         }
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3056,7 +3056,7 @@ namespace form
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
                     return Pop ();
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3104,7 +3104,7 @@ namespace form
                     dialog_.page_ = cost;
                     return Push (dialog_);
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3142,7 +3142,7 @@ namespace form
                         }
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
                     }
                 }
@@ -3150,7 +3150,7 @@ namespace form
             
             else if (type_ == TYPE_ADVERTISE_RESULT) {
                 frame_ += 1;
-                int[][] array = clist1_ [page_];
+                int[][] rows = clist1_ [page_];
                 bool finished = false;
                 bool skip = !switch1_ && canvas_.CheckKeyPulse (Canvas.KEY_ENTER);
                 
@@ -3160,53 +3160,53 @@ namespace form
                     }
                     
                     if (frame_ > 20) {
-                        for (int i = 0; i < array.Length; i++) {
-                            int[] aa = array [i];
-                            if (aa [2] == 0) {
-                                aa [9] += 1;
+                        for (int i = 0; i < rows.Length; i++) {
+                            int[] row = rows [i];
+                            if (row [2] == 0) {
+                                row [9] += 1;
                             } else {
-                                SpotData spot = apdat_.spotData_ [aa [0]];
-                                int vl1 = aa [2];
-                                int vl2 = 1;
-                                if (aa [1] >= spot.GetExpect ()) {
-                                    vl2 = AppData.Clamp (vl1 / 5, 5, 100);
+                                SpotData spot = apdat_.spotData_ [row [0]];
+                                int amount = row [2];
+                                int speed = 1;
+                                if (row [1] >= spot.GetExpect ()) {
+                                    speed = AppData.Clamp (amount / 5, 5, 100);
                                 } else {
-                                    vl2 = AppData.Clamp (vl1 / 20, 1, 5);
+                                    speed = AppData.Clamp (amount / 20, 1, 5);
                                 }
                                 
                                 if (skip) {
-                                    vl2 = vl1;
+                                    speed = amount;
                                 }
                                 
-                                vl1 = AppData.ClampMax (vl2, vl1);
-                                aa [1] = AppData.ClampMax (aa [1] + vl1, spot.GetExpect ());
-                                aa [2] -= vl1;
-                                aa [3] = spot.GetPay () + spot.GetPayBonus (aa [1]);
+                                amount = AppData.ClampMax (speed, amount);
+                                row [1] = AppData.ClampMax (row [1] + amount, spot.GetExpect ());
+                                row [2] -= amount;
+                                row [3] = spot.GetPay () + spot.GetPayBonus (row [1]);
                             }
                         }
                     }
                     
                     if (mode_ == 0) {
-                        bool flag2 = true;
-                        for (int i = 0; i < array.Length; i++) {
-                            if (array [i] [2] != 0) {
-                                flag2 = false;
+                        bool allDone = true;
+                        for (int i = 0; i < rows.Length; i++) {
+                            if (rows [i] [2] != 0) {
+                                allDone = false;
                             }
                         }
                         
-                        if (flag2) {
+                        if (allDone) {
                             mode_ = 1;
                             frame2_ = 0;
                             value1_ = 0;
-                            for (int i2 = 0; i2 < array.Length; i2++) {
-                                value1_ += array [i2] [3];
+                            for (int i = 0; i < rows.Length; i++) {
+                                value1_ += rows [i] [3];
                             }
                             
                             if (skip) {
                                 frame2_ = 12;
                             }
                             
-                            apdat_.PlaySe (16);
+                            apdat_.PlaySe (AppData.RESSOUND_NYUKIN);
                         }
                     } else if (mode_ == 1) {
                         frame2_ += 1;
@@ -3217,7 +3217,7 @@ namespace form
                             switch1_ = true;
                         }
                         if (switch1_ && canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                            apdat_.AddMoney (value1_, 1);
+                            apdat_.AddMoney (value1_, AppData.REPORT_MAGAZINE);
                             magazine_.profit_ += value1_ * 10000;
                             if (clist1_ [1].Length == 0) {
                                 finished = true;
@@ -3234,89 +3234,89 @@ namespace form
                     if (skip && frame_ < 21) {
                         frame_ = 21;
                     }
-                    for (int i = 0; i < array.Length; i++) {
-                        int[] aa2 = array [i];
-                        if (aa2 [9] != 0) {
-                            aa2 [9] = (aa2 [9] + 1) % 20;
+                    for (int i = 0; i < rows.Length; i++) {
+                        int[] row = rows [i];
+                        if (row [9] != 0) {
+                            row [9] = (row [9] + 1) % 20;
                         }
-                        if (aa2 [8] > 0) {
-                            aa2 [7] += 1;
+                        if (row [8] > 0) {
+                            row [7] += 1;
                         }
                     }
                     
                     if (frame_ > 20) {
-                        for (int i = 0; i < array.Length; i++) {
-                            int[] aa3 = array [i];
-                            if (aa3 [2] == 0) {
+                        for (int i = 0; i < rows.Length; i++) {
+                            int[] row = rows [i];
+                            if (row [2] == 0) {
                                 continue;
                             }
 
-                            SpotData spot = apdat_.spotData_ [aa3 [0]];
-                            int vl1 = aa3 [2];
-                            int vl2 = 1;
+                            SpotData spot = apdat_.spotData_ [row [0]];
+                            int amount = row [2];
+                            int speed = 1;
                             if (spot.CheckLevelMax ()) {
-                                vl2 = AppData.Clamp (vl1 / 5, 5, 100);
+                                speed = AppData.Clamp (amount / 5, 5, 100);
                             } else {
-                                vl2 = AppData.Clamp (vl1 / 20, 1, 5);
+                                speed = AppData.Clamp (amount / 20, 1, 5);
                             }
                             
                             if (skip) {
-                                vl2 = vl1;
+                                speed = amount;
                             }
                             
-                            vl1 = AppData.ClampMax (vl2, vl1);
+                            amount = AppData.ClampMax (speed, amount);
                             if (!spot.CheckLevelMax ()) {
-                                aa3 [1] += vl1;
+                                row [1] += amount;
                             }
-                            aa3 [2] -= vl1;
+                            row [2] -= amount;
                             
-                            value2_ += vl1;
-                            while (!spot.CheckLevelMax () && aa3 [1] >= spot.GetNextExp ()) {
-                                aa3 [1] %= spot.GetNextExp ();
+                            value2_ += amount;
+                            while (!spot.CheckLevelMax () && row [1] >= spot.GetNextExp ()) {
+                                row [1] %= spot.GetNextExp ();
                                 int oldTax = spot.GetTax ();
-                                int[] cr = new int[apdat_.cultureData_.Length];
-                                for (int k = 0; k < cr.Length; k++) {
-                                    cr [k] = spot.GetCultureRank (k);
+                                int[] cultureRanks = new int[apdat_.cultureData_.Length];
+                                for (int k = 0; k < cultureRanks.Length; k++) {
+                                    cultureRanks [k] = spot.GetCultureRank (k);
                                 }
                                 
                                 spot.LevelUp ();
-                                aa3 [8] += 1;
-                                aa3 [9] = 1;
+                                row [8] += 1;
+                                row [9] = 1;
                                 if (list1_ == null) {
                                     list1_ = new int[2];
                                 }
                                 if (oldTax != spot.GetTax ()) {
                                     list1_ [0] = 1;
                                 }
-                                for (int k = 0; k < cr.Length; k++) {
-                                    if (cr [k] != spot.GetCultureRank (k)) {
+                                for (int k = 0; k < cultureRanks.Length; k++) {
+                                    if (cultureRanks [k] != spot.GetCultureRank (k)) {
                                         list1_ [1] = 1;
                                     }
                                 }
                                 
                                 if (spot.CheckLevelMax ()) {
-                                    aa3 [1] = 0;
+                                    row [1] = 0;
                                 }
                             }
                         }
                     }
                     
                     if (mode_ == 0) {
-                        bool flag2 = true;
-                        for (int i = 0; i < array.Length; i++) {
-                            if (array [i] [2] != 0) {
-                                flag2 = false;
+                        bool allDone = true;
+                        for (int i = 0; i < rows.Length; i++) {
+                            if (rows [i] [2] != 0) {
+                                allDone = false;
                             }
                         }
                         
-                        if (flag2) {
+                        if (allDone) {
                             mode_ = 1;
                             frame2_ = 0;
                             if (skip) {
                                 frame2_ = 12;
                             }
                             
-                            apdat_.PlaySe (10);
+                            apdat_.PlaySe (AppData.RESSOUND_SE01);
                         }
                     } else if (mode_ == 1) {
                         frame2_ += 1;
@@ -3324,12 +3324,12 @@ namespace form
                             switch1_ = true;
                         }
                         if (switch1_ && canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                            for (int i = 0; i < array.Length; i++) {
-                                int[] aa4 = array [i];
-                                SpotData spot = apdat_.spotData_ [aa4 [0]];
-                                spot.exp_ = aa4 [1];
-                                if (spot.CheckLevelMax () && !apdat_.CheckAlreadyEvent (338)) {
-                                    apdat_.ExecEvent (338, spot.name_);
+                            for (int i = 0; i < rows.Length; i++) {
+                                int[] row = rows [i];
+                                SpotData spot = apdat_.spotData_ [row [0]];
+                                spot.exp_ = row [1];
+                                if (spot.CheckLevelMax () && !apdat_.CheckAlreadyEvent (AppData.EVENT_SHOP_LEVELMAX)) {
+                                    apdat_.ExecEvent (AppData.EVENT_SHOP_LEVELMAX, spot.name_);
                                 }
                             }
                             
@@ -3340,8 +3340,8 @@ namespace form
                 }
                 
                 if (finished) {
-                    if (!apdat_.CheckAlreadyEvent (291)) {
-                        apdat_.ExecEvent (291, YEN (value1_));
+                    if (!apdat_.CheckAlreadyEvent (AppData.EVENT_ADVERTISE_RESULT_EXPL)) {
+                        apdat_.ExecEvent (AppData.EVENT_ADVERTISE_RESULT_EXPL, YEN (value1_));
                     }
                     return Pop ();
                 }
@@ -3371,7 +3371,7 @@ namespace form
                     dialog_.qlist1_ = qlist1_;
                     dialog_.page_ = select_;
                     return Push (dialog_);
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -3386,16 +3386,16 @@ namespace form
                 ScrollControl (list1_.Length, 6);
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
                     selectList_ [select_] = !selectList_ [select_];
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     int max = apdat_.GetExplorerMax ();
-                    int num = 0;
+                    int count = 0;
                     for (int i = 0; i < selectList_.Length; i++) {
                         if (selectList_ [i]) {
-                            num++;
+                            count++;
                         }
                     }
                     
-                    if (num > max) {
+                    if (count > max) {
                         return Push (LT ("参加出来る最大人数を\n超えています"));
                     } else {
                         return Pop ();
@@ -3422,9 +3422,9 @@ namespace form
                             int stage = qlist1_ [page_] [1];
                             int cost = apdat_.GetExploreCost (exploreArea, stage, list2_);
                             
-                            apdat_.SubMoney (cost, 2);
+                            apdat_.SubMoney (cost, AppData.REPORT_EXPLORE);
                             apdat_.StartExplore (exploreArea.id_, stage, list2_);
-                            apdat_.ExecEvent (171, exploreArea.name_);
+                            apdat_.ExecEvent (AppData.EVENT_EXPLORE_START, exploreArea.name_);
                             
                             return Pop (0);
                         }
@@ -3468,7 +3468,7 @@ namespace form
                         
                         return Push (LT ("<0>を支払い\n<1>を探検します", YEN (cost) + "\t" + area.name_), LT ("はい\tいいえ"));
                     }
-                } else if (apdat_.IsPushSoftLabel (3)) {
+                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                     return Pop ();
                 }
             }
@@ -3488,7 +3488,7 @@ namespace form
                         int cancelButton = 1;
                         int inputSelect = 2;
                         
-                        if (apdat_.IsPushSoftLabel (34)) {
+                        if (apdat_.IsPushSoftLabel (AppData.SOFT_THROUGH)) {
                             return Pop ();
                         }
                         
@@ -3514,7 +3514,7 @@ namespace form
                                 pressFrame_ = 0;
                             } else {
                                 pressFrame_++;
-                                if (pressFrame_ > TYPE_TOWNSPOT_SELECT) {
+                                if (pressFrame_ > 60) {
                                     minus *= 5;
                                 } else if (pressFrame_ > 10) {
                                     minus *= 2;
@@ -3522,7 +3522,7 @@ namespace form
                             }
                             
                             if (minus != 0) {
-                                value3_ = AppData.Clamp (value3_ + minus, 0, apdat_.save_.ints [15]);
+                                value3_ = AppData.Clamp (value3_ + minus, 0, apdat_.save_.ints [AppData.SAVEI_POINT]);
                             }
                         } else if (select2_ == buttonRow) {
                             inputMode_ = false;
@@ -3552,15 +3552,15 @@ namespace form
                                     explorePoint_ = value3_;
                                     apdat_.SubPoint (explorePoint_);
                                     value3_ = 0;
-                                    apdat_.save_.ints [36] += 1;
+                                    apdat_.save_.ints [AppData.SAVEI_MYSTERY_TRY_COUNT] += 1;
                                     if (value1_ == 0) {
-                                        apdat_.save_.ints [TYPE_NEWGAME] += 1;
+                                        apdat_.save_.ints [AppData.SAVEI_MYSTERY_FAILED_COUNT] += 1;
                                     } else {
-                                        apdat_.save_.ints [TYPE_NEWGAME] = 0;
+                                        apdat_.save_.ints [AppData.SAVEI_MYSTERY_FAILED_COUNT] = 0;
                                     }
                                 } else if (select_ == cancelButton) {
                                     return Pop ();
-                                } else if (apdat_.IsPushSoftLabel (34)) {
+                                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_THROUGH)) {
                                     return Pop ();
                                 }
                             }
@@ -3603,28 +3603,28 @@ namespace form
                                     explorePoint_ = value3_;
                                     apdat_.SubPoint (explorePoint_);
                                     value3_ = 0;
-                                    apdat_.save_.ints [36] += 1;
+                                    apdat_.save_.ints [AppData.SAVEI_MYSTERY_TRY_COUNT] += 1;
                                     if (value1_ == 0) {
-                                        apdat_.save_.ints [TYPE_NEWGAME] += 1;
+                                        apdat_.save_.ints [AppData.SAVEI_MYSTERY_FAILED_COUNT] += 1;
                                     } else {
-                                        apdat_.save_.ints [TYPE_NEWGAME] = 0;
+                                        apdat_.save_.ints [AppData.SAVEI_MYSTERY_FAILED_COUNT] = 0;
                                     }
-                                } else if (apdat_.IsPushSoftLabel (34)) {
+                                } else if (apdat_.IsPushSoftLabel (AppData.SOFT_THROUGH)) {
                                     return Pop ();
                                 }
                             }
                         }
                     } else if (mode_ == 1) {
-                        if (frame_ == TYPE_CITY_PLANNING) {
+                        if (frame_ == 56) {
                             list5_ = new int[] { 10, 16, 0, 0 };
                         }
                         
-                        if (frame_ >= TYPE_ATTRACT_SELECT) {
+                        if (frame_ >= 58) {
                             mode_ = 2;
                             frame_ = 0;
                         }
                     } else if (mode_ == 2) {
-                        if (frame_ >= TYPE_SHOP) {
+                        if (frame_ >= 80) {
                             frame_ = 0;
                             if (value1_ == 1) {
                                 mode_ = 3;
@@ -3688,7 +3688,7 @@ namespace form
                     if (switch1_) {
                         if (stage == area.arrivalStage_ && apdat_.exploreFinishInfo_ [0] == 0) {
                             area.level_++;
-                            apdat_.ExecEvent (176, area.name_ + "\t" + area.level_);
+                            apdat_.ExecEvent (AppData.EVENT_EXPLORE_LEVELUP, area.name_ + "\t" + area.level_);
                             
                             SubForm subForm = null;
                             if (area.arrivalStage_ + 1 < area.GetStageNum ()) {
@@ -3707,8 +3707,8 @@ namespace form
                             Push (subForm);
                         }
                         
-                        if (apdat_.exploreFinishInfo_ [0] == 1 && !apdat_.CheckAlreadyEvent (337)) {
-                            apdat_.ExecEvent (337, area.name_);
+                        if (apdat_.exploreFinishInfo_ [0] == 1 && !apdat_.CheckAlreadyEvent (AppData.EVENT_EXPLORE_RETIRE)) {
+                            apdat_.ExecEvent (AppData.EVENT_EXPLORE_RETIRE, area.name_);
                         }
                         
                         apdat_.EndExplore ();
@@ -3749,7 +3749,7 @@ namespace form
                         mode_ = 0;
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         if (mode_ == 0) {
                             for (int i = 0; i < qlist1_.Length; i++) {
                                 for (int j = 0; j < qlist1_ [i].Length; j++) {
@@ -3772,41 +3772,41 @@ namespace form
             else if (type_ == TYPE_CHANGE_TENDENCY) {
                 frame_++;
                 if (mode_ == 0) {
-                    if (frame_ >= TYPE_NEW_THEME) {
-                        int l1 = qlist1_ [1] [0] * 100 - list1_ [0];
-                        int l2 = qlist1_ [1] [1] * 100 - list1_ [1];
+                    if (frame_ >= 40) {
+                        int restX = qlist1_ [1] [0] * 100 - list1_ [0];
+                        int restY = qlist1_ [1] [1] * 100 - list1_ [1];
                         int v = 10;
-                        int v1 = 0;
-                        int v2 = 0;
-                        if (l1 > 0) {
-                            v1 = AppData.ClampMax (v, l1);
+                        int stepX = 0;
+                        int stepY = 0;
+                        if (restX > 0) {
+                            stepX = AppData.ClampMax (v, restX);
                         }
                         
-                        if (l1 < 0) {
-                            v1 = AppData.ClampMin (-v, l1);
+                        if (restX < 0) {
+                            stepX = AppData.ClampMin (-v, restX);
                         }
                         
-                        if (l2 > 0) {
-                            v2 = AppData.ClampMax (v, l2);
+                        if (restY > 0) {
+                            stepY = AppData.ClampMax (v, restY);
                         }
                         
-                        if (l2 < 0) {
-                            v2 = AppData.ClampMin (-v, l2);
+                        if (restY < 0) {
+                            stepY = AppData.ClampMin (-v, restY);
                         }
                         
-                        if (v1 != 0 && v2 != 0) {
-                            int d1 = JMath.Abs (l1 / v1);
-                            int d2 = JMath.Abs (l2 / v2);
-                            if (d1 > d2) {
-                                v2 = v2 * d2 / d1;
-                            } else if (d1 < d2) {
-                                v1 = v1 * d1 / d2;
+                        if (stepX != 0 && stepY != 0) {
+                            int stepsX = JMath.Abs (restX / stepX);
+                            int stepsY = JMath.Abs (restY / stepY);
+                            if (stepsX > stepsY) {
+                                stepY = stepY * stepsY / stepsX;
+                            } else if (stepsX < stepsY) {
+                                stepX = stepX * stepsX / stepsY;
                             }
                         }
                         
-                        list1_ [0] += v1;
-                        list1_ [1] += v2;
-                        if (v1 == 0 && v2 == 0) {
+                        list1_ [0] += stepX;
+                        list1_ [1] += stepY;
+                        if (stepX == 0 && stepY == 0) {
                             mode_ = 1;
                             frame_ = 0;
                             if (list2_ [0] == list2_ [1]) {
@@ -3824,8 +3824,8 @@ namespace form
                 }
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
                     if (switch1_) {
-                        if (!apdat_.CheckAlreadyEvent (179)) {
-                            apdat_.ExecEvent (179);
+                        if (!apdat_.CheckAlreadyEvent (AppData.EVENT_CHANGE_TENDENCY)) {
+                            apdat_.ExecEvent (AppData.EVENT_CHANGE_TENDENCY);
                         }
                         
                         return Pop ();
@@ -3868,7 +3868,7 @@ namespace form
                                 if (!apdat_.CheckMoney (value2_)) {
                                     return Push (LT ("お金が足りません"));
                                 }
-                                value3_ = AppData.ClampMax (5, apdat_.save_.ints [15]);
+                                value3_ = AppData.ClampMax (5, apdat_.save_.ints [AppData.SAVEI_POINT]);
                                 mode_ = 1;
                             } else if (select_ == 1) {
                                 game.Human human = apdat_.SearchHuman (chara_.id_);
@@ -3885,23 +3885,23 @@ namespace form
                         }
                         
                         if (vl != 0) {
-                            value3_ = AppData.Clamp (value3_ + vl, 0, apdat_.save_.ints [15]);
+                            value3_ = AppData.Clamp (value3_ + vl, 0, apdat_.save_.ints [AppData.SAVEI_POINT]);
                         }
                         
                         if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
-                            apdat_.SubMoney (value2_, 1);
+                            apdat_.SubMoney (value2_, AppData.REPORT_MAGAZINE);
                             apdat_.SubPoint (value3_);
                             mode_ = 2;
                             frame_ = 0;
                             skipLock_ = true;
-                        } else if (apdat_.IsPushSoftLabel (3)) {
+                        } else if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                             mode_ = 0;
                         }
                     } else if (mode_ == 2) {
                         frame_ += 1;
-                        if (frame_ == TYPE_SHOP) {
-                            int mp = value1_;
-                            int rnd = 0;
+                        if (frame_ == 80) {
+                            int param = value1_;
+                            int change = 0;
                             if (type_ == TYPE_CHALLENGE) {
                                 int[] ratios = GetChallengeRatio (value3_);
                                 if (Util.Random (100) < ratios [1]) {
@@ -3910,39 +3910,39 @@ namespace form
                                     challangeResult_ [0] = 0;
                                 }
                                 
-                                if (challangeResult_ [0] == 0 && ratios [1] >= TYPE_SHOP) {
-                                    if (apdat_.save_.ints [TYPE_ITEM_CHARA_SELECT] == 1) {
+                                if (challangeResult_ [0] == 0 && ratios [1] >= 80) {
+                                    if (apdat_.save_.ints [AppData.SAVEI_CHALLENGE_HELP] == 1) {
                                         challangeResult_ [0] = 1;
-                                        apdat_.save_.ints [TYPE_ITEM_CHARA_SELECT] = 0;
+                                        apdat_.save_.ints [AppData.SAVEI_CHALLENGE_HELP] = 0;
                                     } else {
-                                        apdat_.save_.ints [TYPE_ITEM_CHARA_SELECT] = 1;
+                                        apdat_.save_.ints [AppData.SAVEI_CHALLENGE_HELP] = 1;
                                     }
                                 } else {
-                                    apdat_.save_.ints [TYPE_ITEM_CHARA_SELECT] = 0;
+                                    apdat_.save_.ints [AppData.SAVEI_CHALLENGE_HELP] = 0;
                                 }
                                 
-                                int pw = GetChallengePower ();
-                                rnd = AppData.ClampMax (pw / 5, 20);
-                                rnd += magazine_.params_ [mp] / 10;
-                                rnd += AppData.ClampMax (value3_ / 2, 20);
-                                rnd += -5 + Util.Random (11);
-                                if (rnd < 12) {
-                                    rnd = 11 + Util.Random (6);
+                                int power = GetChallengePower ();
+                                change = AppData.ClampMax (power / 5, 20);
+                                change += magazine_.params_ [param] / 10;
+                                change += AppData.ClampMax (value3_ / 2, 20);
+                                change += -5 + Util.Random (11);
+                                if (change < 12) {
+                                    change = 11 + Util.Random (6);
                                 }
                                 
-                                if (challangeResult_ [0] == 0 && rnd >= 18) {
-                                    rnd = 18 + Util.Random (5);
+                                if (challangeResult_ [0] == 0 && change >= 18) {
+                                    change = 18 + Util.Random (5);
                                 }
                             } else if (type_ == TYPE_USE_TECHNOROGY) {
                                 int useNum = magazine_.useItemNum_ [item_.id_];
                                 
                                 if (item_.itemId_ == 4) {
                                     if (useNum == 0) {
-                                        rnd = 2;
+                                        change = 2;
                                     } else if (useNum == 1) {
-                                        rnd = 1 + Util.Random (2);
+                                        change = 1 + Util.Random (2);
                                     } else {
-                                        rnd = Util.Random (2);
+                                        change = Util.Random (2);
                                     }
 
                                     Vector[] allList = new Vector[4];
@@ -3975,95 +3975,95 @@ namespace form
                                         allList [type].AddElement (new JInteger (mch.id_));
                                     }
                                     
-                                    int value = rnd;
-                                    Vector list7 = new Vector ();
+                                    int value = change;
+                                    Vector chosen = new Vector ();
                                     for (int i = allList.Length - 1; i >= 0; i--) {
-                                        Vector list8 = allList [i];
-                                        while (list8.Size () > 0 && list7.Size () < value) {
-                                            int num2 = Util.Random (list8.Size ());
-                                            list7.AddElement (list8.ElementAt (num2));
-                                            list8.RemoveElementAt (num2);
+                                        Vector group = allList [i];
+                                        while (group.Size () > 0 && chosen.Size () < value) {
+                                            int pick = Util.Random (group.Size ());
+                                            chosen.AddElement (group.ElementAt (pick));
+                                            group.RemoveElementAt (pick);
                                         }
                                     }
                                     
-                                    for (int i = 0; i < list7.Size (); i++) {
-                                        int num3 = ((JInteger)list7.ElementAt (i)).IntValue ();
-                                        Character chara5 = apdat_.characters_ [num3];
-                                        chara5.reserveFire_ = true;
-                                        chara5.reserveFireWait_ = 10;
+                                    for (int i = 0; i < chosen.Size (); i++) {
+                                        int charaId = ((JInteger)chosen.ElementAt (i)).IntValue ();
+                                        Character target = apdat_.characters_ [charaId];
+                                        target.reserveFire_ = true;
+                                        target.reserveFireWait_ = 10;
                                         if (apdat_.CheckMakingMagazine () && apdat_.magazine_.featureProcess_ == 1) {
-                                            var human = apdat_.SearchHuman (chara5.id_);
+                                            var human = apdat_.SearchHuman (target.id_);
                                             if (human != null && human.CheckLowPriorityAction ()) {
                                                 human.ClearScript ();
                                             }
                                         }
                                     }
 
-                                    rnd = list7.Size ();
+                                    change = chosen.Size ();
                                 } else if (value1_ == 3) {
                                     if (useNum == 0) {
-                                        rnd = magazine_.params_[3] / 3 + Util.Random(5);
+                                        change = magazine_.params_[3] / 3 + Util.Random(5);
                                     } else if (useNum == 1) {
-                                        rnd = magazine_.params_[3] / 6 + Util.Random(3);
+                                        change = magazine_.params_[3] / 6 + Util.Random(3);
                                     } else {
-                                        rnd = 2 + Util.Random(3);
+                                        change = 2 + Util.Random(3);
                                     }
                                     
-                                    int ratio3 = 100;
+                                    int jobRatio = 100;
                                     if (value1_ == 3) {
                                         if (chara_.job_ == 3) {
-                                            ratio3 = 150;
+                                            jobRatio = 150;
                                         }
                                         
                                         if (chara_.job_ == 7) {
-                                            ratio3 = 180;
+                                            jobRatio = 180;
                                         }
                                     }
                                     
-                                    rnd = -(rnd * ratio3 / 100);
+                                    change = -(change * jobRatio / 100);
                                 } else {
                                     if (useNum == 0) {
-                                        rnd = 12 + Util.Random (4);
+                                        change = 12 + Util.Random (4);
                                     } else if (useNum == 1) {
-                                        rnd = 6 + Util.Random (3);
+                                        change = 6 + Util.Random (3);
                                     } else if (useNum == 2) {
-                                        rnd = 3 + Util.Random (3);
+                                        change = 3 + Util.Random (3);
                                     } else {
-                                        rnd = Util.Random (3);
+                                        change = Util.Random (3);
                                     }
                                     
-                                    int ratio2 = 100;
+                                    int jobRatio = 100;
                                     if (value1_ == 2) {
                                         if (chara_.job_ == 0) {
-                                            ratio2 = 150;
+                                            jobRatio = 150;
                                         }
                                         
                                         if (chara_.job_ == 4) {
-                                            ratio2 = 180;
+                                            jobRatio = 180;
                                         }
                                     }
                                     
                                     if (value1_ == 0) {
                                         if (chara_.job_ == 1) {
-                                            ratio2 = 150;
+                                            jobRatio = 150;
                                         }
                                         
                                         if (chara_.job_ == 5) {
-                                            ratio2 = 180;
+                                            jobRatio = 180;
                                         }
                                     }
                                     
                                     if (value1_ == 1) {
                                         if (chara_.job_ == 2) {
-                                            ratio2 = 150;
+                                            jobRatio = 150;
                                         }
                                         
                                         if (chara_.job_ == 6) {
-                                            ratio2 = 180;
+                                            jobRatio = 180;
                                         }
                                     }
                                     
-                                    rnd = rnd * ratio2 / 100;
+                                    change = change * jobRatio / 100;
                                 }
 
                                 challangeResult_ [0] = 1;
@@ -4071,16 +4071,16 @@ namespace form
                             }
                             
                             if (challangeResult_ [0] == 0) {
-                                mp = 3;
+                                param = 3;
                             }
-                            if (mp != -1) {
-                                rnd = magazine_.GetClampParam (mp, rnd);
+                            if (param != -1) {
+                                change = magazine_.GetClampParam (param, change);
                             }
                             
                             challangeResult_ [2] = 0;
-                            challangeResult_ [3] = rnd;
+                            challangeResult_ [3] = change;
                         }
-                        if (frame_ == TYPE_NEXT_STAGE) {
+                        if (frame_ == 90) {
                             switch1_ = true;
                         }
                         
@@ -4092,11 +4092,11 @@ namespace form
                             list1_ = new int[2];
                             skipLock_ = true;
                             if (type_ == TYPE_CHALLENGE) {
-                                apdat_.save_.ints [TYPE_NEW_AREA]++;
+                                apdat_.save_.ints [AppData.SAVEI_CHALLENGE_COUNT]++;
                                 if (challangeResult_ [0] == 1) {
-                                    apdat_.save_.ints [TYPE_NEW_THEME] = 0;
+                                    apdat_.save_.ints [AppData.SAVEI_CHALLENGE_FAILED_COUNT] = 0;
                                 } else {
-                                    apdat_.save_.ints [TYPE_NEW_THEME]++;
+                                    apdat_.save_.ints [AppData.SAVEI_CHALLENGE_FAILED_COUNT]++;
                                 }
                                 
                                 int[] last = (int[])magazine_.challengeLog_.LastElement ();
@@ -4105,9 +4105,9 @@ namespace form
                             
                             if (type_ == TYPE_USE_TECHNOROGY && item_.itemId_ == 4) {
                                 if (challangeResult_ [3] > 0) {
-                                    apdat_.ExecEvent (199, JString.ValueOf (challangeResult_ [3]));
+                                    apdat_.ExecEvent (AppData.EVENT_FIRE_TECHNOROGY_OK, JString.ValueOf (challangeResult_ [3]));
                                 } else {
-                                    apdat_.ExecEvent (200);
+                                    apdat_.ExecEvent (AppData.EVENT_FIRE_TECHNOROGY_NG);
                                 }
                                 
                                 return Pop (1);
@@ -4119,13 +4119,13 @@ namespace form
                                     p += LT ("数");
                                 }
                                 
-                                apdat_.ExecEvent (197, p);
+                                apdat_.ExecEvent (AppData.EVENT_NOTCHANGE_MAGAPARAM, p);
                                 return Pop (1);
                             }
                             
                             if (type_ == TYPE_USE_TECHNOROGY && value1_ == 3) {
                                 magazine_.params_ [3] += challangeResult_ [3];
-                                apdat_.ExecEvent (198, JString.ValueOf (-challangeResult_ [3]));
+                                apdat_.ExecEvent (AppData.EVENT_AMEND_TYPO, JString.ValueOf (-challangeResult_ [3]));
                                 return Pop (1);
                             }
                         }
@@ -4156,13 +4156,13 @@ namespace form
                         
                         if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER) && switch1_) {
                             if (type_ == TYPE_CHALLENGE) {
-                                apdat_.save_.ints [6] = chara_.id_;
+                                apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = chara_.id_;
                                 if (challangeResult_ [0] == 1) {
                                     magazine_.params_ [value1_] += challangeResult_ [3];
-                                    apdat_.ExecEvent (380 + Util.Random (5));
+                                    apdat_.ExecEvent (AppData.EVENT_CHALLENGE_S1 + Util.Random (5));
                                 } else {
                                     magazine_.params_ [3] += challangeResult_ [3];
-                                    apdat_.ExecEvent (390 + Util.Random (5));
+                                    apdat_.ExecEvent (AppData.EVENT_CHALLENGE_F1 + Util.Random (5));
                                 }
                                 
                                 game.Human human = apdat_.SearchHuman (chara_.id_);
@@ -4195,14 +4195,14 @@ namespace form
                         return Push (LT ("お金が足りません"));
                     }
                     
-                    apdat_.SubMoney (cost, 6);
+                    apdat_.SubMoney (cost, AppData.REPORT_ETC);
                     item.AddStock (1);
                     if (!item.CheckBuyInfinity ()) {
                         list1_ = Util.ArrayRemove (list1_, page_);
                         page_ = AppData.ClampMax (page_, list1_.Length - 1);
                     }
                     
-                    apdat_.ExecEvent (186, item.name_);
+                    apdat_.ExecEvent (AppData.EVENT_MERCHANT_PURCHASE, item.name_);
                     try {
                         apdat_.ExecuteScript (item.purchaseScript_, true, null, null, 0);
                     } catch (System.Exception) {
@@ -4210,16 +4210,16 @@ namespace form
                     
                     value1_ += 1;
                     if (value1_ < 3 && list1_.Length > 0) {
-                        apdat_.ExecEvent (187);
+                        apdat_.ExecEvent (AppData.EVENT_MERCHANT_CONTINUE);
                     } else {
-                        apdat_.ExecEvent (185);
+                        apdat_.ExecEvent (AppData.EVENT_MERCHANT_TIMELIMIT);
                         return Pop ();
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
-                        apdat_.ExecEvent (184);
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
+                        apdat_.ExecEvent (AppData.EVENT_MERCHANT_EXIT);
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (31)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_BANK)) {
                         return Push (new SubForm (TYPE_BANK));
                     }
                 }
@@ -4252,28 +4252,28 @@ namespace form
                 ItemData item = apdat_.itemData_ [list1_ [page_]];
                 if (canvas_.CheckKeyPulse (Canvas.KEY_ENTER)) {
                     if (item.Check (32) && !apdat_.CheckMakingMagazine ()) {
-                        apdat_.ExecEvent (245);
+                        apdat_.ExecEvent (AppData.EVENT_NGITEM_NOMAKE);
                         return true;
                     }
                     
                     if (item.Check (16)) {
                         if (apdat_.GetReporterNum () == 0) {
-                            apdat_.ExecEvent (243);
+                            apdat_.ExecEvent (AppData.EVENT_NGITEM_EMPTY);
                             return true;
                         }
 
                         if (item.Check (256)) {
-                            int num = 0;
+                            int available = 0;
                             for (int i = 0; i < apdat_.characters_.Length; i++) {
                                 Character mch = apdat_.characters_ [i];
 
                                 if (mch.state_ == 2 && !mch.CheckExplorer ()) {
-                                    num++;
+                                    available++;
                                 }
                             }
 
-                            if (num == 0) {
-                                apdat_.ExecEvent (244);
+                            if (available == 0) {
+                                apdat_.ExecEvent (AppData.EVENT_NGITEM_EXPLORE);
                                 return true;
                             }
                         }
@@ -4282,48 +4282,48 @@ namespace form
                         dialog_.item_ = item;
                         return Push (dialog_);
                     } else if (item.itemId_ == 9) {
-                        apdat_.PlaySe (26);
-                        apdat_.save_.ints [TYPE_EXPLORE_RESULT] = TYPE_TOWNSPOT_SELECT;
+                        apdat_.PlaySe (AppData.RESSOUND_HORAGAI);
+                        apdat_.save_.ints [AppData.SAVEI_HORAGAI] = 60;
                         return Pop (1);
                     } else if (item.itemId_ == 11) {
                         //交流都市が存在してない場合でも正常に動くように
                         CityData city = apdat_.town_.GetExchangeCity ();
                         if (city != null) {
-                            Vector vector2 = new Vector ();
+                            Vector candidates = new Vector ();
                             for (int l = 0; l < apdat_.characters_.Length; l++) {
                                 if (apdat_.characters_ [l].Check (16)) {
-                                    vector2.AddElement (new JInteger (l));
+                                    candidates.AddElement (new JInteger (l));
                                 }
                             }
                             
-                            int ind5 = Util.Random (vector2.Size ());
-                            apdat_.save_.ints [6] = ((JInteger)vector2.ElementAt (ind5)).IntValue ();
-                            apdat_.ExecEvent (341, city.name_);
+                            int pick = Util.Random (candidates.Size ());
+                            apdat_.save_.ints [AppData.SAVEI_TALK_CHARA] = ((JInteger)candidates.ElementAt (pick)).IntValue ();
+                            apdat_.ExecEvent (AppData.EVENT_USE_KAIROLAND, city.name_);
                             item.AddStock (-1);
-                            city.friendshipBonus_ += TYPE_ADVERTISE_RESULT;
+                            city.friendshipBonus_ += 70;
                             return Pop (1);
                         }
                     } else {
                         apdat_.ExecuteScript (item.execsScript_, true, null, null, 0);
                         if (item.itemId_ == 5) {
                             for (int l = 0; l < apdat_.characters_.Length; l++) {
-                                Character chara1 = apdat_.characters_ [l];
-                                if (chara1.state_ == 2) {
-                                    chara1.energy_ = chara1.GetStatus (0);
-                                    chara1.energyDecimal_ = 99;
-                                    chara1.pointBonusTime_ = 600;
+                                Character reporter = apdat_.characters_ [l];
+                                if (reporter.state_ == 2) {
+                                    reporter.energy_ = reporter.GetStatus (0);
+                                    reporter.energyDecimal_ = 99;
+                                    reporter.pointBonusTime_ = 600;
                                 }
                             }
                             
                             item.AddStock (-1);
-                            apdat_.ExecEvent (194);
+                            apdat_.ExecEvent (AppData.EVENT_DRINK);
                             return Pop (1);
                         }
                     }
                 } else {
-                    if (apdat_.IsPushSoftLabel (3)) {
+                    if (apdat_.IsPushSoftLabel (AppData.SOFT_MODORU)) {
                         return Pop ();
-                    } else if (apdat_.IsPushSoftLabel (TYPE_NEW_SPOT)) {
+                    } else if (apdat_.IsPushSoftLabel (AppData.SOFT_AITE)) {
                         CityData city = apdat_.town_.GetExchangeCity ();
                         if (city != null) {
                             SubForm sfsub = new SubForm (TYPE_CITY_INFO);
