@@ -1,4 +1,4 @@
-// SubForm.9.cs は using surface; なしで GameView と書く
+// SubForm.DrawTeamsChallengeItems.cs は using surface; なしで GameView と書く
 global using GameView = surface.GameView;
 using System.Collections.Generic;
 using bririlin.unity.ui;
