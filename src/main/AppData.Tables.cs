@@ -17,7 +17,7 @@ namespace main
 	///
 	/// スクリプト（名前に script を含む列、int[][]）は「命令 引数 引数; 命令 引数」、
 	/// 一行が一命令 { 命令, 引数.. } になる。lvupScripts（int[][][]）はレベルごとに | で区切る。
-	/// 命令（AppData.5.cs の SCRIPT_*、H7 と取り決め）：
+	/// 命令（AppData.Events.cs の SCRIPT_*）：
 	///   MONEY 金額 [報告書区分] / TALK talks_番号 / WAIT フレーム / FLAG ビット /
 	///   SETINT 添字 値 / ADDINT 添字 値 / NEW 表の種類 ID / EVENT イベントID / WINDOW SubForm種類 /
 	///   OFFICE 事務所レベル / SE 効果音 / CHARA 人物 / STATUS 能力 増減 / ENERGY 増減 /

@@ -13,7 +13,7 @@ namespace main
 	/// <summary>
 	/// AppData の描画以外の処理：生成・新規ゲーム・フラグ・お金と知識データ・
 	/// イベントとスクリプト・ポップアップ・時刻と季節・サウンド。
-	/// （人物・取材・担当・記録などは AppData.6.cs、セーブは AppData.7.cs）
+	/// （人物・取材・担当・記録などは AppData.Staff.cs、セーブは AppData.Save.cs）
 	/// </summary>
 	public partial class AppData {
 		// ≪スクリプト≫
@@ -62,7 +62,7 @@ namespace main
 		// 唯一のインスタンス
 		private static AppData instance_;
 
-		// 表示待ちポップアップ（全人物 allHumans_・吹き出し fukidashiHideFrame_ は AppData.4.cs）
+		// 表示待ちポップアップ（全人物 allHumans_・吹き出し fukidashiHideFrame_ は AppData.Draw.cs）
 		public Vector popupMessages_;
 		// スクリプト引数（GameForm が毎フレーム -1 に戻す）
 		public int scriptArgCharacter_ = -1;											// 対象キャラ
