@@ -450,21 +450,21 @@ namespace main
 		private void RunScript(int[][] script, bool notice, string args, int[] argi, int line)
 		{
 			for (int pos = line; pos < script.Length; pos++) {
-				int[] c = script[pos];
-				if (c == null || c.Length == 0) {
+				int[] command = script[pos];
+				if (command == null || command.Length == 0) {
 					continue;
 				}
-				int op = c[0];
-				int a1 = ScriptArg(c, 1, argi);
-				int a2 = ScriptArg(c, 2, argi);
+				int op = command[0];
+				int arg1 = ScriptArg(command, 1, argi);
+				int arg2 = ScriptArg(command, 2, argi);
 				switch (op) {
 				case SCRIPT_MONEY:
-					AddMoney(a1, c.Length > 2 ? a2 : REPORT_ETC);
+					AddMoney(arg1, command.Length > 2 ? arg2 : REPORT_ETC);
 					break;
 				case SCRIPT_GIFT:
-					AddMoney(a1, REPORT_EXPLORE);
+					AddMoney(arg1, REPORT_EXPLORE);
 					if (notice) {
-						AddPopupMessage(0, form.MyFormBase.LT("<co=60,100,200><0></co>を獲得", YEN(a1)));
+						AddPopupMessage(0, form.MyFormBase.LT("<co=60,100,200><0></co>を獲得", YEN(arg1)));
 					}
 					break;
 				case SCRIPT_TALK: {
@@ -472,91 +472,91 @@ namespace main
 						if (pos + 1 < script.Length) {
 							next = new DelayEvent(script, pos + 1, 0, -1, save_.ints[SAVEI_TALK_CHARA], args, argi);
 						}
-						if (OpenTalk(a1, args, next)) {
+						if (OpenTalk(arg1, args, next)) {
 							return;
 						}
 					}
 					break;
 				case SCRIPT_WAIT:
 					if (pos + 1 < script.Length) {
-						delayEvents_.AddElement(new DelayEvent(script, pos + 1, a1, -1, save_.ints[SAVEI_TALK_CHARA], args, argi));
+						delayEvents_.AddElement(new DelayEvent(script, pos + 1, arg1, -1, save_.ints[SAVEI_TALK_CHARA], args, argi));
 					}
 					return;
 				case SCRIPT_FLAG:
-					save_.ints[SAVEI_FLAG] |= a1;
+					save_.ints[SAVEI_FLAG] |= arg1;
 					break;
 				case SCRIPT_SETINT:
-					save_.ints[a1] = a2;
+					save_.ints[arg1] = arg2;
 					break;
 				case SCRIPT_ADDINT:
-					save_.ints[a1] += a2;
+					save_.ints[arg1] += arg2;
 					break;
 				case SCRIPT_NEW:
-					FindData(a1, a2, notice);
+					FindData(arg1, arg2, notice);
 					break;
 				case SCRIPT_EVENT:
-					ExecEvent(a1, args, argi);
+					ExecEvent(arg1, args, argi);
 					break;
 				case SCRIPT_WINDOW:
-					PushForm(new SubForm(a1));
+					PushForm(new SubForm(arg1));
 					break;
 				case SCRIPT_OFFICE:
 					if (frmGame_ != null) {
-						frmGame_.removalLevel_ = a1;
+						frmGame_.removalLevel_ = arg1;
 						frmGame_.ChangeState(6);
 					} else {
-						ChangeOfficeLevel(a1);
+						ChangeOfficeLevel(arg1);
 					}
 					break;
 				case SCRIPT_SE:
-					PlaySe(a1);
+					PlaySe(arg1);
 					break;
 				case SCRIPT_CHARA:
-					save_.ints[SAVEI_TALK_CHARA] = a1;
+					save_.ints[SAVEI_TALK_CHARA] = arg1;
 					break;
 				case SCRIPT_STATUS:
 					if (scriptArgCharacter_ != -1) {
-						characters_[scriptArgCharacter_].AddStatus(a1, a2);
+						characters_[scriptArgCharacter_].AddStatus(arg1, arg2);
 					}
 					break;
 				case SCRIPT_ENERGY:
 					if (scriptArgCharacter_ != -1) {
 						Character ch = characters_[scriptArgCharacter_];
-						ch.energy_ = Clamp(ch.energy_ + a1, 0, ch.GetStatus(0));
+						ch.energy_ = Clamp(ch.energy_ + arg1, 0, ch.GetStatus(0));
 					}
 					break;
 				case SCRIPT_PARAM:
 					if (magazine_ != null) {
-						magazine_.ParamUp(a1, a2);
+						magazine_.ParamUp(arg1, arg2);
 					}
 					break;
 				case SCRIPT_EVENTNUM:
-					eventNum_[a1] = a2;
+					eventNum_[arg1] = arg2;
 					break;
 				case SCRIPT_TOWNMONEY:
-					if (a1 >= 0) {
-						AddTownMoney(a1);
+					if (arg1 >= 0) {
+						AddTownMoney(arg1);
 					} else {
-						SubTownMoney(-a1);
+						SubTownMoney(-arg1);
 					}
 					break;
 				case SCRIPT_POPUP: {
-						string[] page = GetTalkPages(a2, args);
-						if (page != null && page.Length > 4) {
-							AddPopupMessage(a1, page[4], -1, -1, 0, 0, false, save_.ints[SAVEI_TALK_CHARA]);
+						string[] fields = GetTalkPages(arg2, args);
+						if (fields != null && fields.Length > 4) {
+							AddPopupMessage(arg1, fields[4], -1, -1, 0, 0, false, save_.ints[SAVEI_TALK_CHARA]);
 						}
 					}
 					break;
 				case SCRIPT_POINT:
-					if (a1 >= 0) {
-						AddPoint(a1);
+					if (arg1 >= 0) {
+						AddPoint(arg1);
 					} else {
-						SubPoint(-a1);
+						SubPoint(-arg1);
 					}
 					break;
 				case SCRIPT_ITEM: {
-						ItemData item = itemData_[a1];
-						item.AddStock(c.Length > 2 ? a2 : 1);
+						ItemData item = itemData_[arg1];
+						item.AddStock(command.Length > 2 ? arg2 : 1);
 						if (notice) {
 							SubForm gift = new SubForm(SubForm.TYPE_GIFT);
 							gift.item_ = item;
@@ -572,12 +572,12 @@ namespace main
 		}
 
 		// 引数（ARGk は argi[k]）
-		private static int ScriptArg(int[] c, int index, int[] argi)
+		private static int ScriptArg(int[] command, int index, int[] argi)
 		{
-			if (index >= c.Length) {
+			if (index >= command.Length) {
 				return 0;
 			}
-			int v = c[index];
+			int v = command[index];
 			if (v <= SCRIPT_ARG && v > SCRIPT_ARG - 100) {
 				int k = SCRIPT_ARG - v;
 				return (argi != null && k < argi.Length) ? argi[k] : 0;
@@ -603,12 +603,12 @@ namespace main
 		/// </summary>
 		private bool OpenTalk(int index, string args, DelayEvent next)
 		{
-			string[] commands = GetTalkPages(index, args);
-			if (commands == null || commands.Length < 5) {
+			string[] fields = GetTalkPages(index, args);
+			if (fields == null || fields.Length < 5) {
 				return false;
 			}
-			int chr = JInteger.ParseInt(commands[0]);
-			int opt = JInteger.ParseInt(commands[1]);
+			int chr = JInteger.ParseInt(fields[0]);
+			int opt = JInteger.ParseInt(fields[1]);
 			if (chr == -1) {
 				chr = save_.ints[SAVEI_TALK_CHARA];
 			}
@@ -621,13 +621,13 @@ namespace main
 			if (opt == -1) {
 				opt = 0;
 			}
-			string[] pages = new string[commands.Length - 4];
-			Array.Copy(commands, 4, pages, 0, pages.Length);
+			string[] pages = new string[fields.Length - 4];
+			Array.Copy(fields, 4, pages, 0, pages.Length);
 			SubForm talk = SubForm.MakeTalkForm(chr, pages[0], args);
 			talk.humanCharaIndex_ = chr;
 			talk.talkOpt_ = opt;
-			talk.talkType_ = JInteger.ParseInt(commands[2]);
-			talk.nextIndex_ = JInteger.ParseInt(commands[3]);
+			talk.talkType_ = JInteger.ParseInt(fields[2]);
+			talk.nextIndex_ = JInteger.ParseInt(fields[3]);
 			talk.textAry_ = pages;
 			talk.textIdx_ = 0;
 			talk.talkArg_ = args;
@@ -642,7 +642,7 @@ namespace main
 			if (str == null || args == null) {
 				return str;
 			}
-			string[] ary = bririlin.unity.util.StringUtil.Split(args, "\t");
+			string[] values = bririlin.unity.util.StringUtil.Split(args, "\t");
 			System.Text.StringBuilder sb = new System.Text.StringBuilder();
 			int i = 0;
 			while (i < str.Length) {
@@ -654,8 +654,8 @@ namespace main
 					}
 					if (j > i + 1 && j < str.Length && str[j] == '>') {
 						int n = int.Parse(str.Substring(i + 1, j - i - 1));
-						if (n < ary.Length) {
-							sb.Append(ary[n]);
+						if (n < values.Length) {
+							sb.Append(values[n]);
 						}
 						i = j + 1;
 						continue;
