@@ -32,7 +32,7 @@ namespace data
 		{
 			if (kind_ == 0)
 			{
-				return (int)magazine.sales_;
+				return magazine.sales_;
 			}
 			return magazine.params_[kind_ - 1];
 		}

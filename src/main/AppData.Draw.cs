@@ -625,7 +625,7 @@ namespace main
 			g.SetColor(255, 255, 255);
 			FillArcRect(g, x, y, w, h, 3);
 			int textX = x + w / 2;
-			if (p[0] == 2)
+			if (p[0] == POPUP_CHARA)
 			{
 				// 人物つき
 				DrawHuman(g, x + 12, y + h - 1, RESBODY_BUSTUP, 0, p[7]);
@@ -849,7 +849,7 @@ namespace main
 			}
 			if (font == RESCOM_NUM_BOLD)
 			{
-				g.DrawStringBold(text, x, y, Graphics.GetColorOfRGB(30, 30, 30), anchor);
+				g.DrawStringBold(text, x, y, COLOR_FONT_BLACK, anchor);
 			}
 			else
 			{
@@ -893,7 +893,7 @@ namespace main
 		//----------------------------------------------------------------
 		public void DrawAreaIcon(Graphics g, int x, int y, int areaId)
 		{
-			resExplore_.DrawSeb(g, x, y, 0, areaData_[areaId].exploreBg_);
+			resExplore_.DrawSeb(g, x, y, RESEXPLORE_BG, areaData_[areaId].exploreBg_);
 			g.SetColor(60, 140, 90);
 			g.DrawRect2(x, y, 16, 16);
 		}

@@ -334,7 +334,7 @@ namespace main
 			// 探検率を確定（結果ウィンドウで上がった分を一度だけ見せる）
 			AreaData area = areaData_[exploreArea_];
 			area.exploreStageRatio_[exploreStage_] = area.CalcExploreStageRatio(exploreStage_);
-			// 隊員の人物（状態 6）は CheckExplorer() が false になると自分で戻ってくる
+			// 隊員の人物（Human.STATE_AWAY）は CheckExplorer() が false になると自分で戻ってくる
 			exploreMode_ = (int)ExploreMode.NON;
 			exploreFrame_ = 0;
 			exploreObjects_.RemoveAllElements();
@@ -437,7 +437,7 @@ namespace main
 		private int[][] GetTownParams()
 		{
 			int[][] p = new int[2 + cultureData_.Length][];
-			p[0] = new int[] { (int)town_.population_ };
+			p[0] = new int[] { town_.population_ };
 			p[1] = new int[] { town_.totalLand_ };
 			for (int i = 0; i < cultureData_.Length; i++) {
 				p[2 + i] = new int[] { town_.culture_[i] };

@@ -90,7 +90,6 @@ namespace main
 			checkScriptIndex_ = new int[checkScriptData_.Length];
 			checkScriptWait_ = 0;
 
-			itemTable_ = new ItemData[0];
 			Vector items = new Vector();
 			for (int i = 0; i < itemData_.Length; i++) {
 				if (itemData_[i].category_ == 0) {
@@ -150,20 +149,20 @@ namespace main
 		public BaseData[] GetDataTable(int kind)
 		{
 			switch (kind) {
-			case 0: return areaData_;
-			case 1: return themeData_;
-			case 2: return keywordData_;
-			case 3: return spotData_;
-			case 4: return serialData_;
-			case 5: return projectData_;
+			case DATAKIND_AREA: return areaData_;
+			case DATAKIND_THEME: return themeData_;
+			case DATAKIND_KEYWORD: return keywordData_;
+			case DATAKIND_SPOT: return spotData_;
+			case DATAKIND_SERIAL: return serialData_;
+			case DATAKIND_PROJECT: return projectData_;
 			case 6: return trainingData_;
 			case 7: return publicityData_;
 			case 8: return recruitData_;
-			case 9: return bankData_;
-			case 10: return cityData_;
-			case 11: return itemData_;
+			case DATAKIND_BANK: return bankData_;
+			case DATAKIND_CITY: return cityData_;
+			case DATAKIND_ITEM: return itemData_;
 			case 12: return jobData_;
-			case 13: return awardData_;
+			case DATAKIND_AWARD: return awardData_;
 			}
 			return null;
 		}

@@ -1,7 +1,7 @@
 namespace map
 {
 	/// <summary>
-	/// 事務所のフロアデータ。フロアレベル（save_.ints[23]）ごとに床と壁の形と置く家具を持つ。
+	/// 事務所のフロアデータ。フロアレベル（save_.ints[SAVEI_FLOORLEVEL]）ごとに床と壁の形と置く家具を持つ。
 	/// 1 チップは地図面で 16x8 ピクセル。
 	/// </summary>
 	public class MapData
