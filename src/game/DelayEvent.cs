@@ -2,7 +2,7 @@ namespace game
 {
 	/// <summary>
 	/// 後で実行するスクリプト。GameForm が毎フレーム wait_ を減らし、0 になったら
-	/// save_.ints[6] = chara_ にして script_ を line_ から実行する。
+	/// save_.ints[SAVEI_TALK_CHARA] = chara_ にして script_ を line_ から実行する。
 	/// hour_ が -1 でなければ、その時刻になるまで待ち始めない。
 	/// </summary>
 	public class DelayEvent

@@ -540,7 +540,7 @@ namespace game
 					break;
 				case SCRIPT_TALK:
 					script_.RemoveElementAt(0);
-					apdat.save_.ints[6] = characterIndex_;
+					apdat.save_.ints[AppData.SAVEI_TALK_CHARA] = characterIndex_;
 					apdat.ExecEvent(AppData.EVENT_BRIRILIN_RECRUIT, GetCharacter().name_);
 					break;
 				case SCRIPT_EMPLOY:
@@ -548,7 +548,7 @@ namespace game
 					{
 						// 自薦で応募：雇用画面を開く
 						script[1] = 1;
-						apdat.save_.ints[6] = characterIndex_;
+						apdat.save_.ints[AppData.SAVEI_TALK_CHARA] = characterIndex_;
 						apdat.ExecEvent(AppData.EVENT_EMPLOY_SELF, GetCharacter().name_);
 						form.SubForm employForm = new form.SubForm(21);
 						employForm.list1_ = new int[] { characterIndex_ };

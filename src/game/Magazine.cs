@@ -324,7 +324,7 @@ namespace game
 			apdat.save_.ints[AppData.SAVEI_MAGAZINE_NUMBER] = number_;
 			if (apdat.save_.ints[AppData.SAVEI_FIRSTMAGAZINE_DATE] == 0)
 			{
-				apdat.save_.ints[AppData.SAVEI_FIRSTMAGAZINE_DATE] = 1 + apdat.save_.ints[0] * 12 + apdat.save_.ints[1];
+				apdat.save_.ints[AppData.SAVEI_FIRSTMAGAZINE_DATE] = 1 + apdat.save_.ints[AppData.SAVEI_YEAR] * 12 + apdat.save_.ints[AppData.SAVEI_MONTH];
 			}
 			apdat.save_.ints[AppData.SAVEI_BEST_QUALITY] = AppData.ClampMin(apdat.save_.ints[AppData.SAVEI_BEST_QUALITY], params_[PARAM_QUALITY]);
 			apdat.save_.ints[AppData.SAVEI_BEST_TEXT] = AppData.ClampMin(apdat.save_.ints[AppData.SAVEI_BEST_TEXT], params_[PARAM_TEXT]);
@@ -332,7 +332,7 @@ namespace game
 			SetAdvertiseQuality();
 			typoFall_ = params_[PARAM_TYPO] > 0 ? -AppData.Clamp(1 + params_[PARAM_TYPO] / 10, 1, 3) : 0;
 			// 発売日は１週間後
-			int week = (apdat.save_.ints[0] * 12 + apdat.save_.ints[1]) * 4 + apdat.save_.ints[2] + 1;
+			int week = (apdat.save_.ints[AppData.SAVEI_YEAR] * 12 + apdat.save_.ints[AppData.SAVEI_MONTH]) * 4 + apdat.save_.ints[AppData.SAVEI_WEEK] + 1;
 			date_ = week / 48 * 1000 + week / 4 % 12 * 10 + week % 4;
 			Vector magazines = new Vector();
 			magazines.AddElement(this);

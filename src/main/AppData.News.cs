@@ -38,7 +38,7 @@ namespace main
 			f.textLay_ = new TextLayout();
 			f.textLay_.SetSize(150f, NEWS_PAGE_HEIGHT);
 			f.textLay_.SetLineSpace(6);
-			f.textLay_.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
+			f.textLay_.SetColor(COLOR_FONT_BLACK);
 			String text = "";
 			for (int i = newsTexts_.Length - 1; i >= 0; i--) {
 				text += newsTexts_[i] + "\n";
