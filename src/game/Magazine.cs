@@ -259,7 +259,7 @@ namespace game
 
 		public static string GetName(int number)
 		{
-			return LT("<0> 第<1>号", App().save_.strs[0] + "\t" + number);
+			return LT("<0> 第<1>号", App().save_.strs[AppData.SAVES_NAME] + "\t" + number);
 		}
 
 		public string GetName()
@@ -270,7 +270,7 @@ namespace game
 		/// <summary>長い名前を縮めた名前</summary>
 		public string GetNameOmit()
 		{
-			string name = App().save_.strs[0];
+			string name = App().save_.strs[AppData.SAVES_NAME];
 			if (name.Length > 6)
 			{
 				name = name.Substring(0, 5) + "…";
