@@ -55,7 +55,7 @@ namespace form
                 for (int j = 0; j < this.apdat_.magazines_.Size(); j++)
                 {
                     game.Magazine magazine = (game.Magazine) this.apdat_.magazines_.ElementAt(j);
-                    if (magazine.CheclBacknumber())
+                    if (magazine.CheckBacknumber())
                     {
                         backnumbers++;
                     }
@@ -1816,13 +1816,13 @@ namespace form
                     for (int i = 0; i < this.apdat_.magazines_.Size(); i++)
                     {
                         game.Magazine magazine = (game.Magazine) this.apdat_.magazines_.ElementAt(i);
-                        if (magazine.CheclBacknumber())
+                        if (magazine.CheckBacknumber())
                         {
                             temp_vector.AddElement(new JInteger(i));
                         }
                     }
                     this.list1_ = main.Util.IntegerVectorToIntAry(temp_vector);
-                    // Six-column grid of magazine indices that CheclBacknumber accepts.
+                    // Six-column grid of magazine indices that CheckBacknumber accepts.
                     this.qlist1_ = JTool.MakeArray<int[][]>(new int[] { ((this.list1_.Length + 6) - 1) / 6, 6 });
                     main.Util.ArrayInit(this.qlist1_, -1);
                     for (int i = 0; i < this.list1_.Length; i++)

@@ -153,13 +153,13 @@ namespace Tests
 			for (int i = 0; i < 4; i++) game.Key(Canvas.KEY_DOWN, 2);
 			game.Key(Canvas.KEY_ENTER);
 			game.Key(Canvas.KEY_ENTER);			// この内容で作成します：はい
-			for (int i = 0; i < 300 && !(game.Apdat.magazines_.Size() > 0 && ((global::game.Magazine)game.Apdat.magazines_.ElementAt(0)).CheclBacknumber()); i++) {
+			for (int i = 0; i < 300 && !(game.Apdat.magazines_.Size() > 0 && ((global::game.Magazine)game.Apdat.magazines_.ElementAt(0)).CheckBacknumber()); i++) {
 				game.Frames(20);
 				game.CloseTalks();
 				if (game.TopType != -1) game.Key(Canvas.KEY_ENTER, 10);
 			}
 			global::game.Magazine magazine = (global::game.Magazine)game.Apdat.magazines_.ElementAt(0);
-			Assert.True(magazine.CheclBacknumber());
+			Assert.True(magazine.CheckBacknumber());
 			game.CloseTalks();
 
 			Menu(game, 2, 3);

@@ -252,7 +252,7 @@ namespace game
 		}
 
 		/// <summary>バックナンバー（発売が終わった号）か</summary>
-		public bool CheclBacknumber()
+		public bool CheckBacknumber()
 		{
 			return state_ == 0;
 		}
