@@ -39,7 +39,7 @@ namespace game
 
 		public Map(int level)
 		{
-			level_ = JMathClamp(level, 0, map.MapData.LAYOUTS.Length - 1);
+			level_ = AppData.Clamp(level, 0, map.MapData.LAYOUTS.Length - 1);
 			string[] layout = map.MapData.LAYOUTS[level_];
 			height_ = layout.Length;
 			width_ = layout[0].Length;
@@ -114,11 +114,6 @@ namespace game
 		// 向きごとのチップの進み {dx, dy}
 		public static readonly int[][] DIRS = new int[][] { new int[] { 0, -1 }, new int[] { 1, 0 }, new int[] { 0, 1 }, new int[] { -1, 0 } };
 
-		private static int JMathClamp(int v, int min, int max)
-		{
-			return v < min ? min : (v > max ? max : v);
-		}
-
 		/// <summary>モデル種類の分類（modelTable_ の添字）0 床の物 1 椅子 2 机 3 出入口</summary>
 		private static int GetCategory(int type)
 		{
@@ -175,8 +170,8 @@ namespace game
 		/// <summary>地図面ピクセルからチップ {xi, yi}</summary>
 		public int[] GetChipIndex(int x, int y)
 		{
-			int xi = JMathClamp(x / CHIP_W, 0, width_ - 1);
-			int yi = JMathClamp((y - mapchips_[0][0].drawY_) / CHIP_H, 0, height_ - 1);
+			int xi = AppData.Clamp(x / CHIP_W, 0, width_ - 1);
+			int yi = AppData.Clamp((y - mapchips_[0][0].drawY_) / CHIP_H, 0, height_ - 1);
 			return new int[] { xi, yi };
 		}
 
