@@ -779,7 +779,7 @@ namespace form
 			int target = awardTable_[index][1];
 			int inAward = frame_ - AWARD_TITLE_FRAMES - index * AWARD_FRAMES;
 			res.DrawSeb(g, 84, top + 30, AppData.RESAWARD_SCREEN, 0);
-			apdat_.DrawTropy(g, award, width / 2, top + 80, loopCounter_);
+			apdat_.DrawTrophy(g, award, width / 2, top + 80, loopCounter_);
 			g.SetColor(255, 255, 255);
 			g.DrawString(LT("『<0>』", award.name_), width / 2, top + 88, 2);
 			if (award.sponsor_ >= 0 && award.sponsor_ < apdat_.characters_.Length)

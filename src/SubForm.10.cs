@@ -924,7 +924,7 @@ namespace form
 						top += height2;
 					}
 
-					apdat_.DrawTropy(g, trope, left + 8,
+					apdat_.DrawTrophy(g, trope, left + 8,
 							infos[WNDRET_BOX_BOTTOM] - 6,
 							loopCounter_);
 					

@@ -406,9 +406,9 @@ namespace form {
 				y = rect [WNDRET_BOX_BOTTOM] - 18;
 				g.SetClip (0, y, 240, 12);
 				int yyy = y - 14;
-				// LT takes its arguments as one tab-separated string. GetSalalyUpRatio is treated
+				// LT takes its arguments as one tab-separated string. GetSalaryUpRatio is treated
 				// as a percentage, so 110 is shown as a 10% raise from cost_ to value3_.
-				string t1 = LT ("年俸 <0>%ｱｯﾌﾟ <1> → <2>", ((chara_.GetSalalyUpRatio() - 100) + "\t" + YEN (chara_.cost_) + "\t" + YEN (value3_)));
+				string t1 = LT ("年俸 <0>%ｱｯﾌﾟ <1> → <2>", ((chara_.GetSalaryUpRatio() - 100) + "\t" + YEN (chara_.cost_) + "\t" + YEN (value3_)));
 				string t2 = LT ("<0> Lv.<1> になります", chara_.GetJob ().name_ + "\t" + (chara_.GetJobLevel () + 1));
 				if (mode_ == 3) {
 					yyy += AppData.ClampMax (frame_ * 2, 14);

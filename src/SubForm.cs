@@ -771,7 +771,7 @@ namespace form
                         JSystem.Arraycopy(saved, 0, this.chara_.status_, 0, saved.Length);
                         // The salary increase is rounded down to a multiple of 10. For example,
                         // cost 1234 at ratio 50 gives 617, then 61, then 610.
-                        this.value3_ = ((this.chara_.cost_ * this.chara_.GetSalalyUpRatio()) / 100) / 10;
+                        this.value3_ = ((this.chara_.cost_ * this.chara_.GetSalaryUpRatio()) / 100) / 10;
                         this.value3_ *= 10;
                     }
                     // value2_ counts rows whose displayed difference (column 1) is non-zero, so 0

@@ -198,7 +198,7 @@ namespace data
 		}
 
 		// レベルアップ後の年俸の割合（％）：レベルが上がるほど上がり幅が大きい
-		public int GetSalalyUpRatio()
+		public int GetSalaryUpRatio()
 		{
 			return 110 + 5 * (GetJobLevel() - 1);
 		}

@@ -939,7 +939,7 @@ namespace main
 		}
 
 		// トロフィー（下端 y）。受賞済みなら光る
-		public void DrawTropy(Graphics g, data.AwardData award, int x, int y, int loop)
+		public void DrawTrophy(Graphics g, data.AwardData award, int x, int y, int loop)
 		{
 			resGame_.DrawSebAnchor(g, x, y, RESGAME_TROPHY, award.id_, ANCHOR_BOTTOM);
 			if (award.prizeCount_ > 0)
