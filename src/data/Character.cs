@@ -60,9 +60,9 @@ namespace data
 			jobFind_[job_] = true;
 			if (status_.Length < STATUS_NUM)
 			{
-				int[] st = new int[STATUS_NUM];
-				Array.Copy(status_, st, status_.Length);
-				status_ = st;
+				int[] status = new int[STATUS_NUM];
+				Array.Copy(status_, status, status_.Length);
+				status_ = status;
 			}
 			energy_ = GetStatus(0);
 		}

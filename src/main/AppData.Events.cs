@@ -217,7 +217,7 @@ namespace main
 					recordReports_[t][k] = new long[REPORT_END];
 				}
 			}
-			exploreMode_ = 0;
+			exploreMode_ = EXPLOREMODE_NONE;
 			exploreFrame_ = 0;
 			exploreObjects_.RemoveAllElements();
 			exploreObjectLog_.RemoveAllElements();
@@ -354,7 +354,7 @@ namespace main
 		// 社長（KAIRO）が事務所に話しに来られるか：探検中と、ゲーム画面の上に窓が開いている間は来ない
 		public bool CheckTalkChiefPossible()
 		{
-			if (exploreMode_ != 0) {
+			if (exploreMode_ != EXPLOREMODE_NONE) {
 				return false;
 			}
 			return frmGame_ != null && FormManager.GetInstance().GetTopForm() == frmGame_;

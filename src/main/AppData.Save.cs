@@ -111,7 +111,7 @@ namespace main
 			saveLine_ = 2;
 			WriteFields(w, this, SAVE_FIELDS);
 			WriteFields(w, this, SAVE_EXPLORE_FIELDS);
-			w.Write(exploreMode_ != 0 ? exploreLastMembers_.Length : 0);
+			w.Write(exploreMode_ != EXPLOREMODE_NONE ? exploreLastMembers_.Length : 0);
 			saveLine_ = 3;
 			FieldInfo[] tables = GetTableFields();
 			w.Write(tables.Length);
@@ -256,8 +256,8 @@ namespace main
 			currentSaveSlot_ = slot;
 			ChangeOfficeLevel(save_.ints[SAVEI_FLOORLEVEL]);
 			int mode = exploreMode_;
-			exploreMode_ = 0;
-			if (mode != 0 && exploring > 0) {
+			exploreMode_ = EXPLOREMODE_NONE;
+			if (mode != EXPLOREMODE_NONE && exploring > 0) {
 				StartExplore(exploreArea_, exploreStage_, exploreLastMembers_);
 			}
 			return true;
