@@ -182,10 +182,10 @@ namespace game
 				int power = -1;
 				for (int p = 0; p < Magazine.MAIN_PARAMS.Length; p++)
 				{
-					int pw = chara.GetMagazineParamPower(Magazine.MAIN_PARAMS[p]);
-					if (pw > power)
+					int paramPower = chara.GetMagazineParamPower(Magazine.MAIN_PARAMS[p]);
+					if (paramPower > power)
 					{
-						power = pw;
+						power = paramPower;
 						best = Magazine.MAIN_PARAMS[p];
 					}
 				}
