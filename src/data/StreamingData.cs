@@ -46,15 +46,15 @@ namespace data
 		private static String Normalize(String text)
 		{
 			String s = text.Normalize(System.Text.NormalizationForm.FormKC).ToLowerInvariant();
-			char[] cs = s.ToCharArray();
-			for (int i = 0; i < cs.Length; i++)
+			char[] chars = s.ToCharArray();
+			for (int i = 0; i < chars.Length; i++)
 			{
-				if (cs[i] >= 'ァ' && cs[i] <= 'ヶ')
+				if (chars[i] >= 'ァ' && chars[i] <= 'ヶ')
 				{
-					cs[i] = (char)(cs[i] - 'ァ' + 'ぁ');
+					chars[i] = (char)(chars[i] - 'ァ' + 'ぁ');
 				}
 			}
-			return new String(cs).Replace(" ", "").Replace("　", "");
+			return new String(chars).Replace(" ", "").Replace("　", "");
 		}
 
 		// 名前に禁止語が含まれているか
