@@ -249,9 +249,9 @@ namespace main
 			if (eventNum_ == null) {
 				eventNum_ = new int[eventMax];
 			} else if (eventNum_.Length < eventMax) {
-				int[] num = new int[eventMax];
-				Array.Copy(eventNum_, num, eventNum_.Length);
-				eventNum_ = num;
+				int[] eventNum = new int[eventMax];
+				Array.Copy(eventNum_, eventNum, eventNum_.Length);
+				eventNum_ = eventNum;
 			}
 			currentSaveSlot_ = slot;
 			ChangeOfficeLevel(save_.ints[SAVEI_FLOORLEVEL]);

@@ -68,14 +68,14 @@ namespace main
 		// 担当（0:特集 1:広告）の雇用中キャラＩＤ
 		public int[] GetChargers(int charge)
 		{
-			Vector v = new Vector();
+			Vector ids = new Vector();
 			for (int i = 0; i < characters_.Length; i++) {
 				Character c = characters_[i];
 				if (c.state_ == 2 && c.charge_ == charge) {
-					v.AddElement(new JInteger(c.id_));
+					ids.AddElement(new JInteger(c.id_));
 				}
 			}
-			return Util.IntegerVectorToIntAry(v);
+			return Util.IntegerVectorToIntAry(ids);
 		}
 
 		public int[] GetFeatureChargers()
@@ -314,16 +314,16 @@ namespace main
 		// 宝箱のテーマ：見つかっていて最大レベルでないもの（なければ -1）
 		private int GetExploreTheme()
 		{
-			Vector v = new Vector();
+			Vector themes = new Vector();
 			for (int i = 0; i < themeData_.Length; i++) {
 				if (themeData_[i].state_ != 0 && !themeData_[i].CheckLevelMax()) {
-					v.AddElement(new JInteger(i));
+					themes.AddElement(new JInteger(i));
 				}
 			}
-			if (v.Size() == 0) {
+			if (themes.Size() == 0) {
 				return -1;
 			}
-			return ((JInteger)v.ElementAt(Util.Random(v.Size()))).IntValue();
+			return ((JInteger)themes.ElementAt(Util.Random(themes.Size()))).IntValue();
 		}
 
 		/// <summary>
