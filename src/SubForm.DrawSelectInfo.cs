@@ -924,7 +924,7 @@ namespace form
 						top += lineHeight;
 					}
 
-					apdat_.DrawTropy(g, award, left + 8,
+					apdat_.DrawTrophy(g, award, left + 8,
 							infos[WNDRET_BOX_BOTTOM] - 6,
 							loopCounter_);
 					

@@ -55,7 +55,7 @@ namespace form
                 for (int j = 0; j < this.apdat_.magazines_.Size(); j++)
                 {
                     game.Magazine magazine = (game.Magazine) this.apdat_.magazines_.ElementAt(j);
-                    if (magazine.CheclBacknumber())
+                    if (magazine.CheckBacknumber())
                     {
                         backnumbers++;
                     }
@@ -771,7 +771,7 @@ namespace form
                         JSystem.Arraycopy(saved, 0, this.chara_.status_, 0, saved.Length);
                         // The salary increase is rounded down to a multiple of 10. For example,
                         // cost 1234 at ratio 50 gives 617, then 61, then 610.
-                        this.value3_ = ((this.chara_.cost_ * this.chara_.GetSalalyUpRatio()) / 100) / 10;
+                        this.value3_ = ((this.chara_.cost_ * this.chara_.GetSalaryUpRatio()) / 100) / 10;
                         this.value3_ *= 10;
                     }
                     // value2_ counts rows whose displayed difference (column 1) is non-zero, so 0
@@ -1816,13 +1816,13 @@ namespace form
                     for (int i = 0; i < this.apdat_.magazines_.Size(); i++)
                     {
                         game.Magazine magazine = (game.Magazine) this.apdat_.magazines_.ElementAt(i);
-                        if (magazine.CheclBacknumber())
+                        if (magazine.CheckBacknumber())
                         {
                             temp_vector.AddElement(new JInteger(i));
                         }
                     }
                     this.list1_ = main.Util.IntegerVectorToIntAry(temp_vector);
-                    // Six-column grid of magazine indices that CheclBacknumber accepts.
+                    // Six-column grid of magazine indices that CheckBacknumber accepts.
                     this.qlist1_ = JTool.MakeArray<int[][]>(new int[] { ((this.list1_.Length + 6) - 1) / 6, 6 });
                     main.Util.ArrayInit(this.qlist1_, -1);
                     for (int i = 0; i < this.list1_.Length; i++)
