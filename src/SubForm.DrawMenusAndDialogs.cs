@@ -20,12 +20,12 @@ namespace form {
 			if (untilActiveHide_ || wait_ > 0) {
 				return;
 			}
-			// A non-menu form that is not on top still draws when the top form is a sub-form of id
-			// 4 that is a menu or has the same type_. Every form stacked between this one and the
+			// A non-menu form that is not on top still draws when the top form is a sub-form
+			// (FORMID_SUB) that is a menu or has the same type_. Every form stacked between this one and the
 			// top must also be a menu sub-form, otherwise this form is hidden.
 			if (!IsMenu() && apdat_.IsTopForm(this) == false) {
 				FormBase f = formMan_.GetTopForm();
-				if (f.GetId() != 4) {
+				if (f.GetId() != AppData.FORMID_SUB) {
 					return;
 				}
 				SubForm sf = (SubForm)f;
@@ -39,7 +39,7 @@ namespace form {
 					if (f == this) {
 						break;
 					}
-					if (f.GetId() != 4 || ((SubForm)f).IsMenu() == false) {
+					if (f.GetId() != AppData.FORMID_SUB || ((SubForm)f).IsMenu() == false) {
 						return;
 					}
 				}
@@ -126,17 +126,17 @@ namespace form {
 
 					// A stored value of -1 means there is no recruit in progress. The percentage
 					// divides by the stored maximum, so that value must not be zero.
-					if (researchMenu != -1 && apdat_.save_.ints[TYPE_NEW_KEYWORD] != -1) {
+					if (researchMenu != -1 && apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID] != -1) {
 						int m_v = 8 + my * researchMenu;
-						RecruitData data = apdat_.recruitData_[apdat_.save_.ints[TYPE_NEW_KEYWORD]];
+						RecruitData data = apdat_.recruitData_[apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID]];
 						apdat_.DrawSebScale(g, mx, m_v - 4, apdat_.resGame_.seb[2], 0, mw);
 						g.SetColor(255, 255, 255);
 						if (!Language.Japanese()) {
 							// Non-Japanese text is laid out in a wrapping box, while Japanese text
 							// is drawn as a single centred string.
-							TextLayout.Draw(LF("10,,+1"), g, data.name_ + " " + (apdat_.save_.ints[TYPE_NEW_BANK] * 100 / apdat_.save_.ints[TYPE_NEW_SERIAL]) + "%", 90, m_v, 140, 11, Graphics.GetColorOfRGB(255, 255, 255), 0, 34);
+							TextLayout.Draw(LF("10,,+1"), g, data.name_ + " " + (apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] * 100 / apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX]) + "%", 90, m_v, 140, 11, Graphics.GetColorOfRGB(255, 255, 255), 0, 34);
 						} else {
-							g.DrawString(LF("10,,+1"), data.name_ + " " + (apdat_.save_.ints[TYPE_NEW_BANK] * 100 / apdat_.save_.ints[TYPE_NEW_SERIAL]) + "%", 151, m_v, 2);
+							g.DrawString(LF("10,,+1"), data.name_ + " " + (apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] * 100 / apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX]) + "%", 151, m_v, 2);
 						}
 					}
 					if (itemMenu != -1) {

@@ -87,8 +87,8 @@ namespace form{
 						// The "previous" marker appears only on the reporter whose id matches the
 						// one stored in the save ints, using one slot for reporting and another
 						// for writing.
-						if(  (type_==30 && ch.id_==this.apdat_.save_.ints[TYPE_ADVERTISE_RESULT]) 
-						  || (type_==31 && ch.id_==this.apdat_.save_.ints[TYPE_EXPLORE_AREA]) )
+						if(  (type_==30 && ch.id_==this.apdat_.save_.ints[main.AppData.SAVEI_LAST_COVER]) 
+						  || (type_==31 && ch.id_==this.apdat_.save_.ints[main.AppData.SAVEI_LAST_WRITER]) )
 						{
 							g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
 							g.DrawString( LF("11,,"), LT("前回"),   ret[WNDRET_BOX_RIGHT]-5,  ty, 4 );
