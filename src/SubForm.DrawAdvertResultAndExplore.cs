@@ -74,7 +74,7 @@ private void _draw6(Graphics g) {
                     if(row[1] >= o.GetExpect()) {
                         apdat_.resCom_.DrawSeb(g, x_ + w1 - 1, ty, TYPE_EMPLOY_MENU, 7);
                     }
-                    apdat_.DrawNumImage(g, TYPE_USE_TECHNOROGY, (long)(row[1]), x_ + w1 - 26, ty + 3, 0, 4);
+                    apdat_.DrawNumImage(g, TYPE_USE_TECHNOROGY, row[1], x_ + w1 - 26, ty + 3, 0, 4);
                     int f = row[2];
                     if(f != 0 && frame_ > 5) {
                         int x_1 = x_ + w1 - 26 + 3 + Graph.Easing(-10, 0, 5, frame_ - 5, TYPE_SHOP);
@@ -139,7 +139,7 @@ private void _draw6(Graphics g) {
             g.SetClip(0, y - 1, 240, 14);
             int py = y + 12 - AppData.ClampMax(frame2_, 12);
             g.SetColor(30, 30, 30);
-            g.DrawString2(LT("合計 <co=60,100,200><0></co> 受け取りました!!", YEN((long)value1_, "万円")), 120, py, 2);
+            g.DrawString2(LT("合計 <co=60,100,200><0></co> 受け取りました!!", YEN(value1_, "万円")), 120, py, 2);
             g.ClearClip();
             GameView.AddTouch(2);
         }
@@ -224,7 +224,7 @@ private void _draw6(Graphics g) {
                 if(!apdat_.CheckMoney(cost)) {
                     g.SetColor(255, 0, 0);
                 }
-                g.DrawString(LF("11,,"), YEN((long)cost), wnd[WNDRET_BOX_RIGHT] - 10, y, 4);
+                g.DrawString(LF("11,,"), YEN(cost), wnd[WNDRET_BOX_RIGHT] - 10, y, 4);
             }
             else if(tabnum == 1) {
                 if(a.exploreCount_[stage] == 0) {
@@ -307,7 +307,7 @@ private void _draw6(Graphics g) {
             if(!apdat_.CheckMoney(cost)) {
                 g.SetColor(255, 0, 0);
             }
-            g.DrawString(YEN((long)cost), wnd[WNDRET_BOX_RIGHT], y, 4);
+            g.DrawString(YEN(cost), wnd[WNDRET_BOX_RIGHT], y, 4);
         }
     }
     else if(type_ == TYPE_EXPLORE_CHARA) {
@@ -360,7 +360,7 @@ private void _draw6(Graphics g) {
         if(!apdat_.CheckMoney(cost)) {
             g.SetColor(200, 0, 0);
         }
-        g.DrawString(LF("10,,+1"), YEN((long)cost), wnd[WNDRET_BOX_RIGHT] - 10, y, 4);
+        g.DrawString(LF("10,,+1"), YEN(cost), wnd[WNDRET_BOX_RIGHT] - 10, y, 4);
         y = MyFormBase.GetBoxFooterY(wnd[WNDRET_BOX_BOTTOM]);
         g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
         g.DrawString(LT("参加する人を選択してください"), 120, y, 2);
@@ -473,7 +473,7 @@ private void _draw6(Graphics g) {
         if(!apdat_.CheckMoney(cost)) {
             g.SetColor(255, 0, 0);
         }
-        g.DrawString(YEN((long)cost), wnd[WNDRET_BOX_RIGHT] - TYPE_NEW_THEME, py, 4);
+        g.DrawString(YEN(cost), wnd[WNDRET_BOX_RIGHT] - TYPE_NEW_THEME, py, 4);
         y = MyFormBase.GetBoxFooterY(wnd[WNDRET_BOX_BOTTOM]);
         if(select_ == 1) {
             g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
@@ -823,7 +823,7 @@ private void _draw6(Graphics g) {
                 apdat_.resCom_.DrawSebAnchor(g, st_x0, py + 11 + 4, TYPE_RECRUIT_SELECT, 0, TYPE_TOWN_CHANGE);
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                 g.DrawString(LT("取得ﾃﾞｰﾀ"), st_x0 + 25, py);
-                apdat_.DrawNumImage(g, 32, (long)(list1_[1]), st_x_, py, 0, 4);
+                apdat_.DrawNumImage(g, 32, list1_[1], st_x_, py, 0, 4);
             }
             g.SetColor(TYPE_TOWN_CHANGE, TYPE_TOWN_CHANGE, TYPE_TOWN_CHANGE);
             if(select_ == i) {

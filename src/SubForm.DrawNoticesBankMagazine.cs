@@ -333,7 +333,7 @@ namespace form
 						}
 						if (population > 0 && logIndex == town.populationLog_.Size() - 1)
 						{
-							apdat_.DrawNumImage(g, 27, (long)population, barX + barWidth / 2, baseLine - barHeight - 2, 0, TYPE_MERGER_SELECT);
+							apdat_.DrawNumImage(g, 27, population, barX + barWidth / 2, baseLine - barHeight - 2, 0, TYPE_MERGER_SELECT);
 						}
 						if (population >= entry[1])
 						{
@@ -449,7 +449,7 @@ namespace form
 						CultureData cultureData = apdat_.cultureData_[cultureId];
 						apdat_.resCom_.DrawSeb(g, (float)cellArea[0], (float)(cellY - 2), TYPE_KEYWORD_SELECT, cultureData.icon_);
 						valueX = cellArea[1] - 18;
-						apdat_.DrawNumImage(g, TYPE_NEWGAME, (long)town.culture_[cultureId], valueX - 2, cellY, 0, 4);
+						apdat_.DrawNumImage(g, TYPE_NEWGAME, town.culture_[cultureId], valueX - 2, cellY, 0, 4);
 						if (gain != 0)
 						{
 							g.SetColor(0, 0, 255);
@@ -701,7 +701,7 @@ namespace form
 				}
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 				g.DrawString(LF("10,-7,+1"), LT("費用"), (float)(x + 10), (float)infoY);
-				if (apdat_.CheckMoney((long)cost))
+				if (apdat_.CheckMoney(cost))
 				{
 					g.SetColor(30, 30, 30);
 				}
@@ -709,7 +709,7 @@ namespace form
 				{
 					g.SetColor(255, 0, 0);
 				}
-				g.DrawString(LF("10,+7,+1"), YEN((long)cost), (float)(box[WNDRET_BOX_RIGHT] - 10), (float)infoY, 4);
+				g.DrawString(LF("10,+7,+1"), YEN(cost), (float)(box[WNDRET_BOX_RIGHT] - 10), (float)infoY, 4);
 				int cursorX = int.MaxValue;
 				int cursorY = int.MaxValue;
 				x = box[WNDRET_BOX_LEFT] + 15;
@@ -842,7 +842,7 @@ namespace form
 					int param = Magazine.MAIN_PARAMS[index];
 					apdat_.resCom_.DrawSeb(g, (float)itemX, (float)itemY, 13, Magazine.PARAMICONS[param]);
 					apdat_.resCom_.DrawSeb(g, (float)(itemX + 1), (float)(itemY + 19), 102, param);
-					apdat_.DrawArticleNum(g, TYPE_TOWN_CHANGE, (long)magazine_.params_[param], itemX + 36, itemY + 30, 4);
+					apdat_.DrawArticleNum(g, TYPE_TOWN_CHANGE, magazine_.params_[param], itemX + 36, itemY + 30, 4);
 					itemX += TYPE_NEW_CITY;
 				}
 				itemX = columnLeft;
@@ -895,7 +895,7 @@ namespace form
 						g.SetColor(0, 152, 230);
 						g.DrawString(LF("10,-16,+1"), spot.short_, (float)(itemX + 20), (float)textY);
 						apdat_.resCom_.DrawSebAnchor(g, (float)(box[WNDRET_BOX_RIGHT] - 10 - 26), (float)(textY + 1), 102, 3, 4);
-						apdat_.DrawNumImage(g, TYPE_USE_TECHNOROGY, (long)ad[1], box[WNDRET_BOX_RIGHT] - 10, textY, 0, 4);
+						apdat_.DrawNumImage(g, TYPE_USE_TECHNOROGY, ad[1], box[WNDRET_BOX_RIGHT] - 10, textY, 0, 4);
 					}
 					else if (item[0] == 2)
 					{
@@ -917,7 +917,7 @@ namespace form
 				apdat_.resCom_.DrawSeb(g, (float)(box[WNDRET_BOX_LEFT] + 13), (float)(y - 3), 13, Magazine.PARAMICONS[3]);
 				g.SetColor(255, 0, 0);
 				g.DrawString(LT("誤植"), (float)(box[WNDRET_BOX_LEFT] + 35), (float)y);
-				apdat_.DrawArticleNum(g, TYPE_TOWN_CHANGE, (long)magazine_.params_[3], box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE, y, 4);
+				apdat_.DrawArticleNum(g, TYPE_TOWN_CHANGE, magazine_.params_[3], box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE, y, 4);
 				itemX = box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE + 10;
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 				int[] command = DrawCommand(g, LT("発行する"), itemX + (box[WNDRET_BOX_RIGHT] - itemX) / 2, y, 2, true, 10, true);

@@ -6,10 +6,10 @@ public partial class SubForm : MyFormBase {
 
 			// --- 事業一覧
 			if(type_ == TYPE_PROJECT_LIST) {
-				int[] outer = DrawWindow(g, (int)WIDTH - 22, 186, apdat_.save_.strs[1] + LT(" 事業計画"), 8, 24, 21, WNDFLAG_BOX, (int)page_, (int)qlist1_.Length);
+				int[] outer = DrawWindow(g, (int)WIDTH - 22, 186, apdat_.save_.strs[1] + LT(" 事業計画"), 8, 24, 21, WNDFLAG_BOX, page_, qlist1_.Length);
 				int ax = outer[WNDRET_BOX_LEFT] + 10;
 				int ay = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
-				int[] projects = qlist1_[(int)page_];
+				int[] projects = qlist1_[page_];
 				// スクロールバー
 				DrawScroll(g, outer, projects.Length, 6, 0, 0x20000);
 				ay = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
@@ -23,7 +23,7 @@ public partial class SubForm : MyFormBase {
 					g.DrawString(LT("維持費"), outer[WNDRET_BOX_RIGHT] - 10, ay, 4);
 				}
 				ay = outer[WNDRET_BOX_TOP] + 9;
-				for(int i = (int)scrollValue_; i < (int)scrollValue_ + 6; i++) {
+				for(int i = scrollValue_; i < scrollValue_ + 6; i++) {
 					if(i >= projects.Length) {
 						break;
 					}
@@ -130,14 +130,14 @@ public partial class SubForm : MyFormBase {
 				}
 			// --- 事業確認
 			} else if(type_ == TYPE_PROJECT_SELECT) {
-				data.ProjectData project = apdat_.projectData_[list1_[(int)page_]];
+				data.ProjectData project = apdat_.projectData_[list1_[page_]];
 				string caption = string.Empty;
 				if(project.state_ == 3) {
 					caption = LT("実行中の事業");
 				} else {
 					caption = LT("開始する事業");
 				}
-				int pjnNow = list3_[(int)page_];
+				int pjnNow = list3_[page_];
 				int WINDOW_WIDTH = 200;
 				int WINDOW_BOTTOM = 8;
 				int WINDOW_HEIGHT = 188 + 6;
@@ -145,7 +145,7 @@ public partial class SubForm : MyFormBase {
 					WINDOW_HEIGHT += 16;
 					WINDOW_BOTTOM = 24;
 				}
-				int[] outer = DrawWindow(g, WINDOW_WIDTH, WINDOW_HEIGHT, caption, 8, WINDOW_BOTTOM, 21, WNDFLAG_BOX, (int)page_, (int)list1_.Length);
+				int[] outer = DrawWindow(g, WINDOW_WIDTH, WINDOW_HEIGHT, caption, 8, WINDOW_BOTTOM, 21, WNDFLAG_BOX, page_, list1_.Length);
 				int ax = outer[WNDRET_BOX_LEFT] + 10;
 				int ay = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				// 「実行中の事業」
@@ -247,7 +247,7 @@ public partial class SubForm : MyFormBase {
 					} else {
 						g.SetColor(255, 0, 0);
 					}
-					g.DrawString((amount >= 0 ? "+" : string.Empty) + amount, (int)numArray[2], ay);
+					g.DrawString((amount >= 0 ? "+" : string.Empty) + amount, numArray[2], ay);
 				}
 				// 費用表示部分
 				ay = outer[WNDRET_BOX_BOTTOM] - 32 - 2;
@@ -366,7 +366,7 @@ public partial class SubForm : MyFormBase {
 					// 開始後
 					} else if(project.state_ == 2) {
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						int[] t = DrawCommand(LF("11,-5,"), g, LT("準備中...<0>%", Format(project.time_ * 100 / project.timeMax_, 3)), (int)outer[WNDRET_BOX_LEFT], ay, 1, false, 10, false);
+						int[] t = DrawCommand(LF("11,-5,"), g, LT("準備中...<0>%", Format(project.time_ * 100 / project.timeMax_, 3)), outer[WNDRET_BOX_LEFT], ay, 1, false, 10, false);
 						surface.GameView.AddTouch(g, 2, t[0], t[1], t[2], t[3]);
 						int barLeft = outer[WNDRET_BOX_LEFT] + TYPE_CHALLENGE + 5;
 						apdat_.DrawProjectBar(g, barLeft, ay + 4, outer[WNDRET_BOX_RIGHT] - barLeft, 6, project);
@@ -488,10 +488,10 @@ public partial class SubForm : MyFormBase {
 				if(type_ == TYPE_CITY_INFO) {
 					caption = LT("隣町の情報");
 				}
-				int[] outer = DrawWindow(g, 218, 170, caption, 4, 8, 21, WNDFLAG_BOX, (int)page_, (int)list1_.Length);
+				int[] outer = DrawWindow(g, 218, 170, caption, 4, 8, 21, WNDFLAG_BOX, page_, list1_.Length);
 				int ax = outer[WNDRET_BOX_LEFT] + 10;
 				int ay = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
-				data.CityData city = apdat_.cityData_[list1_[(int)page_]];
+				data.CityData city = apdat_.cityData_[list1_[page_]];
 				ay = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				int top = outer[WNDRET_BOX_TOP] + 15;
 				int h2 = 18;
@@ -536,7 +536,7 @@ public partial class SubForm : MyFormBase {
 					g.DrawString(LF("9,-7,+1"), LT("親交"), ax, ay);
 					int gaugeX = ax + 24 + 5;
 					int gaugeW = column - 18 - 6 - gaugeX;
-					apdat_.DrawGauge(g, gaugeX + (Jp() ? 0 : 6), ay, gaugeW, (int)city.friendship_, (int)100, 0);
+					apdat_.DrawGauge(g, gaugeX + (Jp() ? 0 : 6), ay, gaugeW, city.friendship_, 100, 0);
 					g.SetColor(30, 30, 30);
 					g.DrawString(LF("10,+6,+1"), (city.friendship_ * 100) / 100 + "%", column, ay, 4);
 				}
@@ -621,11 +621,11 @@ public partial class SubForm : MyFormBase {
 					}
 				}
 			} else if(type_ == TYPE_ADVERT_LIST) {
-				int[] outer = DrawWindow(g, 218, 186, LT("掲載広告の一覧"), 8, 24, 21, WNDFLAG_BOX, (int)page_, (int)tabs_.Length);
+				int[] outer = DrawWindow(g, 218, 186, LT("掲載広告の一覧"), 8, 24, 21, WNDFLAG_BOX, page_, tabs_.Length);
 				int outer_x = outer[WNDRET_BOX_LEFT] + 10;
 				int outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				int columnStep = 21;
-				int tab = tabs_[(int)page_];
+				int tab = tabs_[page_];
 				DrawScroll(g, outer, list1_.Length, 6, 0, 0x20000);
 				outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
@@ -647,7 +647,7 @@ public partial class SubForm : MyFormBase {
 				} else if(tab == 2) {
 					for(int i = 0; i < apdat_.cultureData_.Length; i++) {
 						data.CultureData culture = apdat_.cultureData_[apdat_.cultureData_.Length - 1 - i];
-						int bx = outer[WNDRET_BOX_RIGHT] - 35 - i * (int)columnStep;
+						int bx = outer[WNDRET_BOX_RIGHT] - 35 - i * columnStep;
 						apdat_.resCom_.DrawSebAnchor(g, bx, outer_y - 2, TYPE_KEYWORD_SELECT, culture.icon_, 4);
 						if(i % 2 == 1) {
 							g.SetColor(230, 250, 255);
@@ -724,7 +724,7 @@ public partial class SubForm : MyFormBase {
 								if(spot.GetCultureRank(culture.id_) == -1) {
 									continue;
 								}
-								int bx = outer[WNDRET_BOX_RIGHT] - 35 - j * (int)columnStep;
+								int bx = outer[WNDRET_BOX_RIGHT] - 35 - j * columnStep;
 								apdat_.resCom_.DrawSebAnchor(g, bx, outer_y, TYPE_EXPLORE_CHARA, spot.GetCultureRank(culture.id_), 4);
 							}
 							if(spot.GetTax() != -1) {
@@ -772,10 +772,10 @@ public partial class SubForm : MyFormBase {
 					}
 				}
 			} else if(type_ == TYPE_SERIAL_LIST) {
-				int[] outer = DrawWindow(g, 218, 186, LT("連載記事の一覧"), 8, 24, 21, WNDFLAG_BOX, (int)page_, (int)tabs_.Length);
+				int[] outer = DrawWindow(g, 218, 186, LT("連載記事の一覧"), 8, 24, 21, WNDFLAG_BOX, page_, tabs_.Length);
 				int outer_x = outer[WNDRET_BOX_LEFT] + 10;
 				int outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
-				int tab = tabs_[(int)page_];
+				int tab = tabs_[page_];
 				DrawScroll(g, outer, list1_.Length, 5, 0, 0x20000);
 				outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);

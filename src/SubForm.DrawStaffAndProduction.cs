@@ -130,7 +130,7 @@ namespace form{
 					ty3 += 4;
 					data.JobData jbd = ch.GetJob();
 					g.SetColor( TYPE_TOWNSPOT_SELECT, 100, 200 );
-					g.DrawString( LF("10,-5,+1"), jbd.name_, (int)(ret[WNDRET_BOX_LEFT] +10), (int)(ty3) );
+					g.DrawString( LF("10,-5,+1"), jbd.name_, ret[WNDRET_BOX_LEFT] +10, ty3 );
 
 					apdat_.resCom_.DrawSebAnchor( g, (float)(x2-5-12 + (!Jp() ? 6 : 0)),  (float)(ty3) +4, 14, 4, 4 );
 					apdat_.DrawJobLevel( g, x2-5 + (!Jp() ? 6 : 0), ty3, ch.GetJobLevel(), 4 );
