@@ -446,31 +446,31 @@ namespace form {
 				}
 				apdat_.DrawWindow(g, 200, 170, 0, LT("イベント"));
 				apdat_.DrawBox(g, 26, TYPE_KEYWORD_SELECT, 212, 199);
-				int i = eventIds_[page_];
+				int eventId = eventIds_[page_];
 				int sy = TYPE_CITY_PLANNING;
 				int ox = 29;
 				int oy = sy + 2;
-				int f2 = frame2_;
+				int frame = frame2_;
 				// Events 3 and 7 do not use frame2_: event 3 holds its first frame, and event 7
 				// blinks every 10 ticks.
-				if (i == 3) {
-					f2 = 0;
+				if (eventId == 3) {
+					frame = 0;
 				}
-				if (i == 7) {
-					f2 = loopCounter_ / 10 % 2;
+				if (eventId == 7) {
+					frame = loopCounter_ / 10 % 2;
 				}
-				resEvents_[i].seb[0].DrawFrame(g, ox, oy, resEvents_[i].img, f2);
+				resEvents_[eventId].seb[0].DrawFrame(g, ox, oy, resEvents_[eventId].img, frame);
 				// Event 5 composes several animated layers inside the picture frame, clipped one
 				// pixel inside its bounds.
-				if (i == 5) {
-					int[] rect = resEvents_[i].seb[0].GetBoundingRect();
+				if (eventId == 5) {
+					int[] rect = resEvents_[eventId].seb[0].GetBoundingRect();
 					//クリッピング
 					g.SetClip(ox + rect[0] + 1, oy + rect[1] + 1, rect[2] - 2, rect[3] - 2);
 					int state = 0;
 					if (frame_ >= 20) {
 						state = 1;
 					}
-					resEvents_[i].DrawSeb(g, ox + TYPE_BACKNUMBER, oy + 17, 3, state);
+					resEvents_[eventId].DrawSeb(g, ox + TYPE_BACKNUMBER, oy + 17, 3, state);
 
 					for (int ix = 0; ix < 4; ix++) {
 						state = ix * 10;
@@ -500,12 +500,12 @@ namespace form {
 								state += 2;
 							}
 						}
-						resEvents_[i].DrawSeb(g, ox + TYPE_KEYWORD_SELECT + 25 * ix, oy + TYPE_TOWNSPOT_SELECT, 1, state);
+						resEvents_[eventId].DrawSeb(g, ox + TYPE_KEYWORD_SELECT + 25 * ix, oy + TYPE_TOWNSPOT_SELECT, 1, state);
 					}
 					if (ary1_ != null) {
 						for (int j = 0; j < ary1_.Size(); j++) {
-							int[] ia = (int[])ary1_.ElementAt(j);
-							apdat_.resGame_.DrawSeb(g, ox + ia[0], oy + ia[1], 17, ia[2]);
+							int[] piece = (int[])ary1_.ElementAt(j);
+							apdat_.resGame_.DrawSeb(g, ox + piece[0], oy + piece[1], 17, piece[2]);
 						}
 					}
 
@@ -516,7 +516,7 @@ namespace form {
 					else if (frame_ < 30) {
 						state = 1;
 					}
-					resEvents_[i].DrawSeb(g, ox, oy, 4, state);
+					resEvents_[eventId].DrawSeb(g, ox, oy, 4, state);
 
 					int gap = (frame_ - TYPE_PROJECT_LIST) % TYPE_NEW_CITY;
 					int adj = 0;
@@ -531,7 +531,7 @@ namespace form {
 						state += 1;
 						adj = -1;
 					}
-					resEvents_[i].DrawSeb(g, ox + 8, oy + TYPE_OFFICE_INFO + adj, 2, state);
+					resEvents_[eventId].DrawSeb(g, ox + 8, oy + TYPE_OFFICE_INFO + adj, 2, state);
 
 					gap = (frame_ - TYPE_PROJECT_LIST) % TYPE_NEW_CITY;
 					state = 2;
@@ -544,13 +544,13 @@ namespace form {
 					else if (gap < 14) {
 						state += 1;
 					}
-					resEvents_[i].DrawSeb(g, ox, oy + TYPE_OFFICE_INFO + 4, 2, state);
+					resEvents_[eventId].DrawSeb(g, ox, oy + TYPE_OFFICE_INFO + 4, 2, state);
 					g.ClearClip();
 				}
 
 				// frame2_ wraps at the base animation's frame count, and frame_ keeps growing.
 				frame2_++;
-				frame2_ %= resEvents_[i].seb[0].GetMaxFrame();
+				frame2_ %= resEvents_[eventId].seb[0].GetMaxFrame();
 				frame_++;
 				// The text is revealed top-down at 3 pixels per frame, up to the clip height
 				// limit.
@@ -567,9 +567,9 @@ namespace form {
 				// Events 0 and 1 bounce their title letters. Each letter's y offset is looked up
 				// from its own counter halved, and counters past the end of the table hold the
 				// last offset.
-				if (i == 0 || i == 1) {
+				if (eventId == 0 || eventId == 1) {
 					int[] rest;
-					if (i == 0) {
+					if (eventId == 0) {
 						rest = new int[] { 10, 9, 8, 7, 6, 5, 4, 3, 2, 1, 0, 0, 0, 0, 0, 0, 1, 2, 3, 4, 4, 3, 2, 1, 0 };
 					}
 					else {
@@ -586,7 +586,7 @@ namespace form {
 								restY = rest[rest.Length - 1];
 							}
 						}
-						resEvents_[i].seb[1].DrawFrame(g, 120 - eventTextX + x * eventTextX, sy + TYPE_RESEARCH + restY, resEvents_[i].img, x);
+						resEvents_[eventId].seb[1].DrawFrame(g, 120 - eventTextX + x * eventTextX, sy + TYPE_RESEARCH + restY, resEvents_[eventId].img, x);
 						eventAnim_[x]++;
 					}
 				}

@@ -27,10 +27,10 @@ public partial class SubForm : MyFormBase {
 					if(i >= projects.Length) {
 						break;
 					}
-					int ia = projects[i];
+					int projectId = projects[i];
 					if(select_ == i) {
 						int px = ax;
-						if(ia != -1 && apdat_.projectData_[ia].Check(12)) {
+						if(projectId != -1 && apdat_.projectData_[projectId].Check(12)) {
 							px += 20;
 						}
 						g.SetColor(main.AppData.COLOR_SELECT_BG);
@@ -39,8 +39,8 @@ public partial class SubForm : MyFormBase {
 					surface.GameView.AddTouch(g, 11, ax + 20 - 2, ay - 2, outer[WNDRET_BOX_RIGHT] - 10 - (ax + 20 - 1) + 3, 16, 0x20000 | i);
 					int color = select_ == i ? main.AppData.COLOR_SELECT_TEXT : main.AppData.COLOR_FONT_BLACK;
 					g.SetColor(color);
-					if(ia != -1) {
-						data.ProjectData project = apdat_.projectData_[ia];
+					if(projectId != -1) {
+						data.ProjectData project = apdat_.projectData_[projectId];
 						int x2 = ax;
 						if(project.Check(12)) {
 							x2 += 20;
@@ -231,7 +231,7 @@ public partial class SubForm : MyFormBase {
 				ay += 16;
 				// 事業の効果
 				for(int j = 0; j < effectArray.Length; j++) {
-					int[] numArray = apdat_.GetEvenlyDivisionArea(outer[WNDRET_BOX_LEFT] + 20, outer[WNDRET_BOX_RIGHT] - 20, 0, j, effectArray.Length);
+					int[] cell = apdat_.GetEvenlyDivisionArea(outer[WNDRET_BOX_LEFT] + 20, outer[WNDRET_BOX_RIGHT] - 20, 0, j, effectArray.Length);
 					int effectId = effectArray[j][0];
 					int amount = effectArray[j][1];
 					string effectName = string.Empty;
@@ -241,13 +241,13 @@ public partial class SubForm : MyFormBase {
 						effectName = data.ProjectData.EFFNAMES[effectId];
 					}
 					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-					g.DrawString(effectName, numArray[2] - 2, ay, 4);
+					g.DrawString(effectName, cell[2] - 2, ay, 4);
 					if(amount > 0) {
 						g.SetColor(30, 30, 30);
 					} else {
 						g.SetColor(255, 0, 0);
 					}
-					g.DrawString((amount >= 0 ? "+" : string.Empty) + amount, numArray[2], ay);
+					g.DrawString((amount >= 0 ? "+" : string.Empty) + amount, cell[2], ay);
 				}
 				// 費用表示部分
 				ay = outer[WNDRET_BOX_BOTTOM] - 32 - 2;
@@ -375,7 +375,7 @@ public partial class SubForm : MyFormBase {
 			// --- 町の変化
 			} else if(type_ == TYPE_TOWN_CHANGE) {
 				int[] outer = DrawWindow(g, 188, 194, text_ != null ? text_ : LT("町に変化が訪れる"), 8, 8, 21, WNDFLAG_BOX);
-				int ia = outer[WNDRET_BOX_LEFT] + 10;
+				int labelX = outer[WNDRET_BOX_LEFT] + 10;
 				int j = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				j = outer[WNDRET_BOX_TOP] + 3;
 				int x = outer[WNDRET_BOX_LEFT] + 3;
@@ -389,7 +389,7 @@ public partial class SubForm : MyFormBase {
 				g.DrawLine(outer[WNDRET_BOX_LEFT] + 2, y + h, outer[WNDRET_BOX_RIGHT] - 2, y + h, 1);
 				j = y + h + 7;
 				for(int i = 0; i < qlist1_.Length; i++) {
-					int bx = ia + TYPE_ADVERTISE_RESULT;
+					int bx = labelX + TYPE_ADVERTISE_RESULT;
 					if(i == 0) {
 						bx = outer[WNDRET_BOX_RIGHT] - 10;
 					}
@@ -398,13 +398,13 @@ public partial class SubForm : MyFormBase {
 					}
 					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 					if(i == 0) {
-						g.DrawString(LF("11,,"), LT("総人口"), ia, j);
+						g.DrawString(LF("11,,"), LT("総人口"), labelX, j);
 					} else if(i == 1) {
-						g.DrawString(LF("11,,"), LT("土地"), ia, j);
+						g.DrawString(LF("11,,"), LT("土地"), labelX, j);
 					} else {
 						data.CultureData culture = apdat_.cultureData_[i - 2];
-						apdat_.resCom_.DrawSeb(g, ia - (Jp() ? 0 : 5), j - 2, TYPE_KEYWORD_SELECT, culture.icon_);
-						g.DrawString(LF("10,-6,+2"), culture.name_, ia + 20, j);
+						apdat_.resCom_.DrawSeb(g, labelX - (Jp() ? 0 : 5), j - 2, TYPE_KEYWORD_SELECT, culture.icon_);
+						g.DrawString(LF("10,-6,+2"), culture.name_, labelX + 20, j);
 					}
 					int value = qlist1_[i][2];
 					// 増減数字を表示

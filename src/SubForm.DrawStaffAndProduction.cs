@@ -145,24 +145,24 @@ namespace form{
 					ty3 = ty;
 
 					for(int ui=0;ui< data.Character.MAIN_STATUS.Length;ui++){
-						int n2 = data.Character.MAIN_STATUS[ui];
+						int status = data.Character.MAIN_STATUS[ui];
 						// Highlights the stat that matters for the chosen task: stat 2 when asking
 						// for reporting (30) and stat 1 when asking for writing (31).
-						if( (type_==30 && n2==2) || (type_==31 && n2==1) ){
+						if( (type_==30 && status==2) || (type_==31 && status==1) ){
 							g.SetColor(0,255,128);
 							g.DrawRect2( x2+5- 4,  ty3-3,   ret[WNDRET_BOX_RIGHT]-10 - ( x2+5 )  +8 + (!Jp() ? 6 : 0),  UNIT_HEIGHT );
 							
 						}
-						int n = data.Character.GetStatusIcon(n2);
+						int icon = data.Character.GetStatusIcon(status);
 						// A status with no icon returns -1, and then only its name and value are
 						// drawn.
-						if( n!= -1 ){
-							apdat_.resCom_.DrawSeb( g, x2+5,  ty3-2,   13,  n);
+						if( icon!= -1 ){
+							apdat_.resCom_.DrawSeb( g, x2+5,  ty3-2,   13,  icon);
 						}
 
 						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
-						g.DrawString( LF("10,-3,+1"), data.Character.STATUSNAME[n2], x2+5+20,  ty3 );
-						this.apdat_.DrawNumImage(  g ,  34, ch.GetStatus(n2),  ret[WNDRET_BOX_RIGHT]-10   + (!Jp() ? 7 : 0),   ty3 +1,  0,  4 );
+						g.DrawString( LF("10,-3,+1"), data.Character.STATUSNAME[status], x2+5+20,  ty3 );
+						this.apdat_.DrawNumImage(  g ,  34, ch.GetStatus(status),  ret[WNDRET_BOX_RIGHT]-10   + (!Jp() ? 7 : 0),   ty3 +1,  0,  4 );
 						
 						ty3 += UNIT_HEIGHT;
 					}
@@ -775,10 +775,9 @@ namespace form{
 				tx = tx2 + mw + 5;
 				tx3_ = ret[WNDRET_BOX_RIGHT]-5;
 				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
-				string str2 = meetingMan_.paramHeaderText_;
 
 				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
-				g.DrawString(  str2, tx + ( tx3_ - tx ) /2,  ty2+mh- TYPE_TOWN_CHANGE, 2  );
+				g.DrawString(  meetingMan_.paramHeaderText_, tx + ( tx3_ - tx ) /2,  ty2+mh- TYPE_TOWN_CHANGE, 2  );
 				sb9 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 
 				surface.GameView.AddTouch( 5, 20 );
