@@ -193,50 +193,50 @@ private void _draw6(Graphics g) {
             g.DrawString(LT("難易度"), wnd[WNDRET_BOX_RIGHT] - 10, y, 4);
         }
         y = wnd[WNDRET_BOX_TOP] + 9;
-        for(int p2 = scrollValue_; p2 < scrollValue_ + 6; ++p2) {
-            if(p2 >= qlist1_.Length) {
+        for(int index = scrollValue_; index < scrollValue_ + 6; ++index) {
+            if(index >= qlist1_.Length) {
                 break;
             }
-            int areaid = qlist1_[p2][0];
-            int stage = qlist1_[p2][1];
-            if(select_ == p2) {
+            int areaid = qlist1_[index][0];
+            int stage = qlist1_[index][1];
+            if(select_ == index) {
                 g.SetColor(AppData.COLOR_SELECT_BG);
                 g.FillRectPoint(st_x + 20 - 1, y - 1, wnd[WNDRET_BOX_RIGHT] - 10 + 1, y + 12 + 1);
             }
-            GameView.AddTouch(g, 11, st_x + 20 - 2, y - 2, wnd[WNDRET_BOX_RIGHT] - 10 - (st_x + 20 - 1) + 3, 8 * 2, 0x20000 | p2);
+            GameView.AddTouch(g, 11, st_x + 20 - 2, y - 2, wnd[WNDRET_BOX_RIGHT] - 10 - (st_x + 20 - 1) + 3, 8 * 2, 0x20000 | index);
             int clr = AppData.COLOR_FONT_BLACK;
-            if(select_ == p2) {
+            if(select_ == index) {
                 clr = AppData.COLOR_SELECT_TEXT;
             }
             g.SetColor(clr);
-            data.AreaData a = apdat_.areaData_[areaid];
-            apdat_.DrawAreaIcon(g, st_x, y - 2, a.id_);
-            g.DrawString(LF("10,,+1"), a.GetName(stage), st_x + 20, y);
+            data.AreaData area = apdat_.areaData_[areaid];
+            apdat_.DrawAreaIcon(g, st_x, y - 2, area.id_);
+            g.DrawString(LF("10,,+1"), area.GetName(stage), st_x + 20, y);
             if(tabnum == 0) {
-                int exploreRatio = a.GetExploreRatio(stage);
+                int exploreRatio = area.GetExploreRatio(stage);
                 if(exploreRatio >= 100) {
                     apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP, y - 2, TYPE_PRODUCE_AREA, 4);
                 }
                 else {
-                    g.DrawString(LF("11,,"), a.GetExploreRatio(stage) + "%", wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP + (!MyFormBase.Jp() ? 15 : 0), y, 4);
+                    g.DrawString(LF("11,,"), area.GetExploreRatio(stage) + "%", wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP + (!MyFormBase.Jp() ? 15 : 0), y, 4);
                 }
-                int cost = a.GetExploreCost(stage);
+                int cost = area.GetExploreCost(stage);
                 if(!apdat_.CheckMoney(cost)) {
                     g.SetColor(255, 0, 0);
                 }
                 g.DrawString(LF("11,,"), YEN(cost), wnd[WNDRET_BOX_RIGHT] - 10, y, 4);
             }
             else if(tabnum == 1) {
-                if(a.exploreCount_[stage] == 0) {
+                if(area.exploreCount_[stage] == 0) {
                     g.SetColor(255, 0, 0);
                     g.DrawString(LF("11,,"), LT("初"), wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP, y, 4);
                 }
                 else {
                     g.SetColor(30, 30, 30);
-                    g.DrawString(LF("11,,"), LT("<0>回", (long)a.exploreCount_[stage]), wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP, y, 4);
+                    g.DrawString(LF("11,,"), LT("<0>回", (long)area.exploreCount_[stage]), wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP, y, 4);
                 }
                 g.SetColor(clr);
-                int diff = a.GetDifficulty(stage);
+                int diff = area.GetDifficulty(stage);
                 int num = data.AreaData.GetDifficultStar(diff);
                 for(int j = 0; j < 5; ++j) {
                     int x3 = wnd[WNDRET_BOX_RIGHT] - 10 - TYPE_TOWNSPOT_SELECT + j * 12;
@@ -250,22 +250,22 @@ private void _draw6(Graphics g) {
                     num -= 2;
                 }
             }
-            if(a.exploreNew_[stage]) {
+            if(area.exploreNew_[stage]) {
                 apdat_.resCom_.DrawSeb(g, st_x - 6, y - 2, 19);
-                a.exploreNewErase_[stage] = true;
+                area.exploreNewErase_[stage] = true;
             }
-            if(apdat_.IsTopForm(this) && (select_ == p2)) {
+            if(apdat_.IsTopForm(this) && (select_ == index)) {
                 apdat_.resCom_.seb[4].Draw(g, st_x - 12, y + 6, apdat_.resCom_.img, -1);
             }
             y += 19;
         }
         y = MyFormBase.GetBoxFooterY(wnd[WNDRET_BOX_BOTTOM]);
-        data.AreaData a1 = apdat_.areaData_[qlist1_[select_][0]];
-        int stage1 = qlist1_[select_][(1)];
+        data.AreaData selectedArea = apdat_.areaData_[qlist1_[select_][0]];
+        int selectedStage = qlist1_[select_][1];
         if(tabnum == 0) {
             g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
             g.DrawString(LT("難易度"), wnd[WNDRET_BOX_LEFT], y);
-            int diff = a1.GetDifficulty(stage1);
+            int diff = selectedArea.GetDifficulty(selectedStage);
             int num = data.AreaData.GetDifficultStar(diff);
             for(int j = 0; j < 5; ++j) {
                 int x1 = wnd[WNDRET_BOX_LEFT] + TYPE_NEW_THEME + j * 13;
@@ -280,19 +280,19 @@ private void _draw6(Graphics g) {
             }
             g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
             g.DrawString(LT("探検回数"), wnd[WNDRET_BOX_RIGHT] - 30, y, 4);
-            if(a1.exploreCount_[stage1] == 0) {
+            if(selectedArea.exploreCount_[selectedStage] == 0) {
                 g.SetColor(255, 0, 0);
                 g.DrawString(LT("初"), wnd[WNDRET_BOX_RIGHT], y, 4);
             }
             else {
                 g.SetColor(30, 30, 30);
-                g.DrawString(LT("<0>回", (long)a1.exploreCount_[stage1]), wnd[WNDRET_BOX_RIGHT], y, 4);
+                g.DrawString(LT("<0>回", (long)selectedArea.exploreCount_[selectedStage]), wnd[WNDRET_BOX_RIGHT], y, 4);
             }
         }
         else if(tabnum == 1) {
             g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
             g.DrawString(LT("探検率"), wnd[MyFormBase.WNDRET_BOX_LEFT], y);
-            int rt = a1.GetExploreRatio(stage1);
+            int rt = selectedArea.GetExploreRatio(selectedStage);
             g.SetColor(30, 30, 30);
             if(rt < 100) {
                 g.DrawString(LF(",+15,"), rt + "%", wnd[WNDRET_BOX_LEFT] + TYPE_ADVERTISE_RESULT, y, 4);
@@ -303,7 +303,7 @@ private void _draw6(Graphics g) {
             g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
             g.DrawString(LT("探検費用"), wnd[WNDRET_BOX_RIGHT] - 30 - 24, y, 4);
             g.SetColor(30, 30, 30);
-            int cost = a1.GetExploreCost(stage1);
+            int cost = selectedArea.GetExploreCost(selectedStage);
             if(!apdat_.CheckMoney(cost)) {
                 g.SetColor(255, 0, 0);
             }
