@@ -128,9 +128,9 @@ namespace form {
 				g.DrawString (LF ("11,+5,+1"), chara_.energy_, x, y, 4);
 				x += 5;
 				if (preview != null) {
-					int su = -preview.energy_;
+					int energyLoss = -preview.energy_;
 					g.SetColor (255, 0, 0);
-					g.DrawString (su, x, y);
+					g.DrawString (energyLoss, x, y);
 				}
 
 				// 同僚
@@ -408,28 +408,28 @@ namespace form {
 				int yyy = y - 14;
 				// LT takes its arguments as one tab-separated string. GetSalalyUpRatio is treated
 				// as a percentage, so 110 is shown as a 10% raise from cost_ to value3_.
-				string t1 = LT ("年俸 <0>%ｱｯﾌﾟ <1> → <2>", ((chara_.GetSalalyUpRatio() - 100) + "\t" + YEN (chara_.cost_) + "\t" + YEN (value3_)));
-				string t2 = LT ("<0> Lv.<1> になります", chara_.GetJob ().name_ + "\t" + (chara_.GetJobLevel () + 1));
+				string salaryText = LT ("年俸 <0>%ｱｯﾌﾟ <1> → <2>", ((chara_.GetSalalyUpRatio() - 100) + "\t" + YEN (chara_.cost_) + "\t" + YEN (value3_)));
+				string levelText = LT ("<0> Lv.<1> になります", chara_.GetJob ().name_ + "\t" + (chara_.GetJobLevel () + 1));
 				if (mode_ == 3) {
 					yyy += AppData.ClampMax (frame_ * 2, 14);
 					g.SetColor (30, 30, 30);
 					g.DrawString (LT ("転職可能な職業が増えました!!"), 120, yyy, 2);
 					yyy += 14;
 					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
-					g.DrawString (t1, 120, yyy, 2);
+					g.DrawString (salaryText, 120, yyy, 2);
 				} else {
 					// Once select_ passes the last status, the salary line scrolls up into the 12
-					// px clip. In mode_ 2 it stays one line lower, so only t1 can be seen.
+					// px clip. In mode_ 2 it stays one line lower, so only salaryText can be seen.
 					if (mode_ == 1 && select_ >= Character.MAIN_STATUS.Length) {
 						yyy += AppData.ClampMax (frame_ * 2, 14);
 					} else if (mode_ == 2) {
 						yyy += 14;
 					}
 					g.SetColor (30, 30, 30);
-					g.DrawString (t1, 120, yyy, 2);
+					g.DrawString (salaryText, 120, yyy, 2);
 					yyy += 14;
 					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
-					g.DrawString (t2, 120, yyy, 2);
+					g.DrawString (levelText, 120, yyy, 2);
 				}
 				g.ClearClip ();
 
