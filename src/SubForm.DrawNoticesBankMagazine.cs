@@ -63,7 +63,7 @@ namespace form
 				apdat_.DrawBox(g, 26, TYPE_KEYWORD_SELECT, 212, 199);
 				int eventId = eventIds_[page_];
 				int baseY = TYPE_CITY_PLANNING;
-				resEvents_[eventId].seb[0].DrawFrame(g, 29f, (float)(baseY + 2), resEvents_[eventId].img, 0, -1);
+				resEvents_[eventId].seb[0].DrawFrame(g, 29f, baseY + 2, resEvents_[eventId].img, 0, -1);
 				frame_++;
 				int clipHeight = frame_ * 3;
 				if (clipHeight >= TYPE_MAKE_MAGAZINE)
@@ -72,34 +72,34 @@ namespace form
 				}
 				if (type_ == TYPE_NEW_SPOT)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, (float)(baseY + TYPE_NEW_BANK), 2);
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
 					apdat_.DrawSpotIcon(g, 120 - (spot_.buildLand_ * 13 + 1) / 2, baseY + TYPE_NEW_BANK - 12 - 1, spot_);
 					g.SetColor(0, 0, 0);
-					g.DrawString(LF("10,,+1"), spot_.name_, 120f, (float)(baseY + TYPE_NEW_BANK + 5 + 1), 2);
+					g.DrawString(LF("10,,+1"), spot_.name_, 120f, baseY + TYPE_NEW_BANK + 5 + 1, 2);
 					g.SetColor(255, 255, 255);
-					g.DrawString(LF("10,,+1"), spot_.name_, 120f, (float)(baseY + TYPE_NEW_BANK + 5), 2);
+					g.DrawString(LF("10,,+1"), spot_.name_, 120f, baseY + TYPE_NEW_BANK + 5, 2);
 				}
 				else if (type_ == TYPE_NEW_THEME)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, (float)(baseY + TYPE_NEW_BANK), 2);
-					apdat_.resCom_.DrawSebAnchor(g, 120f, (float)(baseY + TYPE_NEW_BANK), 13, theme_.icon_, TYPE_MERGER_SELECT);
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
+					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + TYPE_NEW_BANK, 13, theme_.icon_, TYPE_MERGER_SELECT);
 					g.SetColor(0, 0, 0);
-					g.DrawString(LF("10,,+1"), theme_.name_, 120f, (float)(baseY + TYPE_NEW_BANK + 5 + 1), 2);
+					g.DrawString(LF("10,,+1"), theme_.name_, 120f, baseY + TYPE_NEW_BANK + 5 + 1, 2);
 					g.SetColor(255, 255, 255);
-					g.DrawString(LF("10,,+1"), theme_.name_, 120f, (float)(baseY + TYPE_NEW_BANK + 5), 2);
+					g.DrawString(LF("10,,+1"), theme_.name_, 120f, baseY + TYPE_NEW_BANK + 5, 2);
 				}
 				else if (type_ == TYPE_NEW_KEYWORD)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, (float)(baseY + TYPE_NEW_BANK), 2);
-					apdat_.resCom_.DrawSebAnchor(g, 120f, (float)(baseY + TYPE_NEW_BANK), 13, keyword_.icon_, TYPE_MERGER_SELECT);
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
+					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + TYPE_NEW_BANK, 13, keyword_.icon_, TYPE_MERGER_SELECT);
 					g.SetColor(0, 0, 0);
-					g.DrawString(LF("10,,+1"), keyword_.name_, 120f, (float)(baseY + TYPE_NEW_BANK + 5 + 1), 2);
+					g.DrawString(LF("10,,+1"), keyword_.name_, 120f, baseY + TYPE_NEW_BANK + 5 + 1, 2);
 					g.SetColor(255, 255, 255);
-					g.DrawString(LF("10,,+1"), keyword_.name_, 120f, (float)(baseY + TYPE_NEW_BANK + 5), 2);
+					g.DrawString(LF("10,,+1"), keyword_.name_, 120f, baseY + TYPE_NEW_BANK + 5, 2);
 				}
 				else if (type_ == TYPE_NEW_AREA)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, (float)(baseY + TYPE_NEW_BANK), 2);
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
 					int[] sprite = apdat_.resScene_.seb[0].GetSprite(area_.image_, 0);
 					int sceneWidth = sprite[4];
 					int sceneHeight = sprite[5];
@@ -107,12 +107,12 @@ namespace form
 				}
 				else if (type_ == TYPE_NEW_BANK)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, (float)(baseY + TYPE_NEW_BANK), 2);
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
 					int bankWidth = TYPE_MAKE_MAGAZINE;
 					int bankHeight = TYPE_ATTRACT_SELECT;
 					int bankX = 120 - bankWidth / 2;
 					int bankY = baseY + 13;
-					apdat_.resGame_.DrawSeb(g, (float)bankX, (float)bankY, 34, bank_.id_);
+					apdat_.resGame_.DrawSeb(g, bankX, bankY, 34, bank_.id_);
 					if (!bank_.Check(2))
 					{
 						apdat_.DrawResident(g, bankX + bankWidth / 2 - 10, bankY + bankHeight - 4, 2, loopCounter_ / 10 % 2, apdat_.characters_[bank_.chara_].talk_);
@@ -123,7 +123,7 @@ namespace form
 				else if (type_ == TYPE_GIFT)
 				{
 					int giftY = baseY + TYPE_NEW_BANK;
-					resEvents_[eventId].DrawSeb(g, 120f, (float)giftY, 2);
+					resEvents_[eventId].DrawSeb(g, 120f, giftY, 2);
 					giftY += 24;
 					if (chara_ != null)
 					{
@@ -136,7 +136,7 @@ namespace form
 				else if (type_ == TYPE_NEW_CITY)
 				{
 					int cityY = baseY + TYPE_NEW_BANK;
-					resEvents_[eventId].DrawSeb(g, 120f, (float)cityY, 2);
+					resEvents_[eventId].DrawSeb(g, 120f, cityY, 2);
 					cityY += 24;
 					if (chara_ != null)
 					{
@@ -149,12 +149,12 @@ namespace form
 				else if (type_ == TYPE_NEW_AWARD)
 				{
 					int awardY = baseY + TYPE_NEW_BANK;
-					resEvents_[eventId].DrawSeb(g, 120f, (float)awardY, 2);
+					resEvents_[eventId].DrawSeb(g, 120f, awardY, 2);
 					awardY += 24;
 					Character sponsor = apdat_.characters_[award_.sponsor_];
 					int sponsorX = 129;
 					g.SetRenderMode(0, 0, 0);
-					apdat_.resGame_.DrawSeb(g, 107f, (float)(awardY - 1), 26, award_.trophy_);
+					apdat_.resGame_.DrawSeb(g, 107f, awardY - 1, 26, award_.trophy_);
 					g.SetRenderMode();
 					apdat_.DrawResident(g, sponsorX, awardY + 1, 0, loopCounter_ / 10 % apdat_.resResident_.seb[0].GetMaxFrame(), sponsor.talk_);
 					apdat_.DrawFukidashi(g, sponsorX - 3, awardY - 30, 2, 0);
@@ -162,7 +162,7 @@ namespace form
 				else if (type_ == TYPE_NEW_SERIAL)
 				{
 					int serialY = baseY + TYPE_NEW_BANK;
-					resEvents_[eventId].DrawSeb(g, 120f, (float)serialY, 2);
+					resEvents_[eventId].DrawSeb(g, 120f, serialY, 2);
 					serialY += 24;
 					Character author = apdat_.characters_[serial_.chara_];
 					int authorX = 120;
@@ -172,7 +172,7 @@ namespace form
 				else if (type_ == TYPE_NEW_PROJECT)
 				{
 					int projectY = baseY + TYPE_NEW_BANK;
-					resEvents_[eventId].DrawSeb(g, 120f, (float)projectY, 2);
+					resEvents_[eventId].DrawSeb(g, 120f, projectY, 2);
 					projectY += 24;
 					if (chara_ != null)
 					{
@@ -180,14 +180,14 @@ namespace form
 						apdat_.DrawResident(g, charaX, projectY + 1, 0, loopCounter_ / 10 % apdat_.resResident_.seb[0].GetMaxFrame(), chara_.talk_);
 						apdat_.DrawFukidashi(g, charaX, projectY - 30, 2, 0);
 					}
-					apdat_.resCom_.DrawSeb(g, 103f, (float)(projectY - 15), 13, project_.icon_);
+					apdat_.resCom_.DrawSeb(g, 103f, projectY - 15, 13, project_.icon_);
 				}
 				if (type_ != TYPE_NEW_CITY)
 				{
-					resEvents_[eventId].DrawSeb(g, 60f, (float)(baseY + TYPE_SHOP), 3, loopCounter_ % resEvents_[eventId].seb[3].GetMaxFrame());
-					resEvents_[eventId].DrawSeb(g, 180f, (float)(baseY + TYPE_SHOP), 4, loopCounter_ % resEvents_[eventId].seb[4].GetMaxFrame());
+					resEvents_[eventId].DrawSeb(g, 60f, baseY + TYPE_SHOP, 3, loopCounter_ % resEvents_[eventId].seb[3].GetMaxFrame());
+					resEvents_[eventId].DrawSeb(g, 180f, baseY + TYPE_SHOP, 4, loopCounter_ % resEvents_[eventId].seb[4].GetMaxFrame());
 				}
-				g.SetClip(28f, (float)(baseY + TYPE_NEXT_STAGE), 182f, (float)clipHeight);
+				g.SetClip(28f, baseY + TYPE_NEXT_STAGE, 182f, clipHeight);
 				string message = null;
 				if (type_ == TYPE_NEW_SPOT)
 				{
@@ -236,11 +236,11 @@ namespace form
 						message = LT("<0>さんから\n<co=3c64c8><1></co>を\n貰いました!!", chara_.name_ + "\t" + item_.name_);
 					}
 				}
-				TextLayout.Draw(g, message, 28f, (float)(baseY + TYPE_NEXT_STAGE), 182f, 44f, Graphics.GetColorOfRGB(TYPE_NEWGAME, 35, TYPE_KEYWORD_SELECT), 4, 34);
+				TextLayout.Draw(g, message, 28f, baseY + TYPE_NEXT_STAGE, 182f, 44f, Graphics.GetColorOfRGB(TYPE_NEWGAME, 35, TYPE_KEYWORD_SELECT), 4, 34);
 				g.ClearClip();
 				if (frame_ >= 17)
 				{
-					apdat_.resCom_.seb[TYPE_NEW_THEME].Draw(g, 203f, (float)(baseY + 138), apdat_.resCom_.img, -1);
+					apdat_.resCom_.seb[TYPE_NEW_THEME].Draw(g, 203f, baseY + 138, apdat_.resCom_.img, -1);
 				}
 				GameView.AddTouch(2);
 			}
@@ -257,7 +257,7 @@ namespace form
 				{
 					apdat_.DrawResident(g, box[WNDRET_BOX_LEFT] + 15, y + 16, 1, 1, apdat_.characters_[2].talk_);
 					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-					g.DrawString(LF("11,,"), LT("<0>の人口推移", apdat_.town_.name_), (float)(box[WNDRET_BOX_LEFT] + 30), (float)y);
+					g.DrawString(LF("11,,"), LT("<0>の人口推移", apdat_.town_.name_), box[WNDRET_BOX_LEFT] + 30, y);
 					y = box[WNDRET_BOX_TOP] + 11;
 					int baseLine = box[WNDRET_BOX_BOTTOM] - 20;
 					int graphHeight = baseLine - (box[WNDRET_BOX_TOP] + 3 + 10);
@@ -324,12 +324,12 @@ namespace form
 						}
 						if (barHeight >= 1)
 						{
-							g.FillRect((float)(barLeft + (barWidth - 1)), (float)(baseLine - barHeight), 1f, (float)barHeight);
+							g.FillRect(barLeft + (barWidth - 1), baseLine - barHeight, 1f, barHeight);
 						}
 						if (i % 2 == 0)
 						{
 							g.SetColor(30, 30, 30);
-							g.DrawString(LT("<0>年", (long)(entry[0] / 100 + 1)), (float)(barX + (barPitch + barWidth) / 2), (float)(box[WNDRET_BOX_BOTTOM] - 16), 2);
+							g.DrawString(LT("<0>年", (long)(entry[0] / 100 + 1)), barX + (barPitch + barWidth) / 2, box[WNDRET_BOX_BOTTOM] - 16, 2);
 						}
 						if (population > 0 && logIndex == town.populationLog_.Size() - 1)
 						{
@@ -351,7 +351,7 @@ namespace form
 					y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
 					if (mode_ == 2)
 					{
-						g.SetClip(0f, (float)y, 240f, (float)(12 + ((!Jp()) ? 5 : 0)));
+						g.SetClip(0f, y, 240f, 12 + ((!Jp()) ? 5 : 0));
 						int[] latestEntry = (int[])town.populationLog_.ElementAt(town.populationLog_.Size() - 1);
 						int[] prevEntry = (int[])town.populationLog_.ElementAt(town.populationLog_.Size() - 2);
 						int diff = latestEntry[1] - prevEntry[1];
@@ -370,7 +370,7 @@ namespace form
 							message = LT("前回調査から増減はありませんでした");
 						}
 						g.SetColor(30, 30, 30);
-						g.DrawString2(message, 120f, (float)(y + AppData.ClampMax(-20 + frame_, 0)), 2);
+						g.DrawString2(message, 120f, y + AppData.ClampMax(-20 + frame_, 0), 2);
 						g.ClearClip();
 					}
 				}
@@ -380,14 +380,14 @@ namespace form
 					apdat_.DrawResident(g, box[WNDRET_BOX_LEFT] + 15, y + 16, 1, 1, apdat_.characters_[2].talk_);
 					apdat_.DrawResident(g, box[WNDRET_BOX_RIGHT] - 15, y + 16, 1, 0, apdat_.characters_[cityData.chara_].talk_);
 					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-					g.DrawString(LT("交流事業の結果"), (float)(box[WNDRET_BOX_LEFT] + 30), (float)y);
+					g.DrawString(LT("交流事業の結果"), box[WNDRET_BOX_LEFT] + 30, y);
 					y = box[WNDRET_BOX_TOP] + 5;
 					int topHeight = TYPE_NEW_THEME;
 					int bottomHeight = TYPE_TOWNSPOT_SELECT;
 					int frameLeft = box[WNDRET_BOX_LEFT] + 20;
 					int frameRight = box[WNDRET_BOX_RIGHT] - 20;
-					g.SetClip((float)frameLeft, (float)y, (float)(frameRight - frameLeft), 16f);
-					apdat_.resGame_.DrawSebAnchor(g, 120f, (float)(y + 8), 12, cityData.imageId_, 34);
+					g.SetClip(frameLeft, y, frameRight - frameLeft, 16f);
+					apdat_.resGame_.DrawSebAnchor(g, 120f, y + 8, 12, cityData.imageId_, 34);
 					g.ClearClip();
 					g.SetColor(AppData.COLOR_RULED_LINE);
 					g.DrawRect2(frameLeft, y, frameRight - frameLeft, topHeight);
@@ -395,19 +395,19 @@ namespace form
 					if (apdat_.save_.ints[8] == 1)
 					{
 						g.SetColor(255, 255, 255);
-						g.DrawStringBold(cityData.name_, 120f, (float)(y + 3), Graphics.GetColorOfRGB(0, 0, 0), 2);
+						g.DrawStringBold(cityData.name_, 120f, y + 3, Graphics.GetColorOfRGB(0, 0, 0), 2);
 					}
 					else
 					{
 						g.SetColor(0, 0, 0);
-						g.DrawString(cityData.name_, 120f, (float)(y + 3), 2);
+						g.DrawString(cityData.name_, 120f, y + 3, 2);
 					}
 					y += 22;
 					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-					g.DrawString(LF("11,-5,"), LT("親交"), (float)(frameLeft + 10), (float)y);
+					g.DrawString(LF("11,-5,"), LT("親交"), frameLeft + 10, y);
 					int valueX = frameRight - 10 - 18;
 					g.SetColor(30, 30, 30);
-					g.DrawString((long)cityData.friendship_, (float)(valueX - 2), (float)y, 1);
+					g.DrawString((long)cityData.friendship_, valueX - 2, y, 1);
 					int gaugeX = frameLeft + 10 + 24 + 5;
 					apdat_.DrawGauge(g, gaugeX + ((!Jp()) ? 20 : 0), y, valueX - 2 - 18 - 5 - gaugeX, cityData.friendship_, 100, 0);
 					if ((mode_ != 0 && cityList[0][1] != 0) || (mode_ == 0 && frame_ > 5))
@@ -418,11 +418,11 @@ namespace form
 							plusX = Graph.Easing(plusX - 10, plusX, 5, frame_ - 5, TYPE_SHOP);
 						}
 						g.SetColor(0, 0, 255);
-						g.DrawString(LF(",+20,"), "+" + cityList[0][1], (float)plusX, (float)y);
+						g.DrawString(LF(",+20,"), "+" + cityList[0][1], plusX, y);
 					}
 					y = box[WNDRET_BOX_BOTTOM] - 5 - bottomHeight;
-					g.SetClip((float)frameLeft, (float)y, (float)(frameRight - frameLeft), 16f);
-					apdat_.resGame_.DrawSebAnchor(g, 120f, (float)(y + 8), 12, 0, 34);
+					g.SetClip(frameLeft, y, frameRight - frameLeft, 16f);
+					apdat_.resGame_.DrawSebAnchor(g, 120f, y + 8, 12, 0, 34);
 					g.ClearClip();
 					g.SetColor(AppData.COLOR_RULED_LINE);
 					g.DrawRect2(frameLeft, y, frameRight - frameLeft, bottomHeight);
@@ -430,12 +430,12 @@ namespace form
 					if (apdat_.save_.ints[8] == 1)
 					{
 						g.SetColor(255, 255, 255);
-						g.DrawStringBold(town.name_, 120f, (float)(y + 3), Graphics.GetColorOfRGB(0, 0, 0), 2);
+						g.DrawStringBold(town.name_, 120f, y + 3, Graphics.GetColorOfRGB(0, 0, 0), 2);
 					}
 					else
 					{
 						g.SetColor(0, 0, 0);
-						g.DrawString(town.name_, 120f, (float)(y + 3), 2);
+						g.DrawString(town.name_, 120f, y + 3, 2);
 					}
 					y += 22;
 					for (int j = 1; j < cityList.Length; j++)
@@ -447,16 +447,16 @@ namespace form
 						int gain = cityList[j][1];
 						valueX = box[WNDRET_BOX_RIGHT] - 10 - 20;
 						CultureData cultureData = apdat_.cultureData_[cultureId];
-						apdat_.resCom_.DrawSeb(g, (float)cellArea[0], (float)(cellY - 2), TYPE_KEYWORD_SELECT, cultureData.icon_);
+						apdat_.resCom_.DrawSeb(g, cellArea[0], cellY - 2, TYPE_KEYWORD_SELECT, cultureData.icon_);
 						valueX = cellArea[1] - 18;
 						apdat_.DrawNumImage(g, TYPE_NEWGAME, town.culture_[cultureId], valueX - 2, cellY, 0, 4);
 						if (gain != 0)
 						{
 							g.SetColor(0, 0, 255);
-							g.DrawString("+" + gain, (float)valueX, (float)cellY);
+							g.DrawString("+" + gain, valueX, cellY);
 						}
 					}
-					apdat_.resCom_.DrawSebAnchor(g, 120f, (float)(box[WNDRET_BOX_TOP] + 5 + topHeight + 3), TYPE_MAGAZINE_INFO, 16, 18);
+					apdat_.resCom_.DrawSebAnchor(g, 120f, box[WNDRET_BOX_TOP] + 5 + topHeight + 3, TYPE_MAGAZINE_INFO, 16, 18);
 					y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
 					if (mode_ == 2)
 					{
@@ -478,15 +478,15 @@ namespace form
 						{
 							message = LT("<0>と親密になりました!!", cityData.name_);
 						}
-						g.SetClip(0f, (float)y, 240f, 12f);
+						g.SetClip(0f, y, 240f, 12f);
 						g.SetColor(30, 30, 30);
-						g.DrawString2(message, 120f, (float)(y + AppData.ClampMax(-20 + frame_, 0)), 2);
+						g.DrawString2(message, 120f, y + AppData.ClampMax(-20 + frame_, 0), 2);
 						g.ClearClip();
 					}
 				}
 				if (switch1_)
 				{
-					apdat_.resCom_.DrawSeb(g, (float)(box[WNDRET_BOX_RIGHT] - 5), (float)(box[WNDRET_BOTTOM] - 3), TYPE_NEW_THEME);
+					apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_RIGHT] - 5, box[WNDRET_BOTTOM] - 3, TYPE_NEW_THEME);
 					apdat_.resCom_.seb[TYPE_NEW_THEME].Frame();
 				}
 				GameView.AddTouch(2);
@@ -513,15 +513,15 @@ namespace form
 					apdat_.DrawBox(g, box[WNDRET_BOX_LEFT], rowY, box[WNDRET_BOX_RIGHT] - 1, rowY + rowHeight - 1, 0, false);
 					int width = TYPE_MAGAZINE_FINISH;
 					int labelLeft = box[WNDRET_BOX_LEFT] + width;
-					g.SetClip((float)(box[WNDRET_BOX_LEFT] + 1), (float)(rowY + 1), (float)width, (float)(rowHeight - 2));
-					apdat_.resGame_.DrawSeb(g, (float)box[WNDRET_BOX_LEFT], (float)rowY, 34, bankData.id_);
+					g.SetClip(box[WNDRET_BOX_LEFT] + 1, rowY + 1, width, rowHeight - 2);
+					apdat_.resGame_.DrawSeb(g, box[WNDRET_BOX_LEFT], rowY, 34, bankData.id_);
 					if (!bankData.Check(2))
 					{
 						apdat_.DrawResident(g, box[WNDRET_BOX_LEFT] + width / 2 - 10, rowY + rowHeight - 4, 2, loopCounter_ / 10 % 2, apdat_.characters_[bankData.chara_].talk_);
 					}
 					if (bankData.new_)
 					{
-						apdat_.resCom_.DrawSeb(g, (float)(box[WNDRET_BOX_LEFT] + 3), (float)(rowY + 2), 19);
+						apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 3, rowY + 2, 19);
 						newFlag_[bankData.id_] = true;
 					}
 					g.ClearClip();
@@ -532,10 +532,10 @@ namespace form
 					int plateY = rowY + 2;
 					int plateWidth = box[WNDRET_BOX_RIGHT] - 2 - plateX;
 					apdat_.DrawSebRepeat(g, apdat_.resGame_, plateX + 3, plateY, 33, 2, plateWidth - 6);
-					apdat_.resGame_.DrawSeb(g, (float)plateX, (float)plateY, 33, 1);
-					apdat_.resGame_.DrawSeb(g, (float)(plateX + plateWidth - 3), (float)plateY, 33, 3);
+					apdat_.resGame_.DrawSeb(g, plateX, plateY, 33, 1);
+					apdat_.resGame_.DrawSeb(g, plateX + plateWidth - 3, plateY, 33, 3);
 					g.SetColor(255, 255, 255);
-					g.DrawString(bankData.name_, (float)(plateX + plateWidth / 2), (float)(plateY + 3), 2);
+					g.DrawString(bankData.name_, plateX + plateWidth / 2, plateY + 3, 2);
 					int textLeft = box[WNDRET_BOX_LEFT] + width + 10;
 					width = box[WNDRET_BOX_RIGHT] - 10 - textLeft;
 					int midX = box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT;
@@ -544,18 +544,18 @@ namespace form
 					{
 						int textY = rowY + 26;
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,,+1"), LT("残り"), (float)textLeft, (float)textY);
+						g.DrawString(LF("10,,+1"), LT("残り"), textLeft, textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(LF("10,,+1"), YEN(bankData.sofcoDebt_), (float)(midX - 5), (float)textY, 4);
+						g.DrawString(LF("10,,+1"), YEN(bankData.sofcoDebt_), midX - 5, textY, 4);
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,-6,+1"), LT("金利"), (float)(midX + 5), (float)textY);
+						g.DrawString(LF("10,-6,+1"), LT("金利"), midX + 5, textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(LF("10,+6,+1"), bankData.GetRate() + "%", (float)(box[WNDRET_BOX_RIGHT] - 10), (float)textY, 4);
+						g.DrawString(LF("10,+6,+1"), bankData.GetRate() + "%", box[WNDRET_BOX_RIGHT] - 10, textY, 4);
 						textY += 17;
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,,+1"), LT("借入"), (float)textLeft, (float)textY);
+						g.DrawString(LF("10,,+1"), LT("借入"), textLeft, textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(LF("10,,+1"), YEN(bankData.sofcoSuppleDebt_), (float)(midX - 5), (float)textY, 4);
+						g.DrawString(LF("10,,+1"), YEN(bankData.sofcoSuppleDebt_), midX - 5, textY, 4);
 						g.SetColor(30, 30, 30);
 						DrawSelect(g, LT("借りる"), midX + 5, textY, box[WNDRET_BOX_RIGHT] - 10 - (midX + 5), 2, select_ == k, select_ == k);
 					}
@@ -563,40 +563,40 @@ namespace form
 					{
 						int textY = rowY + 26;
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,-6,+1"), LT("期限"), (float)textLeft, (float)textY);
+						g.DrawString(LF("10,-6,+1"), LT("期限"), textLeft, textY);
 						int repayDate = bankData.repayDate_;
 						g.SetColor(30, 30, 30);
 						if (bankData.Check(2))
 						{
-							g.DrawString(LF("10,,+1"), "--------", (float)(midX - 5), (float)textY, 4);
+							g.DrawString(LF("10,,+1"), "--------", midX - 5, textY, 4);
 						}
 						else
 						{
-							g.DrawString(LF("10,,+1"), LT("<0>年<1>月", repayDate / 100 + 1 + "\t" + (repayDate % 100 + 1)), (float)(midX - 5), (float)textY, 4);
+							g.DrawString(LF("10,,+1"), LT("<0>年<1>月", repayDate / 100 + 1 + "\t" + (repayDate % 100 + 1)), midX - 5, textY, 4);
 						}
 						if (bankData.CheckDebt())
 						{
 							if (apdat_.save_.ints[8] == 1)
 							{
 								g.SetColor(255, 255, 0);
-								g.DrawStringBold(LF("10,,+1"), LT("融資中"), (float)(midX + 5 + (box[WNDRET_BOX_RIGHT] - 10 - (midX + 5)) / 2), (float)textY, Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, TYPE_TOWNSPOT_SELECT, 0), 2);
+								g.DrawStringBold(LF("10,,+1"), LT("融資中"), midX + 5 + (box[WNDRET_BOX_RIGHT] - 10 - (midX + 5)) / 2, textY, Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, TYPE_TOWNSPOT_SELECT, 0), 2);
 							}
 							else
 							{
 								g.SetColor(TYPE_TOWNSPOT_SELECT, TYPE_TOWNSPOT_SELECT, 0);
-								g.DrawString(LF("10,,+1"), LT("融資中"), (float)(midX + 5 + (box[WNDRET_BOX_RIGHT] - 10 - (midX + 5)) / 2), (float)textY, 2);
+								g.DrawString(LF("10,,+1"), LT("融資中"), midX + 5 + (box[WNDRET_BOX_RIGHT] - 10 - (midX + 5)) / 2, textY, 2);
 							}
 						}
 						textY += 17;
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,-6,+1"), LT("返済"), (float)textLeft, (float)textY);
+						g.DrawString(LF("10,-6,+1"), LT("返済"), textLeft, textY);
 						long repayAmount = bankData.Check(2) ? bankData.sofcoDebt_ : bankData.repay_;
 						g.SetColor(30, 30, 30);
 						if (!apdat_.CheckMoney(repayAmount))
 						{
 							g.SetColor(255, 0, 0);
 						}
-						g.DrawString(LF("10,,+1"), YEN(repayAmount), (float)(midX - 5), (float)textY, 4);
+						g.DrawString(LF("10,,+1"), YEN(repayAmount), midX - 5, textY, 4);
 						g.SetColor(30, 30, 30);
 						DrawSelect(LF("11,,"), g, LT("返す"), midX + 5, textY, box[WNDRET_BOX_RIGHT] - 10 - (midX + 5), 2, select_ == k, select_ == k);
 					}
@@ -604,26 +604,26 @@ namespace form
 					{
 						int textY = rowY + 26;
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,-6,+1"), LT("期限"), (float)textLeft, (float)textY);
+						g.DrawString(LF("10,-6,+1"), LT("期限"), textLeft, textY);
 						g.SetColor(30, 30, 30);
 						if (bankData.Check(2))
 						{
-							g.DrawString(LF("10,,+1"), "--------", (float)(midX - 5), (float)textY, 4);
+							g.DrawString(LF("10,,+1"), "--------", midX - 5, textY, 4);
 						}
 						else
 						{
-							g.DrawString(LF("10,,+1"), LT("<0>年間", (long)bankData.year_), (float)(midX - 5), (float)textY, 4);
+							g.DrawString(LF("10,,+1"), LT("<0>年間", (long)bankData.year_), midX - 5, textY, 4);
 						}
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,-6,+1"), LT("金利"), (float)(midX + 5), (float)textY);
+						g.DrawString(LF("10,-6,+1"), LT("金利"), midX + 5, textY);
 						g.SetColor(30, 30, 30);
-						g.DrawString(LF("10,+6,+1"), bankData.GetRate() + "%", (float)(box[WNDRET_BOX_RIGHT] - 10), (float)textY, 4);
+						g.DrawString(LF("10,+6,+1"), bankData.GetRate() + "%", box[WNDRET_BOX_RIGHT] - 10, textY, 4);
 						textY += 17;
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,-6,+1"), LT("借入"), (float)textLeft, (float)textY);
+						g.DrawString(LF("10,-6,+1"), LT("借入"), textLeft, textY);
 						long loanAmount = bankData.Check(2) ? bankData.sofcoSuppleDebt_ : bankData.debt_;
 						g.SetColor(30, 30, 30);
-						g.DrawString(LF("10,,+1"), YEN(loanAmount), (float)(midX - 5), (float)textY, 4);
+						g.DrawString(LF("10,,+1"), YEN(loanAmount), midX - 5, textY, 4);
 						g.SetColor(30, 30, 30);
 						DrawSelect(LF("11,,"), g, LT("借りる"), midX + 5, textY, box[WNDRET_BOX_RIGHT] - 10 - (midX + 5), 2, select_ == k, select_ == k);
 					}
@@ -643,17 +643,17 @@ namespace form
 				int x = box[WNDRET_BOX_LEFT] + 10 + scene[0];
 				int infoY = box[WNDRET_BOX_TOP] + 5 + 3;
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-				g.DrawString(LF("10,-7,+1"), LT("読者層 "), (float)(x + 10), (float)infoY);
+				g.DrawString(LF("10,-7,+1"), LT("読者層 "), x + 10, infoY);
 				string tendText = Magazine.GetTendText(apdat_.magazineTendency_[0], apdat_.magazineTendency_[1]);
 				int tendWidth = g.GetFont(null).StringWidth(tendText);
 				g.SetColor(30, 30, 30);
 				if (!Jp())
 				{
-					g.DrawString(LF("10,,+1"), tendText, (float)(box[WNDRET_BOX_RIGHT] - 3), (float)infoY, 4);
+					g.DrawString(LF("10,,+1"), tendText, box[WNDRET_BOX_RIGHT] - 3, infoY, 4);
 				}
 				else
 				{
-					g.DrawString(tendText, (float)(box[WNDRET_BOX_RIGHT] - 10 - tendWidth), (float)infoY);
+					g.DrawString(tendText, box[WNDRET_BOX_RIGHT] - 10 - tendWidth, infoY);
 				}
 				infoY += 17;
 				for (int l = 0; l < 2; l++)
@@ -662,7 +662,7 @@ namespace form
 					if (l == 0)
 					{
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,-7,+1"), LT("広告"), (float)area[0], (float)infoY);
+						g.DrawString(LF("10,-7,+1"), LT("広告"), area[0], infoY);
 						int adCount = 0;
 						for (int m = 0; m < apdat_.magazineAdvertisements_.Length; m++)
 						{
@@ -672,12 +672,12 @@ namespace form
 							}
 						}
 						g.SetColor(30, 30, 30);
-						g.DrawString(LF("10,-7,+1"), LT("<0>枠", (long)adCount), (float)area[1], (float)infoY, 4);
+						g.DrawString(LF("10,-7,+1"), LT("<0>枠", (long)adCount), area[1], infoY, 4);
 					}
 					else
 					{
 						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-						g.DrawString(LF("10,,+1"), LT("連載"), (float)area[0], (float)infoY);
+						g.DrawString(LF("10,,+1"), LT("連載"), area[0], infoY);
 						int serialCount = 0;
 						for (int n = 0; n < apdat_.magazineSerials_.Length; n++)
 						{
@@ -687,7 +687,7 @@ namespace form
 							}
 						}
 						g.SetColor(30, 30, 30);
-						g.DrawString(LF("10,+7,+1"), LT("<0>枠", (long)serialCount), (float)area[1], (float)infoY, 4);
+						g.DrawString(LF("10,+7,+1"), LT("<0>枠", (long)serialCount), area[1], infoY, 4);
 					}
 				}
 				infoY += 17;
@@ -700,7 +700,7 @@ namespace form
 					}
 				}
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-				g.DrawString(LF("10,-7,+1"), LT("費用"), (float)(x + 10), (float)infoY);
+				g.DrawString(LF("10,-7,+1"), LT("費用"), x + 10, infoY);
 				if (apdat_.CheckMoney(cost))
 				{
 					g.SetColor(30, 30, 30);
@@ -709,7 +709,7 @@ namespace form
 				{
 					g.SetColor(255, 0, 0);
 				}
-				g.DrawString(LF("10,+7,+1"), YEN(cost), (float)(box[WNDRET_BOX_RIGHT] - 10), (float)infoY, 4);
+				g.DrawString(LF("10,+7,+1"), YEN(cost), box[WNDRET_BOX_RIGHT] - 10, infoY, 4);
 				int cursorX = int.MaxValue;
 				int cursorY = int.MaxValue;
 				x = box[WNDRET_BOX_LEFT] + 15;
@@ -722,23 +722,23 @@ namespace form
 					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 					if (row == 0)
 					{
-						g.DrawString(LF("10,-2,+1"), LT("取材先 "), (float)x, (float)y);
+						g.DrawString(LF("10,-2,+1"), LT("取材先 "), x, y);
 					}
 					else if (row == 1)
 					{
-						g.DrawString(LF("10,-2,+1"), LT("テーマ"), (float)x, (float)y);
+						g.DrawString(LF("10,-2,+1"), LT("テーマ"), x, y);
 					}
 					else if (row == 2)
 					{
-						g.DrawString(LF("10,-2,+1"), LT("切り口"), (float)x, (float)y);
+						g.DrawString(LF("10,-2,+1"), LT("切り口"), x, y);
 					}
 					else if (row == 3)
 					{
-						g.DrawString(LF("10,-2,+1"), LT("担当班"), (float)x, (float)y);
+						g.DrawString(LF("10,-2,+1"), LT("担当班"), x, y);
 					}
 					g.SetColor(200, 200, 180);
-					g.DrawRect2((float)(x - 5), (float)(y - 3), (float)(edgeX + 2 - (x - 5)), 18f);
-					g.DrawRect2((float)(x - 5), (float)(y - 3), 46f, 18f);
+					g.DrawRect2(x - 5, y - 3, edgeX + 2 - (x - 5), 18f);
+					g.DrawRect2(x - 5, y - 3, 46f, 18f);
 					int iconX = x + 36 + 5 + 5;
 					int textColor = Graphics.GetColorOfRGB(30, 30, 30);
 					if (select_ == row)
@@ -754,19 +754,19 @@ namespace form
 					{
 						apdat_.DrawAreaIcon(g, iconX, y - 2, area_.id_);
 						g.SetColor(textColor);
-						g.DrawString(LF("11,,"), area_.name_, (float)(iconX + 20), (float)y);
+						g.DrawString(LF("11,,"), area_.name_, iconX + 20, y);
 					}
 					else if (row == 1)
 					{
-						apdat_.resCom_.DrawSeb(g, (float)iconX, (float)(y - 2), 13, theme_.icon_);
+						apdat_.resCom_.DrawSeb(g, iconX, y - 2, 13, theme_.icon_);
 						g.SetColor(textColor);
-						g.DrawString(LF("11,,"), theme_.name_, (float)(iconX + 20), (float)y);
+						g.DrawString(LF("11,,"), theme_.name_, iconX + 20, y);
 					}
 					else if (row == 2)
 					{
-						apdat_.resCom_.DrawSeb(g, (float)iconX, (float)(y - 2), 13, keyword_.icon_);
+						apdat_.resCom_.DrawSeb(g, iconX, y - 2, 13, keyword_.icon_);
 						g.SetColor(textColor);
-						g.DrawString(LF("11,,"), keyword_.name_, (float)(iconX + 20), (float)y);
+						g.DrawString(LF("11,,"), keyword_.name_, iconX + 20, y);
 					}
 					else if (row == 3)
 					{
@@ -790,20 +790,20 @@ namespace form
 						}
 						int[] area = apdat_.GetEvenlyDivisionArea(iconX + 10, edgeX - 10, 10, 0, 2);
 						g.SetColor(textColor);
-						g.DrawString(LF("11,-5,"), LT("特集"), (float)area[0], (float)y);
-						g.DrawString(LF("11,,"), LT("<0>班", (long)featureTeams), (float)area[1], (float)y, 4);
+						g.DrawString(LF("11,-5,"), LT("特集"), area[0], y);
+						g.DrawString(LF("11,,"), LT("<0>班", (long)featureTeams), area[1], y, 4);
 						area = apdat_.GetEvenlyDivisionArea(iconX + 10, edgeX - 10, 10, 1, 2);
 						g.SetColor(AppData.COLOR_RULED_LINE);
 						g.DrawLine(area[0] - 6, y, area[0] - 6, y + 11, 1f);
 						g.SetColor(textColor);
-						g.DrawString(LF("11,,"), LT("広告"), (float)area[0], (float)y);
-						g.DrawString(LF("11,,"), LT("<0>班", (long)adTeams), (float)area[1], (float)y, 4);
+						g.DrawString(LF("11,,"), LT("広告"), area[0], y);
+						g.DrawString(LF("11,,"), LT("<0>班", (long)adTeams), area[1], y, 4);
 					}
 					y += rowHeight + rowGap;
 				}
 				if (cursorX != int.MaxValue)
 				{
-					apdat_.resCom_.DrawSeb(g, (float)(cursorX + 7), (float)(cursorY + 6), 3);
+					apdat_.resCom_.DrawSeb(g, cursorX + 7, cursorY + 6, 3);
 				}
 				y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
 				bool selected = select_ == 4;
@@ -833,15 +833,15 @@ namespace form
 				y = box[WNDRET_BOX_TOP] + 10;
 				int bookX = left;
 				int bookY = y;
-				apdat_.resCom_.DrawSeb(g, (float)bookX, (float)bookY, 99);
+				apdat_.resCom_.DrawSeb(g, bookX, bookY, 99);
 				apdat_.DrawBook(g, bookX + 8, bookY + 3, magazine_.GetBookDesign(), apdat_.areaData_[magazine_.area_].image_, false);
 				int itemX = columnLeft;
 				int itemY = bookY;
 				for (int index = 0; index < Magazine.MAIN_PARAMS.Length; index++)
 				{
 					int param = Magazine.MAIN_PARAMS[index];
-					apdat_.resCom_.DrawSeb(g, (float)itemX, (float)itemY, 13, Magazine.PARAMICONS[param]);
-					apdat_.resCom_.DrawSeb(g, (float)(itemX + 1), (float)(itemY + 19), 102, param);
+					apdat_.resCom_.DrawSeb(g, itemX, itemY, 13, Magazine.PARAMICONS[param]);
+					apdat_.resCom_.DrawSeb(g, itemX + 1, itemY + 19, 102, param);
 					apdat_.DrawArticleNum(g, TYPE_TOWN_CHANGE, magazine_.params_[param], itemX + 36, itemY + 30, 4);
 					itemX += TYPE_NEW_CITY;
 				}
@@ -870,38 +870,38 @@ namespace form
 					{
 						if (line == 0 || item[2] == 0)
 						{
-							apdat_.resCom_.DrawSeb(g, (float)(left - ((!Jp()) ? 6 : 0)), (float)(textY - 2), 100);
+							apdat_.resCom_.DrawSeb(g, left - ((!Jp()) ? 6 : 0), textY - 2, 100);
 						}
 						apdat_.DrawAreaIcon(g, itemX - 12 - ((!Jp()) ? 6 : 0), textY - 2, magazine_.area_);
 						g.SetColor(30, 30, 30);
 						if (!Language.Japanese())
 						{
-							TextLayout.Draw(g, magazine_.featureName_, (float)(itemX - 12 + 20 - 8), (float)(textY - 4), 130f, 20f, Graphics.GetColorOfRGB(30, 30, 30), 1, 34);
+							TextLayout.Draw(g, magazine_.featureName_, itemX - 12 + 20 - 8, textY - 4, 130f, 20f, Graphics.GetColorOfRGB(30, 30, 30), 1, 34);
 						}
 						else
 						{
-							g.DrawString(LF("10,-8,+1"), magazine_.featureName_, (float)(itemX - 12 + 20), (float)textY);
+							g.DrawString(LF("10,-8,+1"), magazine_.featureName_, itemX - 12 + 20, textY);
 						}
 					}
 					else if (item[0] == 1)
 					{
 						if (line == 0 || item[2] == 0)
 						{
-							apdat_.resCom_.DrawSeb(g, (float)(left - ((!Jp()) ? 6 : 0)), (float)(textY - 2), TYPE_BACKNUMBER);
+							apdat_.resCom_.DrawSeb(g, left - ((!Jp()) ? 6 : 0), textY - 2, TYPE_BACKNUMBER);
 						}
 						int[] ad = magazine_.advertiseArticle_[articleIndex];
 						SpotData spot = apdat_.spotData_[ad[0]];
 						apdat_.DrawSpotIcon(g, itemX + 2 - ((!Jp()) ? 15 : 0), textY, spot, false, false);
 						g.SetColor(0, 152, 230);
-						g.DrawString(LF("10,-16,+1"), spot.short_, (float)(itemX + 20), (float)textY);
-						apdat_.resCom_.DrawSebAnchor(g, (float)(box[WNDRET_BOX_RIGHT] - 10 - 26), (float)(textY + 1), 102, 3, 4);
+						g.DrawString(LF("10,-16,+1"), spot.short_, itemX + 20, textY);
+						apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 - 26, textY + 1, 102, 3, 4);
 						apdat_.DrawNumImage(g, TYPE_USE_TECHNOROGY, ad[1], box[WNDRET_BOX_RIGHT] - 10, textY, 0, 4);
 					}
 					else if (item[0] == 2)
 					{
 						if (line == 0 || item[2] == 0)
 						{
-							apdat_.resCom_.DrawSeb(g, (float)(left - ((!Jp()) ? 6 : 0)), (float)(textY - 2), 101);
+							apdat_.resCom_.DrawSeb(g, left - ((!Jp()) ? 6 : 0), textY - 2, 101);
 						}
 						SerialData serial = apdat_.serialData_[magazine_.serials_[articleIndex]];
 						apdat_.DrawSerialIcon(g, itemX + 1 - ((!Jp()) ? 15 : 0), textY - 1, serial.id_);
@@ -910,13 +910,13 @@ namespace form
 						{
 							g.SetColor(128, 128, 128);
 						}
-						g.DrawString(LF("10,-16,+1"), serial.name_, (float)(itemX + 20), (float)textY);
+						g.DrawString(LF("10,-16,+1"), serial.name_, itemX + 20, textY);
 					}
 				}
 				y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
-				apdat_.resCom_.DrawSeb(g, (float)(box[WNDRET_BOX_LEFT] + 13), (float)(y - 3), 13, Magazine.PARAMICONS[3]);
+				apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 13, y - 3, 13, Magazine.PARAMICONS[3]);
 				g.SetColor(255, 0, 0);
-				g.DrawString(LT("誤植"), (float)(box[WNDRET_BOX_LEFT] + 35), (float)y);
+				g.DrawString(LT("誤植"), box[WNDRET_BOX_LEFT] + 35, y);
 				apdat_.DrawArticleNum(g, TYPE_TOWN_CHANGE, magazine_.params_[3], box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE, y, 4);
 				itemX = box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE + 10;
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);

@@ -19,7 +19,7 @@ public partial class SubForm : MyFormBase {
 					g.DrawString(LT("費用"), outer[WNDRET_BOX_RIGHT] - 10, ay, 4);
 				} else if(page_ == 1) {
 					apdat_.resGame_.DrawSebAnchor(g, outer[WNDRET_BOX_LEFT] + 5 + 36 - 2.0f, ay - 3.0f, TYPE_TOWNSPOT_SELECT, 0, 2);
-					apdat_.resGame_.DrawSebAnchor(g, (float)(outer[WNDRET_BOX_RIGHT] - TYPE_SHOP), ay - 1.0f, TYPE_CONSTRUCT_START, 0, 2);
+					apdat_.resGame_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_SHOP, ay - 1.0f, TYPE_CONSTRUCT_START, 0, 2);
 					g.DrawString(LT("維持費"), outer[WNDRET_BOX_RIGHT] - 10, ay, 4);
 				}
 				ay = outer[WNDRET_BOX_TOP] + 9;
@@ -53,7 +53,7 @@ public partial class SubForm : MyFormBase {
 								apdat_.DrawProjectBar(g, barLeft, ay + 13, barWidth, 3, project);
 							}
 							if(project.Check(12)) {
-								apdat_.resCom_.DrawSeb(g, (float)ax, (float)(ay - 1), 13, project.icon_);
+								apdat_.resCom_.DrawSeb(g, ax, ay - 1, 13, project.icon_);
 							}
 							g.SetColor(color);
 							g.DrawString(LF("11,,"), project.name_, x2, ay);
@@ -81,11 +81,11 @@ public partial class SubForm : MyFormBase {
 						} else if(page_ == 1) {
 							// 事業の維持費
 							if(project.Check(12)) {
-								apdat_.resCom_.DrawSeb(g, (float)ax, (float)(ay - 1), 13, project.icon_);
+								apdat_.resCom_.DrawSeb(g, ax, ay - 1, 13, project.icon_);
 							}
 							g.SetColor(color);
 							g.DrawString(LF("10,,+1"), project.name_, x2, ay);
-							apdat_.resCom_.DrawSebAnchor(g, (float)(outer[WNDRET_BOX_RIGHT] - TYPE_SHOP), (float)(ay + 1), 23, project.enforceLevel_, 2);
+							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_SHOP, ay + 1, 23, project.enforceLevel_, 2);
 							int cost = project.GetRunningCost();
 							if(cost > 0) {
 								if(!Jp()) {
@@ -567,9 +567,9 @@ public partial class SubForm : MyFormBase {
 					g.SetColor(30, 30, 30);
 					for(int i = 0; i < 3; i++) {
 						int starX = outer[WNDRET_BOX_RIGHT] - 6 - (2 - i) * step;
-						apdat_.resCom_.DrawSebAnchor(g, (float)(starX + (Jp() ? 0 : 3)), (float)ay - 1, TYPE_SERIAL_LIST, 0, 4);
+						apdat_.resCom_.DrawSebAnchor(g, starX + (Jp() ? 0 : 3), ay - 1, TYPE_SERIAL_LIST, 0, 4);
 						if(i < city.cultures_[j][0]) {
-							apdat_.resCom_.DrawSebAnchor(g, (float)(starX + (Jp() ? 0 : 3)), (float)ay - 1, TYPE_SERIAL_LIST, 2, 4);
+							apdat_.resCom_.DrawSebAnchor(g, starX + (Jp() ? 0 : 3), ay - 1, TYPE_SERIAL_LIST, 2, 4);
 						}
 					}
 					ay += h2;

@@ -132,7 +132,7 @@ namespace form{
 					g.SetColor( TYPE_TOWNSPOT_SELECT, 100, 200 );
 					g.DrawString( LF("10,-5,+1"), jbd.name_, ret[WNDRET_BOX_LEFT] +10, ty3 );
 
-					apdat_.resCom_.DrawSebAnchor( g, (float)(x2-5-12 + (!Jp() ? 6 : 0)),  (float)(ty3) +4, 14, 4, 4 );
+					apdat_.resCom_.DrawSebAnchor( g, x2-5-12 + (!Jp() ? 6 : 0),  ty3 +4, 14, 4, 4 );
 					apdat_.DrawJobLevel( g, x2-5 + (!Jp() ? 6 : 0), ty3, ch.GetJobLevel(), 4 );
 
 					// Places the power gauge three rows below the top; with UNIT_HEIGHT 18 that is
@@ -631,7 +631,7 @@ namespace form{
 					apdat_.DrawArticleNum( g, TYPE_TOWN_CHANGE, meetingMan_.featureParam_[ param_ ][0], p[2], py+23, 2 );
 					sb2 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 
-					apdat_.resCom_.DrawSebAnchor( g, (float)px, (float)py+div, 13, game.Magazine.PARAMICONS[param_],  2 );
+					apdat_.resCom_.DrawSebAnchor( g, px, py+div, 13, game.Magazine.PARAMICONS[param_],  2 );
 					sb3 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 				}
 
@@ -751,7 +751,7 @@ namespace form{
 					// to state 1, takes its param's column x and starts at -50 above the icon row.
 					if(bl[4]==0){
 						g.SetClip( tx2, ty2, mw, mh );
-						apdat_.resCom_.DrawSebAnchor( g, (float)x, (float)y, 13, px_,  TYPE_MERGER_SELECT );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, 13, px_,  TYPE_MERGER_SELECT );
 						g.ClearClip();
 
 						sb7 = java.lang.JSystem.CurrentTimeMillis()-tt1;
@@ -765,7 +765,7 @@ namespace form{
 					else if(bl[4]==1){
 						y = qlist2_[param_][1] + bl[2];
 						g.SetClip( x2, y2, w2, h2 );
-						apdat_.resCom_.DrawSebAnchor( g, (float)x, (float)y, 13, px_,  2 );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, 13, px_,  2 );
 						g.ClearClip();
 						sb8 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 					}
