@@ -39,16 +39,16 @@ private void _draw6(Graphics g) {
             if(row != null) {
                 int x1 = st_x + 20;
                 int x2 = x1 + 20 + TYPE_EXPLORE_CHARA + 10;
-                data.SpotData o = apdat_.spotData_[row[0]];
-                apdat_.DrawSpotIcon(g, x1 + 2, y - 1, o, false, false);
+                data.SpotData spot = apdat_.spotData_[row[0]];
+                apdat_.DrawSpotIcon(g, x1 + 2, y - 1, spot, false, false);
                 g.SetColor(30, 30, 30);
-                g.DrawString(o.name_, x1 + 24, y);
+                g.DrawString(spot.name_, x1 + 24, y);
                 if(page_ == 0) {
                     g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                     g.DrawString(LT("広告料"), wnd[WNDRET_BOX_RIGHT] - 20, y_, 4);
                     y_ += 17;
                     g.SetColor(30, 30, 30);
-                    if(row[1] >= o.GetExpect()) {
+                    if(row[1] >= spot.GetExpect()) {
                         g.SetColor(0, 0, 255);
                     }
                     g.DrawString(YEN(row[3], false), wnd[WNDRET_BOX_RIGHT] - 20, y_, 4);
@@ -58,7 +58,7 @@ private void _draw6(Graphics g) {
                     apdat_.resCom_.DrawSeb(g, x_, ty, TYPE_EMPLOY_MENU, 2);
                     apdat_.DrawSebRepeat(g, apdat_.resCom_, x_ + 3, ty, TYPE_EMPLOY_MENU, 3, w1 - (2 + 2));
                     apdat_.resCom_.DrawSeb(g, x_ + w1 - 1, ty, TYPE_EMPLOY_MENU, 4);
-                    int dig = row[1] * (w1 - 2) / o.GetExpect();
+                    int dig = row[1] * (w1 - 2) / spot.GetExpect();
                     if(dig > 0) {
                         int[] sprite = apdat_.resCom_.seb[TYPE_EMPLOY_MENU].GetSprite(5, 0);
                         g.DrawImage(apdat_.resCom_.img[sprite[1]], x_, ty, sprite[2], sprite[3], 1, sprite[5]);
@@ -71,7 +71,7 @@ private void _draw6(Graphics g) {
                     if(dig > 0) {
                         apdat_.DrawSebRepeat(g, apdat_.resCom_, x_ + 3, ty, TYPE_EMPLOY_MENU, 6, dig);
                     }
-                    if(row[1] >= o.GetExpect()) {
+                    if(row[1] >= spot.GetExpect()) {
                         apdat_.resCom_.DrawSeb(g, x_ + w1 - 1, ty, TYPE_EMPLOY_MENU, 7);
                     }
                     apdat_.DrawNumImage(g, TYPE_USE_TECHNOROGY, row[1], x_ + w1 - 26, ty + 3, 0, 4);
@@ -81,14 +81,14 @@ private void _draw6(Graphics g) {
                         g.SetColor(0, 0, 255);
                         g.DrawString("+" + f, x_1, ty + 3);
                     }
-                    int ratio = row[1] * 100 / o.GetExpect();
+                    int ratio = row[1] * 100 / spot.GetExpect();
                     if((ratio > 0) && (row[2] == 0)) {
                         x1 = wnd[WNDRET_BOX_RIGHT] - 10;
                         y_ = y + 17 + 4 + Graph.Easing(3, 0, 2, row[9], 0);
                         apdat_.DrawNumImage(g, TYPE_BACKNUMBER_INFO, string.Empty, ratio, ":", x1, y_, 0, 2);
                         apdat_.resCom_.DrawSebAnchor(g, x1, y_ - 9, TYPE_MAGAZINE_INFO, 0, 2);
                     }
-                    apdat_.DrawResident(g, st_x + 4, y + 34, 2, loopCounter_ / 10 % 2, apdat_.characters_[o.chara_].talk_);
+                    apdat_.DrawResident(g, st_x + 4, y + 34, 2, loopCounter_ / 10 % 2, apdat_.characters_[spot.chara_].talk_);
                     if((mode_ == 1) && (frame2_ < 14)) {
                         apdat_.resCom_.DrawSebAnchor(g, (st_x + 4) - 1, (y + 3) + main.Util.Easing2(16, -6, 17, frame2_, TYPE_SHOP), TYPE_RESEARCH, frame2_ / 2 % apdat_.resCom_.seb[TYPE_RESEARCH].GetMaxFrame(), TYPE_MERGER_SELECT);
                     }
@@ -96,15 +96,15 @@ private void _draw6(Graphics g) {
                 else if(page_ == 1) {
                     int unit = (Language.GetLanguageCode() == "zh-CN") ? 0 : 3;
                     apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - 33, y_, 14, unit, 4);
-                    apdat_.DrawSpotLevel(g, wnd[WNDRET_BOX_RIGHT] - 33 + 5 - (o.CheckLevelMax() ? 2 : 0), y_ + 1 - ((row[9] == 0) ? 0 : main.Util.Easing2(0, 8, 8, row[9] - 1, TYPE_SHOP)), o.level_);
+                    apdat_.DrawSpotLevel(g, wnd[WNDRET_BOX_RIGHT] - 33 + 5 - (spot.CheckLevelMax() ? 2 : 0), y_ + 1 - ((row[9] == 0) ? 0 : main.Util.Easing2(0, 8, 8, row[9] - 1, TYPE_SHOP)), spot.level_);
                     if((row[9] != 0) && (row[9] - 1 < apdat_.resCom_.seb[TYPE_ADVERTISE_RESULT].GetMaxFrame())) {
                         apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 33 + 10, y_ + 5, TYPE_ADVERTISE_RESULT, row[9] - 1);
                     }
                     y_ += 17;
                     int rx = wnd[WNDRET_BOX_RIGHT] - 5 - 24 - 2;
                     g.SetColor(30, 30, 30);
-                    if(!o.CheckLevelMax()) {
-                        g.DrawString((row[1] + "/") + o.GetNextExp(), rx, y_, 4);
+                    if(!spot.CheckLevelMax()) {
+                        g.DrawString((row[1] + "/") + spot.GetNextExp(), rx, y_, 4);
                     }
                     int f = row[(2)];
                     if((f != 0) && (frame_ > 5)) {
@@ -112,17 +112,17 @@ private void _draw6(Graphics g) {
                         g.SetColor(0, 0, 255);
                         g.DrawString("+" + f, x_, y_);
                     }
-                    int next = o.GetNextExp();
+                    int next = spot.GetNextExp();
                     if(next == -1) {
                         next = 100;
                     }
-                    if(o.CheckLevelMax()) {
+                    if(spot.CheckLevelMax()) {
                         apdat_.DrawGauge(g, x1 - 2, y_, rx - TYPE_TOWN_ACCOUNTS - x1 + 2, 100, 100, 2);
                     }
                     else {
                         apdat_.DrawGauge(g, x1 - 2, y_, rx - TYPE_TOWN_ACCOUNTS - x1 + 2, row[1], next, 3);
                     }
-                    apdat_.DrawResident(g, st_x + 4, y + 34, 2, loopCounter_ / 10 % 2, apdat_.characters_[o.chara_].talk_);
+                    apdat_.DrawResident(g, st_x + 4, y + 34, 2, loopCounter_ / 10 % 2, apdat_.characters_[spot.chara_].talk_);
                     if(row[(7)] > 0) {
                         apdat_.resGame_.DrawSeb(g, st_x + 4 - 1, (y + 34 - 28) + Graph.Easing(3, 0, 2, row[7] - 1, 0), 22, 2);
                     }
@@ -439,8 +439,8 @@ private void _draw6(Graphics g) {
             int x = wnd[WNDRET_BOX_LEFT] + 15 + i * 20;
             int y1 = py + 30;
             if(i < list2_.Length) {
-                data.Character o = apdat_.characters_[list2_[i]];
-                apdat_.DrawHuman(g, x, y1, 3, apdat_.GetBodyFrame(3, loopCounter_), o.id_);
+                data.Character member = apdat_.characters_[list2_[i]];
+                apdat_.DrawHuman(g, x, y1, 3, apdat_.GetBodyFrame(3, loopCounter_), member.id_);
             }
             else {
                 apdat_.resGame_.DrawSeb(g, x, y1, 23);
@@ -520,7 +520,7 @@ private void _draw6(Graphics g) {
             if(apdat_.exploreMembers_[q][1] == 0) {
                 continue;
             }
-            data.Character o = apdat_.characters_[apdat_.exploreMembers_[q][0]];
+            data.Character member = apdat_.characters_[apdat_.exploreMembers_[q][0]];
             int x = roadX + roadW / 2;
             int y1 = roadY_ - 11;
             int drct = 1;
@@ -585,7 +585,7 @@ private void _draw6(Graphics g) {
                 y1 = y1 + ((-20 * frame_) + frame_ * frame_);
             }
             body = apdat_.GetRotateBody(body, drct);
-            apdat_.DrawHuman(g, x, y1, body, pose, o.id_);
+            apdat_.DrawHuman(g, x, y1, body, pose, member.id_);
             n++;
         }
         int spotX = roadX + field[2] - sx;
@@ -764,7 +764,7 @@ private void _draw6(Graphics g) {
             apdat_.resExplore_.DrawSeb(g, roadX + q - shiftX, roadY + roadH, 1, area.exploreRoad_);
         }
         for(int q = 0; q < apdat_.exploreMembers_.Length; ++q) {
-            data.Character o = apdat_.characters_[apdat_.exploreMembers_[q][0]];
+            data.Character member = apdat_.characters_[apdat_.exploreMembers_[q][0]];
             int x = 120 - (apdat_.exploreMembers_.Length - 1) * 24 / 2 + q * 24;
             int[] info = apdat_.exploreFinishInfo_;
             int body = 24;
@@ -777,7 +777,7 @@ private void _draw6(Graphics g) {
                 body = 31;
                 pose = apdat_.GetBodyFrame(body, frame_);
             }
-            apdat_.DrawHuman(g, x, roadY + roadH - 7, body, pose, o.id_);
+            apdat_.DrawHuman(g, x, roadY + roadH - 7, body, pose, member.id_);
         }
         g.ClearClip();
         g.SetColor(TYPE_ITEM_CHARA_SELECT, TYPE_PROJECT_LIST, TYPE_GIFT);
