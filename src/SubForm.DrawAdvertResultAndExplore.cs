@@ -181,7 +181,7 @@ private void _draw6(Graphics g) {
         int st_x = wnd[WNDRET_BOX_LEFT] + 10;
         int y = MyFormBase.GetBoxHeaderY(wnd[MyFormBase.WNDRET_BOX_TOP]);
         int tabnum = page_;
-        DrawScroll(g, wnd, qlist1_.Length, 6, 0, 0x20000);
+        DrawScroll(g, wnd, qlist1_.Length, 6, 0, TOUCHKEY_SELECT);
         y = MyFormBase.GetBoxHeaderY(wnd[MyFormBase.WNDRET_BOX_TOP]);
         g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
         if(tabnum == 0) {
@@ -203,7 +203,7 @@ private void _draw6(Graphics g) {
                 g.SetColor(AppData.COLOR_SELECT_BG);
                 g.FillRectPoint(st_x + 20 - 1, y - 1, wnd[WNDRET_BOX_RIGHT] - 10 + 1, y + 12 + 1);
             }
-            GameView.AddTouch(g, 11, st_x + 20 - 2, y - 2, wnd[WNDRET_BOX_RIGHT] - 10 - (st_x + 20 - 1) + 3, 8 * 2, 0x20000 | index);
+            GameView.AddTouch(g, 11, st_x + 20 - 2, y - 2, wnd[WNDRET_BOX_RIGHT] - 10 - (st_x + 20 - 1) + 3, 8 * 2, TOUCHKEY_SELECT | index);
             int clr = AppData.COLOR_FONT_BLACK;
             if(select_ == index) {
                 clr = AppData.COLOR_SELECT_TEXT;
@@ -452,7 +452,7 @@ private void _draw6(Graphics g) {
         g.DrawString(LF(",-20,"), LT("参加者 "), px, py);
         g.SetColor(30, 30, 30);
         int[] pos = DrawCommand(g, LT("<0>/<1>人", list2_.Length + "\t" + apdat_.GetExplorerMax()), wnd[WNDRET_BOX_RIGHT] - 10, py, 4, select_ == 0, 2, select_ == 0);
-        GameView.AddTouch(g, 2, pos[0], pos[1], pos[2], pos[3], 0x20000, TouchOption.Create(0x100));
+        GameView.AddTouch(g, 2, pos[0], pos[1], pos[2], pos[3], TOUCHKEY_SELECT, TouchOption.Create(0x100));
         py += 16;
         g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
         g.DrawString(LF(",-20,"), LT("探検力"), px, py);
@@ -661,17 +661,17 @@ private void _draw6(Graphics g) {
                     inputMode_ = false;
                     g.SetColor(30, 30, 30);
                     int[] pos = DrawCommand(g, LT("実行する"), 125 + (wnd[WNDRET_BOX_RIGHT] - 125) / 2, y, 2, select_ == 0 && select2_ == TEXT_COLOR, select_ == 0 && select2_ == TEXT_COLOR);
-                    GameView.AddTouch(g, 10, pos[0], pos[1], pos[2], pos[3], 0x20000 | 0, TouchOption.Create(16).ExtendValues(0xD0000 | TEXT_COLOR).Margin(20, 20, 0, 25));
+                    GameView.AddTouch(g, 10, pos[0], pos[1], pos[2], pos[3], TOUCHKEY_SELECT | 0, TouchOption.Create(16).ExtendValues(TOUCHKEY_SELECT2 | TEXT_COLOR).Margin(20, 20, 0, 25));
                 }
                 else if(q == 1) {
                     inputMode_ = false;
                     g.SetColor(30, 30, 30);
                     int[] pos = DrawCommand(g, LT("先へ進む"), 115 + (wnd[WNDRET_BOX_LEFT] - 115) / 2, y, 2, select_ == 1 && select2_ == TEXT_COLOR, select_ == 1 && select2_ == TEXT_COLOR);
-                    GameView.AddTouch(g, 10, pos[0], pos[1], pos[2], pos[3], 0x20000 | 1, TouchOption.Create(16).ExtendValues(0xD0000 | TEXT_COLOR).Margin(20, 20, 0, 25));
+                    GameView.AddTouch(g, 10, pos[0], pos[1], pos[2], pos[3], TOUCHKEY_SELECT | 1, TouchOption.Create(16).ExtendValues(TOUCHKEY_SELECT2 | TEXT_COLOR).Margin(20, 20, 0, 25));
                 }
                 else if(q == 2) {
                     int[] pos = DrawCommand(g, "     ", 120 + (wnd[WNDRET_BOX_RIGHT] - 120) / 2, y - 35, 2, select_ == 2, false);
-                    GameView.AddTouch(g, 10, pos[0], pos[1], pos[2], pos[3], 0x20000 | 2, TouchOption.Create().Margin(0, 0, 5, 5));
+                    GameView.AddTouch(g, 10, pos[0], pos[1], pos[2], pos[3], TOUCHKEY_SELECT | 2, TouchOption.Create().Margin(0, 0, 5, 5));
                 }
             }
             g.SetColor(247, 221, 177);

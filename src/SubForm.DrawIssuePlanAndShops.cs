@@ -60,7 +60,7 @@ namespace form {
                         }
                     }
 
-                    GameView.AddTouch(g, 10, x + 15, y + 2, box[WNDRET_BOX_RIGHT] - 25, 10, 131072 | index);
+                    GameView.AddTouch(g, 10, x + 15, y + 2, box[WNDRET_BOX_RIGHT] - 25, 10, TOUCHKEY_SELECT | index);
                     int col = (select_ == index) ? AppData.COLOR_SELECT_TEXT : AppData.COLOR_FONT_BLACK;
                     g.SetColor(col);
                     if (areaIndex != -1) {
@@ -144,7 +144,7 @@ namespace form {
                         g.FillRectPoint(x - 1, y - 1, box[WNDRET_BOX_RIGHT] - 10 + 1, y + 12 + 1);
                     }
 
-                    GameView.AddTouch(g, 10, x + 15, y + 2, box[WNDRET_BOX_RIGHT] - 25, 10, 131072 | index);
+                    GameView.AddTouch(g, 10, x + 15, y + 2, box[WNDRET_BOX_RIGHT] - 25, 10, TOUCHKEY_SELECT | index);
                     int col = (select_ == index) ? AppData.COLOR_SELECT_TEXT : AppData.COLOR_FONT_BLACK;
                     g.SetColor(col);
                     if (themeIndex != -1) {
@@ -224,7 +224,7 @@ namespace form {
                         g.FillRectPoint(x - 1, y - 1, box[WNDRET_BOX_RIGHT] - 10 + 1, y + 12 + 1);
                     }
 
-                    GameView.AddTouch(g, 10, x + 15, y + 2, box[WNDRET_BOX_RIGHT] - 25, 10, 131072 | index);
+                    GameView.AddTouch(g, 10, x + 15, y + 2, box[WNDRET_BOX_RIGHT] - 25, 10, TOUCHKEY_SELECT | index);
                     int col = (select_ == index) ? AppData.COLOR_SELECT_TEXT : AppData.COLOR_FONT_BLACK;
                     g.SetColor(col);
                     if (keyIndex != -1) {
@@ -284,7 +284,7 @@ namespace form {
                 int x = box[WNDRET_BOX_LEFT] + 10;
                 int y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
 
-                DrawScroll(g, box, list1_.Length, 6, 0, 131072);
+                DrawScroll(g, box, list1_.Length, 6, 0, TOUCHKEY_SELECT);
                 y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                 g.DrawString(LT("宣伝方法"), box[WNDRET_BOX_LEFT] + 10, y);
@@ -303,7 +303,7 @@ namespace form {
                     }
 
                     int touchX = x;
-                    GameView.AddTouch(g, 11, touchX - 1, y - 1, box[WNDRET_BOX_RIGHT] - 10 - touchX + 2, 14, 131072 | index, TouchOption.Create(16));
+                    GameView.AddTouch(g, 11, touchX - 1, y - 1, box[WNDRET_BOX_RIGHT] - 10 - touchX + 2, 14, TOUCHKEY_SELECT | index, TouchOption.Create(16));
 
                     int col = select_ == index ? AppData.COLOR_SELECT_TEXT : AppData.COLOR_FONT_BLACK;
                     g.SetColor(col);
@@ -417,7 +417,7 @@ namespace form {
                         g.FillRectPoint(x + 20 - 1, y - 1, box[WNDRET_BOX_RIGHT] - 10 + 1, y + 12 + 1);
                     }
 
-                    GameView.AddTouch(g, 10, x + 15, y + 2, box[WNDRET_BOX_RIGHT] - 25, 10, 131072 | index);
+                    GameView.AddTouch(g, 10, x + 15, y + 2, box[WNDRET_BOX_RIGHT] - 25, 10, TOUCHKEY_SELECT | index);
                     int col = (select_ == index) ? AppData.COLOR_SELECT_TEXT : AppData.COLOR_FONT_BLACK;
                     g.SetColor(col);
 

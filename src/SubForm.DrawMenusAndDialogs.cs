@@ -89,14 +89,14 @@ namespace form {
 						}
 						g.DrawString(selectButtons_[i], sx, 155, 2);
 						// A single button registers a whole-screen touch, so any tap confirms it.
-						// With several buttons, each gets its own rectangle, tagged 0x20000 |
+						// With several buttons, each gets its own rectangle, tagged TOUCHKEY_SELECT |
 						// index.
 						if (selectButtons_.Length == 1) {
 							//ok
 							surface.GameView.AddTouch(2);
 						}
 						else {
-							surface.GameView.AddTouch(g, 2, sx - maxSw / 2 - 5, 154, maxSw + 10, 14, 0x20000 | i);
+							surface.GameView.AddTouch(g, 2, sx - maxSw / 2 - 5, 154, maxSw + 10, 14, TOUCHKEY_SELECT | i);
 						}
 					}
 				}
@@ -623,7 +623,7 @@ namespace form {
 						}
 					}
 					int nameright = left + 30;
-					surface.GameView.AddTouch(g, 6, -120, top - 6, 120 + nameright, ry, 0x20000 | i);
+					surface.GameView.AddTouch(g, 6, -120, top - 6, 120 + nameright, ry, TOUCHKEY_SELECT | i);
 					g.SetColor(30, 30, 30);
 					g.DrawString(CONFIG_NAMES[i], left, top);
 					int v = GetTouchValue(CONFIG_VALUES[i]);
@@ -635,12 +635,12 @@ namespace form {
 					if (i == CONFIG_BGM || i == CONFIG_SE) {
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 						g.DrawString((long)v, x1 - 12, top, 4);
-						surface.GameView.AddTouch(g, 21, nameright, top - 6, x1 + 20 - nameright, ry, 0x20000 | i, TouchOption.Create().ExtendValues(0x10010));
-						surface.GameView.AddTouch(g, 20, x2 - 20, top - 6, 240, ry, 0x20000 | i, TouchOption.Create().ExtendValues(0x10012));
+						surface.GameView.AddTouch(g, 21, nameright, top - 6, x1 + 20 - nameright, ry, TOUCHKEY_SELECT | i, TouchOption.Create().ExtendValues(0x10010));
+						surface.GameView.AddTouch(g, 20, x2 - 20, top - 6, 240, ry, TOUCHKEY_SELECT | i, TouchOption.Create().ExtendValues(0x10012));
 
 						// The slider's drag range runs from x1 + 25 over the track width, and the
-						// drag is reported with the row's 0x20000 | i tag.
-						surface.GameView.AddTouch(g, 19, x1 + 25, top - 6, x2 - x1 - TYPE_MAGAZINE_FINISH, ry, CONFIG_VALUES[i], TouchOption.Drag(g.GetOriginX() + x1 + 25, g.GetOriginY(), x2 - x1 - TYPE_MAGAZINE_FINISH, 0, 6, 0).Flag(4).ExtendValues(0x20000 | i));
+						// drag is reported with the row's TOUCHKEY_SELECT | i tag.
+						surface.GameView.AddTouch(g, 19, x1 + 25, top - 6, x2 - x1 - TYPE_MAGAZINE_FINISH, ry, CONFIG_VALUES[i], TouchOption.Drag(g.GetOriginX() + x1 + 25, g.GetOriginY(), x2 - x1 - TYPE_MAGAZINE_FINISH, 0, 6, 0).Flag(4).ExtendValues(TOUCHKEY_SELECT | i));
 					}
 					else {
 						for (int j = 0; j < CONFIG_VALUE_NAMES[i].Length; j++) {
@@ -697,13 +697,13 @@ namespace form {
 							// The first and last choices extend their touch areas to the row's
 							// edges, which makes them easier to hit.
 							if (j == 0) {
-								surface.GameView.AddTouch(g, 6, nameright, top - 6, xs[1] + 2 - nameright, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(0x20000 | i));
+								surface.GameView.AddTouch(g, 6, nameright, top - 6, xs[1] + 2 - nameright, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(TOUCHKEY_SELECT | i));
 							}
 							else if (j == CONFIG_VALUE_NAMES[i].Length - 1) {
-								surface.GameView.AddTouch(g, 6, xs[0] - 2, top - 6, 240, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(0x20000 | i));
+								surface.GameView.AddTouch(g, 6, xs[0] - 2, top - 6, 240, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(TOUCHKEY_SELECT | i));
 							}
 							else {
-								surface.GameView.AddTouch(g, 6, xs[0] - 2, top - 6, xs[1] - xs[0] + 4, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(0x20000 | i));
+								surface.GameView.AddTouch(g, 6, xs[0] - 2, top - 6, xs[1] - xs[0] + 4, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(TOUCHKEY_SELECT | i));
 							}
 						}
 						apdat_.resCom_.DrawSeb(g, x1 - 7 - (loopCounter_ % 20 / 5), top + 4, 0, 3);

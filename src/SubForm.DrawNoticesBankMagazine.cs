@@ -628,7 +628,7 @@ namespace form
 						DrawSelect(LF("11,,"), g, LT("借りる"), midX + 5, textY, box[WNDRET_BOX_RIGHT] - 10 - (midX + 5), 2, select_ == k, select_ == k);
 					}
 					rowY += rowPitch;
-					GameView.AddTouch(g, 2, midX + 5, rowY, box[WNDRET_BOX_RIGHT] - 10 - (midX + 5), 2, 131072 | k, TouchOption.Create(256).Margin(20, 10, TYPE_NEW_THEME, 0));
+					GameView.AddTouch(g, 2, midX + 5, rowY, box[WNDRET_BOX_RIGHT] - 10 - (midX + 5), 2, TOUCHKEY_SELECT | k, TouchOption.Create(256).Margin(20, 10, TYPE_NEW_THEME, 0));
 				}
 				rowY = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
 			}
@@ -749,7 +749,7 @@ namespace form
 						cursorX = edgeX;
 						cursorY = y;
 					}
-					GameView.AddTouch(g, 2, iconX - 4, y - 2 + 1, edgeX + 2 - (x - 5) - TYPE_NEW_PROJECT - 3, 14, 131072 | row, TouchOption.Create(256).Margin(5, 20, 3, 4));
+					GameView.AddTouch(g, 2, iconX - 4, y - 2 + 1, edgeX + 2 - (x - 5) - TYPE_NEW_PROJECT - 3, 14, TOUCHKEY_SELECT | row, TouchOption.Create(256).Margin(5, 20, 3, 4));
 					if (row == 0)
 					{
 						apdat_.DrawAreaIcon(g, iconX, y - 2, area_.id_);
@@ -829,7 +829,7 @@ namespace form
 				int left = box[WNDRET_BOX_LEFT] + 10;
 				int y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
 				int columnLeft = box[WNDRET_BOX_LEFT] + TYPE_ADVERTISE_RESULT;
-				DrawScroll(g, box, qlist1_.Length, 4, 0, 131072);
+				DrawScroll(g, box, qlist1_.Length, 4, 0, TOUCHKEY_SELECT);
 				y = box[WNDRET_BOX_TOP] + 10;
 				int bookX = left;
 				int bookY = y;

@@ -11,7 +11,7 @@ public partial class SubForm : MyFormBase {
 				int ay = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				int[] projects = qlist1_[page_];
 				// スクロールバー
-				DrawScroll(g, outer, projects.Length, 6, 0, 0x20000);
+				DrawScroll(g, outer, projects.Length, 6, 0, TOUCHKEY_SELECT);
 				ay = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 				if(page_ == 0) {
@@ -36,7 +36,7 @@ public partial class SubForm : MyFormBase {
 						g.SetColor(main.AppData.COLOR_SELECT_BG);
 						g.FillRectPoint(px - 1, ay - 1, outer[WNDRET_BOX_RIGHT] - 10 + 1, ay + 12 + 1);
 					}
-					surface.GameView.AddTouch(g, 11, ax + 20 - 2, ay - 2, outer[WNDRET_BOX_RIGHT] - 10 - (ax + 20 - 1) + 3, 16, 0x20000 | i);
+					surface.GameView.AddTouch(g, 11, ax + 20 - 2, ay - 2, outer[WNDRET_BOX_RIGHT] - 10 - (ax + 20 - 1) + 3, 16, TOUCHKEY_SELECT | i);
 					int color = select_ == i ? main.AppData.COLOR_SELECT_TEXT : main.AppData.COLOR_FONT_BLACK;
 					g.SetColor(color);
 					if(projectId != -1) {
@@ -626,7 +626,7 @@ public partial class SubForm : MyFormBase {
 				int outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				int columnStep = 21;
 				int tab = tabs_[page_];
-				DrawScroll(g, outer, list1_.Length, 6, 0, 0x20000);
+				DrawScroll(g, outer, list1_.Length, 6, 0, TOUCHKEY_SELECT);
 				outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 				g.DrawString(LF("10,,+1"), LT("掲載可能な広告"), outer[WNDRET_BOX_LEFT], outer_y);
@@ -685,7 +685,7 @@ public partial class SubForm : MyFormBase {
 						g.SetColor(main.AppData.COLOR_SELECT_BG);
 						g.FillRectPoint(tx - 1, outer_y - 1, outer[WNDRET_BOX_RIGHT] - 10 + 1, outer_y + 12 + 1);
 					}
-					surface.GameView.AddTouch(g, 11, outer_x + 20 - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (outer_x + 20 - 1) + 3, 16, 0x20000 | i);
+					surface.GameView.AddTouch(g, 11, outer_x + 20 - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (outer_x + 20 - 1) + 3, 16, TOUCHKEY_SELECT | i);
 					int color = select_ == i ? main.AppData.COLOR_SELECT_TEXT : main.AppData.COLOR_FONT_BLACK;
 					if(spot == null) {
 						g.SetColor(color);
@@ -776,7 +776,7 @@ public partial class SubForm : MyFormBase {
 				int outer_x = outer[WNDRET_BOX_LEFT] + 10;
 				int outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				int tab = tabs_[page_];
-				DrawScroll(g, outer, list1_.Length, 5, 0, 0x20000);
+				DrawScroll(g, outer, list1_.Length, 5, 0, TOUCHKEY_SELECT);
 				outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 				g.DrawString(LF("11,,"), LT("掲載可能な連載"), outer[WNDRET_BOX_LEFT], outer_y);
@@ -819,7 +819,7 @@ public partial class SubForm : MyFormBase {
 						g.SetColor(main.AppData.COLOR_SELECT_BG);
 						g.FillRectPoint(tx - 1, outer_y - 1, outer[WNDRET_BOX_RIGHT] - 10 + 1, outer_y + 12 + 1);
 					}
-					surface.GameView.AddTouch(g, 11, outer_x + 20 - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (outer_x + 20 - 1) + 3, 16, 0x20000 | i);
+					surface.GameView.AddTouch(g, 11, outer_x + 20 - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (outer_x + 20 - 1) + 3, 16, TOUCHKEY_SELECT | i);
 					int color = select_ == i ? main.AppData.COLOR_SELECT_TEXT : main.AppData.COLOR_FONT_BLACK;
 					if(serial == null) {
 						g.SetColor(color);

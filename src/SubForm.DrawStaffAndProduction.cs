@@ -66,7 +66,7 @@ namespace form{
 				// is read before the null check on list1_ further down, so list1_ must not be null
 				// when this line runs.
 				int[] ret = DrawWindow( g, width, height, titleStr, 8, 24, 21, WNDFLAG_BOX, page_, list1_.Length);
-				if( tabs_!=null ) DrawScroll( g, ret, tabs_.Length, 1, 0, 262144 );
+				if( tabs_!=null ) DrawScroll( g, ret, tabs_.Length, 1, 0, TOUCHKEY_SCROLL );
 
 				// With no tabs there is only mode 0. Otherwise scrollValue_ picks the tab, and its
 				// value chooses between the status view (0) and the job history (1).
@@ -366,9 +366,9 @@ namespace form{
 				ty = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
 				g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
 				g.DrawString(  LT("タッチで詳細を確認します"),120,  ty,  2 );
-				// The touch value carries the current tab with bit 131072 set, so the handler can
+				// The touch value carries the current tab with TOUCHKEY_SELECT set, so the handler can
 				// tell which list was touched.
-				surface.GameView.AddTouch(  g, 10, tx, ty, ret[WNDRET_BOX_RIGHT]-25, 10,  131072|tabs_[tab_] );
+				surface.GameView.AddTouch(  g, 10, tx, ty, ret[WNDRET_BOX_RIGHT]-25, 10,  TOUCHKEY_SELECT|tabs_[tab_] );
 			}
 			else if( type_==29 ){
 				// These sb values store elapsed milliseconds at each stage and are shown only by

@@ -53,9 +53,9 @@ namespace form {
 						selH = subRight - 15;
 						selY = y;
 					}
-					// The touch id is 131072 with the row index in its low bits, so the input side
+					// The touch id is TOUCHKEY_SELECT with the row index in its low bits, so the input side
 					// can tell which row was tapped. Empty rows get a touch area too.
-					GameView.AddTouch (g, 11, x, y - 1, subRight - TYPE_NEW_THEME, 13, 131072 | i, TouchOption.Create (16).Margin (20, 20, 5, 5));
+					GameView.AddTouch (g, 11, x, y - 1, subRight - TYPE_NEW_THEME, 13, TOUCHKEY_SELECT | i, TouchOption.Create (16).Margin (20, 20, 5, 5));
 
 					if (idx != -1) {
 						TrainingData td = apdat_.trainingData_ [idx];
@@ -591,7 +591,7 @@ namespace form {
 							g.DrawString (LF ("10,,+1"), LT ("連載記事を掲載する"), x1 + 18, y);
 						}
 					}
-					GameView.AddTouch (g, 10, ((ty == -1) ? x1 : x1 + 18) - 1, y - 1, rect [WNDRET_BOX_RIGHT] - 10 - ((ty == -1) ? x1 : x1 + 18) + 2, 14, 131072 | i, TouchOption.Create (256));
+					GameView.AddTouch (g, 10, ((ty == -1) ? x1 : x1 + 18) - 1, y - 1, rect [WNDRET_BOX_RIGHT] - 10 - ((ty == -1) ? x1 : x1 + 18) + 2, 14, TOUCHKEY_SELECT | i, TouchOption.Create (256));
 					y += 19;
 				}
 				GameView.AddTouch (g, 3, sel [0], sel [1], sel [2], sel [3], 131077, TouchOption.Create (256));
@@ -774,13 +774,13 @@ namespace form {
 						g.DrawString (LF ("10,-1,+1"), LT ("あなたの町"), rect [WNDRET_BOX_LEFT] + 10 - (Jp () ? 0 : 5), yy);
 						g.SetColor (0, 0, 0);
 						int[] sel = DrawCommand (LF ("10,,+1"), g, textAry_ [i], rect [WNDRET_BOX_RIGHT] - 10, yy, 4, select_ == boxY, select_ == boxY);
-						GameView.AddTouch (g, 2, sel [0], sel [1], sel [2], sel [3], 131072 | boxY, TouchOption.Create (256).Margin (20, 20, 20, 20));
+						GameView.AddTouch (g, 2, sel [0], sel [1], sel [2], sel [3], TOUCHKEY_SELECT | boxY, TouchOption.Create (256).Margin (20, 20, 20, 20));
 					} else if (i == boxY1) {
 						g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
 						g.DrawString (LF ("10,-1,+1"), LT ("雑誌の名前"), rect [WNDRET_BOX_LEFT] + 10 - (Jp () ? 0 : 5), yy);
 						g.SetColor (0, 0, 0);
 						int[] sel = DrawCommand (LF ("10,,+1"), g, textAry_ [i], rect [WNDRET_BOX_RIGHT] - 10, yy, 4, select_ == boxY1, select_ == boxY1);
-						GameView.AddTouch (g, 2, sel [0], sel [1], sel [2], sel [3], 131072 | boxY1, TouchOption.Create (256).Margin (20, 20, 20, 5));
+						GameView.AddTouch (g, 2, sel [0], sel [1], sel [2], sel [3], TOUCHKEY_SELECT | boxY1, TouchOption.Create (256).Margin (20, 20, 20, 5));
 					}
 				}
 
@@ -792,7 +792,7 @@ namespace form {
 					g.SetColor (0, 0, 0);
 				}
 				int[] sel2 = DrawCommand (g, LT ("ｹﾞｰﾑをｽﾀｰﾄする"), 120, y, 2, select_ == boxY2, 1, select_ == boxY2);
-				GameView.AddTouch (g, 2, sel2 [0], sel2 [1], sel2 [2], sel2 [3], 131072 | boxY2, TouchOption.Create (256).Margin (20, 20, 5, 20));
+				GameView.AddTouch (g, 2, sel2 [0], sel2 [1], sel2 [2], sel2 [3], TOUCHKEY_SELECT | boxY2, TouchOption.Create (256).Margin (20, 20, 5, 20));
 			} else {
 				_draw3 (g);
 			}
