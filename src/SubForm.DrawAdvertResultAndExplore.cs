@@ -17,7 +17,7 @@ private void _draw6(Graphics g) {
         int st_x = wnd[WNDRET_BOX_LEFT] + 10;
         int y = MyFormBase.GetBoxHeaderY(wnd[WNDRET_BOX_TOP]);
         y = MyFormBase.GetBoxHeaderY(wnd[WNDRET_BOX_TOP]);
-        apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_LEFT], y - 2, TYPE_BACKNUMBER);
+        apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_LEFT], y - 2, AppData.RESCOM_ADVERTISE_STR);
         int x = wnd[WNDRET_BOX_LEFT] + TYPE_NEW_PROJECT;
         g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
         if(page_ == 0) {
@@ -55,12 +55,12 @@ private void _draw6(Graphics g) {
                     int x_ = x1;
                     int ty = y_ - 2;
                     int w1 = x2 - x1;
-                    apdat_.resCom_.DrawSeb(g, x_, ty, TYPE_EMPLOY_MENU, 2);
-                    apdat_.DrawSebRepeat(g, apdat_.resCom_, x_ + 3, ty, TYPE_EMPLOY_MENU, 3, w1 - (2 + 2));
-                    apdat_.resCom_.DrawSeb(g, x_ + w1 - 1, ty, TYPE_EMPLOY_MENU, 4);
+                    apdat_.resCom_.DrawSeb(g, x_, ty, AppData.RESCOM_POWER_GAUGE, 2);
+                    apdat_.DrawSebRepeat(g, apdat_.resCom_, x_ + 3, ty, AppData.RESCOM_POWER_GAUGE, 3, w1 - (2 + 2));
+                    apdat_.resCom_.DrawSeb(g, x_ + w1 - 1, ty, AppData.RESCOM_POWER_GAUGE, 4);
                     int dig = row[1] * (w1 - 2) / spot.GetExpect();
                     if(dig > 0) {
-                        int[] sprite = apdat_.resCom_.seb[TYPE_EMPLOY_MENU].GetSprite(5, 0);
+                        int[] sprite = apdat_.resCom_.seb[AppData.RESCOM_POWER_GAUGE].GetSprite(5, 0);
                         g.DrawImage(apdat_.resCom_.img[sprite[1]], x_, ty, sprite[2], sprite[3], 1, sprite[5]);
                         int x3 = AppData.ClampMax(dig, sprite[4] - 1);
                         if(x3 > 0) {
@@ -69,12 +69,12 @@ private void _draw6(Graphics g) {
                         dig -= x3;
                     }
                     if(dig > 0) {
-                        apdat_.DrawSebRepeat(g, apdat_.resCom_, x_ + 3, ty, TYPE_EMPLOY_MENU, 6, dig);
+                        apdat_.DrawSebRepeat(g, apdat_.resCom_, x_ + 3, ty, AppData.RESCOM_POWER_GAUGE, 6, dig);
                     }
                     if(row[1] >= spot.GetExpect()) {
-                        apdat_.resCom_.DrawSeb(g, x_ + w1 - 1, ty, TYPE_EMPLOY_MENU, 7);
+                        apdat_.resCom_.DrawSeb(g, x_ + w1 - 1, ty, AppData.RESCOM_POWER_GAUGE, 7);
                     }
-                    apdat_.DrawNumImage(g, TYPE_USE_TECHNOROGY, row[1], x_ + w1 - 26, ty + 3, 0, 4);
+                    apdat_.DrawNumImage(g, AppData.RESCOM_NUM20, row[1], x_ + w1 - 26, ty + 3, 0, 4);
                     int f = row[2];
                     if(f != 0 && frame_ > 5) {
                         int x_1 = x_ + w1 - 26 + 3 + Graph.Easing(-10, 0, 5, frame_ - 5, TYPE_SHOP);
@@ -85,20 +85,20 @@ private void _draw6(Graphics g) {
                     if((ratio > 0) && (row[2] == 0)) {
                         x1 = wnd[WNDRET_BOX_RIGHT] - 10;
                         y_ = y + 17 + 4 + Graph.Easing(3, 0, 2, row[9], 0);
-                        apdat_.DrawNumImage(g, TYPE_BACKNUMBER_INFO, string.Empty, ratio, ":", x1, y_, 0, 2);
-                        apdat_.resCom_.DrawSebAnchor(g, x1, y_ - 9, TYPE_MAGAZINE_INFO, 0, 2);
+                        apdat_.DrawNumImage(g, AppData.RESCOM_NUM2, string.Empty, ratio, ":", x1, y_, 0, 2);
+                        apdat_.resCom_.DrawSebAnchor(g, x1, y_ - 9, AppData.RESCOM_PARAM_UP_DOWN, 0, 2);
                     }
                     apdat_.DrawResident(g, st_x + 4, y + 34, 2, loopCounter_ / 10 % 2, apdat_.characters_[spot.chara_].talk_);
                     if((mode_ == 1) && (frame2_ < 14)) {
-                        apdat_.resCom_.DrawSebAnchor(g, (st_x + 4) - 1, (y + 3) + main.Util.Easing2(16, -6, 17, frame2_, TYPE_SHOP), TYPE_RESEARCH, frame2_ / 2 % apdat_.resCom_.seb[TYPE_RESEARCH].GetMaxFrame(), TYPE_MERGER_SELECT);
+                        apdat_.resCom_.DrawSebAnchor(g, (st_x + 4) - 1, (y + 3) + main.Util.Easing2(16, -6, 17, frame2_, TYPE_SHOP), AppData.RESCOM_MONEY, frame2_ / 2 % apdat_.resCom_.seb[AppData.RESCOM_MONEY].GetMaxFrame(), TYPE_MERGER_SELECT);
                     }
                 }
                 else if(page_ == 1) {
                     int unit = (Language.GetLanguageCode() == "zh-CN") ? 0 : 3;
                     apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - 33, y_, 14, unit, 4);
                     apdat_.DrawSpotLevel(g, wnd[WNDRET_BOX_RIGHT] - 33 + 5 - (spot.CheckLevelMax() ? 2 : 0), y_ + 1 - ((row[9] == 0) ? 0 : main.Util.Easing2(0, 8, 8, row[9] - 1, TYPE_SHOP)), spot.level_);
-                    if((row[9] != 0) && (row[9] - 1 < apdat_.resCom_.seb[TYPE_ADVERTISE_RESULT].GetMaxFrame())) {
-                        apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 33 + 10, y_ + 5, TYPE_ADVERTISE_RESULT, row[9] - 1);
+                    if((row[9] != 0) && (row[9] - 1 < apdat_.resCom_.seb[AppData.RESCOM_FIREWORKS].GetMaxFrame())) {
+                        apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 33 + 10, y_ + 5, AppData.RESCOM_FIREWORKS, row[9] - 1);
                     }
                     y_ += 17;
                     int rx = wnd[WNDRET_BOX_RIGHT] - 5 - 24 - 2;
@@ -171,8 +171,8 @@ private void _draw6(Graphics g) {
             GameView.AddTouch(2);
         }
         if(switch1_) {
-            apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT], wnd[WNDRET_BOTTOM] - 3, TYPE_NEW_THEME);
-            apdat_.resCom_.seb[TYPE_NEW_THEME].Frame();
+            apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT], wnd[WNDRET_BOTTOM] - 3, AppData.RESCOM_PUSH);
+            apdat_.resCom_.seb[AppData.RESCOM_PUSH].Frame();
         }
         GameView.AddTouch(2);
     }
@@ -215,7 +215,7 @@ private void _draw6(Graphics g) {
             if(tabnum == 0) {
                 int exploreRatio = area.GetExploreRatio(stage);
                 if(exploreRatio >= 100) {
-                    apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP, y - 2, TYPE_PRODUCE_AREA, 4);
+                    apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP, y - 2, AppData.RESCOM_SOLVED, 4);
                 }
                 else {
                     g.DrawString(LF("11,,"), area.GetExploreRatio(stage) + "%", wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP + (!MyFormBase.Jp() ? 15 : 0), y, 4);
@@ -240,12 +240,12 @@ private void _draw6(Graphics g) {
                 int num = data.AreaData.GetDifficultStar(diff);
                 for(int j = 0; j < 5; ++j) {
                     int x3 = wnd[WNDRET_BOX_RIGHT] - 10 - TYPE_TOWNSPOT_SELECT + j * 12;
-                    apdat_.resCom_.DrawSeb(g, x3, y - 1, TYPE_SERIAL_LIST, 0);
+                    apdat_.resCom_.DrawSeb(g, x3, y - 1, AppData.RESCOM_STAR, 0);
                     if(num == 1) {
-                        apdat_.resCom_.DrawSeb(g, x3, y - 1, TYPE_SERIAL_LIST, 1);
+                        apdat_.resCom_.DrawSeb(g, x3, y - 1, AppData.RESCOM_STAR, 1);
                     }
                     else if(num >= 2) {
-                        apdat_.resCom_.DrawSeb(g, x3, y - 1, TYPE_SERIAL_LIST, 2);
+                        apdat_.resCom_.DrawSeb(g, x3, y - 1, AppData.RESCOM_STAR, 2);
                     }
                     num -= 2;
                 }
@@ -269,12 +269,12 @@ private void _draw6(Graphics g) {
             int num = data.AreaData.GetDifficultStar(diff);
             for(int j = 0; j < 5; ++j) {
                 int x1 = wnd[WNDRET_BOX_LEFT] + TYPE_NEW_THEME + j * 13;
-                apdat_.resCom_.DrawSeb(g, x1 + (!MyFormBase.Jp() ? 18 : 0), y - 1, TYPE_SERIAL_LIST, 0);
+                apdat_.resCom_.DrawSeb(g, x1 + (!MyFormBase.Jp() ? 18 : 0), y - 1, AppData.RESCOM_STAR, 0);
                 if(num == 1) {
-                    apdat_.resCom_.DrawSeb(g, x1 + (!MyFormBase.Jp() ? 18 : 0), y - 1, TYPE_SERIAL_LIST, 1);
+                    apdat_.resCom_.DrawSeb(g, x1 + (!MyFormBase.Jp() ? 18 : 0), y - 1, AppData.RESCOM_STAR, 1);
                 }
                 else if(num >= 2) {
-                    apdat_.resCom_.DrawSeb(g, x1 + (!MyFormBase.Jp() ? 18 : 0), y - 1, TYPE_SERIAL_LIST, 2);
+                    apdat_.resCom_.DrawSeb(g, x1 + (!MyFormBase.Jp() ? 18 : 0), y - 1, AppData.RESCOM_STAR, 2);
                 }
                 num -= 2;
             }
@@ -298,7 +298,7 @@ private void _draw6(Graphics g) {
                 g.DrawString(LF(",+15,"), rt + "%", wnd[WNDRET_BOX_LEFT] + TYPE_ADVERTISE_RESULT, y, 4);
             }
             else {
-                apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_LEFT] + TYPE_ADVERTISE_RESULT, y - 2, TYPE_PRODUCE_AREA, 4);
+                apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_LEFT] + TYPE_ADVERTISE_RESULT, y - 2, AppData.RESCOM_SOLVED, 4);
             }
             g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
             g.DrawString(LT("探検費用"), wnd[WNDRET_BOX_RIGHT] - 30 - 24, y, 4);
@@ -401,7 +401,7 @@ private void _draw6(Graphics g) {
             g.DrawString(area.GetExploreRatio(stage) + "%", mx, py, 2);
         }
         else {
-            apdat_.resCom_.DrawSebAnchor(g, mx, py - 2, TYPE_PRODUCE_AREA, 2);
+            apdat_.resCom_.DrawSebAnchor(g, mx, py - 2, AppData.RESCOM_SOLVED, 2);
         }
         py += iconSize;
         g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
@@ -410,12 +410,12 @@ private void _draw6(Graphics g) {
         int num = data.AreaData.GetDifficultStar(diff);
         for(int j = 0; j < 5; ++j) {
             int x1 = mx - 24 + j * 12;
-            apdat_.resCom_.DrawSebAnchor(g, x1, py - 1, TYPE_SERIAL_LIST, 0, 2);
+            apdat_.resCom_.DrawSebAnchor(g, x1, py - 1, AppData.RESCOM_STAR, 0, 2);
             if(num >= 2) {
-                apdat_.resCom_.DrawSebAnchor(g, x1, py - 1, TYPE_SERIAL_LIST, 2, 2);
+                apdat_.resCom_.DrawSebAnchor(g, x1, py - 1, AppData.RESCOM_STAR, 2, 2);
             }
             else if(num == 1) {
-                apdat_.resCom_.DrawSebAnchor(g, x1, py - 1, TYPE_SERIAL_LIST, 1, 2);
+                apdat_.resCom_.DrawSebAnchor(g, x1, py - 1, AppData.RESCOM_STAR, 1, 2);
             }
             num -= 2;
         }
@@ -676,7 +676,7 @@ private void _draw6(Graphics g) {
             }
             g.SetColor(247, 221, 177);
             g.DrawRect2(130, y - 6 - 15 - 20, 60, 23);
-            apdat_.resCom_.DrawSeb(g, 134, y - 4 - 15 - 20, TYPE_RECRUIT_SELECT, 0);
+            apdat_.resCom_.DrawSeb(g, 134, y - 4 - 15 - 20, AppData.RESCOM_DATA, 0);
             DrawInputValue(g, 185, y - 15 - 20, value3_, inputMode_, inputMode_, 3);
             y = MyFormBase.GetBoxFooterY(wnd[WNDRET_BOX_BOTTOM]);
             g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
@@ -697,8 +697,8 @@ private void _draw6(Graphics g) {
             y += 18;
             int x = 120;
             int width = frame_ * 1000 / TYPE_TOWNSPOT_SELECT;
-            apdat_.resCom_.DrawSeb(g, x - TYPE_NEW_THEME, y, TYPE_USE_ITEM_SELECT, 0);
-            apdat_.DrawSeb(g, x - TYPE_NEW_THEME, y, apdat_.resCom_.seb[TYPE_USE_ITEM_SELECT], apdat_.resCom_.img, 1, width, 1000);
+            apdat_.resCom_.DrawSeb(g, x - TYPE_NEW_THEME, y, AppData.RESCOM_BAR, 0);
+            apdat_.DrawSeb(g, x - TYPE_NEW_THEME, y, apdat_.resCom_.seb[AppData.RESCOM_BAR], apdat_.resCom_.img, 1, width, 1000);
         }
         else if(mode_ == 2) {
             y = wnd[WNDRET_BOX_BOTTOM] - 18 - 24 + 3;
@@ -728,8 +728,8 @@ private void _draw6(Graphics g) {
             }
         }
         if(switch1_) {
-            apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 5, wnd[WNDRET_BOTTOM] - 3, TYPE_NEW_THEME);
-            apdat_.resCom_.seb[TYPE_NEW_THEME].Frame();
+            apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 5, wnd[WNDRET_BOTTOM] - 3, AppData.RESCOM_PUSH);
+            apdat_.resCom_.seb[AppData.RESCOM_PUSH].Frame();
         }
     }
     else if(type_ == TYPE_EXPLORE_RESULT) {
@@ -813,14 +813,14 @@ private void _draw6(Graphics g) {
                 g.DrawString(ratio + "%", st_x_, py, 4);
             }
             if(i == (push++)) {
-                apdat_.resCom_.DrawSebAnchor(g, st_x0 + 3, py + 11, TYPE_RESEARCH, loopCounter_ / 2 % apdat_.resCom_.seb[TYPE_RESEARCH].GetMaxFrame(), TYPE_TOWN_CHANGE);
+                apdat_.resCom_.DrawSebAnchor(g, st_x0 + 3, py + 11, AppData.RESCOM_MONEY, loopCounter_ / 2 % apdat_.resCom_.seb[AppData.RESCOM_MONEY].GetMaxFrame(), TYPE_TOWN_CHANGE);
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                 g.DrawString(LT("取得金額"), st_x0 + 25, py);
                 g.SetColor(30, 30, 30);
                 g.DrawString(YEN(list1_[0]), st_x_, py, 4);
             }
             if(i == (push++)) {
-                apdat_.resCom_.DrawSebAnchor(g, st_x0, py + 11 + 4, TYPE_RECRUIT_SELECT, 0, TYPE_TOWN_CHANGE);
+                apdat_.resCom_.DrawSebAnchor(g, st_x0, py + 11 + 4, AppData.RESCOM_DATA, 0, TYPE_TOWN_CHANGE);
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                 g.DrawString(LT("取得ﾃﾞｰﾀ"), st_x0 + 25, py);
                 apdat_.DrawNumImage(g, 32, list1_[1], st_x_, py, 0, 4);
@@ -844,8 +844,8 @@ private void _draw6(Graphics g) {
             switch1_ = true;
         }
         if(switch1_) {
-            apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 5, wnd[WNDRET_BOTTOM] - 3, TYPE_NEW_THEME);
-            apdat_.resCom_.seb[TYPE_NEW_THEME].Frame();
+            apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 5, wnd[WNDRET_BOTTOM] - 3, AppData.RESCOM_PUSH);
+            apdat_.resCom_.seb[AppData.RESCOM_PUSH].Frame();
         }
         GameView.AddTouch(2);
     }

@@ -390,7 +390,7 @@ namespace form {
                     for (int i = 0; i < apdat_.cultureData_.Length; i++) {
                         data.CultureData culture = apdat_.cultureData_[apdat_.cultureData_.Length - 1 - i];
                         int cx = box[WNDRET_BOX_RIGHT] - 35 - i * lineMargin;
-                        apdat_.resCom_.DrawSebAnchor(g, cx, y - 2, TYPE_KEYWORD_SELECT, culture.icon_, 4);
+                        apdat_.resCom_.DrawSebAnchor(g, cx, y - 2, AppData.RESCOM_ICON_CULTURE, culture.icon_, 4);
                         if (i % 2 == 1) {
                             g.SetColor(230, 250, 255);
                             g.FillRectPoint(cx - 15 - 4, box[WNDRET_BOX_TOP] + 1, cx + 4, box[WNDRET_BOX_BOTTOM]);
@@ -494,10 +494,10 @@ namespace form {
                                     continue;
                                 }
                                 int cx = box[WNDRET_BOX_RIGHT] - 35 - i * lineMargin;
-                                apdat_.resCom_.DrawSebAnchor(g, cx, y, TYPE_EXPLORE_CHARA, info.GetCultureRank(culture.id_), 4);
+                                apdat_.resCom_.DrawSebAnchor(g, cx, y, AppData.RESCOM_RANK, info.GetCultureRank(culture.id_), 4);
                             }
                             if (info.GetTax() != -1) {
-                                apdat_.resCom_.DrawSebAnchor(g, (box[WNDRET_BOX_RIGHT] - 5), y, TYPE_EXPLORE_CHARA, info.GetTax(), 4);
+                                apdat_.resCom_.DrawSebAnchor(g, (box[WNDRET_BOX_RIGHT] - 5), y, AppData.RESCOM_RANK, info.GetTax(), 4);
                             }
                         }
 
@@ -534,9 +534,9 @@ namespace form {
                                 continue;
                             }
                             int[] cs = apdat_.GetEvenlyDivisionArea(box[WNDRET_BOX_LEFT] + 5, box[WNDRET_BOX_RIGHT] - 5, 0, col, 4);
-                            apdat_.resCom_.DrawSeb(g, cs[0], ly - 2, TYPE_KEYWORD_SELECT, apdat_.cultureData_[i].icon_);
+                            apdat_.resCom_.DrawSeb(g, cs[0], ly - 2, AppData.RESCOM_ICON_CULTURE, apdat_.cultureData_[i].icon_);
                             int sx = cs[0] + 16;
-                            apdat_.resCom_.DrawSebAnchor(g, sx + (cs[1] - sx) / 2, ly + 1, TYPE_EXPLORE_CHARA, info.GetCultureRank(i), 2);
+                            apdat_.resCom_.DrawSebAnchor(g, sx + (cs[1] - sx) / 2, ly + 1, AppData.RESCOM_RANK, info.GetCultureRank(i), 2);
                             col++;
                         }
                     }
@@ -563,11 +563,11 @@ namespace form {
                     y += 1;
                     for (int i = 0; i < apdat_.cultureData_.Length; i++) {
                         int[] cs = apdat_.GetEvenlyDivisionArea(box[WNDRET_BOX_LEFT] + 5, box[WNDRET_BOX_RIGHT] - 5, 0, i, apdat_.cultureData_.Length);
-                        apdat_.resCom_.DrawSeb(g, cs[0], y - 2, TYPE_KEYWORD_SELECT, apdat_.cultureData_[i].icon_);
+                        apdat_.resCom_.DrawSeb(g, cs[0], y - 2, AppData.RESCOM_ICON_CULTURE, apdat_.cultureData_[i].icon_);
 
                         if (info != null && info.GetCultureRank(i) != -1) {
                             int sx = cs[0] + 16;
-                            apdat_.resCom_.DrawSebAnchor(g, sx + (cs[1] - sx) / 2, y + 1, TYPE_EXPLORE_CHARA, info.GetCultureRank(i), 2);
+                            apdat_.resCom_.DrawSebAnchor(g, sx + (cs[1] - sx) / 2, y + 1, AppData.RESCOM_RANK, info.GetCultureRank(i), 2);
                         }
                     }
                 } else if (page == 3) {
@@ -643,7 +643,7 @@ namespace form {
                 g.DrawString(LF("11,-5,"), LT("税収"), x, y);
 
                 g.SetColor(30, 30, 30);
-                apdat_.resCom_.DrawSebAnchor(g, costX - 10 + 2 + (Jp() ? 0 : 5), y + 0, TYPE_EXPLORE_CHARA, info.GetTax(), 4);
+                apdat_.resCom_.DrawSebAnchor(g, costX - 10 + 2 + (Jp() ? 0 : 5), y + 0, AppData.RESCOM_RANK, info.GetTax(), 4);
 
                 y += 20;
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
@@ -675,11 +675,11 @@ namespace form {
                 y = costY;
                 for (int i = 0; i < info.cultures_.Length; i++) {
                     data.CultureData culture = apdat_.cultureData_[i];
-                    apdat_.resCom_.DrawSeb(g, costX + 10 - (Jp() ? 0 : 5), y - 2, TYPE_KEYWORD_SELECT, culture.icon_);
+                    apdat_.resCom_.DrawSeb(g, costX + 10 - (Jp() ? 0 : 5), y - 2, AppData.RESCOM_ICON_CULTURE, culture.icon_);
                     g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                     g.DrawString(LF("11,-5,"), culture.name_, costX + 10 + 20, y);
                     if (info.GetCultureRank(i) != -1) {
-                        apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 + (Jp() ? 0 : 5), y + 1, TYPE_EXPLORE_CHARA, info.GetCultureRank(i), 4);
+                        apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 + (Jp() ? 0 : 5), y + 1, AppData.RESCOM_RANK, info.GetCultureRank(i), 4);
                     }
                     y += 20;
                 }
@@ -750,7 +750,7 @@ namespace form {
                     g.DrawString(LF("11,,"), LT("なし"), costX - 10 + (Jp() ? 0 : 5), y, 4);
                 } else {
                     g.SetColor(30, 30, 30);
-                    apdat_.resCom_.DrawSebAnchor(g, costX - 10 + 2 + (Jp() ? 0 : 5), y + 0, TYPE_EXPLORE_CHARA, info.GetTax(), 4);
+                    apdat_.resCom_.DrawSebAnchor(g, costX - 10 + 2 + (Jp() ? 0 : 5), y + 0, AppData.RESCOM_RANK, info.GetTax(), 4);
                 }
 
                 y += 20;
@@ -778,11 +778,11 @@ namespace form {
                 y = costY;
                 for (int i = 0; i < info.cultures_.Length; i++) {
                     data.CultureData culture = apdat_.cultureData_[i];
-                    apdat_.resCom_.DrawSeb(g, costX + 10 - (Jp() ? 0 : 5), y - 2, TYPE_KEYWORD_SELECT, culture.icon_);
+                    apdat_.resCom_.DrawSeb(g, costX + 10 - (Jp() ? 0 : 5), y - 2, AppData.RESCOM_ICON_CULTURE, culture.icon_);
                     g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                     g.DrawString(LF("11,-5,"), culture.name_, costX + 10 + 20, y);
                     if (info.GetCultureRank(i) != -1) {
-                        apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 + (Jp() ? 0 : 5), y + 1, TYPE_EXPLORE_CHARA, info.GetCultureRank(i), 4);
+                        apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 + (Jp() ? 0 : 5), y + 1, AppData.RESCOM_RANK, info.GetCultureRank(i), 4);
                     }
                     y += 20;
                 }
@@ -864,8 +864,8 @@ namespace form {
 
                 GameView.AddTouch(2);
 
-                apdat_.resCom_.DrawSeb(g, sprX + sprWidth - 11, sprY + sprHeight - 10, TYPE_NEW_THEME);
-                apdat_.resCom_.seb[TYPE_NEW_THEME].Frame();
+                apdat_.resCom_.DrawSeb(g, sprX + sprWidth - 11, sprY + sprHeight - 10, AppData.RESCOM_PUSH);
+                apdat_.resCom_.seb[AppData.RESCOM_PUSH].Frame();
             } else {
                 _draw5(g);
             }

@@ -340,7 +340,7 @@ namespace form {
 				textLay_.Draw(g, 36, 88 + 2);
 				// The continue marker appears only when the text has fully printed and mode_ is 0.
 				if (textLay_.IsEnd() && mode_ == 0) {
-					apdat_.resCom_.seb[TYPE_NEW_THEME].Draw(g, 201, 151, apdat_.resCom_.img);
+					apdat_.resCom_.seb[AppData.RESCOM_PUSH].Draw(g, 201, 151, apdat_.resCom_.img);
 				}
 				string title = string.Empty;
 				if (talkType_ == 2 || talkType_ == 9) {
@@ -594,7 +594,7 @@ namespace form {
 
 				// The continue marker appears after 17 frames.
 				if (frame_ >= 17) {
-					apdat_.resCom_.seb[TYPE_NEW_THEME].Draw(g, 203, sy + 138, apdat_.resCom_.img);
+					apdat_.resCom_.seb[AppData.RESCOM_PUSH].Draw(g, 203, sy + 138, apdat_.resCom_.img);
 				}
 				surface.GameView.AddTouch(2);
 			}

@@ -240,7 +240,7 @@ namespace form
 				g.ClearClip();
 				if (frame_ >= 17)
 				{
-					apdat_.resCom_.seb[TYPE_NEW_THEME].Draw(g, 203f, baseY + 138, apdat_.resCom_.img, -1);
+					apdat_.resCom_.seb[AppData.RESCOM_PUSH].Draw(g, 203f, baseY + 138, apdat_.resCom_.img, -1);
 				}
 				GameView.AddTouch(2);
 			}
@@ -447,16 +447,16 @@ namespace form
 						int gain = cityList[j][1];
 						valueX = box[WNDRET_BOX_RIGHT] - 10 - 20;
 						CultureData cultureData = apdat_.cultureData_[cultureId];
-						apdat_.resCom_.DrawSeb(g, cellArea[0], cellY - 2, TYPE_KEYWORD_SELECT, cultureData.icon_);
+						apdat_.resCom_.DrawSeb(g, cellArea[0], cellY - 2, AppData.RESCOM_ICON_CULTURE, cultureData.icon_);
 						valueX = cellArea[1] - 18;
-						apdat_.DrawNumImage(g, TYPE_NEWGAME, town.culture_[cultureId], valueX - 2, cellY, 0, 4);
+						apdat_.DrawNumImage(g, AppData.RESCOM_NUM22, town.culture_[cultureId], valueX - 2, cellY, 0, 4);
 						if (gain != 0)
 						{
 							g.SetColor(0, 0, 255);
 							g.DrawString("+" + gain, valueX, cellY);
 						}
 					}
-					apdat_.resCom_.DrawSebAnchor(g, 120f, box[WNDRET_BOX_TOP] + 5 + topHeight + 3, TYPE_MAGAZINE_INFO, 16, 18);
+					apdat_.resCom_.DrawSebAnchor(g, 120f, box[WNDRET_BOX_TOP] + 5 + topHeight + 3, AppData.RESCOM_PARAM_UP_DOWN, 16, 18);
 					y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
 					if (mode_ == 2)
 					{
@@ -486,8 +486,8 @@ namespace form
 				}
 				if (switch1_)
 				{
-					apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_RIGHT] - 5, box[WNDRET_BOTTOM] - 3, TYPE_NEW_THEME);
-					apdat_.resCom_.seb[TYPE_NEW_THEME].Frame();
+					apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_RIGHT] - 5, box[WNDRET_BOTTOM] - 3, AppData.RESCOM_PUSH);
+					apdat_.resCom_.seb[AppData.RESCOM_PUSH].Frame();
 				}
 				GameView.AddTouch(2);
 			}
@@ -842,7 +842,7 @@ namespace form
 					int param = Magazine.MAIN_PARAMS[index];
 					apdat_.resCom_.DrawSeb(g, itemX, itemY, 13, Magazine.PARAMICONS[param]);
 					apdat_.resCom_.DrawSeb(g, itemX + 1, itemY + 19, 102, param);
-					apdat_.DrawArticleNum(g, TYPE_TOWN_CHANGE, magazine_.params_[param], itemX + 36, itemY + 30, 4);
+					apdat_.DrawArticleNum(g, AppData.RESCOM_NUM13, magazine_.params_[param], itemX + 36, itemY + 30, 4);
 					itemX += TYPE_NEW_CITY;
 				}
 				itemX = columnLeft;
@@ -887,7 +887,7 @@ namespace form
 					{
 						if (line == 0 || item[2] == 0)
 						{
-							apdat_.resCom_.DrawSeb(g, left - ((!Jp()) ? 6 : 0), textY - 2, TYPE_BACKNUMBER);
+							apdat_.resCom_.DrawSeb(g, left - ((!Jp()) ? 6 : 0), textY - 2, AppData.RESCOM_ADVERTISE_STR);
 						}
 						int[] ad = magazine_.advertiseArticle_[articleIndex];
 						SpotData spot = apdat_.spotData_[ad[0]];
@@ -895,7 +895,7 @@ namespace form
 						g.SetColor(0, 152, 230);
 						g.DrawString(LF("10,-16,+1"), spot.short_, itemX + 20, textY);
 						apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 - 26, textY + 1, 102, 3, 4);
-						apdat_.DrawNumImage(g, TYPE_USE_TECHNOROGY, ad[1], box[WNDRET_BOX_RIGHT] - 10, textY, 0, 4);
+						apdat_.DrawNumImage(g, AppData.RESCOM_NUM20, ad[1], box[WNDRET_BOX_RIGHT] - 10, textY, 0, 4);
 					}
 					else if (item[0] == 2)
 					{
@@ -917,7 +917,7 @@ namespace form
 				apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 13, y - 3, 13, Magazine.PARAMICONS[3]);
 				g.SetColor(255, 0, 0);
 				g.DrawString(LT("誤植"), box[WNDRET_BOX_LEFT] + 35, y);
-				apdat_.DrawArticleNum(g, TYPE_TOWN_CHANGE, magazine_.params_[3], box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE, y, 4);
+				apdat_.DrawArticleNum(g, AppData.RESCOM_NUM13, magazine_.params_[3], box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE, y, 4);
 				itemX = box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE + 10;
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 				int[] command = DrawCommand(g, LT("発行する"), itemX + (box[WNDRET_BOX_RIGHT] - itemX) / 2, y, 2, true, 10, true);

@@ -187,10 +187,10 @@ public partial class SubForm : MyFormBase {
 					apdat_.resCom_.DrawSebAnchor(g, levelX + 1, ay + 1 + 10, 23, pjnNow, 2);
 					if(project.state_ == 3) {
 						if(project.enforceLevel_ < pjnNow) {
-							apdat_.resCom_.DrawSebAnchor(g, levelX + 25, ay - 1 - 2, TYPE_EXPLORE_EDIT, 0, 2);
+							apdat_.resCom_.DrawSebAnchor(g, levelX + 25, ay - 1 - 2, main.AppData.RESCOM_UP_DOWN, 0, 2);
 						}
 						if(project.enforceLevel_ > pjnNow) {
-							apdat_.resCom_.DrawSebAnchor(g, levelX + 25, ay - 1 + 5, TYPE_EXPLORE_EDIT, 1, 2);
+							apdat_.resCom_.DrawSebAnchor(g, levelX + 25, ay - 1 + 5, main.AppData.RESCOM_UP_DOWN, 1, 2);
 						}
 					}
 				} else if(project.Check(12)) {
@@ -403,7 +403,7 @@ public partial class SubForm : MyFormBase {
 						g.DrawString(LF("11,,"), LT("土地"), labelX, j);
 					} else {
 						data.CultureData culture = apdat_.cultureData_[i - 2];
-						apdat_.resCom_.DrawSeb(g, labelX - (Jp() ? 0 : 5), j - 2, TYPE_KEYWORD_SELECT, culture.icon_);
+						apdat_.resCom_.DrawSeb(g, labelX - (Jp() ? 0 : 5), j - 2, main.AppData.RESCOM_ICON_CULTURE, culture.icon_);
 						g.DrawString(LF("10,-6,+2"), culture.name_, labelX + 20, j);
 					}
 					int value = qlist1_[i][2];
@@ -560,16 +560,16 @@ public partial class SubForm : MyFormBase {
 				ax = column + 10;
 				for(int j = 0; j < city.cultures_.Length; j++) {
 					data.CultureData culture = apdat_.cultureData_[j];
-					apdat_.resCom_.DrawSeb(g, ax, ay - 2, TYPE_KEYWORD_SELECT, culture.icon_);
+					apdat_.resCom_.DrawSeb(g, ax, ay - 2, main.AppData.RESCOM_ICON_CULTURE, culture.icon_);
 					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 					g.DrawString(LF("10,-3,+1"), culture.name_, ax + 20, ay);
 					int step = 12;
 					g.SetColor(30, 30, 30);
 					for(int i = 0; i < 3; i++) {
 						int starX = outer[WNDRET_BOX_RIGHT] - 6 - (2 - i) * step;
-						apdat_.resCom_.DrawSebAnchor(g, starX + (Jp() ? 0 : 3), ay - 1, TYPE_SERIAL_LIST, 0, 4);
+						apdat_.resCom_.DrawSebAnchor(g, starX + (Jp() ? 0 : 3), ay - 1, main.AppData.RESCOM_STAR, 0, 4);
 						if(i < city.cultures_[j][0]) {
-							apdat_.resCom_.DrawSebAnchor(g, starX + (Jp() ? 0 : 3), ay - 1, TYPE_SERIAL_LIST, 2, 4);
+							apdat_.resCom_.DrawSebAnchor(g, starX + (Jp() ? 0 : 3), ay - 1, main.AppData.RESCOM_STAR, 2, 4);
 						}
 					}
 					ay += h2;
@@ -648,7 +648,7 @@ public partial class SubForm : MyFormBase {
 					for(int i = 0; i < apdat_.cultureData_.Length; i++) {
 						data.CultureData culture = apdat_.cultureData_[apdat_.cultureData_.Length - 1 - i];
 						int bx = outer[WNDRET_BOX_RIGHT] - 35 - i * columnStep;
-						apdat_.resCom_.DrawSebAnchor(g, bx, outer_y - 2, TYPE_KEYWORD_SELECT, culture.icon_, 4);
+						apdat_.resCom_.DrawSebAnchor(g, bx, outer_y - 2, main.AppData.RESCOM_ICON_CULTURE, culture.icon_, 4);
 						if(i % 2 == 1) {
 							g.SetColor(230, 250, 255);
 							g.FillRectPoint(bx - 15 - 4, outer[WNDRET_BOX_TOP] + 1, bx + 4, outer[WNDRET_BOX_BOTTOM]);
@@ -672,7 +672,7 @@ public partial class SubForm : MyFormBase {
 						g.FillRect(tx - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (tx - 1) + 3, 16);
 						g.SetColor(0, 255, 128);
 						g.DrawRect2(tx - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (tx - 1) + 3, 16);
-						apdat_.resCom_.DrawSeb(g, outer[WNDRET_BOX_RIGHT] - 8, outer_y, TYPE_TOWN_ACCOUNTS);
+						apdat_.resCom_.DrawSeb(g, outer[WNDRET_BOX_RIGHT] - 8, outer_y, main.AppData.RESCOM_CHECK);
 					}
 					// 選択中
 					if(select_ == i) {
@@ -725,10 +725,10 @@ public partial class SubForm : MyFormBase {
 									continue;
 								}
 								int bx = outer[WNDRET_BOX_RIGHT] - 35 - j * columnStep;
-								apdat_.resCom_.DrawSebAnchor(g, bx, outer_y, TYPE_EXPLORE_CHARA, spot.GetCultureRank(culture.id_), 4);
+								apdat_.resCom_.DrawSebAnchor(g, bx, outer_y, main.AppData.RESCOM_RANK, spot.GetCultureRank(culture.id_), 4);
 							}
 							if(spot.GetTax() != -1) {
-								apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 5, outer_y, TYPE_EXPLORE_CHARA, spot.GetTax(), 4);
+								apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 5, outer_y, main.AppData.RESCOM_RANK, spot.GetTax(), 4);
 							}
 						}
 						if(spot.new_) {
@@ -806,7 +806,7 @@ public partial class SubForm : MyFormBase {
 						g.FillRect(tx - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (tx - 1) + 3, 16);
 						g.SetColor(0, 255, 128);
 						g.DrawRect2(tx - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (tx - 1) + 3, 16);
-						apdat_.resCom_.DrawSeb(g, outer[WNDRET_BOX_RIGHT] - 8, outer_y, TYPE_TOWN_ACCOUNTS);
+						apdat_.resCom_.DrawSeb(g, outer[WNDRET_BOX_RIGHT] - 8, outer_y, main.AppData.RESCOM_CHECK);
 					}
 					// 選択中
 					if(select_ == i) {

@@ -139,7 +139,7 @@ namespace form{
 					// ty + 54 + 7.
 					ty3 = ty + UNIT_HEIGHT*2 + UNIT_HEIGHT;
 					ty3 += 7;
-					apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_LEFT]+7, ty3,  TYPE_ADVERTISE_SELECT );
+					apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_LEFT]+7, ty3,  main.AppData.RESCOM_POWER_STR );
 					apdat_.DrawPowerGauge( g, ret[WNDRET_BOX_LEFT]+7+28,  ty3,  ch.energy_,  ch.GetStatus(0) );
 
 					ty3 = ty;
@@ -184,7 +184,7 @@ namespace form{
 							cost = ch.GetLevelUpCost();
 							g.DrawString( LF("11,-13,"), LT("Lvｱｯﾌﾟに"),  ret[WNDRET_BOX_LEFT]+20,   ty3 );
 							g.DrawString( LF("11,+10,"), LT("使用"),  ret[WNDRET_BOX_RIGHT]-20,   ty3,  4 );
-							apdat_.resCom_.DrawSebAnchor( g,ret[WNDRET_BOX_RIGHT]-TYPE_USE_TECHNOROGY - (!Jp() ? 5 : 0),  ty3-4,  TYPE_RECRUIT_SELECT,0,4 );
+							apdat_.resCom_.DrawSebAnchor( g,ret[WNDRET_BOX_RIGHT]-TYPE_USE_TECHNOROGY - (!Jp() ? 5 : 0),  ty3-4,  main.AppData.RESCOM_DATA,0,4 );
 
 							FRAME = 32;
 							// If the cost is more than the value in save slot 15, a different
@@ -628,7 +628,7 @@ namespace form{
 					if( meetingMan_.featureParam_[ param_ ][1] != 0 ){
 						div = ARTICLE_PARAM_ANIM[ meetingMan_.featureParam_[ param_ ][1]-1 ];
 					}
-					apdat_.DrawArticleNum( g, TYPE_TOWN_CHANGE, meetingMan_.featureParam_[ param_ ][0], p[2], py+23, 2 );
+					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, meetingMan_.featureParam_[ param_ ][0], p[2], py+23, 2 );
 					sb2 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 
 					apdat_.resCom_.DrawSebAnchor( g, px, py+div, 13, game.Magazine.PARAMICONS[param_],  2 );
@@ -932,7 +932,7 @@ namespace form{
 					}
 
 					int[] p = apdat_.GetEvenlyDivisionArea(px, ret[WNDRET_BOX_RIGHT]-10, 0, i, FPP);
-					apdat_.DrawArticleNum( g, TYPE_TOWN_CHANGE, qlist1_[param_][0], p[2], py, 2 );
+					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, qlist1_[param_][0], p[2], py, 2 );
 					apdat_.resCom_.DrawSebAnchor( g, p[2], py- 23   +div,    13, game.Magazine.PARAMICONS[param_],  2 );
 				}
 
@@ -979,8 +979,8 @@ namespace form{
 					g.DrawString( text_, 120, ty,  2 );
 				}
 				if(switch1_){
-					this.apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_RIGHT]-5,  ret[WNDRET_BOTTOM]-3,  TYPE_NEW_THEME );
-					this.apdat_.resCom_.seb[ TYPE_NEW_THEME ].Frame();
+					this.apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_RIGHT]-5,  ret[WNDRET_BOTTOM]-3,  main.AppData.RESCOM_PUSH );
+					this.apdat_.resCom_.seb[ main.AppData.RESCOM_PUSH ].Frame();
 					surface.GameView.AddTouch( 4, 20 );
 				}
 			}

@@ -115,7 +115,7 @@ namespace form {
 				// 所持Ｐ
 				x = rect [WNDRET_BOX_LEFT] + 3;
 				y = GetBoxFooterY (rect [WNDRET_BOX_BOTTOM]);
-				apdat_.resCom_.DrawSeb (g, x - 3, y + 6, TYPE_ADVERTISE_SELECT);
+				apdat_.resCom_.DrawSeb (g, x - 3, y + 6, AppData.RESCOM_POWER_STR);
 				apdat_.DrawPowerGauge (g, x - 3 + 28, y + 6, chara_.energy_, chara_.GetStatus (0));
 				x += 100;
 
@@ -200,7 +200,7 @@ namespace form {
 				// It is shown only while frame2_ is between 0 and TYPE_NEW_AWARD.
 				if (0 <= frame2_ && frame2_ < TYPE_NEW_AWARD) frame = (frame2_ / 3) % 5;
 				if (frame != -1) {
-					apdat_.resCom_.DrawSeb (g, bodyX, bodyY, TYPE_NEXT_STAGE, frame);
+					apdat_.resCom_.DrawSeb (g, bodyX, bodyY, AppData.RESCOM_POWUP_EFFECT, frame);
 				}
 
 				if (mode_ >= 2 && trainingBigBonus_) {
@@ -349,7 +349,7 @@ namespace form {
 				int frame = -1;
 				if (0 <= frame2_ && frame2_ < 120) frame = (frame2_ / 3) % 5;
 				if (frame != -1) {
-					apdat_.resCom_.DrawSeb (g, bodyX, bodyY, TYPE_NEXT_STAGE, frame);
+					apdat_.resCom_.DrawSeb (g, bodyX, bodyY, AppData.RESCOM_POWUP_EFFECT, frame);
 				}
 
 				if (mode_ >= 2) {
@@ -446,8 +446,8 @@ namespace form {
 						GameView.AddTouch (g, 2, sel [0], sel [1], sel [2], sel [3]);
 					} else {
 						g.DrawString (LT ("さらに…"), 120, y, 2);
-						apdat_.resCom_.DrawSeb (g, rect [WNDRET_BOX_RIGHT] - 5, rect [WNDRET_BOTTOM] - 3, TYPE_NEW_THEME);
-						apdat_.resCom_.seb [TYPE_NEW_THEME].Frame ();
+						apdat_.resCom_.DrawSeb (g, rect [WNDRET_BOX_RIGHT] - 5, rect [WNDRET_BOTTOM] - 3, AppData.RESCOM_PUSH);
+						apdat_.resCom_.seb [AppData.RESCOM_PUSH].Frame ();
 						GameView.AddTouch (2);
 					}
 				}
