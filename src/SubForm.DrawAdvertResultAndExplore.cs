@@ -95,7 +95,7 @@ private void _draw6(Graphics g) {
                 }
                 else if(page_ == 1) {
                     int unit = (Language.GetLanguageCode() == "zh-CN") ? 0 : 3;
-                    apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - 33, y_, 14, unit, 4);
+                    apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - 33, y_, AppData.RESCOM_LEVEL, unit, 4);
                     apdat_.DrawSpotLevel(g, wnd[WNDRET_BOX_RIGHT] - 33 + 5 - (spot.CheckLevelMax() ? 2 : 0), y_ + 1 - ((row[9] == 0) ? 0 : main.Util.Easing2(0, 8, 8, row[9] - 1, TYPE_SHOP)), spot.level_);
                     if((row[9] != 0) && (row[9] - 1 < apdat_.resCom_.seb[AppData.RESCOM_FIREWORKS].GetMaxFrame())) {
                         apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 33 + 10, y_ + 5, AppData.RESCOM_FIREWORKS, row[9] - 1);
@@ -251,11 +251,11 @@ private void _draw6(Graphics g) {
                 }
             }
             if(area.exploreNew_[stage]) {
-                apdat_.resCom_.DrawSeb(g, st_x - 6, y - 2, 19);
+                apdat_.resCom_.DrawSeb(g, st_x - 6, y - 2, AppData.RESCOM_NEW);
                 area.exploreNewErase_[stage] = true;
             }
             if(apdat_.IsTopForm(this) && (select_ == index)) {
-                apdat_.resCom_.seb[4].Draw(g, st_x - 12, y + 6, apdat_.resCom_.img, -1);
+                apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, st_x - 12, y + 6, apdat_.resCom_.img, -1);
             }
             y += 19;
         }
@@ -385,7 +385,7 @@ private void _draw6(Graphics g) {
         apdat_.resExplore_.DrawSeb(g, (px + isW / 2 - 1) + (stage - 1) * 16, py + isH, 16, stage);
         g.ClearClip();
         if(area.exploreCount_[stage] == 0) {
-            apdat_.resCom_.DrawSeb(g, px - 2, py - 2, 19);
+            apdat_.resCom_.DrawSeb(g, px - 2, py - 2, AppData.RESCOM_NEW);
         }
         px = wnd[WNDRET_BOX_LEFT] + 5 + TYPE_USE_TECHNOROGY;
         py = y + 1;
@@ -650,8 +650,8 @@ private void _draw6(Graphics g) {
                 inputMode_ = true;
                 g.SetColor(AppData.COLOR_SELECT_BG);
                 g.FillRect(131, y - 6 - 15 + 1, 58, 21);
-                GameView.AddTouch(g, 23, X + TYPE_NEW_THEME - loopCounter_ / 10 % 2, y + 5 - 15, apdat_.resCom_.seb[0], 3, 16, TouchOption.Create().Margin(30, 30, 25, 25));
-                GameView.AddTouch(g, 23, X2 + TYPE_NEW_THEME + loopCounter_ / 10 % 2, y + 5 - 15, apdat_.resCom_.seb[0], 1, 18, TouchOption.Create().Margin(30, 30, 25, 25));
+                GameView.AddTouch(g, 23, X + TYPE_NEW_THEME - loopCounter_ / 10 % 2, y + 5 - 15, apdat_.resCom_.seb[AppData.RESCOM_BARW], 3, 16, TouchOption.Create().Margin(30, 30, 25, 25));
+                GameView.AddTouch(g, 23, X2 + TYPE_NEW_THEME + loopCounter_ / 10 % 2, y + 5 - 15, apdat_.resCom_.seb[AppData.RESCOM_BARW], 1, 18, TouchOption.Create().Margin(30, 30, 25, 25));
             }
             g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
             g.DrawString(LF("11,,"), LT("消費データ"), 70, y - 15, 2);
@@ -823,7 +823,7 @@ private void _draw6(Graphics g) {
                 apdat_.resCom_.DrawSebAnchor(g, st_x0, py + 11 + 4, AppData.RESCOM_DATA, 0, TYPE_TOWN_CHANGE);
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                 g.DrawString(LT("取得ﾃﾞｰﾀ"), st_x0 + 25, py);
-                apdat_.DrawNumImage(g, 32, list1_[1], st_x_, py, 0, 4);
+                apdat_.DrawNumImage(g, AppData.RESCOM_NUM12, list1_[1], st_x_, py, 0, 4);
             }
             g.SetColor(TYPE_TOWN_CHANGE, TYPE_TOWN_CHANGE, TYPE_TOWN_CHANGE);
             if(select_ == i) {

@@ -73,10 +73,10 @@ namespace form {
                             g.SetColor(255, 0, 0);
                             g.DrawString(LF("11,,"), LT("初"), box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT, y, 4);
                         } else if (info.level_ >= 3) {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT, y + 1, 16, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT, y + 1, AppData.RESCOM_MAX, 0, 4);
                         } else {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT - 12, y + 1, 14, 2, 4);
-                            apdat_.DrawNumImage(g, 23, info.level_, box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT, y + 1, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT - 12, y + 1, AppData.RESCOM_LEVEL, 2, 4);
+                            apdat_.DrawNumImage(g, AppData.RESCOM_NUM3, info.level_, box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT, y + 1, 0, 4);
                         }
 
                         g.SetColor(col);
@@ -86,13 +86,13 @@ namespace form {
                         g.DrawString(LF("11,,"), YEN(info.cost_), (box[WNDRET_BOX_RIGHT] - 10), y, 4);
 
                         if (info.new_) {
-                            apdat_.resCom_.DrawSeb(g, x - 6, y - 2 - (Jp() ? 0 : 2), 19);
+                            apdat_.resCom_.DrawSeb(g, x - 6, y - 2 - (Jp() ? 0 : 2), AppData.RESCOM_NEW);
                             newFlag_[info.id_] = true;
                         }
                     }
 
                     if (apdat_.IsTopForm(this) && select_ == index) {
-                        apdat_.resCom_.seb[4].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
+                        apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
                     }
 
                     y += 19;
@@ -123,7 +123,7 @@ namespace form {
                 int y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
                 int[] rows = qlist1_[page_];
                 y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
-                apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 10, y - 1, 13, apdat_.themeData_[0].icon_);
+                apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 10, y - 1, AppData.RESCOM_ICON, apdat_.themeData_[0].icon_);
 
                 int langMarginX = 0;
                 if (Language.GetLanguageCode() == "en-US") {
@@ -154,10 +154,10 @@ namespace form {
                             g.SetColor(255, 0, 0);
                             g.DrawString(LF("11,,"), LT("初"), box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y, 4);
                         } else if (info.level_ >= 5) {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, 16, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, AppData.RESCOM_MAX, 0, 4);
                         } else {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE - 12, y + 1, 14, 2, 4);
-                            apdat_.DrawNumImage(g, 23, info.level_, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE - 12, y + 1, AppData.RESCOM_LEVEL, 2, 4);
+                            apdat_.DrawNumImage(g, AppData.RESCOM_NUM3, info.level_, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, 0, 4);
                         }
 
                         g.SetColor(data.ThemeData.POPULARITY_COLORS[info.GetPopularity()]);
@@ -166,13 +166,13 @@ namespace form {
                         g.DrawString(LF("11,,"), YEN(info.cost_), (box[WNDRET_BOX_RIGHT] - 10), y, 4);
 
                         if (info.new_) {
-                            apdat_.resCom_.DrawSeb(g, x - 6, y - 2 - (Jp() ? 0 : 2), 19);
+                            apdat_.resCom_.DrawSeb(g, x - 6, y - 2 - (Jp() ? 0 : 2), AppData.RESCOM_NEW);
                             newFlag_[info.id_] = true;
                         }
                     }
 
                     if (apdat_.IsTopForm(this) && select_ == index) {
-                        apdat_.resCom_.seb[4].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
+                        apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
                     }
 
                     y += 19;
@@ -203,7 +203,7 @@ namespace form {
                 int y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
                 int[] rows = qlist1_[page_];
                 y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
-                apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 10, y - 1, 13, apdat_.keywordData_[0].icon_);
+                apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 10, y - 1, AppData.RESCOM_ICON, apdat_.keywordData_[0].icon_);
 
                 int langMarginX = 0;
                 if (Language.GetLanguageCode() == "en-US") {
@@ -234,10 +234,10 @@ namespace form {
                             g.SetColor(255, 0, 0);
                             g.DrawString(LF("11,,"), LT("初"), box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y, 4);
                         } else if (info.level_ >= 5) {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, 16, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, AppData.RESCOM_MAX, 0, 4);
                         } else {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE - 12 + (Jp() ? 0 : 2), y + 1, 14, 2, 4);
-                            apdat_.DrawNumImage(g, 23, info.level_, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE - 12 + (Jp() ? 0 : 2), y + 1, AppData.RESCOM_LEVEL, 2, 4);
+                            apdat_.DrawNumImage(g, AppData.RESCOM_NUM3, info.level_, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, 0, 4);
                         }
 
                         g.SetColor(data.ThemeData.POPULARITY_COLORS[info.GetPopularity()]);
@@ -247,13 +247,13 @@ namespace form {
                         g.DrawString(LF("11,,"), YEN(info.cost_), (box[WNDRET_BOX_RIGHT] - 10), y, 4);
 
                         if (info.new_) {
-                            apdat_.resCom_.DrawSeb(g, x - 6, y - 2 - (Jp() ? 0 : 2), 19);
+                            apdat_.resCom_.DrawSeb(g, x - 6, y - 2 - (Jp() ? 0 : 2), AppData.RESCOM_NEW);
                             newFlag_[info.id_] = true;
                         }
                     }
 
                     if (apdat_.IsTopForm(this) && select_ == index) {
-                        apdat_.resCom_.seb[4].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
+                        apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
                     }
 
                     y += 19;
@@ -317,13 +317,13 @@ namespace form {
                         }
                         g.DrawString(YEN(info.cost_), box[WNDRET_BOX_RIGHT] - 10, y, 4);
                         if (info.new_) {
-                            apdat_.resCom_.DrawSeb(g, x - 4, y - 2, 19);
+                            apdat_.resCom_.DrawSeb(g, x - 4, y - 2, AppData.RESCOM_NEW);
                             newFlag_[info.id_] = true;
                         }
                     }
 
                     if (select_ == index) {
-                        apdat_.resCom_.seb[4].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
+                        apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
                     }
 
                     y += 19;
@@ -453,7 +453,7 @@ namespace form {
 
                             int speciesNum = apdat_.town_.GetSpotNum(info.id_);
                             if (speciesNum > 0) {
-                                apdat_.DrawNumImage(g, 35, speciesNum, box[WNDRET_BOX_RIGHT] - TYPE_SHOP, y + 1, 0, 4);
+                                apdat_.DrawNumImage(g, AppData.RESCOM_NUM18, speciesNum, box[WNDRET_BOX_RIGHT] - TYPE_SHOP, y + 1, 0, 4);
                             }
 
                             int cost = info.buildCost_;
@@ -502,12 +502,12 @@ namespace form {
                         }
 
                         if (info.new_) {
-                            apdat_.resCom_.DrawSeb(g, x - 6, y - 2, 19);
+                            apdat_.resCom_.DrawSeb(g, x - 6, y - 2, AppData.RESCOM_NEW);
                             newFlag_[info.id_] = true;
                         }
                     }
                     if (apdat_.IsTopForm(this) && select_ == index) {
-                        apdat_.resCom_.seb[4].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
+                        apdat_.resCom_.seb[AppData.RESCOM_FINGER_R].Draw(g, x - 12, y + 6, apdat_.resCom_.img);
                     }
                     y += 19;
                 }
@@ -622,7 +622,7 @@ namespace form {
                 g.SetColor(30, 30, 30);
                 g.DrawString(info.name_, 110, y, 2);
 
-                apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 15 + (info.CheckLevelMax() ? -15 : 0), y + 0, 14, 0, 4);
+                apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 15 + (info.CheckLevelMax() ? -15 : 0), y + 0, AppData.RESCOM_LEVEL, 0, 4);
                 apdat_.DrawSpotLevel(g, box[WNDRET_BOX_RIGHT], y + 1, info.level_, 4);
 
                 y = box[WNDRET_BOX_TOP] + 10;
@@ -630,13 +630,13 @@ namespace form {
                 int costX = 120;
                 y = costY;
                 if (info.new_) {
-                    apdat_.resCom_.DrawSeb(g, x - 8, y - 9, 19);
+                    apdat_.resCom_.DrawSeb(g, x - 8, y - 9, AppData.RESCOM_NEW);
                 }
 
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("面積"), x, y);
                 g.SetColor(30, 30, 30);
-                apdat_.DrawNumImage(g, 33, info.buildLand_, costX - 10 + (Jp() ? 0 : 5), y + 0, 0, 4);
+                apdat_.DrawNumImage(g, AppData.RESCOM_NUM15, info.buildLand_, costX - 10 + (Jp() ? 0 : 5), y + 0, 0, 4);
 
                 y += 20;
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
@@ -725,7 +725,7 @@ namespace form {
                 apdat_.DrawSpotIcon(g, box[WNDRET_BOX_LEFT] + 3, y, info);
                 g.SetColor(30, 30, 30);
                 g.DrawString(spot.GetName(), 110, y, 2);
-                apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 15 + (info.CheckLevelMax() ? -15 : 0), y + 0, 14, 0, 4);
+                apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 15 + (info.CheckLevelMax() ? -15 : 0), y + 0, AppData.RESCOM_LEVEL, 0, 4);
                 apdat_.DrawSpotLevel(g, box[WNDRET_BOX_RIGHT], y + 1, info.level_, 4);
 
                 y = box[WNDRET_BOX_TOP] + 10;
@@ -734,13 +734,13 @@ namespace form {
                 y = costY;
 
                 if (info.new_) {
-                    apdat_.resCom_.DrawSeb(g, x - 8, y - 9, 19);
+                    apdat_.resCom_.DrawSeb(g, x - 8, y - 9, AppData.RESCOM_NEW);
                 }
 
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("面積"), x, y);
                 g.SetColor(30, 30, 30);
-                apdat_.DrawNumImage(g, 33, info.buildLand_, costX - 10 + (Jp() ? 0 : 5), y + 0, 0, 4);
+                apdat_.DrawNumImage(g, AppData.RESCOM_NUM15, info.buildLand_, costX - 10 + (Jp() ? 0 : 5), y + 0, 0, 4);
 
                 y += 20;
                 g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);

@@ -335,7 +335,7 @@ namespace form {
 					// centred. For example, 3 speakers give w = -30.
 					w = (chrs.Length - 1) * -15;
 				}
-				apdat_.resCom_.seb[12].Draw(g, 122 + 40 + w, 158, apdat_.resCom_.img);
+				apdat_.resCom_.seb[AppData.RESCOM_FUKITAIL].Draw(g, 122 + 40 + w, 158, apdat_.resCom_.img);
 
 				textLay_.Draw(g, 36, 88 + 2);
 				// The continue marker appears only when the text has fully printed and mode_ is 0.
@@ -706,8 +706,8 @@ namespace form {
 								surface.GameView.AddTouch(g, 6, xs[0] - 2, top - 6, xs[1] - xs[0] + 4, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(TOUCHKEY_SELECT | i));
 							}
 						}
-						apdat_.resCom_.DrawSeb(g, x1 - 7 - (loopCounter_ % 20 / 5), top + 4, 0, 3);
-						apdat_.resCom_.DrawSeb(g, x2 + 0 + (loopCounter_ % 20 / 5), top + 4, 0, 1);
+						apdat_.resCom_.DrawSeb(g, x1 - 7 - (loopCounter_ % 20 / 5), top + 4, AppData.RESCOM_BARW, 3);
+						apdat_.resCom_.DrawSeb(g, x2 + 0 + (loopCounter_ % 20 / 5), top + 4, AppData.RESCOM_BARW, 1);
 					}
 					top += ry;
 				}
@@ -739,8 +739,8 @@ namespace form {
 				// Non-Japanese help pages widen the window, and shift the arrows and text half of
 				// that widening outward.
 				apdat_.DrawWindow(g, 180 + off, 180, 0, LT("遊び方 <0>/<1>", (page_ + 1) + "\t" + apdat_.manualTexts_.Length));
-				surface.GameView.AddTouch(g, 1, TYPE_NEW_CITY - frame_ % 20 / 5 - off / 2, TYPE_NEWGAME, apdat_.resCom_.seb[0], 3, 16);
-				surface.GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5 + off / 2, TYPE_NEWGAME, apdat_.resCom_.seb[0], 1, 18);
+				surface.GameView.AddTouch(g, 1, TYPE_NEW_CITY - frame_ % 20 / 5 - off / 2, TYPE_NEWGAME, apdat_.resCom_.seb[AppData.RESCOM_BARW], 3, 16);
+				surface.GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5 + off / 2, TYPE_NEWGAME, apdat_.resCom_.seb[AppData.RESCOM_BARW], 1, 18);
 				apdat_.DrawBox(g, TYPE_NEWGAME - (Jp() ? 0 : off / 2), TYPE_PUBLICITY_SELECT, 203 + (Jp() ? 0 : off / 2), 202);
 				// The last help page is the credits page, with a clipped staff scene drawn instead
 				// of text.
@@ -773,7 +773,7 @@ namespace form {
 			else if (type_ == 14) {
 				int[] ws = DrawWindow(g, 183, 180, LT("TM通信"), 8, TYPE_NEWGAME, 8, WNDFLAG_BOX, page_, pagesNum_);
 				int y = GetBoxHeaderY(ws[WNDRET_BOX_TOP]);
-				apdat_.resCom_.DrawSeb(g, 29, y + 16, 20);
+				apdat_.resCom_.DrawSeb(g, 29, y + 16, AppData.RESCOM_NEWS);
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 				string text = LT("<0>月 <1>週", (apdat_.save_.ints[1] + 1) + "\t" + (apdat_.save_.ints[2] + 1));
 				g.DrawString(text, 180, y + 3, 4);

@@ -82,7 +82,7 @@ namespace form
 				else if (type_ == TYPE_NEW_THEME)
 				{
 					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
-					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + TYPE_NEW_BANK, 13, theme_.icon_, TYPE_MERGER_SELECT);
+					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + TYPE_NEW_BANK, AppData.RESCOM_ICON, theme_.icon_, TYPE_MERGER_SELECT);
 					g.SetColor(0, 0, 0);
 					g.DrawString(LF("10,,+1"), theme_.name_, 120f, baseY + TYPE_NEW_BANK + 5 + 1, 2);
 					g.SetColor(255, 255, 255);
@@ -91,7 +91,7 @@ namespace form
 				else if (type_ == TYPE_NEW_KEYWORD)
 				{
 					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
-					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + TYPE_NEW_BANK, 13, keyword_.icon_, TYPE_MERGER_SELECT);
+					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + TYPE_NEW_BANK, AppData.RESCOM_ICON, keyword_.icon_, TYPE_MERGER_SELECT);
 					g.SetColor(0, 0, 0);
 					g.DrawString(LF("10,,+1"), keyword_.name_, 120f, baseY + TYPE_NEW_BANK + 5 + 1, 2);
 					g.SetColor(255, 255, 255);
@@ -180,7 +180,7 @@ namespace form
 						apdat_.DrawResident(g, charaX, projectY + 1, 0, loopCounter_ / 10 % apdat_.resResident_.seb[0].GetMaxFrame(), chara_.talk_);
 						apdat_.DrawFukidashi(g, charaX, projectY - 30, 2, 0);
 					}
-					apdat_.resCom_.DrawSeb(g, 103f, projectY - 15, 13, project_.icon_);
+					apdat_.resCom_.DrawSeb(g, 103f, projectY - 15, AppData.RESCOM_ICON, project_.icon_);
 				}
 				if (type_ != TYPE_NEW_CITY)
 				{
@@ -333,7 +333,7 @@ namespace form
 						}
 						if (population > 0 && logIndex == town.populationLog_.Size() - 1)
 						{
-							apdat_.DrawNumImage(g, 27, population, barX + barWidth / 2, baseLine - barHeight - 2, 0, TYPE_MERGER_SELECT);
+							apdat_.DrawNumImage(g, AppData.RESCOM_NUM6, population, barX + barWidth / 2, baseLine - barHeight - 2, 0, TYPE_MERGER_SELECT);
 						}
 						if (population >= entry[1])
 						{
@@ -521,7 +521,7 @@ namespace form
 					}
 					if (bankData.new_)
 					{
-						apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 3, rowY + 2, 19);
+						apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 3, rowY + 2, AppData.RESCOM_NEW);
 						newFlag_[bankData.id_] = true;
 					}
 					g.ClearClip();
@@ -758,13 +758,13 @@ namespace form
 					}
 					else if (row == 1)
 					{
-						apdat_.resCom_.DrawSeb(g, iconX, y - 2, 13, theme_.icon_);
+						apdat_.resCom_.DrawSeb(g, iconX, y - 2, AppData.RESCOM_ICON, theme_.icon_);
 						g.SetColor(textColor);
 						g.DrawString(LF("11,,"), theme_.name_, iconX + 20, y);
 					}
 					else if (row == 2)
 					{
-						apdat_.resCom_.DrawSeb(g, iconX, y - 2, 13, keyword_.icon_);
+						apdat_.resCom_.DrawSeb(g, iconX, y - 2, AppData.RESCOM_ICON, keyword_.icon_);
 						g.SetColor(textColor);
 						g.DrawString(LF("11,,"), keyword_.name_, iconX + 20, y);
 					}
@@ -803,7 +803,7 @@ namespace form
 				}
 				if (cursorX != int.MaxValue)
 				{
-					apdat_.resCom_.DrawSeb(g, cursorX + 7, cursorY + 6, 3);
+					apdat_.resCom_.DrawSeb(g, cursorX + 7, cursorY + 6, AppData.RESCOM_FINGER_L);
 				}
 				y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
 				bool selected = select_ == 4;
@@ -833,15 +833,15 @@ namespace form
 				y = box[WNDRET_BOX_TOP] + 10;
 				int bookX = left;
 				int bookY = y;
-				apdat_.resCom_.DrawSeb(g, bookX, bookY, 99);
+				apdat_.resCom_.DrawSeb(g, bookX, bookY, AppData.RESCOM_BOOK_SMALL);
 				apdat_.DrawBook(g, bookX + 8, bookY + 3, magazine_.GetBookDesign(), apdat_.areaData_[magazine_.area_].image_, false);
 				int itemX = columnLeft;
 				int itemY = bookY;
 				for (int index = 0; index < Magazine.MAIN_PARAMS.Length; index++)
 				{
 					int param = Magazine.MAIN_PARAMS[index];
-					apdat_.resCom_.DrawSeb(g, itemX, itemY, 13, Magazine.PARAMICONS[param]);
-					apdat_.resCom_.DrawSeb(g, itemX + 1, itemY + 19, 102, param);
+					apdat_.resCom_.DrawSeb(g, itemX, itemY, AppData.RESCOM_ICON, Magazine.PARAMICONS[param]);
+					apdat_.resCom_.DrawSeb(g, itemX + 1, itemY + 19, AppData.RESCOM_PARAM_STR, param);
 					apdat_.DrawArticleNum(g, AppData.RESCOM_NUM13, magazine_.params_[param], itemX + 36, itemY + 30, 4);
 					itemX += TYPE_NEW_CITY;
 				}
@@ -870,7 +870,7 @@ namespace form
 					{
 						if (line == 0 || item[2] == 0)
 						{
-							apdat_.resCom_.DrawSeb(g, left - ((!Jp()) ? 6 : 0), textY - 2, 100);
+							apdat_.resCom_.DrawSeb(g, left - ((!Jp()) ? 6 : 0), textY - 2, AppData.RESCOM_FEATURE_STR);
 						}
 						apdat_.DrawAreaIcon(g, itemX - 12 - ((!Jp()) ? 6 : 0), textY - 2, magazine_.area_);
 						g.SetColor(30, 30, 30);
@@ -894,14 +894,14 @@ namespace form
 						apdat_.DrawSpotIcon(g, itemX + 2 - ((!Jp()) ? 15 : 0), textY, spot, false, false);
 						g.SetColor(0, 152, 230);
 						g.DrawString(LF("10,-16,+1"), spot.short_, itemX + 20, textY);
-						apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 - 26, textY + 1, 102, 3, 4);
+						apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 - 26, textY + 1, AppData.RESCOM_PARAM_STR, 3, 4);
 						apdat_.DrawNumImage(g, AppData.RESCOM_NUM20, ad[1], box[WNDRET_BOX_RIGHT] - 10, textY, 0, 4);
 					}
 					else if (item[0] == 2)
 					{
 						if (line == 0 || item[2] == 0)
 						{
-							apdat_.resCom_.DrawSeb(g, left - ((!Jp()) ? 6 : 0), textY - 2, 101);
+							apdat_.resCom_.DrawSeb(g, left - ((!Jp()) ? 6 : 0), textY - 2, AppData.RESCOM_SERIAL_STR);
 						}
 						SerialData serial = apdat_.serialData_[magazine_.serials_[articleIndex]];
 						apdat_.DrawSerialIcon(g, itemX + 1 - ((!Jp()) ? 15 : 0), textY - 1, serial.id_);
@@ -914,7 +914,7 @@ namespace form
 					}
 				}
 				y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
-				apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 13, y - 3, 13, Magazine.PARAMICONS[3]);
+				apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 13, y - 3, AppData.RESCOM_ICON, Magazine.PARAMICONS[3]);
 				g.SetColor(255, 0, 0);
 				g.DrawString(LT("誤植"), box[WNDRET_BOX_LEFT] + 35, y);
 				apdat_.DrawArticleNum(g, AppData.RESCOM_NUM13, magazine_.params_[3], box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE, y, 4);

@@ -53,7 +53,7 @@ public partial class SubForm : MyFormBase {
 								apdat_.DrawProjectBar(g, barLeft, ay + 13, barWidth, 3, project);
 							}
 							if(project.Check(12)) {
-								apdat_.resCom_.DrawSeb(g, ax, ay - 1, 13, project.icon_);
+								apdat_.resCom_.DrawSeb(g, ax, ay - 1, main.AppData.RESCOM_ICON, project.icon_);
 							}
 							g.SetColor(color);
 							g.DrawString(LF("11,,"), project.name_, x2, ay);
@@ -81,11 +81,11 @@ public partial class SubForm : MyFormBase {
 						} else if(page_ == 1) {
 							// 事業の維持費
 							if(project.Check(12)) {
-								apdat_.resCom_.DrawSeb(g, ax, ay - 1, 13, project.icon_);
+								apdat_.resCom_.DrawSeb(g, ax, ay - 1, main.AppData.RESCOM_ICON, project.icon_);
 							}
 							g.SetColor(color);
 							g.DrawString(LF("10,,+1"), project.name_, x2, ay);
-							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_SHOP, ay + 1, 23, project.enforceLevel_, 2);
+							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_SHOP, ay + 1, main.AppData.RESCOM_NUM3, project.enforceLevel_, 2);
 							int cost = project.GetRunningCost();
 							if(cost > 0) {
 								if(!Jp()) {
@@ -96,13 +96,13 @@ public partial class SubForm : MyFormBase {
 							}
 						}
 						if(project.new_) {
-							apdat_.resCom_.DrawSeb(g, ax - 6, ay - 2, 19);
+							apdat_.resCom_.DrawSeb(g, ax - 6, ay - 2, main.AppData.RESCOM_NEW);
 							newFlag_[project.id_] = true;
 						}
 					}
 					// アニメキャラ
 					if(apdat_.IsTopForm(this) && select_ == i) {
-						apdat_.resCom_.seb[4].Draw(g, ax - 12, ay + 6, apdat_.resCom_.img, -1);
+						apdat_.resCom_.seb[main.AppData.RESCOM_FINGER_R].Draw(g, ax - 12, ay + 6, apdat_.resCom_.img, -1);
 					}
 					ay += 19;
 				}
@@ -157,7 +157,7 @@ public partial class SubForm : MyFormBase {
 				ay = outer[WNDRET_BOX_TOP] + 7 + 6;
 				// 事業名
 				if(project.new_) {
-					apdat_.resCom_.DrawSeb(g, ax - 5, ay + 2 - 10, 19);
+					apdat_.resCom_.DrawSeb(g, ax - 5, ay + 2 - 10, main.AppData.RESCOM_NEW);
 				}
 				g.SetColor(255, 255, 255);
 				g.DrawStringBold("『" + project.name_ + "』", (int)WIDTH / 2, ay - 3, bririlin.unity.ui.Graphics.GetColorOfRGB(0, 160, 0), 2);
@@ -168,23 +168,23 @@ public partial class SubForm : MyFormBase {
 					if(pjnNow < project.enforceLevelMax_) {
 						surface.GameView.AddTouch(g, 4, TYPE_NEXT_STAGE, ay - 25, TYPE_TOWNSPOT_SELECT, TYPE_NEW_AWARD, 17); // （＋）ボタン
 						if(view_.CheckTouch(4, 17)) {
-							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay - 1 + 3 - loopCounter_ / 10 % 2, 103, 2, TYPE_MERGER_SELECT);
+							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay - 1 + 3 - loopCounter_ / 10 % 2, main.AppData.RESCOM_BUTTONEFFECT, 2, TYPE_MERGER_SELECT);
 						} else {
-							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay - 1 + 3 - loopCounter_ / 10 % 2, 103, 0, TYPE_MERGER_SELECT);
+							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay - 1 + 3 - loopCounter_ / 10 % 2, main.AppData.RESCOM_BUTTONEFFECT, 0, TYPE_MERGER_SELECT);
 						}
 					}
 					if(pjnNow > 1) {
 						surface.GameView.AddTouch(g, 4, TYPE_NEXT_STAGE, ay + 20, TYPE_TOWNSPOT_SELECT, TYPE_NEW_AWARD, 19); // （−）ボタン
 						if(view_.CheckTouch(4, 19)) {
-							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay + 12 + 2 + 15 + loopCounter_ / 10 % 2, 103, 3, 18);
+							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay + 12 + 2 + 15 + loopCounter_ / 10 % 2, main.AppData.RESCOM_BUTTONEFFECT, 3, 18);
 						} else {
-							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay + 12 + 2 + 15 + loopCounter_ / 10 % 2, 103, 1, 18);
+							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay + 12 + 2 + 15 + loopCounter_ / 10 % 2, main.AppData.RESCOM_BUTTONEFFECT, 1, 18);
 						}
 					}
 					g.SetColor(247, 221, 177);
 					g.DrawRect2(90, ay - 6 + 10, 60, 23);
 					apdat_.resGame_.DrawSeb(g, 97, ay - 1 + 10, TYPE_CONSTRUCT_START, 0);
-					apdat_.resCom_.DrawSebAnchor(g, levelX + 1, ay + 1 + 10, 23, pjnNow, 2);
+					apdat_.resCom_.DrawSebAnchor(g, levelX + 1, ay + 1 + 10, main.AppData.RESCOM_NUM3, pjnNow, 2);
 					if(project.state_ == 3) {
 						if(project.enforceLevel_ < pjnNow) {
 							apdat_.resCom_.DrawSebAnchor(g, levelX + 25, ay - 1 - 2, main.AppData.RESCOM_UP_DOWN, 0, 2);
@@ -195,7 +195,7 @@ public partial class SubForm : MyFormBase {
 					}
 				} else if(project.Check(12)) {
 					// アイコン
-					apdat_.resCom_.DrawSebAnchor(g, 120, ay - 1, 13, project.icon_, 2);
+					apdat_.resCom_.DrawSebAnchor(g, 120, ay - 1, main.AppData.RESCOM_ICON, project.icon_, 2);
 				}
 				ay += 25;
 				int[][] effectArray = project.GetVisibleEffect(pjnNow);
@@ -518,7 +518,7 @@ public partial class SubForm : MyFormBase {
 					g.DrawString(LF("11,,"), city.name_, ax + (column - ax) / 2, imageY + 2, 2);
 				}
 				if(city.new_) {
-					apdat_.resCom_.DrawSeb(g, ax - 6, imageY - 5, 19);
+					apdat_.resCom_.DrawSeb(g, ax - 6, imageY - 5, main.AppData.RESCOM_NEW);
 					newFlag_[city.id_] = true;
 				}
 				ay += h2;
@@ -635,14 +635,14 @@ public partial class SubForm : MyFormBase {
 					if(bririlin.unity.util.Language.GetLanguageCode() == "zh-CN") {
 						iconFrame = 0;
 					}
-					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_EXCHANGE_SELECT, outer_y, 14, iconFrame, 4);
+					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_EXCHANGE_SELECT, outer_y, main.AppData.RESCOM_LEVEL, iconFrame, 4);
 					g.DrawString(LF("10,,+1"), LT("費用"), outer[WNDRET_BOX_RIGHT] - 10, outer_y, 4);
 				} else if(tab == 1) {
 					int iconFrame = 3;
 					if(bririlin.unity.util.Language.GetLanguageCode() == "zh-CN") {
 						iconFrame = 0;
 					}
-					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_EXCHANGE_SELECT, outer_y, 14, iconFrame, 4);
+					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_EXCHANGE_SELECT, outer_y, main.AppData.RESCOM_LEVEL, iconFrame, 4);
 					g.DrawString(LF("10,,+1"), LT("広告料"), outer[WNDRET_BOX_RIGHT] - 10, outer_y, 4);
 				} else if(tab == 2) {
 					for(int i = 0; i < apdat_.cultureData_.Length; i++) {
@@ -732,7 +732,7 @@ public partial class SubForm : MyFormBase {
 							}
 						}
 						if(spot.new_) {
-							apdat_.resCom_.DrawSeb(g, outer_x - 6, outer_y - 2, 19);
+							apdat_.resCom_.DrawSeb(g, outer_x - 6, outer_y - 2, main.AppData.RESCOM_NEW);
 							newFlag_[spot.id_] = true;
 						}
 					}
@@ -747,7 +747,7 @@ public partial class SubForm : MyFormBase {
 					g.DrawLine(outer[WNDRET_BOX_RIGHT] - 28, outer[WNDRET_BOX_TOP] + 1, outer[WNDRET_BOX_RIGHT] - 28, outer_y - 1, 1);
 				}
 				if(cursorX != int.MaxValue) {
-					apdat_.resCom_.seb[4].Draw(g, cursorX - 12, cursorY + 6, apdat_.resCom_.img, -1);
+					apdat_.resCom_.seb[main.AppData.RESCOM_FINGER_R].Draw(g, cursorX - 12, cursorY + 6, apdat_.resCom_.img, -1);
 				}
 				// 値段
 				outer_y = GetBoxFooterY(outer[WNDRET_BOX_BOTTOM]);
@@ -781,14 +781,14 @@ public partial class SubForm : MyFormBase {
 				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
 				g.DrawString(LF("11,,"), LT("掲載可能な連載"), outer[WNDRET_BOX_LEFT], outer_y);
 				if(tab == 0) {
-					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y + 4, 14, 4, 2);
+					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y + 4, main.AppData.RESCOM_LEVEL, 4, 2);
 					g.DrawString(LF("10,,+1"), LT("費用"), outer[WNDRET_BOX_RIGHT] - 10, outer_y, 4);
 				} else if(tab == 1) {
 					int textOffset = 0;
 					if(bririlin.unity.util.Language.GetLanguageCode() == "en-US") {
 						textOffset = 11;
 					}
-					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y + 4, 14, 4, 2);
+					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y + 4, main.AppData.RESCOM_LEVEL, 4, 2);
 					g.DrawString(LF("10,,+1"), LT("原稿料"), outer[WNDRET_BOX_RIGHT] - 10 + textOffset, outer_y, 4);
 				}
 				int cursorX = int.MaxValue;
@@ -830,7 +830,7 @@ public partial class SubForm : MyFormBase {
 						g.DrawString(LF("10,,+1"), serial.name_, outer_x + 20, outer_y);
 						if(tab == 0) {
 							// 連載スキル
-							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y, 23, serial.level_, 2);
+							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y, main.AppData.RESCOM_NUM3, serial.level_, 2);
 							// 切替中
 							if(serial_ != serial) {
 								if(!apdat_.CheckMoney(serial.contract_)) {
@@ -842,11 +842,11 @@ public partial class SubForm : MyFormBase {
 							}
 						} else if(tab == 1) {
 							// 連載スキル
-							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y, 23, serial.level_, 2);
+							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y, main.AppData.RESCOM_NUM3, serial.level_, 2);
 							g.DrawString(LF("10,,+1"), YEN(serial.GetCost()), outer[WNDRET_BOX_RIGHT] - 10, outer_y, 4);
 						}
 						if(serial.new_) {
-							apdat_.resCom_.DrawSeb(g, outer_x - 6, outer_y - 2, 19);
+							apdat_.resCom_.DrawSeb(g, outer_x - 6, outer_y - 2, main.AppData.RESCOM_NEW);
 							newFlag_[serial.id_] = true;
 						}
 					}
@@ -866,7 +866,7 @@ public partial class SubForm : MyFormBase {
 					g.DrawString2(LF("11,,"), selected.explain_, (int)WIDTH / 2, outer_y, 2);
 				}
 				if(cursorX != int.MaxValue) {
-					apdat_.resCom_.seb[4].Draw(g, cursorX - 12, cursorY + 6, apdat_.resCom_.img, -1);
+					apdat_.resCom_.seb[main.AppData.RESCOM_FINGER_R].Draw(g, cursorX - 12, cursorY + 6, apdat_.resCom_.img, -1);
 				}
 				// 値段
 				outer_y = GetBoxFooterY(outer[WNDRET_BOX_BOTTOM]);

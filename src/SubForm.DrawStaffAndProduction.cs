@@ -132,7 +132,7 @@ namespace form{
 					g.SetColor( TYPE_TOWNSPOT_SELECT, 100, 200 );
 					g.DrawString( LF("10,-5,+1"), jbd.name_, ret[WNDRET_BOX_LEFT] +10, ty3 );
 
-					apdat_.resCom_.DrawSebAnchor( g, x2-5-12 + (!Jp() ? 6 : 0),  ty3 +4, 14, 4, 4 );
+					apdat_.resCom_.DrawSebAnchor( g, x2-5-12 + (!Jp() ? 6 : 0),  ty3 +4, main.AppData.RESCOM_LEVEL, 4, 4 );
 					apdat_.DrawJobLevel( g, x2-5 + (!Jp() ? 6 : 0), ty3, ch.GetJobLevel(), 4 );
 
 					// Places the power gauge three rows below the top; with UNIT_HEIGHT 18 that is
@@ -157,12 +157,12 @@ namespace form{
 						// A status with no icon returns -1, and then only its name and value are
 						// drawn.
 						if( icon!= -1 ){
-							apdat_.resCom_.DrawSeb( g, x2+5,  ty3-2,   13,  icon);
+							apdat_.resCom_.DrawSeb( g, x2+5,  ty3-2,   main.AppData.RESCOM_ICON,  icon);
 						}
 
 						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
 						g.DrawString( LF("10,-3,+1"), data.Character.STATUSNAME[status], x2+5+20,  ty3 );
-						this.apdat_.DrawNumImage(  g ,  34, ch.GetStatus(status),  ret[WNDRET_BOX_RIGHT]-10   + (!Jp() ? 7 : 0),   ty3 +1,  0,  4 );
+						this.apdat_.DrawNumImage(  g ,  main.AppData.RESCOM_NUM17, ch.GetStatus(status),  ret[WNDRET_BOX_RIGHT]-10   + (!Jp() ? 7 : 0),   ty3 +1,  0,  4 );
 						
 						ty3 += UNIT_HEIGHT;
 					}
@@ -291,7 +291,7 @@ namespace form{
 					}
 
 					if(ch.new_){
-						this.apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_LEFT]+3,  ret[WNDRET_BOX_TOP]+3,  19 );
+						this.apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_LEFT]+3,  ret[WNDRET_BOX_TOP]+3,  main.AppData.RESCOM_NEW );
 					}
 					// This counts the views of this character on every redraw; list2_ has to be
 					// indexable by character id.
@@ -336,12 +336,12 @@ namespace form{
 						g.DrawString( LF("10,,+1"), jbd.name_,  lx[0]+2, ty2 );
 
 						if(ch.jobLevels_[i]>0){
-							apdat_.resCom_.DrawSebAnchor( g,  lx[1]-14,  ty2+4,  14, 4, 4 );
+							apdat_.resCom_.DrawSebAnchor( g,  lx[1]-14,  ty2+4,  main.AppData.RESCOM_LEVEL, 4, 4 );
 							apdat_.DrawJobLevel( g, lx[1]-2, ty2, ch.jobLevels_[i], 4 );
 						}
 
 						if(ch.jobNew_[i]){
-							this.apdat_.resCom_.DrawSeb( g, lx[0]-3, ty2-6, 19);
+							this.apdat_.resCom_.DrawSeb( g, lx[0]-3, ty2-6, main.AppData.RESCOM_NEW);
 							// Marks the job's "new" flag to be cleared once it has been shown;
 							// jobNewErase_ is indexed first by character id and then by job.
 							this.jobNewErase_[ch.id_][i] = true;
@@ -631,7 +631,7 @@ namespace form{
 					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, meetingMan_.featureParam_[ param_ ][0], p[2], py+23, 2 );
 					sb2 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 
-					apdat_.resCom_.DrawSebAnchor( g, px, py+div, 13, game.Magazine.PARAMICONS[param_],  2 );
+					apdat_.resCom_.DrawSebAnchor( g, px, py+div, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[param_],  2 );
 					sb3 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 				}
 
@@ -751,7 +751,7 @@ namespace form{
 					// to state 1, takes its param's column x and starts at -50 above the icon row.
 					if(bl[4]==0){
 						g.SetClip( tx2, ty2, mw, mh );
-						apdat_.resCom_.DrawSebAnchor( g, x, y, 13, px_,  TYPE_MERGER_SELECT );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, px_,  TYPE_MERGER_SELECT );
 						g.ClearClip();
 
 						sb7 = java.lang.JSystem.CurrentTimeMillis()-tt1;
@@ -765,7 +765,7 @@ namespace form{
 					else if(bl[4]==1){
 						y = qlist2_[param_][1] + bl[2];
 						g.SetClip( x2, y2, w2, h2 );
-						apdat_.resCom_.DrawSebAnchor( g, x, y, 13, px_,  2 );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, px_,  2 );
 						g.ClearClip();
 						sb8 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 					}
@@ -933,7 +933,7 @@ namespace form{
 
 					int[] p = apdat_.GetEvenlyDivisionArea(px, ret[WNDRET_BOX_RIGHT]-10, 0, i, FPP);
 					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, qlist1_[param_][0], p[2], py, 2 );
-					apdat_.resCom_.DrawSebAnchor( g, p[2], py- 23   +div,    13, game.Magazine.PARAMICONS[param_],  2 );
+					apdat_.resCom_.DrawSebAnchor( g, p[2], py- 23   +div,    main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[param_],  2 );
 				}
 
 				//@parammovies
@@ -952,14 +952,14 @@ namespace form{
 						x = tx2;
 						y = ty2-28+n[js];
 
-						apdat_.resCom_.DrawSebAnchor( g, x, y, 13, game.Magazine.PARAMICONS[ n[is_] ], TYPE_MERGER_SELECT );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[ n[is_] ], TYPE_MERGER_SELECT );
 					}
 					else{
 						int[] pp = apdat_.GetEvenlyDivisionArea(px, ret[WNDRET_BOX_RIGHT]-10, 0, main.Util.Search(game.Magazine.MAIN_PARAMS, n[0] ), game.Magazine.MAIN_PARAMS.Length);
 						x = pp[2];
 						y = py- 23   + n[js];
 
-						apdat_.resCom_.DrawSebAnchor( g, x, y, 13, game.Magazine.PARAMICONS[ n[is_] ], 2 );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[ n[is_] ], 2 );
 					}
 				}
 				g.ClearClip();

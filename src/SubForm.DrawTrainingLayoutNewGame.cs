@@ -76,7 +76,7 @@ namespace form {
 
 						// いちよ。新規のものにはNEWアイコンをつける
 						if (td.new_) {
-							apdat_.resCom_.DrawSeb (g, rect [WNDRET_BOX_LEFT] + 10 - 6, y - 2, 19);
+							apdat_.resCom_.DrawSeb (g, rect [WNDRET_BOX_LEFT] + 10 - 6, y - 2, AppData.RESCOM_NEW);
 							// The NEW flag is recorded as a side effect of drawing, so a training
 							// counts as seen once its row is on screen.
 							newFlag_ [td.id_] = true;
@@ -97,9 +97,9 @@ namespace form {
 					int s = TrainingData.EFFIDSTATUS [i];
 					int icon = Character.GetStatusIcon (s);
 					if (icon != -1) {
-						apdat_.resCom_.DrawSeb (g, subRight + 8 - 1, y - 1, 13, icon);
+						apdat_.resCom_.DrawSeb (g, subRight + 8 - 1, y - 1, AppData.RESCOM_ICON, icon);
 					}
-					apdat_.DrawNumImage (g, 34, chara_.GetStatus (s), rect [WNDRET_BOX_RIGHT] - 14, y + 1, 0, 4);
+					apdat_.DrawNumImage (g, AppData.RESCOM_NUM17, chara_.GetStatus (s), rect [WNDRET_BOX_RIGHT] - 14, y + 1, 0, 4);
 					int[] ef = null;
 					if (preview != null) ef = preview.GetEffectSebFrameStatus (s);
 					if (ef != null) {
@@ -109,7 +109,7 @@ namespace form {
 				}
 
 				if (apdat_.IsTopForm (this)) {
-					apdat_.resCom_.seb [3].Draw (g, selH + 20, selY - 2 + 6, apdat_.resCom_.img, -1);
+					apdat_.resCom_.seb [AppData.RESCOM_FINGER_L].Draw (g, selH + 20, selY - 2 + 6, apdat_.resCom_.img, -1);
 				}
 
 				// 所持Ｐ
@@ -216,7 +216,7 @@ namespace form {
 					int s = TrainingData.EFFIDSTATUS [i];
 					int icon = Character.GetStatusIcon (s);
 					if (icon != -1) {
-						apdat_.resCom_.DrawSeb (g, x - (Jp () ? 0 : 5), y - 1, 13, icon);
+						apdat_.resCom_.DrawSeb (g, x - (Jp () ? 0 : 5), y - 1, AppData.RESCOM_ICON, icon);
 					}
 					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
 					g.DrawString (LF ("11,-5,"), Character.STATUSNAME [s], x + 20, y);
@@ -364,7 +364,7 @@ namespace form {
 						// 5 shows a band 20 px tall.
 						g.SetClip (0, clipY - frame_ * 2, 240, frame_ * 4);
 					}
-					apdat_.resCom_.DrawSebAnchor (g, bodyX, clipY, 15, 0, 2);
+					apdat_.resCom_.DrawSebAnchor (g, bodyX, clipY, AppData.RESCOM_LEVELUP, 0, 2);
 					if (mode_ == 0) {
 						g.ClearClip ();
 					}
@@ -379,11 +379,11 @@ namespace form {
 					int s = Character.MAIN_STATUS [i];
 					int icon = Character.GetStatusIcon (s);
 					if (icon != -1) {
-						apdat_.resCom_.DrawSeb (g, x - (Jp () ? 0 : 5), y - 1, 13, icon);
+						apdat_.resCom_.DrawSeb (g, x - (Jp () ? 0 : 5), y - 1, AppData.RESCOM_ICON, icon);
 					}
 					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
 					g.DrawString (LF ("11,-5,"), Character.STATUSNAME [s], x + 20, y);
-					apdat_.DrawNumImage (g, 34, qlist1_ [i] [idxBefore], x + TYPE_EXPLORE_RESULT + (Jp () ? 0 : 13), y + 1, 0, 4);
+					apdat_.DrawNumImage (g, AppData.RESCOM_NUM17, qlist1_ [i] [idxBefore], x + TYPE_EXPLORE_RESULT + (Jp () ? 0 : 13), y + 1, 0, 4);
 					// In mode_ 1 the increases appear one status at a time, up to select_. From
 					// mode_ 2 onward all of them are shown.
 					if (mode_ > 1 || (mode_ == 1 && i <= select_)) {
@@ -394,7 +394,7 @@ namespace form {
 							yy += AppData.ClampMax (-12 + (frame_ * 2), 0);
 						}
 						g.SetClip (0, y, 240, 12);
-						apdat_.DrawNumImage (g, 35, ";", qlist1_ [i] [idxVar], string.Empty, x + TYPE_EXPLORE_RESULT + 5 + (Jp () ? 0 : 13), yy, 0);
+						apdat_.DrawNumImage (g, AppData.RESCOM_NUM18, ";", qlist1_ [i] [idxVar], string.Empty, x + TYPE_EXPLORE_RESULT + 5 + (Jp () ? 0 : 13), yy, 0);
 						g.ClearClip ();
 					}
 					y += 18;
@@ -597,7 +597,7 @@ namespace form {
 				GameView.AddTouch (g, 3, sel [0], sel [1], sel [2], sel [3], 131077, TouchOption.Create (256));
 
 				if (selX != int.MaxValue) {
-					apdat_.resCom_.DrawSeb (g, selX + 7, selY + 6, 3);
+					apdat_.resCom_.DrawSeb (g, selX + 7, selY + 6, AppData.RESCOM_FINGER_L);
 				}
 
 				// 下部
@@ -625,7 +625,7 @@ namespace form {
 					// Lvと連載位置
 					x1 = 135;
 					if (sb_type == 0) {
-						apdat_.resCom_.DrawSeb (g, x1, y, 14, 0);
+						apdat_.resCom_.DrawSeb (g, x1, y, AppData.RESCOM_LEVEL, 0);
 						x1 += 30;
 						if (sd != null) {
 							apdat_.DrawSpotLevel (g, x1 + (sd.CheckLevelMax () ? 15 : 0), y + 1, sd.level_, 4);
