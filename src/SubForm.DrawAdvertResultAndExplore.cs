@@ -12,17 +12,17 @@ public partial class SubForm : MyFormBase
 private void _draw6(Graphics g) {
     if(type_ == TYPE_ADVERTISE_RESULT) {
         int size = clist1_[0].Length;
-        int height = 199 - (3 - size) * TYPE_NEW_CITY;
+        int height = 199 - (3 - size) * 44;
         int[] wnd = DrawWindow(g, 218, height, LT("<0> 広告効果", magazine_.GetName()), 8, 24, 21, WNDFLAG_BOX);
         int st_x = wnd[WNDRET_BOX_LEFT] + 10;
         int y = MyFormBase.GetBoxHeaderY(wnd[WNDRET_BOX_TOP]);
         y = MyFormBase.GetBoxHeaderY(wnd[WNDRET_BOX_TOP]);
         apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_LEFT], y - 2, AppData.RESCOM_ADVERTISE_STR);
-        int x = wnd[WNDRET_BOX_LEFT] + TYPE_NEW_PROJECT;
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+        int x = wnd[WNDRET_BOX_LEFT] + 46;
+        g.SetColor(60, 100, 200);
         if(page_ == 0) {
             if(!Language.Japanese()) {
-                TextLayout.Draw(g, LT("記事の品質で広告料ｱｯﾌﾟ"), x, y - 2, 218 - (st_x + 25), 16, Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, 100, 200), 0, 34);
+                TextLayout.Draw(g, LT("記事の品質で広告料ｱｯﾌﾟ"), x, y - 2, 218 - (st_x + 25), 16, Graphics.GetColorOfRGB(60, 100, 200), 0, 34);
             }
             else {
                 g.DrawString(LT("記事の品質で広告料ｱｯﾌﾟ"), x + (wnd[WNDRET_BOX_RIGHT] - x) / 2, y, 2);
@@ -38,13 +38,13 @@ private void _draw6(Graphics g) {
             int[] row = (q < clist1_[page_].Length) ? clist1_[page_][q] : null;
             if(row != null) {
                 int x1 = st_x + 20;
-                int x2 = x1 + 20 + TYPE_EXPLORE_CHARA + 10;
+                int x2 = x1 + 20 + 72 + 10;
                 data.SpotData spot = apdat_.spotData_[row[0]];
                 apdat_.DrawSpotIcon(g, x1 + 2, y - 1, spot, false, false);
                 g.SetColor(30, 30, 30);
                 g.DrawString(spot.name_, x1 + 24, y);
                 if(page_ == 0) {
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                    g.SetColor(60, 100, 200);
                     g.DrawString(LT("広告料"), wnd[WNDRET_BOX_RIGHT] - 20, y_, 4);
                     y_ += 17;
                     g.SetColor(30, 30, 30);
@@ -77,7 +77,7 @@ private void _draw6(Graphics g) {
                     apdat_.DrawNumImage(g, AppData.RESCOM_NUM20, row[1], x_ + w1 - 26, ty + 3, 0, 4);
                     int f = row[2];
                     if(f != 0 && frame_ > 5) {
-                        int x_1 = x_ + w1 - 26 + 3 + Graph.Easing(-10, 0, 5, frame_ - 5, TYPE_SHOP);
+                        int x_1 = x_ + w1 - 26 + 3 + Graph.Easing(-10, 0, 5, frame_ - 5, 80);
                         g.SetColor(0, 0, 255);
                         g.DrawString("+" + f, x_1, ty + 3);
                     }
@@ -90,13 +90,13 @@ private void _draw6(Graphics g) {
                     }
                     apdat_.DrawResident(g, st_x + 4, y + 34, 2, loopCounter_ / 10 % 2, apdat_.characters_[spot.chara_].talk_);
                     if((mode_ == 1) && (frame2_ < 14)) {
-                        apdat_.resCom_.DrawSebAnchor(g, (st_x + 4) - 1, (y + 3) + main.Util.Easing2(16, -6, 17, frame2_, TYPE_SHOP), AppData.RESCOM_MONEY, frame2_ / 2 % apdat_.resCom_.seb[AppData.RESCOM_MONEY].GetMaxFrame(), TYPE_MERGER_SELECT);
+                        apdat_.resCom_.DrawSebAnchor(g, (st_x + 4) - 1, (y + 3) + main.Util.Easing2(16, -6, 17, frame2_, 80), AppData.RESCOM_MONEY, frame2_ / 2 % apdat_.resCom_.seb[AppData.RESCOM_MONEY].GetMaxFrame(), 66);
                     }
                 }
                 else if(page_ == 1) {
                     int unit = (Language.GetLanguageCode() == "zh-CN") ? 0 : 3;
                     apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - 33, y_, AppData.RESCOM_LEVEL, unit, 4);
-                    apdat_.DrawSpotLevel(g, wnd[WNDRET_BOX_RIGHT] - 33 + 5 - (spot.CheckLevelMax() ? 2 : 0), y_ + 1 - ((row[9] == 0) ? 0 : main.Util.Easing2(0, 8, 8, row[9] - 1, TYPE_SHOP)), spot.level_);
+                    apdat_.DrawSpotLevel(g, wnd[WNDRET_BOX_RIGHT] - 33 + 5 - (spot.CheckLevelMax() ? 2 : 0), y_ + 1 - ((row[9] == 0) ? 0 : main.Util.Easing2(0, 8, 8, row[9] - 1, 80)), spot.level_);
                     if((row[9] != 0) && (row[9] - 1 < apdat_.resCom_.seb[AppData.RESCOM_FIREWORKS].GetMaxFrame())) {
                         apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 33 + 10, y_ + 5, AppData.RESCOM_FIREWORKS, row[9] - 1);
                     }
@@ -108,7 +108,7 @@ private void _draw6(Graphics g) {
                     }
                     int f = row[(2)];
                     if((f != 0) && (frame_ > 5)) {
-                        int x_ = rx + 2 + Graph.Easing(-10, 0, 5, frame_ - 5, TYPE_SHOP);
+                        int x_ = rx + 2 + Graph.Easing(-10, 0, 5, frame_ - 5, 80);
                         g.SetColor(0, 0, 255);
                         g.DrawString("+" + f, x_, y_);
                     }
@@ -117,10 +117,10 @@ private void _draw6(Graphics g) {
                         next = 100;
                     }
                     if(spot.CheckLevelMax()) {
-                        apdat_.DrawGauge(g, x1 - 2, y_, rx - TYPE_TOWN_ACCOUNTS - x1 + 2, 100, 100, 2);
+                        apdat_.DrawGauge(g, x1 - 2, y_, rx - 48 - x1 + 2, 100, 100, 2);
                     }
                     else {
-                        apdat_.DrawGauge(g, x1 - 2, y_, rx - TYPE_TOWN_ACCOUNTS - x1 + 2, row[1], next, 3);
+                        apdat_.DrawGauge(g, x1 - 2, y_, rx - 48 - x1 + 2, row[1], next, 3);
                     }
                     apdat_.DrawResident(g, st_x + 4, y + 34, 2, loopCounter_ / 10 % 2, apdat_.characters_[spot.chara_].talk_);
                     if(row[(7)] > 0) {
@@ -132,7 +132,7 @@ private void _draw6(Graphics g) {
                 g.SetColor(AppData.COLOR_RULED_LINE);
                 g.DrawLine(wnd[WNDRET_BOX_LEFT] + 2, y + 35, wnd[WNDRET_BOX_RIGHT] - 3, y + 35, 1f);
             }
-            y += TYPE_NEW_CITY;
+            y += 44;
         }
         y = MyFormBase.GetBoxFooterY(wnd[WNDRET_BOX_BOTTOM]);
         if((page_ == 0) && (mode_ == 1)) {
@@ -183,13 +183,13 @@ private void _draw6(Graphics g) {
         int tabnum = page_;
         DrawScroll(g, wnd, qlist1_.Length, 6, 0, TOUCHKEY_SELECT);
         y = MyFormBase.GetBoxHeaderY(wnd[MyFormBase.WNDRET_BOX_TOP]);
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+        g.SetColor(60, 100, 200);
         if(tabnum == 0) {
-            g.DrawString(LF(",+15,"), LT("探検率"), wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP + 6, y, 4);
+            g.DrawString(LF(",+15,"), LT("探検率"), wnd[WNDRET_BOX_RIGHT] - 80 + 6, y, 4);
             g.DrawString(LT("費用"), wnd[WNDRET_BOX_RIGHT] - 10, y, 4);
         }
         else {
-            g.DrawString(LF(",-5,"), LT("探検回数"), wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP + 12, y, 4);
+            g.DrawString(LF(",-5,"), LT("探検回数"), wnd[WNDRET_BOX_RIGHT] - 80 + 12, y, 4);
             g.DrawString(LT("難易度"), wnd[WNDRET_BOX_RIGHT] - 10, y, 4);
         }
         y = wnd[WNDRET_BOX_TOP] + 9;
@@ -215,10 +215,10 @@ private void _draw6(Graphics g) {
             if(tabnum == 0) {
                 int exploreRatio = area.GetExploreRatio(stage);
                 if(exploreRatio >= 100) {
-                    apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP, y - 2, AppData.RESCOM_SOLVED, 4);
+                    apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - 80, y - 2, AppData.RESCOM_SOLVED, 4);
                 }
                 else {
-                    g.DrawString(LF("11,,"), area.GetExploreRatio(stage) + "%", wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP + (!MyFormBase.Jp() ? 15 : 0), y, 4);
+                    g.DrawString(LF("11,,"), area.GetExploreRatio(stage) + "%", wnd[WNDRET_BOX_RIGHT] - 80 + (!MyFormBase.Jp() ? 15 : 0), y, 4);
                 }
                 int cost = area.GetExploreCost(stage);
                 if(!apdat_.CheckMoney(cost)) {
@@ -229,17 +229,17 @@ private void _draw6(Graphics g) {
             else if(tabnum == 1) {
                 if(area.exploreCount_[stage] == 0) {
                     g.SetColor(255, 0, 0);
-                    g.DrawString(LF("11,,"), LT("初"), wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP, y, 4);
+                    g.DrawString(LF("11,,"), LT("初"), wnd[WNDRET_BOX_RIGHT] - 80, y, 4);
                 }
                 else {
                     g.SetColor(30, 30, 30);
-                    g.DrawString(LF("11,,"), LT("<0>回", (long)area.exploreCount_[stage]), wnd[WNDRET_BOX_RIGHT] - TYPE_SHOP, y, 4);
+                    g.DrawString(LF("11,,"), LT("<0>回", (long)area.exploreCount_[stage]), wnd[WNDRET_BOX_RIGHT] - 80, y, 4);
                 }
                 g.SetColor(clr);
                 int diff = area.GetDifficulty(stage);
                 int num = data.AreaData.GetDifficultStar(diff);
                 for(int j = 0; j < 5; ++j) {
-                    int x3 = wnd[WNDRET_BOX_RIGHT] - 10 - TYPE_TOWNSPOT_SELECT + j * 12;
+                    int x3 = wnd[WNDRET_BOX_RIGHT] - 10 - 60 + j * 12;
                     apdat_.resCom_.DrawSeb(g, x3, y - 1, AppData.RESCOM_STAR, 0);
                     if(num == 1) {
                         apdat_.resCom_.DrawSeb(g, x3, y - 1, AppData.RESCOM_STAR, 1);
@@ -263,12 +263,12 @@ private void _draw6(Graphics g) {
         data.AreaData selectedArea = apdat_.areaData_[qlist1_[select_][0]];
         int selectedStage = qlist1_[select_][1];
         if(tabnum == 0) {
-            g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+            g.SetColor(60, 100, 200);
             g.DrawString(LT("難易度"), wnd[WNDRET_BOX_LEFT], y);
             int diff = selectedArea.GetDifficulty(selectedStage);
             int num = data.AreaData.GetDifficultStar(diff);
             for(int j = 0; j < 5; ++j) {
-                int x1 = wnd[WNDRET_BOX_LEFT] + TYPE_NEW_THEME + j * 13;
+                int x1 = wnd[WNDRET_BOX_LEFT] + 40 + j * 13;
                 apdat_.resCom_.DrawSeb(g, x1 + (!MyFormBase.Jp() ? 18 : 0), y - 1, AppData.RESCOM_STAR, 0);
                 if(num == 1) {
                     apdat_.resCom_.DrawSeb(g, x1 + (!MyFormBase.Jp() ? 18 : 0), y - 1, AppData.RESCOM_STAR, 1);
@@ -278,7 +278,7 @@ private void _draw6(Graphics g) {
                 }
                 num -= 2;
             }
-            g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+            g.SetColor(60, 100, 200);
             g.DrawString(LT("探検回数"), wnd[WNDRET_BOX_RIGHT] - 30, y, 4);
             if(selectedArea.exploreCount_[selectedStage] == 0) {
                 g.SetColor(255, 0, 0);
@@ -290,17 +290,17 @@ private void _draw6(Graphics g) {
             }
         }
         else if(tabnum == 1) {
-            g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+            g.SetColor(60, 100, 200);
             g.DrawString(LT("探検率"), wnd[MyFormBase.WNDRET_BOX_LEFT], y);
             int rt = selectedArea.GetExploreRatio(selectedStage);
             g.SetColor(30, 30, 30);
             if(rt < 100) {
-                g.DrawString(LF(",+15,"), rt + "%", wnd[WNDRET_BOX_LEFT] + TYPE_ADVERTISE_RESULT, y, 4);
+                g.DrawString(LF(",+15,"), rt + "%", wnd[WNDRET_BOX_LEFT] + 70, y, 4);
             }
             else {
-                apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_LEFT] + TYPE_ADVERTISE_RESULT, y - 2, AppData.RESCOM_SOLVED, 4);
+                apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_LEFT] + 70, y - 2, AppData.RESCOM_SOLVED, 4);
             }
-            g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+            g.SetColor(60, 100, 200);
             g.DrawString(LT("探検費用"), wnd[WNDRET_BOX_RIGHT] - 30 - 24, y, 4);
             g.SetColor(30, 30, 30);
             int cost = selectedArea.GetExploreCost(selectedStage);
@@ -331,12 +331,12 @@ private void _draw6(Graphics g) {
         g.SetColor(AppData.COLOR_RULED_LINE);
         g.DrawLine(wnd[WNDRET_BOX_LEFT] + 1, y, wnd[WNDRET_BOX_RIGHT] - 2, y, 1f);
         y += 3;
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+        g.SetColor(60, 100, 200);
         g.DrawString(LF("10,+2,+1"), LT("計"), st_x + 1, y, 17);
         g.SetColor(AppData.COLOR_RULED_LINE);
         g.DrawLine(st_x + 14 + (!MyFormBase.Jp() ? 20 : 0), y - 3, st_x + 14 + (!MyFormBase.Jp() ? 20 : 0), (y - 4) + 19, 1f);
-        g.DrawLine(st_x + TYPE_NEXT_STAGE, y - 3, st_x + TYPE_NEXT_STAGE, (y - 4) + 19, 1f);
-        g.DrawLine(wnd[WNDRET_BOX_RIGHT] - TYPE_TOWNSPOT_SELECT, y - 3, wnd[WNDRET_BOX_RIGHT] - TYPE_TOWNSPOT_SELECT, (y - 4) + 19, 1f);
+        g.DrawLine(st_x + 90, y - 3, st_x + 90, (y - 4) + 19, 1f);
+        g.DrawLine(wnd[WNDRET_BOX_RIGHT] - 60, y - 3, wnd[WNDRET_BOX_RIGHT] - 60, (y - 4) + 19, 1f);
         int shiftX = 0;
         int shiftY = 0;
         if(MyFormBase.En()) {
@@ -348,13 +348,13 @@ private void _draw6(Graphics g) {
         if(ba > max) {
             g.SetColor(200, 0, 0);
         }
-        g.DrawString(ba, st_x + TYPE_NEW_THEME + shiftX, y + shiftY, 4);
+        g.DrawString(ba, st_x + 40 + shiftX, y + shiftY, 4);
         g.SetColor(30, 30, 30);
-        g.DrawString(LT("", max), st_x + TYPE_NEW_THEME + shiftX, y + shiftY, 1);
+        g.DrawString(LT("", max), st_x + 40 + shiftX, y + shiftY, 1);
         if(MyFormBase.En()) {
             g.PopFont();
         }
-        g.DrawString(LF("10,,+1"), total1, wnd[WNDRET_BOX_RIGHT] - TYPE_EXCHANGE_SELECT, y, 4);
+        g.DrawString(LF("10,,+1"), total1, wnd[WNDRET_BOX_RIGHT] - 65, y, 4);
         cost = cost + area_.GetExploreCost(value1_);
         g.SetColor(30, 30, 30);
         if(!apdat_.CheckMoney(cost)) {
@@ -362,7 +362,7 @@ private void _draw6(Graphics g) {
         }
         g.DrawString(LF("10,,+1"), YEN(cost), wnd[WNDRET_BOX_RIGHT] - 10, y, 4);
         y = MyFormBase.GetBoxFooterY(wnd[WNDRET_BOX_BOTTOM]);
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+        g.SetColor(60, 100, 200);
         g.DrawString(LT("参加する人を選択してください"), 120, y, 2);
     }
     else if(type_ == TYPE_EXPLORE_EDIT) {
@@ -387,13 +387,13 @@ private void _draw6(Graphics g) {
         if(area.exploreCount_[stage] == 0) {
             apdat_.resCom_.DrawSeb(g, px - 2, py - 2, AppData.RESCOM_NEW);
         }
-        px = wnd[WNDRET_BOX_LEFT] + 5 + TYPE_USE_TECHNOROGY;
+        px = wnd[WNDRET_BOX_LEFT] + 5 + 85;
         py = y + 1;
         int mx = px + 36 + (wnd[WNDRET_BOX_RIGHT] - (px + 36)) / 2;
         g.SetColor(30, 30, 30);
         g.DrawString(area.GetName(stage), px + (wnd[WNDRET_BOX_RIGHT] - px) / 2, py, 2);
         py += iconSize + 2;
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+        g.SetColor(60, 100, 200);
         g.DrawString(LF(",-10,"), LT("探検率"), px, py);
         int exploreRatio = area.GetExploreRatio(stage);
         g.SetColor(30, 30, 30);
@@ -404,7 +404,7 @@ private void _draw6(Graphics g) {
             apdat_.resCom_.DrawSebAnchor(g, mx, py - 2, AppData.RESCOM_SOLVED, 2);
         }
         py += iconSize;
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+        g.SetColor(60, 100, 200);
         g.DrawString(LF(",-10,"), LT("難易度"), px, py);
         int diff = area.GetDifficulty(stage);
         int num = data.AreaData.GetDifficultStar(diff);
@@ -420,7 +420,7 @@ private void _draw6(Graphics g) {
             num -= 2;
         }
         py += iconSize;
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+        g.SetColor(60, 100, 200);
         g.DrawString(LF(",-10,"), LT("探検回数"), px, py);
         if(area.exploreCount_[stage] == 0) {
             g.SetColor(255, 0, 0);
@@ -430,7 +430,7 @@ private void _draw6(Graphics g) {
             g.SetColor(30, 30, 30);
             g.DrawString(LT("<0>回", (long)area.exploreCount_[stage]), mx, py, 2);
         }
-        py = wnd[WNDRET_BOX_TOP] + TYPE_CHALLENGE;
+        py = wnd[WNDRET_BOX_TOP] + 78;
         g.SetColor(AppData.COLOR_RULED_LINE);
         g.DrawLine(wnd[WNDRET_BOX_LEFT] + 1, py, wnd[WNDRET_BOX_RIGHT] - 1, py, 1f);
         py += 5;
@@ -448,13 +448,13 @@ private void _draw6(Graphics g) {
         }
         px = wnd[WNDRET_BOX_LEFT] + 100;
         py += 2;
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+        g.SetColor(60, 100, 200);
         g.DrawString(LF(",-20,"), LT("参加者 "), px, py);
         g.SetColor(30, 30, 30);
         int[] pos = DrawCommand(g, LT("<0>/<1>人", list2_.Length + "\t" + apdat_.GetExplorerMax()), wnd[WNDRET_BOX_RIGHT] - 10, py, 4, select_ == 0, 2, select_ == 0);
         GameView.AddTouch(g, 2, pos[0], pos[1], pos[2], pos[3], TOUCHKEY_SELECT, TouchOption.Create(0x100));
         py += 16;
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+        g.SetColor(60, 100, 200);
         g.DrawString(LF(",-20,"), LT("探検力"), px, py);
         int total = 0;
         for(int c = 0; c < list2_.Length; ++c) {
@@ -466,17 +466,17 @@ private void _draw6(Graphics g) {
         g.SetColor(AppData.COLOR_RULED_LINE);
         g.DrawLine(wnd[WNDRET_BOX_LEFT] + 1, py, wnd[WNDRET_BOX_RIGHT] - 1, py, 1f);
         py += 5;
-        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-        g.DrawString(LT("合計費用"), wnd[WNDRET_BOX_LEFT] + TYPE_NEW_THEME, py);
+        g.SetColor(60, 100, 200);
+        g.DrawString(LT("合計費用"), wnd[WNDRET_BOX_LEFT] + 40, py);
         int cost = apdat_.GetExploreCost(area, stage, list2_);
         g.SetColor(30, 30, 30);
         if(!apdat_.CheckMoney(cost)) {
             g.SetColor(255, 0, 0);
         }
-        g.DrawString(YEN(cost), wnd[WNDRET_BOX_RIGHT] - TYPE_NEW_THEME, py, 4);
+        g.DrawString(YEN(cost), wnd[WNDRET_BOX_RIGHT] - 40, py, 4);
         y = MyFormBase.GetBoxFooterY(wnd[WNDRET_BOX_BOTTOM]);
         if(select_ == 1) {
-            g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+            g.SetColor(60, 100, 200);
         }
         else {
             g.SetColor(0, 0, 0);
@@ -494,7 +494,7 @@ private void _draw6(Graphics g) {
         int roadX = wnd[WNDRET_BOX_LEFT] + 10;
         int roadY = wnd[WNDRET_BOX_TOP] + 10 + 20;
         int roadW = wnd[WNDRET_BOX_WIDTH] - 20;
-        int roadH = TYPE_NEW_BANK;
+        int roadH = 42;
         int roadY_ = roadY + roadH;
         int[] field = (int[])object_;
         int sx = field[2] - roadW / 2;
@@ -544,7 +544,7 @@ private void _draw6(Graphics g) {
                     body = 15;
                     pose = 1;
                 }
-                else if(frame_ < TYPE_ATTRACT_SELECT) {
+                else if(frame_ < 58) {
                     int remainder = (frame_ - 20) % 10;
                     body = 15;
                     pose = 2 + remainder % 4;
@@ -619,19 +619,19 @@ private void _draw6(Graphics g) {
             apdat_.resExplore_.DrawSeb(g, spotX, spotY - 20, 14, frame_);
         }
         g.ClearClip();
-        g.SetColor(TYPE_ITEM_CHARA_SELECT, TYPE_PROJECT_LIST, TYPE_GIFT);
+        g.SetColor(83, 62, 47);
         g.DrawRect2(roadX - 1, roadY - 1, roadW + 2, roadH + 2);
-        if(((mode_ == 3) && (exploreEvent.chara_ != -1)) && ((12 <= frame_) && (frame_ < TYPE_EXPLORE_CHARA))) {
+        if(((mode_ == 3) && (exploreEvent.chara_ != -1)) && ((12 <= frame_) && (frame_ < 72))) {
             apdat_.DrawFukidashi(g, spotX, spotY - 30, 19, 20);
         }
         if(mode_ == 0) {
             int BG_COLOR = 0;
             int TEXT_COLOR = 1;
             int ry = roadY - 6;
-            apdat_.DrawFukidashiWindow(g, 120, ry, TYPE_EXCHANGE_SELECT + (!MyFormBase.Jp() ? TYPE_NEW_SPOT : 0));
+            apdat_.DrawFukidashiWindow(g, 120, ry, 65 + (!MyFormBase.Jp() ? 38 : 0));
             ry -= 15;
             int[] exploreRatioDat = GetExploreRatio(exploreEvent_, value3_);
-            g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+            g.SetColor(60, 100, 200);
             g.DrawString(LF("11,+15,"), LT("成功率"), 125, ry, 4);
             g.SetColor(30, 30, 30);
             if(exploreRatioDat[2] == -1) {
@@ -645,15 +645,15 @@ private void _draw6(Graphics g) {
             if(select_ == 2) {
                 select2_ = BG_COLOR;
             }
-            int X = TYPE_CHANGE_TENDENCY, X2 = 160;
+            int X = 77, X2 = 160;
             if(select2_ == BG_COLOR) {
                 inputMode_ = true;
                 g.SetColor(AppData.COLOR_SELECT_BG);
                 g.FillRect(131, y - 6 - 15 + 1, 58, 21);
-                GameView.AddTouch(g, 23, X + TYPE_NEW_THEME - loopCounter_ / 10 % 2, y + 5 - 15, apdat_.resCom_.seb[AppData.RESCOM_BARW], 3, 16, TouchOption.Create().Margin(30, 30, 25, 25));
-                GameView.AddTouch(g, 23, X2 + TYPE_NEW_THEME + loopCounter_ / 10 % 2, y + 5 - 15, apdat_.resCom_.seb[AppData.RESCOM_BARW], 1, 18, TouchOption.Create().Margin(30, 30, 25, 25));
+                GameView.AddTouch(g, 23, X + 40 - loopCounter_ / 10 % 2, y + 5 - 15, apdat_.resCom_.seb[AppData.RESCOM_BARW], 3, 16, TouchOption.Create().Margin(30, 30, 25, 25));
+                GameView.AddTouch(g, 23, X2 + 40 + loopCounter_ / 10 % 2, y + 5 - 15, apdat_.resCom_.seb[AppData.RESCOM_BARW], 1, 18, TouchOption.Create().Margin(30, 30, 25, 25));
             }
-            g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+            g.SetColor(60, 100, 200);
             g.DrawString(LF("11,,"), LT("消費データ"), 70, y - 15, 2);
             y += 20;
             for(int q = 0; q < 3; ++q) {
@@ -679,7 +679,7 @@ private void _draw6(Graphics g) {
             apdat_.resCom_.DrawSeb(g, 134, y - 4 - 15 - 20, AppData.RESCOM_DATA, 0);
             DrawInputValue(g, 185, y - 15 - 20, value3_, inputMode_, inputMode_, 3);
             y = MyFormBase.GetBoxFooterY(wnd[WNDRET_BOX_BOTTOM]);
-            g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+            g.SetColor(60, 100, 200);
             if(select_ == 0) {
                 g.DrawString(LT("タッチで調査を開始します"), 120, y, 2);
             }
@@ -696,13 +696,13 @@ private void _draw6(Graphics g) {
             g.DrawString(LT("調査中"), 120, y, 2);
             y += 18;
             int x = 120;
-            int width = frame_ * 1000 / TYPE_TOWNSPOT_SELECT;
-            apdat_.resCom_.DrawSeb(g, x - TYPE_NEW_THEME, y, AppData.RESCOM_BAR, 0);
-            apdat_.DrawSeb(g, x - TYPE_NEW_THEME, y, apdat_.resCom_.seb[AppData.RESCOM_BAR], apdat_.resCom_.img, 1, width, 1000);
+            int width = frame_ * 1000 / 60;
+            apdat_.resCom_.DrawSeb(g, x - 40, y, AppData.RESCOM_BAR, 0);
+            apdat_.DrawSeb(g, x - 40, y, apdat_.resCom_.seb[AppData.RESCOM_BAR], apdat_.resCom_.img, 1, width, 1000);
         }
         else if(mode_ == 2) {
             y = wnd[WNDRET_BOX_BOTTOM] - 18 - 24 + 3;
-            if((25 < frame_) && (frame_ < TYPE_TOWNSPOT_SELECT)) {
+            if((25 < frame_) && (frame_ < 60)) {
                 g.SetColor(30, 30, 30);
                 g.DrawString(LT("結果報告です.."), 120, y, 2);
             }
@@ -750,7 +750,7 @@ private void _draw6(Graphics g) {
         int roadX = wnd[WNDRET_BOX_LEFT];
         int roadY = wnd[WNDRET_BOX_TOP] + 5;
         int roadW = wnd[WNDRET_BOX_WIDTH];
-        int roadH = TYPE_NEW_BANK;
+        int roadH = 42;
         int sx = 0;
         g.SetClip(roadX, roadY, roadW, roadH);
         int patWidth = apdat_.resExplore_.seb[0].GetSprite(area.exploreBg_, 0)[4];
@@ -780,7 +780,7 @@ private void _draw6(Graphics g) {
             apdat_.DrawHuman(g, x, roadY + roadH - 7, body, pose, member.id_);
         }
         g.ClearClip();
-        g.SetColor(TYPE_ITEM_CHARA_SELECT, TYPE_PROJECT_LIST, TYPE_GIFT);
+        g.SetColor(83, 62, 47);
         g.DrawRect2(roadX - 1, roadY - 1, roadW + 2, roadH + 2);
         y = roadY + roadH + 12;
         int max = 3;
@@ -800,7 +800,7 @@ private void _draw6(Graphics g) {
             int py = y;
             if(i == (push++)) {
                 apdat_.DrawAreaIcon(g, st_x0, py - 2, area.id_);
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LT("探検率"), st_x0 + 25, py);
                 int prevRatio = area.exploreStageRatio_[stage];
                 int ratio = area.CalcExploreStageRatio(stage);
@@ -813,19 +813,19 @@ private void _draw6(Graphics g) {
                 g.DrawString(ratio + "%", st_x_, py, 4);
             }
             if(i == (push++)) {
-                apdat_.resCom_.DrawSebAnchor(g, st_x0 + 3, py + 11, AppData.RESCOM_MONEY, loopCounter_ / 2 % apdat_.resCom_.seb[AppData.RESCOM_MONEY].GetMaxFrame(), TYPE_TOWN_CHANGE);
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                apdat_.resCom_.DrawSebAnchor(g, st_x0 + 3, py + 11, AppData.RESCOM_MONEY, loopCounter_ / 2 % apdat_.resCom_.seb[AppData.RESCOM_MONEY].GetMaxFrame(), 64);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LT("取得金額"), st_x0 + 25, py);
                 g.SetColor(30, 30, 30);
                 g.DrawString(YEN(list1_[0]), st_x_, py, 4);
             }
             if(i == (push++)) {
-                apdat_.resCom_.DrawSebAnchor(g, st_x0, py + 11 + 4, AppData.RESCOM_DATA, 0, TYPE_TOWN_CHANGE);
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                apdat_.resCom_.DrawSebAnchor(g, st_x0, py + 11 + 4, AppData.RESCOM_DATA, 0, 64);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LT("取得ﾃﾞｰﾀ"), st_x0 + 25, py);
                 apdat_.DrawNumImage(g, AppData.RESCOM_NUM12, list1_[1], st_x_, py, 0, 4);
             }
-            g.SetColor(TYPE_TOWN_CHANGE, TYPE_TOWN_CHANGE, TYPE_TOWN_CHANGE);
+            g.SetColor(64, 64, 64);
             if(select_ == i) {
                 int width_ = 4;
                 int height = Graph.Easing(width_, 0, 5, frame2_ - 5, 0);

@@ -9,7 +9,7 @@ namespace form {
 
         private void _draw4(Graphics g) {
             if (type_ == TYPE_PRODUCE_AREA) {
-                int[] box = DrawWindow(g, 218, 186, LT("取材先を選びましょう"), 8, TYPE_NEW_THEME, 21, WNDFLAG_BOX, page_, qlist1_.Length);
+                int[] box = DrawWindow(g, 218, 186, LT("取材先を選びましょう"), 8, 40, 21, WNDFLAG_BOX, page_, qlist1_.Length);
                 int x = box[WNDRET_BOX_LEFT] + 10;
                 int y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
                 int[] rows = qlist1_[page_];
@@ -19,12 +19,12 @@ namespace form {
                 int[] spr = apdat_.resScene_.seb[0].GetSprite((info == null) ? 0 : info.image_, 0);
                 int menuWidth = spr[4];
 
-                int menuTop = box[WNDRET_BOX_TOP] - TYPE_NEWGAME;
+                int menuTop = box[WNDRET_BOX_TOP] - 37;
                 g.DrawImage(apdat_.resScene_.img[spr[1]], box[WNDRET_BOX_LEFT], menuTop, spr[2], 0,
                     spr[4], 2);
 
                 menuTop += 2;
-                int menuHeight = TYPE_NEWGAME - 2;
+                int menuHeight = 37 - 2;
                 g.DrawImage(apdat_.resScene_.img[spr[1]], box[WNDRET_BOX_LEFT], menuTop, spr[2], spr[5] - menuHeight,
                     spr[4], menuHeight);
 
@@ -44,8 +44,8 @@ namespace form {
                     langMarginX = 10;
                 }
 
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-                g.DrawString(LF("11,,"), LT("ﾉｳﾊｳ"), box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT - 3 + langMarginX, y, 4);
+                g.SetColor(60, 100, 200);
+                g.DrawString(LF("11,,"), LT("ﾉｳﾊｳ"), box[WNDRET_BOX_RIGHT] - 70 - 3 + langMarginX, y, 4);
                 g.DrawString(LF("11,,"), LT("費用"), box[WNDRET_BOX_RIGHT] - 10, y, 4);
 
                 y = box[WNDRET_BOX_TOP] + 9;
@@ -71,12 +71,12 @@ namespace form {
 
                         if (info.count_ == 0) {
                             g.SetColor(255, 0, 0);
-                            g.DrawString(LF("11,,"), LT("初"), box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT, y, 4);
+                            g.DrawString(LF("11,,"), LT("初"), box[WNDRET_BOX_RIGHT] - 70, y, 4);
                         } else if (info.level_ >= 3) {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT, y + 1, AppData.RESCOM_MAX, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 70, y + 1, AppData.RESCOM_MAX, 0, 4);
                         } else {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT - 12, y + 1, AppData.RESCOM_LEVEL, 2, 4);
-                            apdat_.DrawNumImage(g, AppData.RESCOM_NUM3, info.level_, box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT, y + 1, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 70 - 12, y + 1, AppData.RESCOM_LEVEL, 2, 4);
+                            apdat_.DrawNumImage(g, AppData.RESCOM_NUM3, info.level_, box[WNDRET_BOX_RIGHT] - 70, y + 1, 0, 4);
                         }
 
                         g.SetColor(col);
@@ -99,7 +99,7 @@ namespace form {
                 }
 
                 y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("10,,+1"), LT("<0>と組合せ =", theme_.name_), box[WNDRET_BOX_LEFT] + 5, y);
 
                 info = (rows[select_] == -1) ? null : apdat_.areaData_[rows[select_]];
@@ -130,13 +130,13 @@ namespace form {
                     langMarginX = 13;
                 }
 
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("10,,+1"), LT("費用"), box[WNDRET_BOX_RIGHT] - 10, y, 4);
-                g.DrawString(LF("10,,+1"), LT("人気"), box[WNDRET_BOX_RIGHT] - TYPE_ATTRACT_SELECT + 6 + langMarginX, y, 4);
-                g.DrawString(LF("10,,+1"), LT("ﾉｳﾊｳ"), box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE - 3, y, 4);
+                g.DrawString(LF("10,,+1"), LT("人気"), box[WNDRET_BOX_RIGHT] - 58 + 6 + langMarginX, y, 4);
+                g.DrawString(LF("10,,+1"), LT("ﾉｳﾊｳ"), box[WNDRET_BOX_RIGHT] - 90 - 3, y, 4);
 
                 y = box[WNDRET_BOX_TOP] + 9;
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 for (int index = 0; index < rows.Length; index++) {
                     int themeIndex = rows[index];
                     if (select_ == index) {
@@ -152,16 +152,16 @@ namespace form {
                         g.DrawString(LF("10,-5,+1"), info.name_, box[WNDRET_BOX_LEFT] + 15, y);
                         if (info.count_ == 0) {
                             g.SetColor(255, 0, 0);
-                            g.DrawString(LF("11,,"), LT("初"), box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y, 4);
+                            g.DrawString(LF("11,,"), LT("初"), box[WNDRET_BOX_RIGHT] - 90, y, 4);
                         } else if (info.level_ >= 5) {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, AppData.RESCOM_MAX, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 90, y + 1, AppData.RESCOM_MAX, 0, 4);
                         } else {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE - 12, y + 1, AppData.RESCOM_LEVEL, 2, 4);
-                            apdat_.DrawNumImage(g, AppData.RESCOM_NUM3, info.level_, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 90 - 12, y + 1, AppData.RESCOM_LEVEL, 2, 4);
+                            apdat_.DrawNumImage(g, AppData.RESCOM_NUM3, info.level_, box[WNDRET_BOX_RIGHT] - 90, y + 1, 0, 4);
                         }
 
                         g.SetColor(data.ThemeData.POPULARITY_COLORS[info.GetPopularity()]);
-                        g.DrawString(LF("11,,"), data.ThemeData.POPULARITY_NAMES[info.GetPopularity()], box[WNDRET_BOX_RIGHT] - TYPE_ATTRACT_SELECT, y, 4);
+                        g.DrawString(LF("11,,"), data.ThemeData.POPULARITY_NAMES[info.GetPopularity()], box[WNDRET_BOX_RIGHT] - 58, y, 4);
                         g.SetColor(col);
                         g.DrawString(LF("11,,"), YEN(info.cost_), (box[WNDRET_BOX_RIGHT] - 10), y, 4);
 
@@ -179,7 +179,7 @@ namespace form {
                 }
 
                 y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("10,,+1"), LT("<0>と組合せ =", area_.name_), box[WNDRET_BOX_LEFT] + 5, y);
 
                 if (rows[select_] != -1 && rows[select_] / 1000 == 0) {
@@ -210,13 +210,13 @@ namespace form {
                     langMarginX = 13;
                 }
 
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("10,,+1"), LT("費用"), box[WNDRET_BOX_RIGHT] - 10, y, 4);
-                g.DrawString(LF("10,,+1"), LT("人気"), box[WNDRET_BOX_RIGHT] - TYPE_ATTRACT_SELECT + 6 + langMarginX, y, 4);
-                g.DrawString(LF("10,,+1"), LT("ﾉｳﾊｳ"), box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE - 3, y, 4);
+                g.DrawString(LF("10,,+1"), LT("人気"), box[WNDRET_BOX_RIGHT] - 58 + 6 + langMarginX, y, 4);
+                g.DrawString(LF("10,,+1"), LT("ﾉｳﾊｳ"), box[WNDRET_BOX_RIGHT] - 90 - 3, y, 4);
 
                 y = box[WNDRET_BOX_TOP] + 9;
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 for (int index = 0; index < rows.Length; index++) {
                     int keyIndex = rows[index];
                     if (select_ == index) {
@@ -232,16 +232,16 @@ namespace form {
                         g.DrawString(LF("10,-3,+1"), info.name_, box[WNDRET_BOX_LEFT] + 15, y);
                         if (info.count_ == 0) {
                             g.SetColor(255, 0, 0);
-                            g.DrawString(LF("11,,"), LT("初"), box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y, 4);
+                            g.DrawString(LF("11,,"), LT("初"), box[WNDRET_BOX_RIGHT] - 90, y, 4);
                         } else if (info.level_ >= 5) {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, AppData.RESCOM_MAX, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 90, y + 1, AppData.RESCOM_MAX, 0, 4);
                         } else {
-                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE - 12 + (Jp() ? 0 : 2), y + 1, AppData.RESCOM_LEVEL, 2, 4);
-                            apdat_.DrawNumImage(g, AppData.RESCOM_NUM3, info.level_, box[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE, y + 1, 0, 4);
+                            apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 90 - 12 + (Jp() ? 0 : 2), y + 1, AppData.RESCOM_LEVEL, 2, 4);
+                            apdat_.DrawNumImage(g, AppData.RESCOM_NUM3, info.level_, box[WNDRET_BOX_RIGHT] - 90, y + 1, 0, 4);
                         }
 
                         g.SetColor(data.ThemeData.POPULARITY_COLORS[info.GetPopularity()]);
-                        g.DrawString(LF("11,,"), data.ThemeData.POPULARITY_NAMES[info.GetPopularity()], box[WNDRET_BOX_RIGHT] - TYPE_ATTRACT_SELECT, y, 4);
+                        g.DrawString(LF("11,,"), data.ThemeData.POPULARITY_NAMES[info.GetPopularity()], box[WNDRET_BOX_RIGHT] - 58, y, 4);
 
                         g.SetColor(col);
                         g.DrawString(LF("11,,"), YEN(info.cost_), (box[WNDRET_BOX_RIGHT] - 10), y, 4);
@@ -260,7 +260,7 @@ namespace form {
                 }
 
                 y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("10,,+1"), LT("<0>と組合せ =", theme_.name_), box[WNDRET_BOX_LEFT] + 5, y);
 
                 if (rows[select_] != -1) {
@@ -286,9 +286,9 @@ namespace form {
 
                 DrawScroll(g, box, list1_.Length, 6, 0, TOUCHKEY_SELECT);
                 y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LT("宣伝方法"), box[WNDRET_BOX_LEFT] + 10, y);
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LT("費用"), box[WNDRET_BOX_RIGHT] - 10, y, 4);
 
                 y = box[WNDRET_BOX_TOP] + 9;
@@ -330,7 +330,7 @@ namespace form {
                 }
 
                 y = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LT("定期購読者が変化します"), 120, y, 2);
             } else if (type_ == TYPE_CITY_PLANNING) {
             } else if (type_ == TYPE_TOWNSPOT_LIST || type_ == TYPE_ATTRACT_LIST) {
@@ -354,37 +354,37 @@ namespace form {
                     info = (rows[select_] != -1) ? apdat_.spotData_[rows[select_]] : null;
                 }
 
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LT("空き地"), x - 10, y);
 
                 if (type_ == TYPE_TOWNSPOT_LIST) {
                     g.SetColor(30, 30, 30);
-                    g.DrawString(apdat_.town_.totalLand_ - apdat_.town_.buildLand_, x + TYPE_MAGAZINE_FINISH, y, 4);
+                    g.DrawString(apdat_.town_.totalLand_ - apdat_.town_.buildLand_, x + 50, y, 4);
                     if (info != null) {
                         g.SetColor(0, 0, 255);
-                        g.DrawString("+" + info.buildLand_, x + TYPE_MAGAZINE_FINISH + 5, y);
+                        g.DrawString("+" + info.buildLand_, x + 50 + 5, y);
                     }
                 } else {
                     g.SetColor(30, 30, 30);
                     if (info != null && apdat_.town_.buildLand_ + info.buildLand_ > apdat_.town_.totalLand_) {
                         g.SetColor(255, 0, 0);
                     }
-                    g.DrawString(LF(",+10,"), apdat_.town_.totalLand_ - apdat_.town_.buildLand_, x + TYPE_MAGAZINE_FINISH, y, 4);
+                    g.DrawString(LF(",+10,"), apdat_.town_.totalLand_ - apdat_.town_.buildLand_, x + 50, y, 4);
                     if (info != null) {
                         g.SetColor(255, 0, 0);
-                        g.DrawString(LF(",+10,"), "-" + info.buildLand_, x + TYPE_MAGAZINE_FINISH + 5, y);
+                        g.DrawString(LF(",+10,"), "-" + info.buildLand_, x + 50 + 5, y);
                     }
                 }
 
                 if (page == 2) {
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                    g.SetColor(60, 100, 200);
                     g.DrawString(LT("税収"), box[WNDRET_BOX_RIGHT] - 10, y, 4);
                 } else if (page == 0) {
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-                    g.DrawString(LT("建設"), box[WNDRET_BOX_RIGHT] - TYPE_SHOP + 6, y, 4);
+                    g.SetColor(60, 100, 200);
+                    g.DrawString(LT("建設"), box[WNDRET_BOX_RIGHT] - 80 + 6, y, 4);
                     g.DrawString(LT("費用"), box[WNDRET_BOX_RIGHT] - 10, y, 4);
                 } else if (page == 1) {
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                    g.SetColor(60, 100, 200);
                     g.DrawString(LT("立退き料"), box[WNDRET_BOX_RIGHT] - 10, y, 4);
                 } else if (page == 3) {
                     for (int i = 0; i < apdat_.cultureData_.Length; i++) {
@@ -396,7 +396,7 @@ namespace form {
                             g.FillRectPoint(cx - 15 - 4, box[WNDRET_BOX_TOP] + 1, cx + 4, box[WNDRET_BOX_BOTTOM]);
                         }
                     }
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                    g.SetColor(60, 100, 200);
                     g.DrawString(LT("税収 "), box[WNDRET_BOX_RIGHT] - 1, y, 4);
                 }
 
@@ -453,7 +453,7 @@ namespace form {
 
                             int speciesNum = apdat_.town_.GetSpotNum(info.id_);
                             if (speciesNum > 0) {
-                                apdat_.DrawNumImage(g, AppData.RESCOM_NUM18, speciesNum, box[WNDRET_BOX_RIGHT] - TYPE_SHOP, y + 1, 0, 4);
+                                apdat_.DrawNumImage(g, AppData.RESCOM_NUM18, speciesNum, box[WNDRET_BOX_RIGHT] - 80, y + 1, 0, 4);
                             }
 
                             int cost = info.buildCost_;
@@ -541,8 +541,8 @@ namespace form {
                         }
                     }
 
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-                    g.DrawString(LT("立退き料"), box[WNDRET_BOX_RIGHT] - TYPE_PUBLICITY_SELECT, y, 4);
+                    g.SetColor(60, 100, 200);
+                    g.DrawString(LT("立退き料"), box[WNDRET_BOX_RIGHT] - 55, y, 4);
                     g.SetColor(30, 30, 30);
                     if (spot != null) {
                         if (!info.Check(16)) {
@@ -580,8 +580,8 @@ namespace form {
                     }
 
                     if (type_ == TYPE_TOWNSPOT_LIST) {
-                        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-                        g.DrawString(LT("立退き料"), box[WNDRET_BOX_RIGHT] - TYPE_PUBLICITY_SELECT, y, 4);
+                        g.SetColor(60, 100, 200);
+                        g.DrawString(LT("立退き料"), box[WNDRET_BOX_RIGHT] - 55, y, 4);
                         g.SetColor(30, 30, 30);
                         if (spot != null) {
                             if (!info.Check(16)) {
@@ -599,8 +599,8 @@ namespace form {
                             }
                         }
                     } else {
-                        g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-                        g.DrawString(LF(",-10,"), LT("費用"), box[WNDRET_BOX_RIGHT] - TYPE_PUBLICITY_SELECT, y, 4);
+                        g.SetColor(60, 100, 200);
+                        g.DrawString(LF(",-10,"), LT("費用"), box[WNDRET_BOX_RIGHT] - 55, y, 4);
                         g.SetColor(30, 30, 30);
                         if (info != null) {
                             if (!apdat_.CheckMoney(info.buildCost_)) {
@@ -633,20 +633,20 @@ namespace form {
                     apdat_.resCom_.DrawSeb(g, x - 8, y - 9, AppData.RESCOM_NEW);
                 }
 
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("面積"), x, y);
                 g.SetColor(30, 30, 30);
                 apdat_.DrawNumImage(g, AppData.RESCOM_NUM15, info.buildLand_, costX - 10 + (Jp() ? 0 : 5), y + 0, 0, 4);
 
                 y += 20;
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("税収"), x, y);
 
                 g.SetColor(30, 30, 30);
                 apdat_.resCom_.DrawSebAnchor(g, costX - 10 + 2 + (Jp() ? 0 : 5), y + 0, AppData.RESCOM_RANK, info.GetTax(), 4);
 
                 y += 20;
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("期間"), x, y);
                 string period = string.Empty;
                 if (info.buildWeek_ / 4 > 0) {
@@ -661,7 +661,7 @@ namespace form {
                 g.SetColor(30, 30, 30);
                 g.DrawString(LF("11,,"), period, costX - 10 + (Jp() ? 0 : 5), y, 4);
                 y += 20;
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("建設"), x, y);
                 int speciesNum = apdat_.town_.GetSpotNum(info.id_);
                 if (speciesNum == 0) {
@@ -676,7 +676,7 @@ namespace form {
                 for (int i = 0; i < info.cultures_.Length; i++) {
                     data.CultureData culture = apdat_.cultureData_[i];
                     apdat_.resCom_.DrawSeb(g, costX + 10 - (Jp() ? 0 : 5), y - 2, AppData.RESCOM_ICON_CULTURE, culture.icon_);
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                    g.SetColor(60, 100, 200);
                     g.DrawString(LF("11,-5,"), culture.name_, costX + 10 + 20, y);
                     if (info.GetCultureRank(i) != -1) {
                         apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 + (Jp() ? 0 : 5), y + 1, AppData.RESCOM_RANK, info.GetCultureRank(i), 4);
@@ -690,7 +690,7 @@ namespace form {
                 g.DrawLine(box[WNDRET_BOX_LEFT] + 1, y - 2, box[WNDRET_BOX_RIGHT] - 1, y - 2, 1);
 
                 y = box[WNDRET_BOX_BOTTOM] - 16;
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("誘致費用"), 115, y, 4);
                 int cost = info.buildCost_;
                 g.SetColor(30, 30, 30);
@@ -737,13 +737,13 @@ namespace form {
                     apdat_.resCom_.DrawSeb(g, x - 8, y - 9, AppData.RESCOM_NEW);
                 }
 
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("面積"), x, y);
                 g.SetColor(30, 30, 30);
                 apdat_.DrawNumImage(g, AppData.RESCOM_NUM15, info.buildLand_, costX - 10 + (Jp() ? 0 : 5), y + 0, 0, 4);
 
                 y += 20;
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("税収"), x, y);
                 if (info.GetTax() == -1) {
                     g.SetColor(128, 128, 128);
@@ -754,7 +754,7 @@ namespace form {
                 }
 
                 y += 20;
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("納税"), x, y);
                 if (info.GetTax() == -1) {
                     g.SetColor(128, 128, 128);
@@ -769,7 +769,7 @@ namespace form {
                 }
 
                 y += 20;
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,-5,"), LT("同種"), x, y);
                 int speciesNum = apdat_.town_.GetSpotNum(info.id_);
                 g.SetColor(30, 30, 30);
@@ -779,7 +779,7 @@ namespace form {
                 for (int i = 0; i < info.cultures_.Length; i++) {
                     data.CultureData culture = apdat_.cultureData_[i];
                     apdat_.resCom_.DrawSeb(g, costX + 10 - (Jp() ? 0 : 5), y - 2, AppData.RESCOM_ICON_CULTURE, culture.icon_);
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                    g.SetColor(60, 100, 200);
                     g.DrawString(LF("11,-5,"), culture.name_, costX + 10 + 20, y);
                     if (info.GetCultureRank(i) != -1) {
                         apdat_.resCom_.DrawSebAnchor(g, box[WNDRET_BOX_RIGHT] - 10 + (Jp() ? 0 : 5), y + 1, AppData.RESCOM_RANK, info.GetCultureRank(i), 4);
@@ -795,7 +795,7 @@ namespace form {
                 y = box[WNDRET_BOX_BOTTOM] - 16;
                 int cost = info.GetEvictionCost();
                 if (spot.state_ == 0 && info.Check(16)) {
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                    g.SetColor(60, 100, 200);
                     g.DrawString(LF("11,-5,"), LT("立退き料"), 115, y, 4);
                     g.SetColor(30, 30, 30);
                     if (!apdat_.CheckTownMoney(cost)) {
@@ -817,14 +817,14 @@ namespace form {
                     g.SetColor(30, 30, 30);
                     g.DrawString(LT("立退き交渉中...<0>%", spot.time_ * 100 / spot.timeMax_), 120, y, 2);
                 } else if (info.Check(16)) {
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                    g.SetColor(60, 100, 200);
                     if (!apdat_.CheckTownMoney(cost) || apdat_.town_.GetWorkingSpot() >= apdat_.town_.GetWorkingMax()) {
                         g.SetColor(128, 128, 128);
                     }
                     int[] p = DrawCommand(g, LT("立退き開始する"), 120, y, 2, true, 10, true);
                     GameView.AddTouch(g, 2, p[0], p[1], p[2], p[3]);
                 } else {
-                    g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                    g.SetColor(60, 100, 200);
                     g.DrawString2(info.summary_, 120, y, 2);
                 }
             } else if (type_ == TYPE_CONSTRUCT_START) {
@@ -842,10 +842,10 @@ namespace form {
                 int sprY = 120 - sprHeight / 2;
                 apdat_.resGame_.DrawSeb(g, sprX, sprY, 27, 0);
 
-                int image = (townSpot_.state_ == 1) ? TYPE_NEW_AREA : TYPE_NEW_SPOT;
+                int image = (townSpot_.state_ == 1) ? 39 : 38;
                 apdat_.resGame_.DrawSeb(g, sprX + 10, sprY + 29, image, frame_ / 4 % apdat_.resGame_.seb[image].GetMaxFrame());
 
-                g.SetColor(255, 0, TYPE_MAGAZINE_INFO);
+                g.SetColor(255, 0, 51);
                 g.DrawString(LF("11,,"), title, sprX + sprWidth / 2, sprY + 6, 2);
 
                 frame_++;
@@ -859,7 +859,7 @@ namespace form {
                 }
                 apdat_.resGame_.DrawSeb(g, sprX + 20, sprY + sprHeight - 8, 28, motion);
 
-                g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+                g.SetColor(60, 100, 200);
                 g.DrawString(LF("11,,"), LT("<0>週後に完了します", (townSpot_.timeMax_ * (30 * 18) / 86400)), sprX + sprWidth / 2 + 10, sprY + sprHeight - 8 - 12, 2);
 
                 GameView.AddTouch(2);

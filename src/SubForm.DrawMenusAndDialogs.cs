@@ -59,7 +59,7 @@ namespace form {
 				type_ == TYPE_COMMITTEE_DIALOG
 			) {
 				apdat_.DrawWindow(g, 210, 110, 0, LT("メッセージ"));
-				apdat_.DrawBox(g, 26, TYPE_NEXT_STAGE, 213, 158 -10);
+				apdat_.DrawBox(g, 26, 90, 213, 158 -10);
 				TextLayout.Draw(g, text_, 26, 88 + 17, 187, 32, Graphics.GetColorOfRGB(6, 6, 6), 6, 34);
 
 				// For type 13 the buttons appear only once saveState_ reaches 2.
@@ -74,7 +74,7 @@ namespace form {
 					// All buttons use the widest label plus 2, so the highlights are equal in
 					// size.
 					maxSw += 2;
-					int space = TYPE_EXCHANGE_SELECT;
+					int space = 65;
 					for (int i = 0; i < selectButtons_.Length; i++) {
 						// Buttons are spaced evenly and centred on x = 120. For example, with
 						// three buttons the offsets are -space, 0 and +space.
@@ -115,7 +115,7 @@ namespace form {
 						if (menus_[i][0] == 25) { explorMenu = i; }
 						if (menus_[i][0] == 31) { projectMenu = i; }
 					}
-					int mx = TYPE_USE_TECHNOROGY;
+					int mx = 85;
 					if (view_.GetGameWidth() > 240) {
 						mx += 5;
 					}
@@ -229,18 +229,18 @@ namespace form {
 				DrawMenu(g, 0, mode_ == 0);
 				surface.GameView.AddTouch(4, 22, TouchOption.Create(2));
 				Image img;
-				int sx = view_.GetGameWidth() - TYPE_MAGAZINE_FINISH;
+				int sx = view_.GetGameWidth() - 50;
 				img = apdat_.resCom_.img[114];
 				// The two shortcut buttons are drawn at 20% scale from 215-pixel source images,
 				// and their touch areas are added only when the buttons are shown.
 				if (GameDefines.isshowbutton) {
 					g.DrawScaledImage(img, sx, 50, 215 * 0.2f, 215 * 0.2f, 0, 0, 215, 215);
-					surface.GameView.AddTouch(g, 4, sx, TYPE_MAGAZINE_FINISH, TYPE_NEW_SERIAL, TYPE_NEW_SERIAL, 0x130000);
+					surface.GameView.AddTouch(g, 4, sx, 50, 43, 43, 0x130000);
 				}
 				img = apdat_.resCom_.img[113];
 				if (GameDefines.isshowbutton) {
 					g.DrawScaledImage(img, sx, 100, 215 * 0.2f, 215 * 0.2f, 0, 0, 215, 215);
-					surface.GameView.AddTouch(g, 4, sx, 100, TYPE_NEW_SERIAL, TYPE_NEW_SERIAL, 0x110000);
+					surface.GameView.AddTouch(g, 4, sx, 100, 43, 43, 0x110000);
 				}
 			}
 			else if (type_ == 3) {
@@ -283,7 +283,7 @@ namespace form {
 					c = apdat_.characters_[humanCharaIndex_];
 				}
 				apdat_.DrawWindow(g, 204, 132, 0, LT("会話ウィンドウ"));
-				apdat_.DrawBox(g, 26, TYPE_USE_ITEM_SELECT, 213, 158);
+				apdat_.DrawBox(g, 26, 81, 213, 158);
 				int w = 0;
 				int[] chrs = null;
 				if (talkType_ == 1)
@@ -361,7 +361,7 @@ namespace form {
 				else if (talkType_ == 6 || talkType_ == 7 || talkType_ == 8) {
 					title = LT("ｸﾏｯｸｽ工務店");
 					// The shop-scene title moves the name plate further left.
-					w -= TYPE_TOWNSPOT_SELECT;
+					w -= 60;
 				}
 				else if (c != null) {
 					title = c.name_;
@@ -410,13 +410,13 @@ namespace form {
 					if (talkType_ == 7) {
 						// The shop sprite eases in from 220 pixels left for talk type 7, and eases
 						// out to the right for talk type 8.
-						x += Graph.Easing(-220, 0, 12, frame_, TYPE_SHOP);
+						x += Graph.Easing(-220, 0, 12, frame_, 80);
 					}
 					else if (talkType_ == 8) {
 						x += Graph.Easing(0, 220, 12, frame2_, -80);
 					}
 					g.SetClip(120 - maskH / 2, 0, maskH, 240);
-					apdat_.resGame_.DrawSeb(g, x, 179, TYPE_NEW_CITY, state / 3 % apdat_.resGame_.seb[TYPE_NEW_CITY].GetMaxFrame());
+					apdat_.resGame_.DrawSeb(g, x, 179, 44, state / 3 % apdat_.resGame_.seb[44].GetMaxFrame());
 					g.ClearClip();
 				}
 				else if (chrs != null) {
@@ -445,9 +445,9 @@ namespace form {
 					return;
 				}
 				apdat_.DrawWindow(g, 200, 170, 0, LT("イベント"));
-				apdat_.DrawBox(g, 26, TYPE_KEYWORD_SELECT, 212, 199);
+				apdat_.DrawBox(g, 26, 54, 212, 199);
 				int eventId = eventIds_[page_];
-				int sy = TYPE_CITY_PLANNING;
+				int sy = 56;
 				int ox = 29;
 				int oy = sy + 2;
 				int frame = frame2_;
@@ -470,7 +470,7 @@ namespace form {
 					if (frame_ >= 20) {
 						state = 1;
 					}
-					resEvents_[eventId].DrawSeb(g, ox + TYPE_BACKNUMBER, oy + 17, 3, state);
+					resEvents_[eventId].DrawSeb(g, ox + 92, oy + 17, 3, state);
 
 					for (int ix = 0; ix < 4; ix++) {
 						state = ix * 10;
@@ -483,7 +483,7 @@ namespace form {
 						else {
 							// After frame 30 the animation cycles through phases based on a
 							// position within a repeating period.
-							int s = (frame_ - 30) % TYPE_NEW_CITY;
+							int s = (frame_ - 30) % 44;
 							if (s < 10) {
 								state += 2;
 							}
@@ -500,7 +500,7 @@ namespace form {
 								state += 2;
 							}
 						}
-						resEvents_[eventId].DrawSeb(g, ox + TYPE_KEYWORD_SELECT + 25 * ix, oy + TYPE_TOWNSPOT_SELECT, 1, state);
+						resEvents_[eventId].DrawSeb(g, ox + 54 + 25 * ix, oy + 60, 1, state);
 					}
 					if (ary1_ != null) {
 						for (int j = 0; j < ary1_.Size(); j++) {
@@ -518,7 +518,7 @@ namespace form {
 					}
 					resEvents_[eventId].DrawSeb(g, ox, oy, 4, state);
 
-					int gap = (frame_ - TYPE_PROJECT_LIST) % TYPE_NEW_CITY;
+					int gap = (frame_ - 62) % 44;
 					int adj = 0;
 					state = 0;
 					if (gap < 2) {
@@ -531,9 +531,9 @@ namespace form {
 						state += 1;
 						adj = -1;
 					}
-					resEvents_[eventId].DrawSeb(g, ox + 8, oy + TYPE_OFFICE_INFO + adj, 2, state);
+					resEvents_[eventId].DrawSeb(g, ox + 8, oy + 86 + adj, 2, state);
 
-					gap = (frame_ - TYPE_PROJECT_LIST) % TYPE_NEW_CITY;
+					gap = (frame_ - 62) % 44;
 					state = 2;
 					if (gap < 2) {
 						state = 2;
@@ -544,7 +544,7 @@ namespace form {
 					else if (gap < 14) {
 						state += 1;
 					}
-					resEvents_[eventId].DrawSeb(g, ox, oy + TYPE_OFFICE_INFO + 4, 2, state);
+					resEvents_[eventId].DrawSeb(g, ox, oy + 86 + 4, 2, state);
 					g.ClearClip();
 				}
 
@@ -555,15 +555,15 @@ namespace form {
 				// The text is revealed top-down at 3 pixels per frame, up to the clip height
 				// limit.
 				int x = frame_ * 3;
-				if (x >= TYPE_MAKE_MAGAZINE) {
-					x = TYPE_MAKE_MAGAZINE;
+				if (x >= 49) {
+					x = 49;
 				}
-				g.SetClip(28, sy + TYPE_NEXT_STAGE, 182, x);
-				TextLayout.Draw(g, eventTexts_[page_], 28, sy + TYPE_NEXT_STAGE, 182, 44, Graphics.GetColorOfRGB(TYPE_NEWGAME, 35, TYPE_KEYWORD_SELECT), 4, 34);
+				g.SetClip(28, sy + 90, 182, x);
+				TextLayout.Draw(g, eventTexts_[page_], 28, sy + 90, 182, 44, Graphics.GetColorOfRGB(37, 35, 54), 4, 34);
 
 				//文字の描画
 				g.SetClip(30, oy + 1, 178, 79);
-				int eventTextX = TYPE_KEYWORD_SELECT;
+				int eventTextX = 54;
 				// Events 0 and 1 bounce their title letters. Each letter's y offset is looked up
 				// from its own counter halved, and counters past the end of the table hold the
 				// last offset.
@@ -586,7 +586,7 @@ namespace form {
 								restY = rest[rest.Length - 1];
 							}
 						}
-						resEvents_[eventId].seb[1].DrawFrame(g, 120 - eventTextX + x * eventTextX, sy + TYPE_RESEARCH + restY, resEvents_[eventId].img, x);
+						resEvents_[eventId].seb[1].DrawFrame(g, 120 - eventTextX + x * eventTextX, sy + 82 + restY, resEvents_[eventId].img, x);
 						eventAnim_[x]++;
 					}
 				}
@@ -600,18 +600,18 @@ namespace form {
 			}
 			else if (type_ == 11) {
 				//ウィンドウ
-				int[] ws = DrawWindow(g, 210, 163, LT("設定"), 4, 4, TYPE_NEW_AREA, TYPE_SHOP, WNDFLAG_BOX);
+				int[] ws = DrawWindow(g, 210, 163, LT("設定"), 4, 4, 39, 80, WNDFLAG_BOX);
 				int left = ws[WNDRET_BOX_LEFT] + 10;
 				int top = ws[WNDRET_BOX_TOP] + 10;
 				int ry = 24;
-				int x1 = left + TYPE_EXCHANGE_SELECT;
+				int x1 = left + 65;
 				int x2 = ws[WNDRET_BOX_RIGHT] - 15;
 
 				for (int i = 0; i < CONFIG_NAMES.Length; i++) {
 					int width = 36;
 					// Volume rows use a wider label highlight than the other rows.
 					if (i == CONFIG_BGM || i == CONFIG_SE) {
-						width = TYPE_KEYWORD_SELECT;
+						width = 54;
 					}
 					if (select_ == i) {
 						g.SetColor(159, 189, 255);
@@ -640,7 +640,7 @@ namespace form {
 
 						// The slider's drag range runs from x1 + 25 over the track width, and the
 						// drag is reported with the row's TOUCHKEY_SELECT | i tag.
-						surface.GameView.AddTouch(g, 19, x1 + 25, top - 6, x2 - x1 - TYPE_MAGAZINE_FINISH, ry, CONFIG_VALUES[i], TouchOption.Drag(g.GetOriginX() + x1 + 25, g.GetOriginY(), x2 - x1 - TYPE_MAGAZINE_FINISH, 0, 6, 0).Flag(4).ExtendValues(TOUCHKEY_SELECT | i));
+						surface.GameView.AddTouch(g, 19, x1 + 25, top - 6, x2 - x1 - 50, ry, CONFIG_VALUES[i], TouchOption.Drag(g.GetOriginX() + x1 + 25, g.GetOriginY(), x2 - x1 - 50, 0, 6, 0).Flag(4).ExtendValues(TOUCHKEY_SELECT | i));
 					}
 					else {
 						for (int j = 0; j < CONFIG_VALUE_NAMES[i].Length; j++) {
@@ -662,7 +662,7 @@ namespace form {
 								}
 							}
 							if (sel) {
-								int width2 = TYPE_TOWN_ACCOUNTS;
+								int width2 = 48;
 								if (CONFIG_VALUE_NAMES[i].Length == 3) {
 									width2 = 24;
 								}
@@ -734,29 +734,29 @@ namespace form {
 			else if (type_ == 12) {
 				int off = 0;
 				if (!Jp()) {
-					off = TYPE_NEW_THEME;
+					off = 40;
 				}
 				// Non-Japanese help pages widen the window, and shift the arrows and text half of
 				// that widening outward.
 				apdat_.DrawWindow(g, 180 + off, 180, 0, LT("遊び方 <0>/<1>", (page_ + 1) + "\t" + apdat_.manualTexts_.Length));
-				surface.GameView.AddTouch(g, 1, TYPE_NEW_CITY - frame_ % 20 / 5 - off / 2, TYPE_NEWGAME, apdat_.resCom_.seb[AppData.RESCOM_BARW], 3, 16);
-				surface.GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5 + off / 2, TYPE_NEWGAME, apdat_.resCom_.seb[AppData.RESCOM_BARW], 1, 18);
-				apdat_.DrawBox(g, TYPE_NEWGAME - (Jp() ? 0 : off / 2), TYPE_PUBLICITY_SELECT, 203 + (Jp() ? 0 : off / 2), 202);
+				surface.GameView.AddTouch(g, 1, 44 - frame_ % 20 / 5 - off / 2, 37, apdat_.resCom_.seb[AppData.RESCOM_BARW], 3, 16);
+				surface.GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5 + off / 2, 37, apdat_.resCom_.seb[AppData.RESCOM_BARW], 1, 18);
+				apdat_.DrawBox(g, 37 - (Jp() ? 0 : off / 2), 55, 203 + (Jp() ? 0 : off / 2), 202);
 				// The last help page is the credits page, with a clipped staff scene drawn instead
 				// of text.
 				if (page_ == apdat_.manualTexts_.Length - 1) {
 					g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 					g.DrawString(LT("このゲームについて"), 120, 70, 2);
-					int x = TYPE_GIFT;
+					int x = 47;
 					int y = 103;
 					int w = 146;
-					int h = TYPE_NEW_BANK;
-					g.SetColor(TYPE_SERIAL_LIST, 19, 21);
+					int h = 42;
+					g.SetColor(68, 19, 21);
 					g.DrawRect2(x - 1, y - 1, w + 2, h + 2);
 					ResourceManager res = resEvents_[7];
 					g.SetClip(x, y, w, h);
-					res.DrawSebAnchor(g, x + w / 2, y + h + 10, 0, 0, 0, TYPE_MERGER_SELECT);
-					apdat_.DrawHuman(g, TYPE_NEXT_STAGE, 136, 25, apdat_.GetBodyFrame(25, loopCounter_), 13);
+					res.DrawSebAnchor(g, x + w / 2, y + h + 10, 0, 0, 0, 66);
+					apdat_.DrawHuman(g, 90, 136, 25, apdat_.GetBodyFrame(25, loopCounter_), 13);
 					apdat_.DrawHuman(g, 120, 136, 25, apdat_.GetBodyFrame(25, loopCounter_), 19);
 					apdat_.DrawHuman(g, 150, 136, 25, apdat_.GetBodyFrame(25, loopCounter_), 26);
 					apdat_.DrawHuman(g, 120 - 16, 120 + 24, 29, apdat_.GetBodyFrame(29, loopCounter_), 1, 640);
@@ -766,12 +766,12 @@ namespace form {
 					g.DrawString(LT("(C)カイロソフト"), 120, 178, 2);
 				}
 				else {
-					textLay_.Draw(g, TYPE_TOWN_ACCOUNTS - (Jp() ? 0 : off / 2), 70);
+					textLay_.Draw(g, 48 - (Jp() ? 0 : off / 2), 70);
 				}
 				surface.GameView.AddTouch(2, TouchOption.Create(2));
 			}
 			else if (type_ == 14) {
-				int[] ws = DrawWindow(g, 183, 180, LT("TM通信"), 8, TYPE_NEWGAME, 8, WNDFLAG_BOX, page_, pagesNum_);
+				int[] ws = DrawWindow(g, 183, 180, LT("TM通信"), 8, 37, 8, WNDFLAG_BOX, page_, pagesNum_);
 				int y = GetBoxHeaderY(ws[WNDRET_BOX_TOP]);
 				apdat_.resCom_.DrawSeb(g, 29, y + 16, AppData.RESCOM_NEWS);
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
@@ -806,13 +806,13 @@ namespace form {
 						g.DrawString(edItems_[start], 120, GetBoxFooterY(ws[WNDRET_BOX_BOTTOM]), 2);
 						break;
 					}
-					g.SetColor(Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, 100, 200));
+					g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 					g.DrawString(edItems_[start], x1, my + n * h);
 					// Items marked with 2 lines put their value on the next row.
 					if (POINT_LINES[start] == 2) {
 						n++;
 					}
-					g.SetColor(Graphics.GetColorOfRGB(0, 0, TYPE_TOWNSPOT_SELECT));
+					g.SetColor(Graphics.GetColorOfRGB(0, 0, 60));
 					string param = "0,0,60";
 					if (edEffectPoints_[start] < 0) {
 						param = "255,0,0";

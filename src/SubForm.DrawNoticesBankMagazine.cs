@@ -60,46 +60,46 @@ namespace form
 					title = LT("新しい事業");
 				}
 				apdat_.DrawWindow(g, 200, 170, 0, title);
-				apdat_.DrawBox(g, 26, TYPE_KEYWORD_SELECT, 212, 199);
+				apdat_.DrawBox(g, 26, 54, 212, 199);
 				int eventId = eventIds_[page_];
-				int baseY = TYPE_CITY_PLANNING;
+				int baseY = 56;
 				resEvents_[eventId].seb[0].DrawFrame(g, 29f, baseY + 2, resEvents_[eventId].img, 0, -1);
 				frame_++;
 				int clipHeight = frame_ * 3;
-				if (clipHeight >= TYPE_MAKE_MAGAZINE)
+				if (clipHeight >= 49)
 				{
-					clipHeight = TYPE_MAKE_MAGAZINE;
+					clipHeight = 49;
 				}
 				if (type_ == TYPE_NEW_SPOT)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
-					apdat_.DrawSpotIcon(g, 120 - (spot_.buildLand_ * 13 + 1) / 2, baseY + TYPE_NEW_BANK - 12 - 1, spot_);
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + 42, 2);
+					apdat_.DrawSpotIcon(g, 120 - (spot_.buildLand_ * 13 + 1) / 2, baseY + 42 - 12 - 1, spot_);
 					g.SetColor(0, 0, 0);
-					g.DrawString(LF("10,,+1"), spot_.name_, 120f, baseY + TYPE_NEW_BANK + 5 + 1, 2);
+					g.DrawString(LF("10,,+1"), spot_.name_, 120f, baseY + 42 + 5 + 1, 2);
 					g.SetColor(255, 255, 255);
-					g.DrawString(LF("10,,+1"), spot_.name_, 120f, baseY + TYPE_NEW_BANK + 5, 2);
+					g.DrawString(LF("10,,+1"), spot_.name_, 120f, baseY + 42 + 5, 2);
 				}
 				else if (type_ == TYPE_NEW_THEME)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
-					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + TYPE_NEW_BANK, AppData.RESCOM_ICON, theme_.icon_, TYPE_MERGER_SELECT);
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + 42, 2);
+					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + 42, AppData.RESCOM_ICON, theme_.icon_, 66);
 					g.SetColor(0, 0, 0);
-					g.DrawString(LF("10,,+1"), theme_.name_, 120f, baseY + TYPE_NEW_BANK + 5 + 1, 2);
+					g.DrawString(LF("10,,+1"), theme_.name_, 120f, baseY + 42 + 5 + 1, 2);
 					g.SetColor(255, 255, 255);
-					g.DrawString(LF("10,,+1"), theme_.name_, 120f, baseY + TYPE_NEW_BANK + 5, 2);
+					g.DrawString(LF("10,,+1"), theme_.name_, 120f, baseY + 42 + 5, 2);
 				}
 				else if (type_ == TYPE_NEW_KEYWORD)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
-					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + TYPE_NEW_BANK, AppData.RESCOM_ICON, keyword_.icon_, TYPE_MERGER_SELECT);
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + 42, 2);
+					apdat_.resCom_.DrawSebAnchor(g, 120f, baseY + 42, AppData.RESCOM_ICON, keyword_.icon_, 66);
 					g.SetColor(0, 0, 0);
-					g.DrawString(LF("10,,+1"), keyword_.name_, 120f, baseY + TYPE_NEW_BANK + 5 + 1, 2);
+					g.DrawString(LF("10,,+1"), keyword_.name_, 120f, baseY + 42 + 5 + 1, 2);
 					g.SetColor(255, 255, 255);
-					g.DrawString(LF("10,,+1"), keyword_.name_, 120f, baseY + TYPE_NEW_BANK + 5, 2);
+					g.DrawString(LF("10,,+1"), keyword_.name_, 120f, baseY + 42 + 5, 2);
 				}
 				else if (type_ == TYPE_NEW_AREA)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + 42, 2);
 					int[] sprite = apdat_.resScene_.seb[0].GetSprite(area_.image_, 0);
 					int sceneWidth = sprite[4];
 					int sceneHeight = sprite[5];
@@ -107,9 +107,9 @@ namespace form
 				}
 				else if (type_ == TYPE_NEW_BANK)
 				{
-					resEvents_[eventId].DrawSeb(g, 120f, baseY + TYPE_NEW_BANK, 2);
-					int bankWidth = TYPE_MAKE_MAGAZINE;
-					int bankHeight = TYPE_ATTRACT_SELECT;
+					resEvents_[eventId].DrawSeb(g, 120f, baseY + 42, 2);
+					int bankWidth = 49;
+					int bankHeight = 58;
 					int bankX = 120 - bankWidth / 2;
 					int bankY = baseY + 13;
 					apdat_.resGame_.DrawSeb(g, bankX, bankY, 34, bank_.id_);
@@ -122,7 +122,7 @@ namespace form
 				}
 				else if (type_ == TYPE_GIFT)
 				{
-					int giftY = baseY + TYPE_NEW_BANK;
+					int giftY = baseY + 42;
 					resEvents_[eventId].DrawSeb(g, 120f, giftY, 2);
 					giftY += 24;
 					if (chara_ != null)
@@ -135,7 +135,7 @@ namespace form
 				}
 				else if (type_ == TYPE_NEW_CITY)
 				{
-					int cityY = baseY + TYPE_NEW_BANK;
+					int cityY = baseY + 42;
 					resEvents_[eventId].DrawSeb(g, 120f, cityY, 2);
 					cityY += 24;
 					if (chara_ != null)
@@ -148,7 +148,7 @@ namespace form
 				}
 				else if (type_ == TYPE_NEW_AWARD)
 				{
-					int awardY = baseY + TYPE_NEW_BANK;
+					int awardY = baseY + 42;
 					resEvents_[eventId].DrawSeb(g, 120f, awardY, 2);
 					awardY += 24;
 					Character sponsor = apdat_.characters_[award_.sponsor_];
@@ -161,7 +161,7 @@ namespace form
 				}
 				else if (type_ == TYPE_NEW_SERIAL)
 				{
-					int serialY = baseY + TYPE_NEW_BANK;
+					int serialY = baseY + 42;
 					resEvents_[eventId].DrawSeb(g, 120f, serialY, 2);
 					serialY += 24;
 					Character author = apdat_.characters_[serial_.chara_];
@@ -171,7 +171,7 @@ namespace form
 				}
 				else if (type_ == TYPE_NEW_PROJECT)
 				{
-					int projectY = baseY + TYPE_NEW_BANK;
+					int projectY = baseY + 42;
 					resEvents_[eventId].DrawSeb(g, 120f, projectY, 2);
 					projectY += 24;
 					if (chara_ != null)
@@ -184,10 +184,10 @@ namespace form
 				}
 				if (type_ != TYPE_NEW_CITY)
 				{
-					resEvents_[eventId].DrawSeb(g, 60f, baseY + TYPE_SHOP, 3, loopCounter_ % resEvents_[eventId].seb[3].GetMaxFrame());
-					resEvents_[eventId].DrawSeb(g, 180f, baseY + TYPE_SHOP, 4, loopCounter_ % resEvents_[eventId].seb[4].GetMaxFrame());
+					resEvents_[eventId].DrawSeb(g, 60f, baseY + 80, 3, loopCounter_ % resEvents_[eventId].seb[3].GetMaxFrame());
+					resEvents_[eventId].DrawSeb(g, 180f, baseY + 80, 4, loopCounter_ % resEvents_[eventId].seb[4].GetMaxFrame());
 				}
-				g.SetClip(28f, baseY + TYPE_NEXT_STAGE, 182f, clipHeight);
+				g.SetClip(28f, baseY + 90, 182f, clipHeight);
 				string message = null;
 				if (type_ == TYPE_NEW_SPOT)
 				{
@@ -236,7 +236,7 @@ namespace form
 						message = LT("<0>さんから\n<co=3c64c8><1></co>を\n貰いました!!", chara_.name_ + "\t" + item_.name_);
 					}
 				}
-				TextLayout.Draw(g, message, 28f, baseY + TYPE_NEXT_STAGE, 182f, 44f, Graphics.GetColorOfRGB(TYPE_NEWGAME, 35, TYPE_KEYWORD_SELECT), 4, 34);
+				TextLayout.Draw(g, message, 28f, baseY + 90, 182f, 44f, Graphics.GetColorOfRGB(37, 35, 54), 4, 34);
 				g.ClearClip();
 				if (frame_ >= 17)
 				{
@@ -256,7 +256,7 @@ namespace form
 				if (tab == 0)
 				{
 					apdat_.DrawResident(g, box[WNDRET_BOX_LEFT] + 15, y + 16, 1, 1, apdat_.characters_[2].talk_);
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("11,,"), LT("<0>の人口推移", apdat_.town_.name_), box[WNDRET_BOX_LEFT] + 30, y);
 					y = box[WNDRET_BOX_TOP] + 11;
 					int baseLine = box[WNDRET_BOX_BOTTOM] - 20;
@@ -266,7 +266,7 @@ namespace form
 					g.SetColor(AppData.COLOR_RULED_LINE);
 					g.DrawLine(box[WNDRET_BOX_LEFT] + 2, baseLine, box[WNDRET_BOX_RIGHT] - 3, baseLine, 1f);
 					int maxPopulation = value2_;
-					int maxBarHeight = Graph.Easing(graphHeight / 5, graphHeight, 1000000, maxPopulation, TYPE_SHOP);
+					int maxBarHeight = Graph.Easing(graphHeight / 5, graphHeight, 1000000, maxPopulation, 80);
 					int prevX = 0;
 					int prevY = 0;
 					for (int i = 0; i < 10; i++)
@@ -292,11 +292,11 @@ namespace form
 						bool latest = logIndex == town.populationLog_.Size() - 1;
 						if (latest)
 						{
-							g.SetColor(TYPE_MAGAZINE_FINISH, 100, 243);
+							g.SetColor(50, 100, 243);
 						}
 						else
 						{
-							g.SetColor(TYPE_MAGAZINE_FINISH, 243, 100);
+							g.SetColor(50, 243, 100);
 						}
 						if (barHeight >= 1)
 						{
@@ -304,11 +304,11 @@ namespace form
 						}
 						if (latest)
 						{
-							g.SetColor(33, TYPE_MERGER_SELECT, 212);
+							g.SetColor(33, 66, 212);
 						}
 						else
 						{
-							g.SetColor(33, 212, TYPE_MERGER_SELECT);
+							g.SetColor(33, 212, 66);
 						}
 						if (barHeight >= 2)
 						{
@@ -333,7 +333,7 @@ namespace form
 						}
 						if (population > 0 && logIndex == town.populationLog_.Size() - 1)
 						{
-							apdat_.DrawNumImage(g, AppData.RESCOM_NUM6, population, barX + barWidth / 2, baseLine - barHeight - 2, 0, TYPE_MERGER_SELECT);
+							apdat_.DrawNumImage(g, AppData.RESCOM_NUM6, population, barX + barWidth / 2, baseLine - barHeight - 2, 0, 66);
 						}
 						if (population >= entry[1])
 						{
@@ -379,11 +379,11 @@ namespace form
 					CityData cityData = apdat_.cityData_[cityList[0][0]];
 					apdat_.DrawResident(g, box[WNDRET_BOX_LEFT] + 15, y + 16, 1, 1, apdat_.characters_[2].talk_);
 					apdat_.DrawResident(g, box[WNDRET_BOX_RIGHT] - 15, y + 16, 1, 0, apdat_.characters_[cityData.chara_].talk_);
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LT("交流事業の結果"), box[WNDRET_BOX_LEFT] + 30, y);
 					y = box[WNDRET_BOX_TOP] + 5;
-					int topHeight = TYPE_NEW_THEME;
-					int bottomHeight = TYPE_TOWNSPOT_SELECT;
+					int topHeight = 40;
+					int bottomHeight = 60;
 					int frameLeft = box[WNDRET_BOX_LEFT] + 20;
 					int frameRight = box[WNDRET_BOX_RIGHT] - 20;
 					g.SetClip(frameLeft, y, frameRight - frameLeft, 16f);
@@ -403,7 +403,7 @@ namespace form
 						g.DrawString(cityData.name_, 120f, y + 3, 2);
 					}
 					y += 22;
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("11,-5,"), LT("親交"), frameLeft + 10, y);
 					int valueX = frameRight - 10 - 18;
 					g.SetColor(30, 30, 30);
@@ -415,7 +415,7 @@ namespace form
 						int plusX = valueX;
 						if (mode_ == 0)
 						{
-							plusX = Graph.Easing(plusX - 10, plusX, 5, frame_ - 5, TYPE_SHOP);
+							plusX = Graph.Easing(plusX - 10, plusX, 5, frame_ - 5, 80);
 						}
 						g.SetColor(0, 0, 255);
 						g.DrawString(LF(",+20,"), "+" + cityList[0][1], plusX, y);
@@ -470,7 +470,7 @@ namespace form
 						{
 							message = LT("<0>と仲良くなりました", cityData.name_);
 						}
-						else if (result < TYPE_MAGAZINE_FINISH)
+						else if (result < 50)
 						{
 							message = LT("親交が深まりました!!");
 						}
@@ -493,14 +493,14 @@ namespace form
 			}
 			else if (type_ == TYPE_BANK)
 			{
-				int windowHeight = 152 + (list1_.Length - 2) * TYPE_PROJECT_SELECT;
+				int windowHeight = 152 + (list1_.Length - 2) * 63;
 				if (list1_.Length == 3)
 				{
 					windowHeight -= 9;
 				}
 				int[] box = DrawWindow(g, 228, windowHeight, LT("利用する銀行を選びましょう"), 8, 2, 2, 0);
 				int rowY = box[WNDRET_BOX_TOP] + 5;
-				int rowHeight = TYPE_TOWNSPOT_SELECT;
+				int rowHeight = 60;
 				int rowPitch = rowHeight + 3;
 				if (list1_.Length == 3)
 				{
@@ -511,7 +511,7 @@ namespace form
 				{
 					BankData bankData = apdat_.bankData_[list1_[k]];
 					apdat_.DrawBox(g, box[WNDRET_BOX_LEFT], rowY, box[WNDRET_BOX_RIGHT] - 1, rowY + rowHeight - 1, 0, false);
-					int width = TYPE_MAGAZINE_FINISH;
+					int width = 50;
 					int labelLeft = box[WNDRET_BOX_LEFT] + width;
 					g.SetClip(box[WNDRET_BOX_LEFT] + 1, rowY + 1, width, rowHeight - 2);
 					apdat_.resGame_.DrawSeb(g, box[WNDRET_BOX_LEFT], rowY, 34, bankData.id_);
@@ -538,21 +538,21 @@ namespace form
 					g.DrawString(bankData.name_, plateX + plateWidth / 2, plateY + 3, 2);
 					int textLeft = box[WNDRET_BOX_LEFT] + width + 10;
 					width = box[WNDRET_BOX_RIGHT] - 10 - textLeft;
-					int midX = box[WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT;
+					int midX = box[WNDRET_BOX_RIGHT] - 70;
 					bool inDebt = bankData.CheckDebt();
 					if (bankData.Check(2) && inDebt && bankData.sofcoSuppleDebt_ > 0L)
 					{
 						int textY = rowY + 26;
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,,+1"), LT("残り"), textLeft, textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(LF("10,,+1"), YEN(bankData.sofcoDebt_), midX - 5, textY, 4);
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,-6,+1"), LT("金利"), midX + 5, textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(LF("10,+6,+1"), bankData.GetRate() + "%", box[WNDRET_BOX_RIGHT] - 10, textY, 4);
 						textY += 17;
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,,+1"), LT("借入"), textLeft, textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(LF("10,,+1"), YEN(bankData.sofcoSuppleDebt_), midX - 5, textY, 4);
@@ -562,7 +562,7 @@ namespace form
 					else if (inDebt)
 					{
 						int textY = rowY + 26;
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,-6,+1"), LT("期限"), textLeft, textY);
 						int repayDate = bankData.repayDate_;
 						g.SetColor(30, 30, 30);
@@ -579,16 +579,16 @@ namespace form
 							if (apdat_.save_.ints[8] == 1)
 							{
 								g.SetColor(255, 255, 0);
-								g.DrawStringBold(LF("10,,+1"), LT("融資中"), midX + 5 + (box[WNDRET_BOX_RIGHT] - 10 - (midX + 5)) / 2, textY, Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, TYPE_TOWNSPOT_SELECT, 0), 2);
+								g.DrawStringBold(LF("10,,+1"), LT("融資中"), midX + 5 + (box[WNDRET_BOX_RIGHT] - 10 - (midX + 5)) / 2, textY, Graphics.GetColorOfRGB(60, 60, 0), 2);
 							}
 							else
 							{
-								g.SetColor(TYPE_TOWNSPOT_SELECT, TYPE_TOWNSPOT_SELECT, 0);
+								g.SetColor(60, 60, 0);
 								g.DrawString(LF("10,,+1"), LT("融資中"), midX + 5 + (box[WNDRET_BOX_RIGHT] - 10 - (midX + 5)) / 2, textY, 2);
 							}
 						}
 						textY += 17;
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,-6,+1"), LT("返済"), textLeft, textY);
 						long repayAmount = bankData.Check(2) ? bankData.sofcoDebt_ : bankData.repay_;
 						g.SetColor(30, 30, 30);
@@ -603,7 +603,7 @@ namespace form
 					else
 					{
 						int textY = rowY + 26;
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,-6,+1"), LT("期限"), textLeft, textY);
 						g.SetColor(30, 30, 30);
 						if (bankData.Check(2))
@@ -614,12 +614,12 @@ namespace form
 						{
 							g.DrawString(LF("10,,+1"), LT("<0>年間", (long)bankData.year_), midX - 5, textY, 4);
 						}
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,-6,+1"), LT("金利"), midX + 5, textY);
 						g.SetColor(30, 30, 30);
 						g.DrawString(LF("10,+6,+1"), bankData.GetRate() + "%", box[WNDRET_BOX_RIGHT] - 10, textY, 4);
 						textY += 17;
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,-6,+1"), LT("借入"), textLeft, textY);
 						long loanAmount = bankData.Check(2) ? bankData.sofcoSuppleDebt_ : bankData.debt_;
 						g.SetColor(30, 30, 30);
@@ -628,7 +628,7 @@ namespace form
 						DrawSelect(LF("11,,"), g, LT("借りる"), midX + 5, textY, box[WNDRET_BOX_RIGHT] - 10 - (midX + 5), 2, select_ == k, select_ == k);
 					}
 					rowY += rowPitch;
-					GameView.AddTouch(g, 2, midX + 5, rowY, box[WNDRET_BOX_RIGHT] - 10 - (midX + 5), 2, TOUCHKEY_SELECT | k, TouchOption.Create(256).Margin(20, 10, TYPE_NEW_THEME, 0));
+					GameView.AddTouch(g, 2, midX + 5, rowY, box[WNDRET_BOX_RIGHT] - 10 - (midX + 5), 2, TOUCHKEY_SELECT | k, TouchOption.Create(256).Margin(20, 10, 40, 0));
 				}
 				rowY = GetBoxFooterY(box[WNDRET_BOX_BOTTOM]);
 			}
@@ -639,10 +639,10 @@ namespace form
 				int edgeX = box[WNDRET_BOX_LEFT] + 10;
 				int y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
 				y = box[WNDRET_BOX_TOP] + 8;
-				int[] scene = apdat_.DrawScene(g, box[WNDRET_BOX_LEFT] + 10, box[WNDRET_BOX_TOP] + 5, TYPE_MAGAZINE_FINISH, area_.image_);
+				int[] scene = apdat_.DrawScene(g, box[WNDRET_BOX_LEFT] + 10, box[WNDRET_BOX_TOP] + 5, 50, area_.image_);
 				int x = box[WNDRET_BOX_LEFT] + 10 + scene[0];
 				int infoY = box[WNDRET_BOX_TOP] + 5 + 3;
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				g.DrawString(LF("10,-7,+1"), LT("読者層 "), x + 10, infoY);
 				string tendText = Magazine.GetTendText(apdat_.magazineTendency_[0], apdat_.magazineTendency_[1]);
 				int tendWidth = g.GetFont(null).StringWidth(tendText);
@@ -661,7 +661,7 @@ namespace form
 					int[] area = apdat_.GetEvenlyDivisionArea(x + 10, box[WNDRET_BOX_RIGHT] - 10, 5, l, 2);
 					if (l == 0)
 					{
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,-7,+1"), LT("広告"), area[0], infoY);
 						int adCount = 0;
 						for (int m = 0; m < apdat_.magazineAdvertisements_.Length; m++)
@@ -676,7 +676,7 @@ namespace form
 					}
 					else
 					{
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,,+1"), LT("連載"), area[0], infoY);
 						int serialCount = 0;
 						for (int n = 0; n < apdat_.magazineSerials_.Length; n++)
@@ -699,7 +699,7 @@ namespace form
 						cost += apdat_.serialData_[apdat_.magazineSerials_[index]].GetCost();
 					}
 				}
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				g.DrawString(LF("10,-7,+1"), LT("費用"), x + 10, infoY);
 				if (apdat_.CheckMoney(cost))
 				{
@@ -719,7 +719,7 @@ namespace form
 				y = box[WNDRET_BOX_TOP] + 5 + scene[1] + 8;
 				for (int row = 0; row < 4; row++)
 				{
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					if (row == 0)
 					{
 						g.DrawString(LF("10,-2,+1"), LT("取材先 "), x, y);
@@ -749,7 +749,7 @@ namespace form
 						cursorX = edgeX;
 						cursorY = y;
 					}
-					GameView.AddTouch(g, 2, iconX - 4, y - 2 + 1, edgeX + 2 - (x - 5) - TYPE_NEW_PROJECT - 3, 14, TOUCHKEY_SELECT | row, TouchOption.Create(256).Margin(5, 20, 3, 4));
+					GameView.AddTouch(g, 2, iconX - 4, y - 2 + 1, edgeX + 2 - (x - 5) - 46 - 3, 14, TOUCHKEY_SELECT | row, TouchOption.Create(256).Margin(5, 20, 3, 4));
 					if (row == 0)
 					{
 						apdat_.DrawAreaIcon(g, iconX, y - 2, area_.id_);
@@ -809,14 +809,14 @@ namespace form
 				bool selected = select_ == 4;
 				if (selected)
 				{
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 				}
 				else
 				{
 					g.SetColor(0, 0, 0);
 				}
 				int[] command = DrawCommand(g, LT("制作開始"), 120, y, 2, selected, selected);
-				GameView.AddTouch(g, 3, command[0], command[1], command[2], command[3], 131076, TouchOption.Create(256).Margin(TYPE_MAGAZINE_FINISH, TYPE_MAGAZINE_FINISH, 5, 20));
+				GameView.AddTouch(g, 3, command[0], command[1], command[2], command[3], 131076, TouchOption.Create(256).Margin(50, 50, 5, 20));
 			}
 			else if (type_ == TYPE_MAGAZINE_FINISH || type_ == TYPE_MAGAZINE_INFO)
 			{
@@ -828,7 +828,7 @@ namespace form
 				int[] box = DrawWindow(g, 218, 181, title, 8, 4, 21, WNDFLAG_BOX);
 				int left = box[WNDRET_BOX_LEFT] + 10;
 				int y = GetBoxHeaderY(box[WNDRET_BOX_TOP]);
-				int columnLeft = box[WNDRET_BOX_LEFT] + TYPE_ADVERTISE_RESULT;
+				int columnLeft = box[WNDRET_BOX_LEFT] + 70;
 				DrawScroll(g, box, qlist1_.Length, 4, 0, TOUCHKEY_SELECT);
 				y = box[WNDRET_BOX_TOP] + 10;
 				int bookX = left;
@@ -843,10 +843,10 @@ namespace form
 					apdat_.resCom_.DrawSeb(g, itemX, itemY, AppData.RESCOM_ICON, Magazine.PARAMICONS[param]);
 					apdat_.resCom_.DrawSeb(g, itemX + 1, itemY + 19, AppData.RESCOM_PARAM_STR, param);
 					apdat_.DrawArticleNum(g, AppData.RESCOM_NUM13, magazine_.params_[param], itemX + 36, itemY + 30, 4);
-					itemX += TYPE_NEW_CITY;
+					itemX += 44;
 				}
 				itemX = columnLeft;
-				itemY = bookY + TYPE_TOWN_ACCOUNTS;
+				itemY = bookY + 48;
 				for (int line = 0; line < 4; line++, itemY += 21)
 				{
 					int itemIndex = scrollValue_ + line;
@@ -917,9 +917,9 @@ namespace form
 				apdat_.resCom_.DrawSeb(g, box[WNDRET_BOX_LEFT] + 13, y - 3, AppData.RESCOM_ICON, Magazine.PARAMICONS[3]);
 				g.SetColor(255, 0, 0);
 				g.DrawString(LT("誤植"), box[WNDRET_BOX_LEFT] + 35, y);
-				apdat_.DrawArticleNum(g, AppData.RESCOM_NUM13, magazine_.params_[3], box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE, y, 4);
-				itemX = box[WNDRET_BOX_LEFT] + TYPE_NEXT_STAGE + 10;
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				apdat_.DrawArticleNum(g, AppData.RESCOM_NUM13, magazine_.params_[3], box[WNDRET_BOX_LEFT] + 90, y, 4);
+				itemX = box[WNDRET_BOX_LEFT] + 90 + 10;
+				g.SetColor(60, 100, 200);
 				int[] command = DrawCommand(g, LT("発行する"), itemX + (box[WNDRET_BOX_RIGHT] - itemX) / 2, y, 2, true, 10, true);
 				GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 			}

@@ -13,13 +13,13 @@ public partial class SubForm : MyFormBase {
 				// スクロールバー
 				DrawScroll(g, outer, projects.Length, 6, 0, TOUCHKEY_SELECT);
 				ay = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				if(page_ == 0) {
 					g.DrawString(LT("開始する事業"), outer[WNDRET_BOX_LEFT] + 5, ay);
 					g.DrawString(LT("費用"), outer[WNDRET_BOX_RIGHT] - 10, ay, 4);
 				} else if(page_ == 1) {
-					apdat_.resGame_.DrawSebAnchor(g, outer[WNDRET_BOX_LEFT] + 5 + 36 - 2.0f, ay - 3.0f, TYPE_TOWNSPOT_SELECT, 0, 2);
-					apdat_.resGame_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_SHOP, ay - 1.0f, TYPE_CONSTRUCT_START, 0, 2);
+					apdat_.resGame_.DrawSebAnchor(g, outer[WNDRET_BOX_LEFT] + 5 + 36 - 2.0f, ay - 3.0f, 60, 0, 2);
+					apdat_.resGame_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 80, ay - 1.0f, 61, 0, 2);
 					g.DrawString(LT("維持費"), outer[WNDRET_BOX_RIGHT] - 10, ay, 4);
 				}
 				ay = outer[WNDRET_BOX_TOP] + 9;
@@ -85,7 +85,7 @@ public partial class SubForm : MyFormBase {
 							}
 							g.SetColor(color);
 							g.DrawString(LF("10,,+1"), project.name_, x2, ay);
-							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_SHOP, ay + 1, main.AppData.RESCOM_NUM3, project.enforceLevel_, 2);
+							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 80, ay + 1, main.AppData.RESCOM_NUM3, project.enforceLevel_, 2);
 							int cost = project.GetRunningCost();
 							if(cost > 0) {
 								if(!Jp()) {
@@ -110,7 +110,7 @@ public partial class SubForm : MyFormBase {
 				if(page_ == 0) {
 					int pjnMax = apdat_.town_.GetReadyProjectMax();
 					int pjnNow = apdat_.town_.GetReadyProjectNum();
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					if(pjnNow < pjnMax) {
 						g.DrawString2(LF("11,,"), LT("あと <co=0,0,0><0>件</co> 事業を開始可能です", pjnMax - pjnNow), (int)WIDTH / 2, ay, 2);
 					} else {
@@ -118,7 +118,7 @@ public partial class SubForm : MyFormBase {
 					}
 				} else {
 					// 事業の維持費(総額)
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("11,,"), LT("事業の維持費"), outer[WNDRET_BOX_LEFT] + 10, ay);
 					g.SetColor(30, 30, 30);
 					g.DrawString(LF("11,,"), LT("<0>件", projects.Length), outer[WNDRET_BOX_LEFT] + 5 + 120, ay, 4);
@@ -150,9 +150,9 @@ public partial class SubForm : MyFormBase {
 				int ay = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
 				// 「実行中の事業」
 				if(project.state_ == 3) {
-					apdat_.resGame_.DrawSeb(g, outer[WNDRET_BOX_LEFT], ay - 3, TYPE_TOWNSPOT_SELECT);
+					apdat_.resGame_.DrawSeb(g, outer[WNDRET_BOX_LEFT], ay - 3, 60);
 					g.SetColor(30, 30, 30);
-					g.DrawString(LF("10,-8,+1"), LT("上下キーで規模を変更"), outer[WNDRET_BOX_LEFT] + TYPE_TOWNSPOT_SELECT, ay);
+					g.DrawString(LF("10,-8,+1"), LT("上下キーで規模を変更"), outer[WNDRET_BOX_LEFT] + 60, ay);
 				}
 				ay = outer[WNDRET_BOX_TOP] + 7 + 6;
 				// 事業名
@@ -166,15 +166,15 @@ public partial class SubForm : MyFormBase {
 				if(project.CheckEnforceLevel()) {
 					int levelX = 120 + 18;
 					if(pjnNow < project.enforceLevelMax_) {
-						surface.GameView.AddTouch(g, 4, TYPE_NEXT_STAGE, ay - 25, TYPE_TOWNSPOT_SELECT, TYPE_NEW_AWARD, 17); // （＋）ボタン
+						surface.GameView.AddTouch(g, 4, 90, ay - 25, 60, 45, 17); // （＋）ボタン
 						if(view_.CheckTouch(4, 17)) {
-							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay - 1 + 3 - loopCounter_ / 10 % 2, main.AppData.RESCOM_BUTTONEFFECT, 2, TYPE_MERGER_SELECT);
+							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay - 1 + 3 - loopCounter_ / 10 % 2, main.AppData.RESCOM_BUTTONEFFECT, 2, 66);
 						} else {
-							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay - 1 + 3 - loopCounter_ / 10 % 2, main.AppData.RESCOM_BUTTONEFFECT, 0, TYPE_MERGER_SELECT);
+							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay - 1 + 3 - loopCounter_ / 10 % 2, main.AppData.RESCOM_BUTTONEFFECT, 0, 66);
 						}
 					}
 					if(pjnNow > 1) {
-						surface.GameView.AddTouch(g, 4, TYPE_NEXT_STAGE, ay + 20, TYPE_TOWNSPOT_SELECT, TYPE_NEW_AWARD, 19); // （−）ボタン
+						surface.GameView.AddTouch(g, 4, 90, ay + 20, 60, 45, 19); // （−）ボタン
 						if(view_.CheckTouch(4, 19)) {
 							apdat_.resCom_.DrawSebAnchor(g, levelX - 15, ay + 12 + 2 + 15 + loopCounter_ / 10 % 2, main.AppData.RESCOM_BUTTONEFFECT, 3, 18);
 						} else {
@@ -183,7 +183,7 @@ public partial class SubForm : MyFormBase {
 					}
 					g.SetColor(247, 221, 177);
 					g.DrawRect2(90, ay - 6 + 10, 60, 23);
-					apdat_.resGame_.DrawSeb(g, 97, ay - 1 + 10, TYPE_CONSTRUCT_START, 0);
+					apdat_.resGame_.DrawSeb(g, 97, ay - 1 + 10, 61, 0);
 					apdat_.resCom_.DrawSebAnchor(g, levelX + 1, ay + 1 + 10, main.AppData.RESCOM_NUM3, pjnNow, 2);
 					if(project.state_ == 3) {
 						if(project.enforceLevel_ < pjnNow) {
@@ -240,7 +240,7 @@ public partial class SubForm : MyFormBase {
 					} else {
 						effectName = data.ProjectData.EFFNAMES[effectId];
 					}
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(effectName, cell[2] - 2, ay, 4);
 					if(amount > 0) {
 						g.SetColor(30, 30, 30);
@@ -254,7 +254,7 @@ public partial class SubForm : MyFormBase {
 				int margin = 35;
 				int[] pjCost = project.GetRunningCostRange(pjnNow);
 				if(pjCost[0] > 0) {
-					g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, 100, 200));
+					g.SetColor(bririlin.unity.ui.Graphics.GetColorOfRGB(60, 100, 200));
 					g.DrawString(LT("維持費"), outer[WNDRET_BOX_LEFT] + margin, ay);
 					g.SetColor(30, 30, 30);
 					if(!Jp()) {
@@ -269,12 +269,12 @@ public partial class SubForm : MyFormBase {
 				ay += 16;
 				// 開始費用 -or- 交流先
 				if(project.state_ == 3 && project.Check(8)) {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LT("交流先"), outer[WNDRET_BOX_LEFT] + margin, ay);
 					g.SetColor(30, 30, 30);
 					g.DrawString(apdat_.cityData_[project.target_].name_, outer[WNDRET_BOX_RIGHT] - margin, ay, 4);
 				} else {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LT("費用"), outer[WNDRET_BOX_LEFT] + margin, ay);
 					if(project.state_ == 2) {
 						g.SetColor(128, 128, 128);
@@ -365,10 +365,10 @@ public partial class SubForm : MyFormBase {
 						surface.GameView.AddTouch(g, 2, t[0], t[1], t[2], t[3]);
 					// 開始後
 					} else if(project.state_ == 2) {
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						int[] t = DrawCommand(LF("11,-5,"), g, LT("準備中...<0>%", Format(project.time_ * 100 / project.timeMax_, 3)), outer[WNDRET_BOX_LEFT], ay, 1, false, 10, false);
 						surface.GameView.AddTouch(g, 2, t[0], t[1], t[2], t[3]);
-						int barLeft = outer[WNDRET_BOX_LEFT] + TYPE_CHALLENGE + 5;
+						int barLeft = outer[WNDRET_BOX_LEFT] + 78 + 5;
 						apdat_.DrawProjectBar(g, barLeft, ay + 4, outer[WNDRET_BOX_RIGHT] - barLeft, 6, project);
 					}
 				}
@@ -383,20 +383,20 @@ public partial class SubForm : MyFormBase {
 				int w = outer[WNDRET_BOX_WIDTH] - 6;
 				int h = 18;
 				g.SetClip(x, y, w, h);
-				apdat_.resGame_.DrawSeb(g, (0xf0 - w) / 2, y + (h - TYPE_MAGAZINE_FINISH) / 2, 12, 0);
+				apdat_.resGame_.DrawSeb(g, (0xf0 - w) / 2, y + (h - 50) / 2, 12, 0);
 				g.ClearClip();
 				g.SetColor(217, 206, 190);
 				g.DrawLine(outer[WNDRET_BOX_LEFT] + 2, y + h, outer[WNDRET_BOX_RIGHT] - 2, y + h, 1);
 				j = y + h + 7;
 				for(int i = 0; i < qlist1_.Length; i++) {
-					int bx = labelX + TYPE_ADVERTISE_RESULT;
+					int bx = labelX + 70;
 					if(i == 0) {
 						bx = outer[WNDRET_BOX_RIGHT] - 10;
 					}
 					if(i == 1) {
 						bx = outer[WNDRET_BOX_RIGHT] - 10;
 					}
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					if(i == 0) {
 						g.DrawString(LF("11,,"), LT("総人口"), labelX, j);
 					} else if(i == 1) {
@@ -410,7 +410,7 @@ public partial class SubForm : MyFormBase {
 					// 増減数字を表示
 					if(mode_ == 0) {
 						if(value != 0) {
-							if((8 <= frame_ && frame_ <= 18) || (28 <= frame_ && frame_ <= TYPE_TOWN_ACCOUNTS)) {
+							if((8 <= frame_ && frame_ <= 18) || (28 <= frame_ && frame_ <= 48)) {
 								string str = java.lang.JString.ValueOf(value);
 								if(value > 0) {
 									str = "+" + str;
@@ -459,7 +459,7 @@ public partial class SubForm : MyFormBase {
 							g.FillRect(bx, j + 1, bm, 10);
 							bm--;
 							if(bm > 0) {
-								g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+								g.SetColor(60, 100, 200);
 								g.FillRect(bx, j + 1, bm, 9);
 							}
 						}
@@ -508,7 +508,7 @@ public partial class SubForm : MyFormBase {
 				g.ClearClip();
 				if(apdat_.save_.ints[8] == 1) {
 					g.SetColor(255, 255, 255);
-					g.DrawStringBold(LF("11,,"), city.name_, ax + (column - ax) / 2, imageY + 2, bririlin.unity.ui.Graphics.GetColorOfRGB(30, TYPE_TOWNSPOT_SELECT, 100), 2);
+					g.DrawStringBold(LF("11,,"), city.name_, ax + (column - ax) / 2, imageY + 2, bririlin.unity.ui.Graphics.GetColorOfRGB(30, 60, 100), 2);
 				} else {
 					g.SetRenderMode(1, 128, 128);
 					g.SetColor(255, 255, 255);
@@ -522,17 +522,17 @@ public partial class SubForm : MyFormBase {
 					newFlag_[city.id_] = true;
 				}
 				ay += h2;
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				g.DrawString(LF("10,-7,+1"), LT("人口"), ax, ay);
 				g.SetColor(30, 30, 30);
 				g.DrawString(LF("10,+6,+1"), LT("<0>人", Comma(city.population_)), column, ay, 4);
 				ay += h2;
 				if(type_ == TYPE_CITY_INFO && city.state_ == 2) {
-					g.SetColor(200, 100, TYPE_TOWNSPOT_SELECT);
+					g.SetColor(200, 100, 60);
 					g.DrawString(LF("10,,+1"), LT("合併済み"), ax + (column - ax) / 2, ay, 2);
 					g.DrawRect2(ax + (column - ax) / 2 - 24 - 3, ay - 2, 54, 16);
 				} else {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("9,-7,+1"), LT("親交"), ax, ay);
 					int gaugeX = ax + 24 + 5;
 					int gaugeW = column - 18 - 6 - gaugeX;
@@ -542,7 +542,7 @@ public partial class SubForm : MyFormBase {
 				}
 				ay += h2;
 				if(type_ == TYPE_EXCHANGE_SELECT) {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("10,-7,+1"), LT("維持費"), ax, ay);
 					g.SetColor(30, 30, 30);
 					if(!Jp()) {
@@ -551,7 +551,7 @@ public partial class SubForm : MyFormBase {
 						g.DrawString(YENU(city.exchangeCost_), column, ay, 4);
 					}
 				} else {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("10,-7,+1"), LT("土地"), ax, ay);
 					g.SetColor(30, 30, 30);
 					g.DrawString(LF("10,+6,+1"), LT("<0>ﾏｽ", city.land_), column, ay, 4);
@@ -561,7 +561,7 @@ public partial class SubForm : MyFormBase {
 				for(int j = 0; j < city.cultures_.Length; j++) {
 					data.CultureData culture = apdat_.cultureData_[j];
 					apdat_.resCom_.DrawSeb(g, ax, ay - 2, main.AppData.RESCOM_ICON_CULTURE, culture.icon_);
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("10,-3,+1"), culture.name_, ax + 20, ay);
 					int step = 12;
 					g.SetColor(30, 30, 30);
@@ -575,7 +575,7 @@ public partial class SubForm : MyFormBase {
 					ay += h2;
 				}
 				ay = outer[WNDRET_BOX_BOTTOM] - 35;
-				bririlin.unity.ui.TextLayout.Draw(LF("11,,"), g, city.explain_, outer[WNDRET_BOX_LEFT] + 5, ay, outer[WNDRET_BOX_WIDTH] - 10, 28, bririlin.unity.ui.Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, 100, 200), 4, 34);
+				bririlin.unity.ui.TextLayout.Draw(LF("11,,"), g, city.explain_, outer[WNDRET_BOX_LEFT] + 5, ay, outer[WNDRET_BOX_WIDTH] - 10, 28, bririlin.unity.ui.Graphics.GetColorOfRGB(60, 100, 200), 4, 34);
 				ay = GetBoxFooterY(outer[WNDRET_BOX_BOTTOM]);
 				if(type_ == TYPE_CITY_INFO) {
 					int d_count = 0;
@@ -589,14 +589,14 @@ public partial class SubForm : MyFormBase {
 						g.SetColor(30, 30, 30);
 						g.DrawString(LT("この町と文化交流をしています"), (int)WIDTH / 2, ay, 2);
 					} else if(d_count == 0) {
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LT("交流事業で親交を深めましょう"), (int)WIDTH / 2, ay, 2);
 					} else {
 						g.SetColor(30, 30, 30);
 						g.DrawString(LT("<0>件の事業で交流しています", d_count), (int)WIDTH / 2, ay, 2);
 					}
 				} else {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("11,,"), LT("実施費用"), outer[WNDRET_BOX_LEFT] + 5, ay);
 					int cost = city.GetExchangeInitialCost();
 					if(type_ == TYPE_MERGER_SELECT) {
@@ -628,21 +628,21 @@ public partial class SubForm : MyFormBase {
 				int tab = tabs_[page_];
 				DrawScroll(g, outer, list1_.Length, 6, 0, TOUCHKEY_SELECT);
 				outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				g.DrawString(LF("10,,+1"), LT("掲載可能な広告"), outer[WNDRET_BOX_LEFT], outer_y);
 				if(tab == 0) {
 					int iconFrame = 3;
 					if(bririlin.unity.util.Language.GetLanguageCode() == "zh-CN") {
 						iconFrame = 0;
 					}
-					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_EXCHANGE_SELECT, outer_y, main.AppData.RESCOM_LEVEL, iconFrame, 4);
+					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 65, outer_y, main.AppData.RESCOM_LEVEL, iconFrame, 4);
 					g.DrawString(LF("10,,+1"), LT("費用"), outer[WNDRET_BOX_RIGHT] - 10, outer_y, 4);
 				} else if(tab == 1) {
 					int iconFrame = 3;
 					if(bririlin.unity.util.Language.GetLanguageCode() == "zh-CN") {
 						iconFrame = 0;
 					}
-					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_EXCHANGE_SELECT, outer_y, main.AppData.RESCOM_LEVEL, iconFrame, 4);
+					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 65, outer_y, main.AppData.RESCOM_LEVEL, iconFrame, 4);
 					g.DrawString(LF("10,,+1"), LT("広告料"), outer[WNDRET_BOX_RIGHT] - 10, outer_y, 4);
 				} else if(tab == 2) {
 					for(int i = 0; i < apdat_.cultureData_.Length; i++) {
@@ -654,7 +654,7 @@ public partial class SubForm : MyFormBase {
 							g.FillRectPoint(bx - 15 - 4, outer[WNDRET_BOX_TOP] + 1, bx + 4, outer[WNDRET_BOX_BOTTOM]);
 						}
 					}
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString(LF("10,-5,+1"), LT("税収 "), outer[WNDRET_BOX_RIGHT] - 1, outer_y, 4);
 				}
 				int cursorX = int.MaxValue;
@@ -668,7 +668,7 @@ public partial class SubForm : MyFormBase {
 					// 現状
 					if(spot_ != null && spot_ == spot) {
 						int tx = outer_x + 20;
-						g.SetColor(255, 178, TYPE_NEW_THEME);
+						g.SetColor(255, 178, 40);
 						g.FillRect(tx - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (tx - 1) + 3, 16);
 						g.SetColor(0, 255, 128);
 						g.DrawRect2(tx - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (tx - 1) + 3, 16);
@@ -696,7 +696,7 @@ public partial class SubForm : MyFormBase {
 							apdat_.DrawSpotIcon(g, outer_x, outer_y - 1, spot);
 							g.SetColor(color);
 							g.DrawString(LF("10,,+1"), spot.name_, outer_x + 20, outer_y);
-							apdat_.DrawSpotLevel(g, outer[WNDRET_BOX_RIGHT] - TYPE_EXPLORE_RESULT, outer_y, spot.level_, 2);
+							apdat_.DrawSpotLevel(g, outer[WNDRET_BOX_RIGHT] - 75, outer_y, spot.level_, 2);
 							// 切替中
 							if(spot_ != spot) {
 								if(!apdat_.CheckMoney(spot.contract_)) {
@@ -713,7 +713,7 @@ public partial class SubForm : MyFormBase {
 							apdat_.DrawSpotLevel(g, outer[WNDRET_BOX_RIGHT] - 128 + (spot.CheckLevelMax() ? 10 : 0), outer_y, spot.level_, 2);
 							if(!spot.CheckLevelMax()) {
 								int gaugeX = outer[WNDRET_BOX_RIGHT] - 128 + 8;
-								apdat_.DrawGauge(g, gaugeX, outer_y, outer[WNDRET_BOX_RIGHT] - TYPE_EXCHANGE_SELECT - gaugeX, spot.exp_, spot.GetNextExp(), 3);
+								apdat_.DrawGauge(g, gaugeX, outer_y, outer[WNDRET_BOX_RIGHT] - 65 - gaugeX, spot.exp_, spot.GetNextExp(), 3);
 							}
 							g.SetColor(0, 0, 255);
 							g.DrawString(LF("10,,+1"), "+" + YEN(spot.GetPay()), outer[WNDRET_BOX_RIGHT] - 10, outer_y, 4);
@@ -751,18 +751,18 @@ public partial class SubForm : MyFormBase {
 				}
 				// 値段
 				outer_y = GetBoxFooterY(outer[WNDRET_BOX_BOTTOM]);
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				DrawTargetSubscriber(g, outer[WNDRET_BOX_LEFT], (int)WIDTH / 2, outer_y, selected, null);
 				if(tab == 0) {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-					g.DrawString(LF("10,,+1"), LT("広告料"), outer[WNDRET_BOX_RIGHT] - TYPE_MAGAZINE_FINISH, outer_y, 4);
+					g.SetColor(60, 100, 200);
+					g.DrawString(LF("10,,+1"), LT("広告料"), outer[WNDRET_BOX_RIGHT] - 50, outer_y, 4);
 					if(selected != null) {
 						g.SetColor(0, 0, 255);
 						g.DrawString(LF("10,,+1"), "+" + YEN(selected.GetPay()), outer[WNDRET_BOX_RIGHT], outer_y, 4);
 					}
 				} else if(tab != 0 && spot_ != selected) {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
-					g.DrawString(LF("10,,+1"), LT("費用"), outer[WNDRET_BOX_RIGHT] - TYPE_MAGAZINE_FINISH, outer_y, 4);
+					g.SetColor(60, 100, 200);
+					g.DrawString(LF("10,,+1"), LT("費用"), outer[WNDRET_BOX_RIGHT] - 50, outer_y, 4);
 					if(selected != null) {
 						g.SetColor(30, 30, 30);
 						if(!apdat_.CheckMoney(selected.contract_)) {
@@ -778,17 +778,17 @@ public partial class SubForm : MyFormBase {
 				int tab = tabs_[page_];
 				DrawScroll(g, outer, list1_.Length, 5, 0, TOUCHKEY_SELECT);
 				outer_y = GetBoxHeaderY(outer[WNDRET_BOX_TOP]);
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				g.DrawString(LF("11,,"), LT("掲載可能な連載"), outer[WNDRET_BOX_LEFT], outer_y);
 				if(tab == 0) {
-					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y + 4, main.AppData.RESCOM_LEVEL, 4, 2);
+					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 63, outer_y + 4, main.AppData.RESCOM_LEVEL, 4, 2);
 					g.DrawString(LF("10,,+1"), LT("費用"), outer[WNDRET_BOX_RIGHT] - 10, outer_y, 4);
 				} else if(tab == 1) {
 					int textOffset = 0;
 					if(bririlin.unity.util.Language.GetLanguageCode() == "en-US") {
 						textOffset = 11;
 					}
-					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y + 4, main.AppData.RESCOM_LEVEL, 4, 2);
+					apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 63, outer_y + 4, main.AppData.RESCOM_LEVEL, 4, 2);
 					g.DrawString(LF("10,,+1"), LT("原稿料"), outer[WNDRET_BOX_RIGHT] - 10 + textOffset, outer_y, 4);
 				}
 				int cursorX = int.MaxValue;
@@ -802,7 +802,7 @@ public partial class SubForm : MyFormBase {
 					// 現状
 					if(serial_ != null && serial_ == serial) {
 						int tx = outer_x + 20;
-						g.SetColor(255, 178, TYPE_NEW_THEME);
+						g.SetColor(255, 178, 40);
 						g.FillRect(tx - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (tx - 1) + 3, 16);
 						g.SetColor(0, 255, 128);
 						g.DrawRect2(tx - 2, outer_y - 2, outer[WNDRET_BOX_RIGHT] - 10 - (tx - 1) + 3, 16);
@@ -830,7 +830,7 @@ public partial class SubForm : MyFormBase {
 						g.DrawString(LF("10,,+1"), serial.name_, outer_x + 20, outer_y);
 						if(tab == 0) {
 							// 連載スキル
-							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y, main.AppData.RESCOM_NUM3, serial.level_, 2);
+							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 63, outer_y, main.AppData.RESCOM_NUM3, serial.level_, 2);
 							// 切替中
 							if(serial_ != serial) {
 								if(!apdat_.CheckMoney(serial.contract_)) {
@@ -842,7 +842,7 @@ public partial class SubForm : MyFormBase {
 							}
 						} else if(tab == 1) {
 							// 連載スキル
-							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - TYPE_PROJECT_SELECT, outer_y, main.AppData.RESCOM_NUM3, serial.level_, 2);
+							apdat_.resCom_.DrawSebAnchor(g, outer[WNDRET_BOX_RIGHT] - 63, outer_y, main.AppData.RESCOM_NUM3, serial.level_, 2);
 							g.DrawString(LF("10,,+1"), YEN(serial.GetCost()), outer[WNDRET_BOX_RIGHT] - 10, outer_y, 4);
 						}
 						if(serial.new_) {
@@ -862,7 +862,7 @@ public partial class SubForm : MyFormBase {
 				outer_y += 4;
 				// 説明文
 				if(selected != null) {
-					g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor(60, 100, 200);
 					g.DrawString2(LF("11,,"), selected.explain_, (int)WIDTH / 2, outer_y, 2);
 				}
 				if(cursorX != int.MaxValue) {
@@ -870,12 +870,12 @@ public partial class SubForm : MyFormBase {
 				}
 				// 値段
 				outer_y = GetBoxFooterY(outer[WNDRET_BOX_BOTTOM]);
-				g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor(60, 100, 200);
 				DrawTargetSubscriber(g, outer[WNDRET_BOX_LEFT], (int)WIDTH / 2, outer_y, null, selected);
 				if(selected != null) {
 					int[] effect = selected.GetEffect();
 					if(effect.Length > 0) {
-						g.SetColor(TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor(60, 100, 200);
 						g.DrawString(LF("11,,"), data.SerialData.EFFNAMES[effect[0]], outer[WNDRET_BOX_RIGHT] - 30, outer_y, 4);
 						g.SetColor(30, 30, 30);
 						g.DrawString(LF("11,,"), selected.GetEffectText(), outer[WNDRET_BOX_RIGHT], outer_y, 4);

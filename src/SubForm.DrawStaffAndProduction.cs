@@ -78,7 +78,7 @@ namespace form{
 				// page maps to a character id through list1_.
 				data.Character ch = list1_==null ? chara_ : this.apdat_.characters_[list1_[page_]];
 				if(mode==0){
-					int x2 = ret[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE;
+					int x2 = ret[WNDRET_BOX_RIGHT] - 90;
 
 					g.SetColor(30,30,30);
 					g.DrawString(LF( "11,," ), ch.name_, 83, ty, 2 );
@@ -90,13 +90,13 @@ namespace form{
 						if(  (type_==30 && ch.id_==this.apdat_.save_.ints[main.AppData.SAVEI_LAST_COVER]) 
 						  || (type_==31 && ch.id_==this.apdat_.save_.ints[main.AppData.SAVEI_LAST_WRITER]) )
 						{
-							g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
+							g.SetColor(60,100,200);
 							g.DrawString( LF("11,,"), LT("前回"),   ret[WNDRET_BOX_RIGHT]-5,  ty, 4 );
 						}
 					}
 					else{
-						g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
-						g.DrawString( LF("11,,"), LT("年俸"),   ret[WNDRET_BOX_RIGHT]-TYPE_MAGAZINE_FINISH,   ty, 4 );
+						g.SetColor(60,100,200);
+						g.DrawString( LF("11,,"), LT("年俸"),   ret[WNDRET_BOX_RIGHT]-50,   ty, 4 );
 						g.SetColor(30,30,30);
 						g.DrawString( LF("11,,"), YEN(ch.cost_),   ret[WNDRET_BOX_RIGHT],   ty, 4 );
 					}
@@ -111,7 +111,7 @@ namespace form{
 					int tx3 = tx2 + (x2-tx2)/2;
 					int ty2 = ty3;
 
-					int HEIGHT = TYPE_TOWNSPOT_SELECT;
+					int HEIGHT = 60;
 					tx3 -= 10;
 					ty2 += HEIGHT - 7;
 					int FRAME = 4;
@@ -129,7 +129,7 @@ namespace form{
 					ty3 = ty;
 					ty3 += 4;
 					data.JobData jbd = ch.GetJob();
-					g.SetColor( TYPE_TOWNSPOT_SELECT, 100, 200 );
+					g.SetColor( 60, 100, 200 );
 					g.DrawString( LF("10,-5,+1"), jbd.name_, ret[WNDRET_BOX_LEFT] +10, ty3 );
 
 					apdat_.resCom_.DrawSebAnchor( g, x2-5-12 + (!Jp() ? 6 : 0),  ty3 +4, main.AppData.RESCOM_LEVEL, 4, 4 );
@@ -160,14 +160,14 @@ namespace form{
 							apdat_.resCom_.DrawSeb( g, x2+5,  ty3-2,   main.AppData.RESCOM_ICON,  icon);
 						}
 
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+						g.SetColor( 60,100,200 );
 						g.DrawString( LF("10,-3,+1"), data.Character.STATUSNAME[status], x2+5+20,  ty3 );
 						this.apdat_.DrawNumImage(  g ,  main.AppData.RESCOM_NUM17, ch.GetStatus(status),  ret[WNDRET_BOX_RIGHT]-10   + (!Jp() ? 7 : 0),   ty3 +1,  0,  4 );
 						
 						ty3 += UNIT_HEIGHT;
 					}
 					ty3 = ret[WNDRET_BOX_BOTTOM] - 20;
-					g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+					g.SetColor( 60,100,200 );
 					if(type_==21 || type_==22){
 						string str = type_==21 ? ch.employComment_ : ch.layoffComment_;
 						g.DrawString2( str,  120, ty3,  2 );
@@ -184,13 +184,13 @@ namespace form{
 							cost = ch.GetLevelUpCost();
 							g.DrawString( LF("11,-13,"), LT("Lvｱｯﾌﾟに"),  ret[WNDRET_BOX_LEFT]+20,   ty3 );
 							g.DrawString( LF("11,+10,"), LT("使用"),  ret[WNDRET_BOX_RIGHT]-20,   ty3,  4 );
-							apdat_.resCom_.DrawSebAnchor( g,ret[WNDRET_BOX_RIGHT]-TYPE_USE_TECHNOROGY - (!Jp() ? 5 : 0),  ty3-4,  main.AppData.RESCOM_DATA,0,4 );
+							apdat_.resCom_.DrawSebAnchor( g,ret[WNDRET_BOX_RIGHT]-85 - (!Jp() ? 5 : 0),  ty3-4,  main.AppData.RESCOM_DATA,0,4 );
 
 							FRAME = 32;
 							// If the cost is more than the value in save slot 15, a different
 							// number image is used so the shortage stands out.
-							if( cost > apdat_.save_.ints[15] ) FRAME = TYPE_NEW_AREA;
-							apdat_.DrawNumImage( g, FRAME, cost,   ret[WNDRET_BOX_RIGHT]-TYPE_PUBLICITY_SELECT - (!Jp() ? 5 : 0),  ty3,  0,  4 );
+							if( cost > apdat_.save_.ints[15] ) FRAME = 39;
+							apdat_.DrawNumImage( g, FRAME, cost,   ret[WNDRET_BOX_RIGHT]-55 - (!Jp() ? 5 : 0),  ty3,  0,  4 );
 						}
 					}
 					else if(type_ == 24 ){
@@ -214,7 +214,7 @@ namespace form{
 					tx = ret[WNDRET_BOX_LEFT] + 5;
 					int ty4 = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
 					if(type_==21){
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+						g.SetColor( 60,100,200 );
 						g.DrawString( LF(",-10,"), LT("契約金"), ret[WNDRET_BOX_LEFT]+10, ty4 );
 						g.SetColor(30,30,30);
 						// The contract cost turns red when the player cannot pay it, both in the
@@ -242,11 +242,11 @@ namespace form{
 						// An exploring reporter cannot be fired; the area being explored is shown
 						// in place of the button.
 						if(ch.CheckExplorer() ){
-							g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+							g.SetColor( 60,100,200 );
 							g.DrawString( LT("<0>を探検中です", this.apdat_.areaData_[this.apdat_.exploreArea_].name_ ),  120,  ty4,  2 );
 						}
 						else{
-							g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+							g.SetColor( 60,100,200 );
                             int[] ret1 = DrawCommand(g, LT("解雇する"), 120, ty4, 2, true, 10, true);
                             surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
 						}
@@ -262,12 +262,12 @@ namespace form{
                         surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
 					}
 					else if(type_==24 ){
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+						g.SetColor( 60,100,200 );
                         int[] ret1 = DrawCommand(g, LT("教育する"), 120, ty4, 2, true, 10, true);
                         surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
 					}
 					else if(type_==27 ){
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+						g.SetColor( 60,100,200 );
                         int[] ret1 = DrawCommand(g, LT("ﾚﾍﾞﾙｱｯﾌﾟ"), 120, ty4, 2, true, 10, true);
                         surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
 					}
@@ -276,7 +276,7 @@ namespace form{
 						// A reporter whose stat 0 is already 30 or more gets a message instead of
 						// the use button when item 10 is chosen.
 						if( this.item_.itemId_==10 && ch.GetStatus(0)>=30 ){
-							g.SetColor( TYPE_TOWNSPOT_SELECT, 100, 200 );
+							g.SetColor( 60, 100, 200 );
 							g.DrawString( LT("これ以上体力アップ出来ません"),  120,  ty4,  2 );
 						}else
 						{
@@ -286,7 +286,7 @@ namespace form{
 						}
 					}
 					else if(type_== 20 ){
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+						g.SetColor( 60,100,200 );
 						g.DrawString(  LT("<0>の記者", apdat_.save_.strs[0]), 120, ty4,  2 );
 					}
 
@@ -328,7 +328,7 @@ namespace form{
 
 						int ty2 = y+2;
 						if(ch.job_ == i){
-							g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
+							g.SetColor(60,100,200);
 						}
 						else{
 							g.SetColor(128,128,128);
@@ -350,7 +350,7 @@ namespace form{
 
 					tx = ret[WNDRET_BOX_LEFT] + 5;
 					ty = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
-					g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+					g.SetColor( 60,100,200 );
 					g.DrawString(  LT("アイテムを使うと転職出来ます"), 120, ty,  2 );
 	
 				}
@@ -364,7 +364,7 @@ namespace form{
 				this.DrawCharaList( g, ret, tabs_[tab_], list1_, 7 );
 
 				ty = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
-				g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+				g.SetColor( 60,100,200 );
 				g.DrawString(  LT("タッチで詳細を確認します"),120,  ty,  2 );
 				// The touch value carries the current tab with TOUCHKEY_SELECT set, so the handler can
 				// tell which list was touched.
@@ -447,7 +447,7 @@ namespace form{
 				// The view's left edge is worked out back from the clamped right edge (maxx -
 				// 107), so the width stays fixed unless the clamp to the map view cuts it.
 				minx = maxx - 230+93+30; minx = main.AppData.Clamp(minx, mp.viewX_, mp.viewX_+mp.viewW_);
-				miny = maxy - TYPE_CITY_INFO; miny = main.AppData.Clamp(miny, mp.viewY_, mp.viewY_+mp.viewH_);
+				miny = maxy - 93; miny = main.AppData.Clamp(miny, mp.viewY_, mp.viewY_+mp.viewH_);
 
 				int mw = maxx-minx;
 				int mh = maxy-miny;
@@ -559,7 +559,7 @@ namespace form{
 
 				g.SetColor(0,0,0);
 				g.DrawRect2(tx-1,  ty2-1, tx3_-tx+2,  mh+2 );
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
+				g.SetColor(60,100,200);
 				g.FillRect( tx, ty2, tx3_-tx, 17);
 				g.SetColor(0,0,0);
 				g.DrawRect2(tx-1,  ty2-1, tx3_-tx+2,  17+1 );
@@ -613,7 +613,7 @@ namespace form{
 					int[] p = apdat_.GetEvenlyDivisionArea(tx, tx3_, 0, i, paramNum);
 
 					px = p[2];
-					py = ty2+mh- TYPE_NEW_BANK;
+					py = ty2+mh- 42;
 
 					// qlist2_ is created once with paramNum rows and indexed by param id, so the
 					// param ids must be lower than paramNum.
@@ -637,14 +637,14 @@ namespace form{
 
 				//@comment
 				ty = ret[WNDRET_BOX_TOP]+6;
-				int comh = TYPE_PUBLICITY_SELECT;
+				int comh = 55;
 				g.SetColor(104,151,240);
-				g.SetColor(TYPE_MERGER_SELECT,125,237);
+				g.SetColor(66,125,237);
 
 				int x2_ = ret[WNDRET_BOX_LEFT]+2;
 				int y2_ = ty-4;
 				int w2_ = ret[WNDRET_BOX_WIDTH]-5;
-				int h2_ = TYPE_PROJECT_LIST;
+				int h2_ = 62;
 				g.SetClip( x2_,  y2_,  w2_, h2_ );
 				int TILE = 10;
 
@@ -657,9 +657,9 @@ namespace form{
 					int j=0;
 					while(x<w2_){
 						if(j%2==0)
-							g.SetColor(TYPE_ITEM_CHARA_SELECT,120,192);
+							g.SetColor(83,120,192);
 						else
-							g.SetColor(TYPE_PRODUCE_AREA,100,189);
+							g.SetColor(52,100,189);
 						g.FillRect( x2_+x, y2_+cy, TILE, TILE );
 
 						x+=TILE;
@@ -751,7 +751,7 @@ namespace form{
 					// to state 1, takes its param's column x and starts at -50 above the icon row.
 					if(bl[4]==0){
 						g.SetClip( tx2, ty2, mw, mh );
-						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, px_,  TYPE_MERGER_SELECT );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, px_,  66 );
 						g.ClearClip();
 
 						sb7 = java.lang.JSystem.CurrentTimeMillis()-tt1;
@@ -774,10 +774,10 @@ namespace form{
 				//@titlebar
 				tx = tx2 + mw + 5;
 				tx3_ = ret[WNDRET_BOX_RIGHT]-5;
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
+				g.SetColor(60,100,200);
 
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
-				g.DrawString(  meetingMan_.paramHeaderText_, tx + ( tx3_ - tx ) /2,  ty2+mh- TYPE_TOWN_CHANGE, 2  );
+				g.SetColor(60,100,200);
+				g.DrawString(  meetingMan_.paramHeaderText_, tx + ( tx3_ - tx ) /2,  ty2+mh- 64, 2  );
 				sb9 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 
 				surface.GameView.AddTouch( 5, 20 );
@@ -817,15 +817,15 @@ namespace form{
 				int ty = GetBoxHeaderY( ret[WNDRET_BOX_TOP] );
 
 				ty = GetBoxHeaderY( ret[WNDRET_BOX_TOP] );
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
+				g.SetColor(60,100,200);
 				if(type_ == 32 )
 					g.DrawString( LT("取材中"), 120, ty,  2 );
 				else if(type_==33)
 					g.DrawString( LT("執筆中"), 120, ty,  2 );
 
 				ty = ret[WNDRET_BOX_TOP]+12;
-				int pw = TYPE_EXPLORE_CHARA;
-				int ph = TYPE_PROJECT_LIST;
+				int pw = 72;
+				int ph = 62;
 				int px = ret[WNDRET_BOX_LEFT]+10;
 				int py = ret[WNDRET_BOX_BOTTOM]-30+10-ph;
 				int tx2 = 0;
@@ -952,7 +952,7 @@ namespace form{
 						x = tx2;
 						y = ty2-28+n[js];
 
-						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[ n[is_] ], TYPE_MERGER_SELECT );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[ n[is_] ], 66 );
 					}
 					else{
 						int[] pp = apdat_.GetEvenlyDivisionArea(px, ret[WNDRET_BOX_RIGHT]-10, 0, main.Util.Search(game.Magazine.MAIN_PARAMS, n[0] ), game.Magazine.MAIN_PARAMS.Length);
@@ -970,8 +970,8 @@ namespace form{
 				// once switch1_ is set.
 				if( list1_[0]>=2 ) str = LT("<0>回目", list1_[0] );
 				if(switch1_) str = LT("完了");
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
-				g.DrawString( str, px+ (ret[WNDRET_BOX_RIGHT]-10-px)/2, py- TYPE_TOWN_ACCOUNTS,  2 );
+				g.SetColor(60,100,200);
+				g.DrawString( str, px+ (ret[WNDRET_BOX_RIGHT]-10-px)/2, py- 48,  2 );
 
 				ty = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
 				if(this.text_!=null ){

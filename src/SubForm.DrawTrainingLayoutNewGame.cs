@@ -19,7 +19,7 @@ namespace form {
 				int[] rect = DrawWindow (g, 218, 154, LT ("教育内容の選択"), 8, 24, 21, 0, page_, qlist1_.Length);
 				int x = rect [WNDRET_BOX_LEFT] + 10;
 				int y = GetBoxHeaderY (rect [WNDRET_BOX_TOP]);
-				int subRight = rect [WNDRET_BOX_RIGHT] - TYPE_ADVERTISE_RESULT;
+				int subRight = rect [WNDRET_BOX_RIGHT] - 70;
 
 				// プレビュー用の能力ボーナス
 				TrainingData preview = null;
@@ -32,7 +32,7 @@ namespace form {
 				// 教育内容
 				x = rect [WNDRET_BOX_LEFT] + 10;
 				y = GetBoxHeaderY (rect [WNDRET_BOX_TOP]);
-				g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor (60, 100, 200);
 				g.DrawString (LT ("記者<0>", tab_ + 1), rect [WNDRET_BOX_LEFT] + 10, y);
 				g.SetColor (30, 30, 30);
 				g.DrawString (chara_.name_, 135, y, 2);
@@ -55,7 +55,7 @@ namespace form {
 					}
 					// The touch id is TOUCHKEY_SELECT with the row index in its low bits, so the input side
 					// can tell which row was tapped. Empty rows get a touch area too.
-					GameView.AddTouch (g, 11, x, y - 1, subRight - TYPE_NEW_THEME, 13, TOUCHKEY_SELECT | i, TouchOption.Create (16).Margin (20, 20, 5, 5));
+					GameView.AddTouch (g, 11, x, y - 1, subRight - 40, 13, TOUCHKEY_SELECT | i, TouchOption.Create (16).Margin (20, 20, 5, 5));
 
 					if (idx != -1) {
 						TrainingData td = apdat_.trainingData_ [idx];
@@ -134,7 +134,7 @@ namespace form {
 				}
 
 				// 同僚
-				apdat_.DrawHuman (g, subRight + (rect [WNDRET_BOX_RIGHT] - subRight) * TYPE_EXPLORE_RESULT / 100, y + 12, 4, apdat_.GetBodyFrame (4, loopCounter_), chara_.id_);
+				apdat_.DrawHuman (g, subRight + (rect [WNDRET_BOX_RIGHT] - subRight) * 75 / 100, y + 12, 4, apdat_.GetBodyFrame (4, loopCounter_), chara_.id_);
 
 			}else if (type_ == 26) {
 				// ======================================
@@ -162,8 +162,8 @@ namespace form {
 				g.DrawString (chara_.name_, 120, y, 2);
 				int picT = rect [WNDRET_BOX_LEFT] + 10;
 				int picL = rect [WNDRET_BOX_TOP] + 10;
-				int picW = TYPE_TOWN_ACCOUNTS;
-				int picH = TYPE_MERGER_SELECT;
+				int picW = 48;
+				int picH = 66;
 				int bodyAni = 4;
 				int bodyFrame = apdat_.GetBodyFrame (bodyAni, loopCounter_);
 				int trainAni = (training_ != null) ? training_.animation_ : 0;
@@ -197,8 +197,8 @@ namespace form {
 				// その他教育関連効果表現
 				int frame = -1;
 				// The effect sprite advances one frame every 3 ticks and cycles through 5 frames.
-				// It is shown only while frame2_ is between 0 and TYPE_NEW_AWARD.
-				if (0 <= frame2_ && frame2_ < TYPE_NEW_AWARD) frame = (frame2_ / 3) % 5;
+				// It is shown only while frame2_ is between 0 and 45.
+				if (0 <= frame2_ && frame2_ < 45) frame = (frame2_ / 3) % 5;
 				if (frame != -1) {
 					apdat_.resCom_.DrawSeb (g, bodyX, bodyY, AppData.RESCOM_POWUP_EFFECT, frame);
 				}
@@ -218,7 +218,7 @@ namespace form {
 					if (icon != -1) {
 						apdat_.resCom_.DrawSeb (g, x - (Jp () ? 0 : 5), y - 1, AppData.RESCOM_ICON, icon);
 					}
-					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor (60, 100, 200);
 					g.DrawString (LF ("11,-5,"), Character.STATUSNAME [s], x + 20, y);
 					bodyFrame = 34;
 					// The number sprite is picked by comparing the before value with the exec cap:
@@ -228,12 +228,12 @@ namespace form {
 					} else if (qlist1_ [i] [idxBefore] < qlist1_ [i] [idxExecMax]) {
 						bodyFrame = 36;
 					}
-					apdat_.DrawNumImage (g, bodyFrame, qlist1_ [i] [idxBefore], x + TYPE_EXPLORE_RESULT + (Jp () ? 0 : 13), y + 1, 0, 4);
+					apdat_.DrawNumImage (g, bodyFrame, qlist1_ [i] [idxBefore], x + 75 + (Jp () ? 0 : 13), y + 1, 0, 4);
 					if (mode_ == 2 && qlist1_ [i] [idxVar] != 0 && frame_ >= 12) {
 						// The change is drawn as an absolute value, and its sign is shown only by
 						// the sprite choice, 35 for a gain and 36 for a loss. From frame 12 it
 						// eases 5 px to the right.
-						apdat_.DrawNumImage (g, qlist1_ [i] [idxVar] > 0 ? 35 : 36, ";", JMath.Abs (qlist1_ [i] [idxVar]), string.Empty, x + TYPE_EXPLORE_RESULT + 5 + (Jp () ? 0 : 13) + Graph.Easing (0, 5, 3, frame_ - 12, TYPE_SHOP), y + 1, 0);
+						apdat_.DrawNumImage (g, qlist1_ [i] [idxVar] > 0 ? 35 : 36, ";", JMath.Abs (qlist1_ [i] [idxVar]), string.Empty, x + 75 + 5 + (Jp () ? 0 : 13) + Graph.Easing (0, 5, 3, frame_ - 12, 80), y + 1, 0);
 					}
 					y += 18;
 				}
@@ -243,7 +243,7 @@ namespace form {
 				// ================
 				y = rect [WNDRET_BOX_BOTTOM] - 18;
 				if (mode_ == 0 || (mode_ == 1 && frame_ < 10)) {
-					g.SetColor (Graphics.GetColorOfRGB (TYPE_TOWNSPOT_SELECT, 100, 200));
+					g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 					// training_ is dereferenced here without a null check. When execName_ is null
 					// or empty, the text falls back to "<name>中".
 					string text = training_.execName_;
@@ -252,8 +252,8 @@ namespace form {
 					}
 					g.DrawString (text, 120, y, 2);
 					int f = frame_;
-					if (mode_ == 1) f = TYPE_NEW_THEME;
-					apdat_.DrawGauge (g, picT, picL, TYPE_TOWN_ACCOUNTS, f, 28, 3);
+					if (mode_ == 1) f = 40;
+					apdat_.DrawGauge (g, picT, picL, 48, f, 28, 3);
 					GameView.AddTouch (5, 20);
 				} else if (mode_ == 2) {
 					if (type_ == 26) {
@@ -281,7 +281,7 @@ namespace form {
 				} else if (mode_ == 3) {
 					g.SetClip (0, y - 1, 240, 14);
 					int yy = y + 12 - AppData.ClampMax (frame_, 12);
-					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor (60, 100, 200);
 					if (trainingBigBonus_) {
 						g.SetColor (Graphics.GetColorOfRGB (0, 0, 255));
 						g.DrawString (LT ("能力が大幅アップしました!!"), 120, yy, 2);
@@ -329,8 +329,8 @@ namespace form {
 				g.DrawString (chara_.name_, 120, y, 2);
 				int picT = rect [WNDRET_BOX_LEFT] + 10;
 				int picL = rect [WNDRET_BOX_TOP] + 10;
-				int picW = TYPE_TOWN_ACCOUNTS;
-				int picH = TYPE_MERGER_SELECT;
+				int picW = 48;
+				int picH = 66;
 				int bodyAni = 24;
 				int bodyFrame = apdat_.GetBodyFrame (bodyAni, loopCounter_);
 				if (mode_ >= 2) {
@@ -358,7 +358,7 @@ namespace form {
 
 				// 証画像
 				if (mode_ < 2) {
-					int clipY = bodyY - TYPE_PUBLICITY_SELECT;
+					int clipY = bodyY - 55;
 					if (mode_ == 0) {
 						// In mode_ 0 the clip opens frame_*2 px each way around clipY, e.g. frame_
 						// 5 shows a band 20 px tall.
@@ -381,9 +381,9 @@ namespace form {
 					if (icon != -1) {
 						apdat_.resCom_.DrawSeb (g, x - (Jp () ? 0 : 5), y - 1, AppData.RESCOM_ICON, icon);
 					}
-					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor (60, 100, 200);
 					g.DrawString (LF ("11,-5,"), Character.STATUSNAME [s], x + 20, y);
-					apdat_.DrawNumImage (g, AppData.RESCOM_NUM17, qlist1_ [i] [idxBefore], x + TYPE_EXPLORE_RESULT + (Jp () ? 0 : 13), y + 1, 0, 4);
+					apdat_.DrawNumImage (g, AppData.RESCOM_NUM17, qlist1_ [i] [idxBefore], x + 75 + (Jp () ? 0 : 13), y + 1, 0, 4);
 					// In mode_ 1 the increases appear one status at a time, up to select_. From
 					// mode_ 2 onward all of them are shown.
 					if (mode_ > 1 || (mode_ == 1 && i <= select_)) {
@@ -394,7 +394,7 @@ namespace form {
 							yy += AppData.ClampMax (-12 + (frame_ * 2), 0);
 						}
 						g.SetClip (0, y, 240, 12);
-						apdat_.DrawNumImage (g, AppData.RESCOM_NUM18, ";", qlist1_ [i] [idxVar], string.Empty, x + TYPE_EXPLORE_RESULT + 5 + (Jp () ? 0 : 13), yy, 0);
+						apdat_.DrawNumImage (g, AppData.RESCOM_NUM18, ";", qlist1_ [i] [idxVar], string.Empty, x + 75 + 5 + (Jp () ? 0 : 13), yy, 0);
 						g.ClearClip ();
 					}
 					y += 18;
@@ -415,7 +415,7 @@ namespace form {
 					g.SetColor (30, 30, 30);
 					g.DrawString (LT ("転職可能な職業が増えました!!"), 120, yyy, 2);
 					yyy += 14;
-					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor (60, 100, 200);
 					g.DrawString (salaryText, 120, yyy, 2);
 				} else {
 					// Once select_ passes the last status, the salary line scrolls up into the 12
@@ -428,7 +428,7 @@ namespace form {
 					g.SetColor (30, 30, 30);
 					g.DrawString (salaryText, 120, yyy, 2);
 					yyy += 14;
-					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor (60, 100, 200);
 					g.DrawString (levelText, 120, yyy, 2);
 				}
 				g.ClearClip ();
@@ -470,14 +470,14 @@ namespace form {
 					select_ = 5;
 				}
 				if (select_ == 5) {
-					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor (60, 100, 200);
 				} else {
 					g.SetColor (0, 0, 0);
 				}
 				int[] sel = DrawCommand (g, apdat_.save_.strs [0], 120, y, 2, select_ == 5, 10, select_ == 5);
 				y = rect [WNDRET_BOX_TOP] + 10;
-				int x1 = x + TYPE_EXCHANGE_SELECT;
-				int x2 = x + TYPE_TOWN_ACCOUNTS + 10 + (rect [WNDRET_BOX_RIGHT] - (x + TYPE_TOWN_ACCOUNTS + 10)) / 2;
+				int x1 = x + 65;
+				int x2 = x + 48 + 10 + (rect [WNDRET_BOX_RIGHT] - (x + 48 + 10)) / 2;
 				int lineH = 17;
 
 				// 誌面全体
@@ -493,14 +493,14 @@ namespace form {
 					}
 				}
 				apdat_.DrawBook (g, x, y + 2, game.Magazine.GetBookDesign (apdat_.magazineTendency_ [0], apdat_.magazineTendency_ [1]), apdat_.areaData_ [tendency].image_, true);
-				g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor (60, 100, 200);
 				g.DrawString (LF ("10,,+1"), LT ("読者層"), x1, y);
 				string st = game.Magazine.GetTendText (apdat_.magazineTendency_ [0], apdat_.magazineTendency_ [1]);
 				g.SetColor (30, 30, 30);
 				g.DrawString (LF ("10,,+1"), st, rect [WNDRET_BOX_RIGHT] - 10, y, 4);
 				y += lineH;
 
-				g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor (60, 100, 200);
 				g.DrawString (LF ("10,,+1"), LT ("広告料"), x1, y);
 				// qlist1_ row 0 holds the ad slots and row 1 the serial slots. Empty slots are -1
 				// and add no cost.
@@ -509,7 +509,7 @@ namespace form {
 				g.DrawString (LF ("10,,+1"), "+" + YEN (adPay), rect [WNDRET_BOX_RIGHT] - 10, y, 4);
 				y += lineH;
 
-				g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+				g.SetColor (60, 100, 200);
 				g.DrawString (LF ("10,,+1"), LT ("原稿料"), x1, y);
 				int loss = 0;
 				for (int i = 0; i < qlist1_ [1].Length; i++) {
@@ -519,7 +519,7 @@ namespace form {
 				}
 				g.SetColor (255, 0, 0);
 				g.DrawString (LF ("10,,+1"), "-" + YEN (loss), rect [WNDRET_BOX_RIGHT] - 10, y, 4);
-				y = rect [WNDRET_BOX_TOP] + TYPE_EXCHANGE_SELECT;
+				y = rect [WNDRET_BOX_TOP] + 65;
 
 				// 掲載記事たち
 				int selX = int.MaxValue;
@@ -534,16 +534,16 @@ namespace form {
 					g.SetColor (AppData.COLOR_RULED_LINE);
 					g.DrawLine (rect [WNDRET_BOX_LEFT] + 2, y - 4, rect [WNDRET_BOX_RIGHT] - 1, y - 4, 1);
 					if (sbType == 0) {
-						g.SetColor (TYPE_NEW_THEME, TYPE_MERGER_SELECT, 133);
+						g.SetColor (40, 66, 133);
 						apdat_.FillArcRect (g, x - 2, y - 2, 16, 16, 2);
-						g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor (60, 100, 200);
 						apdat_.FillArcRect (g, x - 1, y - 1, 14, 14, 2);
 						g.SetColor (255, 255, 255);
 						g.DrawString (LF ("10,,+1"), LT ("広"), x, y);
 					} else if (sbType == 1) {
-						g.SetColor (133, TYPE_MERGER_SELECT, TYPE_NEW_THEME);
+						g.SetColor (133, 66, 40);
 						apdat_.FillArcRect (g, x - 2, y - 2, 16, 16, 2);
-						g.SetColor (200, 100, TYPE_TOWNSPOT_SELECT);
+						g.SetColor (200, 100, 60);
 						apdat_.FillArcRect (g, x - 1, y - 1, 14, 14, 2);
 						int fontXh = 0;
 						if (Language.GetLanguageCode () == "en-US") {
@@ -554,7 +554,7 @@ namespace form {
 					}
 					int col = Graphics.GetColorOfRGB (30, 30, 30);
 					if (ty == -1) {
-						col = Graphics.GetColorOfRGB (TYPE_TOWNSPOT_SELECT, 100, 200);
+						col = Graphics.GetColorOfRGB (60, 100, 200);
 					}
 					if (select_ == i) {
 						// A filled slot's highlight and touch area start 18 px further right, past
@@ -603,7 +603,7 @@ namespace form {
 				// 下部
 				y = GetBoxFooterY (rect [WNDRET_BOX_BOTTOM]);
 				if (select_ == 5) {
-					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor (60, 100, 200);
 					g.DrawString (LT ("タッチで名前を変更します"), 120, y, 2);
 				} else {
 					// select_ must be a valid list1_ index here, since every value except 5 is
@@ -619,7 +619,7 @@ namespace form {
 
 					// 対象読者
 					x1 = rect [WNDRET_BOX_LEFT];
-					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor (60, 100, 200);
 					DrawTargetSubscriber (g, rect [WNDRET_BOX_LEFT], 120, y, sd, se);
 
 					// Lvと連載位置
@@ -647,7 +647,7 @@ namespace form {
 						// Only the first effect id names the effect label. An empty effect list
 						// draws nothing.
 						if (data.Length > 0) {
-							g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+							g.SetColor (60, 100, 200);
 							g.DrawString (LF ("10,,+1"), SerialData.EFFNAMES [data [0]], rect [WNDRET_BOX_RIGHT] - 30, y, 4);
 							g.SetColor (30, 30, 30);
 							g.DrawString (LF ("10,,+1"), se.GetEffectText (), rect [WNDRET_BOX_RIGHT], y, 4);
@@ -682,7 +682,7 @@ namespace form {
 				} else if (select_ == boxY2) {
 					str += LT ("タッチでｽﾀｰﾄ");
 				}
-				g.SetColor (Graphics.GetColorOfRGB (TYPE_TOWNSPOT_SELECT, 100, 200));
+				g.SetColor (Graphics.GetColorOfRGB (60, 100, 200));
 				g.DrawString (str, 120, y, 2);
 				// 入力努力アニメ
 				int resEvntIdx = (select_ == boxY) ? 1 : 0;
@@ -690,8 +690,8 @@ namespace form {
 				int frameX = rect [WNDRET_BOX_LEFT] + 5;
 				int frameY = rect [WNDRET_BOX_TOP] + 5;
 				int frameW = rect [WNDRET_BOX_WIDTH] - 10;
-				int frameH = TYPE_ATTRACT_SELECT;
-				g.SetColor (TYPE_SERIAL_LIST, 19, 21);
+				int frameH = 58;
+				g.SetColor (68, 19, 21);
 				g.DrawRect2 (frameX - 1, frameY - 1, frameW + 2, frameH + 2);
 				g.SetClip (frameX, frameY, frameW, frameH);
 
@@ -707,46 +707,46 @@ namespace form {
 				ResourceManager rm = resEvents_ [resEvntIdx];
 				if (resEvntIdx == 0) {
 					// --- 広告用
-					rm.DrawSebAnchor (g, frameX + frameW / 2, frameY + frameH, 0, 0, 0, TYPE_MERGER_SELECT);
+					rm.DrawSebAnchor (g, frameX + frameW / 2, frameY + frameH, 0, 0, 0, 66);
 					apdat_.DrawHuman (g, frameX + 25, frameY + frameH + 1, 3, apdat_.GetBodyFrame (3, loopCounter_), 0);
-					// The walker enters from the right and stops at frameX + TYPE_MAGAZINE_FINISH,
+					// The walker enters from the right and stops at frameX + 50,
 					// where it changes to standing animation 3.
-					int ax = AppData.ClampMin (frameX + frameW + TYPE_NEW_THEME - loopCounter_, frameX + TYPE_MAGAZINE_FINISH);
-					if (ax == frameX + TYPE_MAGAZINE_FINISH) {
+					int ax = AppData.ClampMin (frameX + frameW + 40 - loopCounter_, frameX + 50);
+					if (ax == frameX + 50) {
 						apdat_.DrawHuman (g, ax, frameY + frameH + 1, 3, apdat_.GetBodyFrame (3, loopCounter_ + 10), 1);
 					} else {
 						apdat_.DrawHuman (g, ax, frameY + frameH + 1, 8, apdat_.GetBodyFrame (8, loopCounter_ + 10), 1);
 					}
 					// After tick 160 two more characters slide in from the right. They stop after
-					// moving TYPE_TOWNSPOT_SELECT px, then switch to animation 4.
+					// moving 60 px, then switch to animation 4.
 					if (loopCounter_ > 160) {
-						int mv = AppData.ClampMax (loopCounter_ - 160, TYPE_TOWNSPOT_SELECT);
+						int mv = AppData.ClampMax (loopCounter_ - 160, 60);
 						ax = frameX + frameW + 20 - mv;
-						int bn = (mv == TYPE_TOWNSPOT_SELECT) ? 4 : 8;
+						int bn = (mv == 60) ? 4 : 8;
 						apdat_.DrawHuman (g, ax, frameY + frameH + 1, bn, apdat_.GetBodyFrame (bn, loopCounter_ + 30), comAry [2]);
 						apdat_.DrawHuman (g, ax + 20, frameY + frameH + 1, bn, apdat_.GetBodyFrame (bn, loopCounter_ + 20), comAry [0]);
 					}
 				} else {
 					// --- 雑誌用
-					rm.DrawSebAnchor (g, frameX + frameW / 2, frameY + frameH + 10, 0, 0, 0, TYPE_MERGER_SELECT);
+					rm.DrawSebAnchor (g, frameX + frameW / 2, frameY + frameH + 10, 0, 0, 0, 66);
 					rm.DrawSeb (g, frameX + 20, frameY + frameH - 10, 1, 0 + (loopCounter_ / 10) % 2);
-					rm.DrawSeb (g, frameX + TYPE_NEW_THEME, frameY + frameH - 15, 1, 2 + (loopCounter_ / 10) % 2);
-					rm.DrawSeb (g, frameX + frameW - TYPE_NEW_THEME, frameY + frameH - 12, 1, 4 + (loopCounter_ / 10) % 2);
+					rm.DrawSeb (g, frameX + 40, frameY + frameH - 15, 1, 2 + (loopCounter_ / 10) % 2);
+					rm.DrawSeb (g, frameX + frameW - 40, frameY + frameH - 12, 1, 4 + (loopCounter_ / 10) % 2);
 					int cx = 0;
 					// This is a 400-tick loop. For the first 200 ticks the runner moves left 6 px
 					// per tick, then moves right 6 px per tick from the left edge.
 					int cTime = loopCounter_ % 400;
 					if (cTime < 200) {
-						cx = frameX + frameW + TYPE_NEW_THEME - cTime * 6;
+						cx = frameX + frameW + 40 - cTime * 6;
 					} else {
-						cx = (frameX - TYPE_NEW_THEME) + (cTime - 200) * 6; // 念の為
+						cx = (frameX - 40) + (cTime - 200) * 6; // 念の為
 					}
 					int dx = frameX + frameW / 2 + 10;
 					int ef = 1 + ((cTime / 11) % 2);
 					// The laugh starts when the runner passes close to the reader. value1_ then
 					// keeps cycling 0 to 3 until it wraps back to 0, so each laugh runs at least a
 					// full cycle.
-					if (JMath.Abs (dx - cx) < TYPE_EXCHANGE_SELECT || (value1_ > 0)) {
+					if (JMath.Abs (dx - cx) < 65 || (value1_ > 0)) {
 						// 笑い声
 						value1_ = (value1_ + 1) % 4;
 						ef = 2 + value1_;
@@ -770,13 +770,13 @@ namespace form {
 				for (int i = 0; i < 2; i++) {
 					int yy = y + i * 17;
 					if (i == boxY) {
-						g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor (60, 100, 200);
 						g.DrawString (LF ("10,-1,+1"), LT ("あなたの町"), rect [WNDRET_BOX_LEFT] + 10 - (Jp () ? 0 : 5), yy);
 						g.SetColor (0, 0, 0);
 						int[] sel = DrawCommand (LF ("10,,+1"), g, textAry_ [i], rect [WNDRET_BOX_RIGHT] - 10, yy, 4, select_ == boxY, select_ == boxY);
 						GameView.AddTouch (g, 2, sel [0], sel [1], sel [2], sel [3], TOUCHKEY_SELECT | boxY, TouchOption.Create (256).Margin (20, 20, 20, 20));
 					} else if (i == boxY1) {
-						g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+						g.SetColor (60, 100, 200);
 						g.DrawString (LF ("10,-1,+1"), LT ("雑誌の名前"), rect [WNDRET_BOX_LEFT] + 10 - (Jp () ? 0 : 5), yy);
 						g.SetColor (0, 0, 0);
 						int[] sel = DrawCommand (LF ("10,,+1"), g, textAry_ [i], rect [WNDRET_BOX_RIGHT] - 10, yy, 4, select_ == boxY1, select_ == boxY1);
@@ -787,7 +787,7 @@ namespace form {
 
 				y = GetBoxFooterY (rect [WNDRET_BOX_BOTTOM]);
 				if (select_ == boxY2) {
-					g.SetColor (TYPE_TOWNSPOT_SELECT, 100, 200);
+					g.SetColor (60, 100, 200);
 				} else {
 					g.SetColor (0, 0, 0);
 				}
