@@ -233,7 +233,7 @@ private void _draw6(Graphics g) {
                 }
                 else {
                     g.SetColor(30, 30, 30);
-                    g.DrawString(LF("11,,"), LT("<0>回", (long)area.exploreCount_[stage]), wnd[WNDRET_BOX_RIGHT] - 80, y, 4);
+                    g.DrawString(LF("11,,"), LT("<0>回", area.exploreCount_[stage]), wnd[WNDRET_BOX_RIGHT] - 80, y, 4);
                 }
                 g.SetColor(clr);
                 int diff = area.GetDifficulty(stage);
@@ -286,7 +286,7 @@ private void _draw6(Graphics g) {
             }
             else {
                 g.SetColor(30, 30, 30);
-                g.DrawString(LT("<0>回", (long)selectedArea.exploreCount_[selectedStage]), wnd[WNDRET_BOX_RIGHT], y, 4);
+                g.DrawString(LT("<0>回", selectedArea.exploreCount_[selectedStage]), wnd[WNDRET_BOX_RIGHT], y, 4);
             }
         }
         else if(tabnum == 1) {
@@ -428,7 +428,7 @@ private void _draw6(Graphics g) {
         }
         else {
             g.SetColor(30, 30, 30);
-            g.DrawString(LT("<0>回", (long)area.exploreCount_[stage]), mx, py, 2);
+            g.DrawString(LT("<0>回", area.exploreCount_[stage]), mx, py, 2);
         }
         py = wnd[WNDRET_BOX_TOP] + 78;
         g.SetColor(AppData.COLOR_RULED_LINE);
@@ -745,7 +745,7 @@ private void _draw6(Graphics g) {
         else {
             int ratio = apdat_.explorePos_ * 100 / area.GetExploreLength(stage);
             g.SetColor(0, 0, 0);
-            g.DrawString(LT("<0>%まで進みました", (long)ratio), 120, y, 2);
+            g.DrawString(LT("<0>%まで進みました", ratio), 120, y, 2);
         }
         int roadX = wnd[WNDRET_BOX_LEFT];
         int roadY = wnd[WNDRET_BOX_TOP] + 5;

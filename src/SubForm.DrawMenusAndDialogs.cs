@@ -634,7 +634,7 @@ namespace form {
 					}
 					if (i == CONFIG_BGM || i == CONFIG_SE) {
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString((long)v, x1 - 12, top, 4);
+						g.DrawString(v, x1 - 12, top, 4);
 						surface.GameView.AddTouch(g, 21, nameright, top - 6, x1 + 20 - nameright, ry, TOUCHKEY_SELECT | i, TouchOption.Create().ExtendValues(0x10010));
 						surface.GameView.AddTouch(g, 20, x2 - 20, top - 6, 240, ry, TOUCHKEY_SELECT | i, TouchOption.Create().ExtendValues(0x10012));
 

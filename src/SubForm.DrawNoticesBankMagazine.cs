@@ -329,7 +329,7 @@ namespace form
 						if (i % 2 == 0)
 						{
 							g.SetColor(30, 30, 30);
-							g.DrawString(LT("<0>年", (long)(entry[0] / 100 + 1)), barX + (barPitch + barWidth) / 2, box[WNDRET_BOX_BOTTOM] - 16, 2);
+							g.DrawString(LT("<0>年", entry[0] / 100 + 1), barX + (barPitch + barWidth) / 2, box[WNDRET_BOX_BOTTOM] - 16, 2);
 						}
 						if (population > 0 && logIndex == town.populationLog_.Size() - 1)
 						{
@@ -407,7 +407,7 @@ namespace form
 					g.DrawString(LF("11,-5,"), LT("親交"), frameLeft + 10, y);
 					int valueX = frameRight - 10 - 18;
 					g.SetColor(30, 30, 30);
-					g.DrawString((long)cityData.friendship_, valueX - 2, y, 1);
+					g.DrawString(cityData.friendship_, valueX - 2, y, 1);
 					int gaugeX = frameLeft + 10 + 24 + 5;
 					apdat_.DrawGauge(g, gaugeX + ((!Jp()) ? 20 : 0), y, valueX - 2 - 18 - 5 - gaugeX, cityData.friendship_, 100, 0);
 					if ((mode_ != 0 && cityList[0][1] != 0) || (mode_ == 0 && frame_ > 5))
@@ -612,7 +612,7 @@ namespace form
 						}
 						else
 						{
-							g.DrawString(LF("10,,+1"), LT("<0>年間", (long)bankData.year_), midX - 5, textY, 4);
+							g.DrawString(LF("10,,+1"), LT("<0>年間", bankData.year_), midX - 5, textY, 4);
 						}
 						g.SetColor(60, 100, 200);
 						g.DrawString(LF("10,-6,+1"), LT("金利"), midX + 5, textY);
@@ -672,7 +672,7 @@ namespace form
 							}
 						}
 						g.SetColor(30, 30, 30);
-						g.DrawString(LF("10,-7,+1"), LT("<0>枠", (long)adCount), area[1], infoY, 4);
+						g.DrawString(LF("10,-7,+1"), LT("<0>枠", adCount), area[1], infoY, 4);
 					}
 					else
 					{
@@ -687,7 +687,7 @@ namespace form
 							}
 						}
 						g.SetColor(30, 30, 30);
-						g.DrawString(LF("10,+7,+1"), LT("<0>枠", (long)serialCount), area[1], infoY, 4);
+						g.DrawString(LF("10,+7,+1"), LT("<0>枠", serialCount), area[1], infoY, 4);
 					}
 				}
 				infoY += 17;
@@ -791,13 +791,13 @@ namespace form
 						int[] area = apdat_.GetEvenlyDivisionArea(iconX + 10, edgeX - 10, 10, 0, 2);
 						g.SetColor(textColor);
 						g.DrawString(LF("11,-5,"), LT("特集"), area[0], y);
-						g.DrawString(LF("11,,"), LT("<0>班", (long)featureTeams), area[1], y, 4);
+						g.DrawString(LF("11,,"), LT("<0>班", featureTeams), area[1], y, 4);
 						area = apdat_.GetEvenlyDivisionArea(iconX + 10, edgeX - 10, 10, 1, 2);
 						g.SetColor(AppData.COLOR_RULED_LINE);
 						g.DrawLine(area[0] - 6, y, area[0] - 6, y + 11, 1f);
 						g.SetColor(textColor);
 						g.DrawString(LF("11,,"), LT("広告"), area[0], y);
-						g.DrawString(LF("11,,"), LT("<0>班", (long)adTeams), area[1], y, 4);
+						g.DrawString(LF("11,,"), LT("<0>班", adTeams), area[1], y, 4);
 					}
 					y += rowHeight + rowGap;
 				}
