@@ -232,11 +232,11 @@ namespace form{
 						g.SetColor(0,0,0);
 						if( !this.apdat_.CheckMoney( ch.GetContractCost() ) ) g.SetColor(255,0,0);
 
-                        int[] ret1 = DrawCommand(g, LT("雇用する"), ret[WNDRET_BOX_RIGHT] - 5 -15, ty4, 4, true, 5, true);
+                        int[] command = DrawCommand(g, LT("雇用する"), ret[WNDRET_BOX_RIGHT] - 5 -15, ty4, 4, true, 5, true);
 						// Every action button registers touch id 2 with the rectangle that
 						// DrawCommand returns, so one handler deals with hiring, firing, starting,
 						// training and using items.
-						surface.GameView.AddTouch(  g, 2, ret1[0], ret1[1], ret1[2], ret1[3] );
+						surface.GameView.AddTouch(  g, 2, command[0], command[1], command[2], command[3] );
 					}
 					else if(type_==22){
 						// An exploring reporter cannot be fired; the area being explored is shown
@@ -247,29 +247,29 @@ namespace form{
 						}
 						else{
 							g.SetColor( 60,100,200 );
-                            int[] ret1 = DrawCommand(g, LT("解雇する"), 120, ty4, 2, true, 10, true);
-                            surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+                            int[] command = DrawCommand(g, LT("解雇する"), 120, ty4, 2, true, 10, true);
+                            surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 						}
 					}
 					else if(type_==30){
 						g.SetColor(0,0,0);
-                        int[] ret1 = DrawCommand(g, LT("取材開始"), 120, ty4, 2, true, 10, true);
-                        surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+                        int[] command = DrawCommand(g, LT("取材開始"), 120, ty4, 2, true, 10, true);
+                        surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 					}
 					else if(type_==31){
 						g.SetColor(0,0,0);
-                        int[] ret1 = DrawCommand(g, LT("執筆開始"), 120, ty4, 2, true, 10, true);
-                        surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+                        int[] command = DrawCommand(g, LT("執筆開始"), 120, ty4, 2, true, 10, true);
+                        surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 					}
 					else if(type_==24 ){
 						g.SetColor( 60,100,200 );
-                        int[] ret1 = DrawCommand(g, LT("教育する"), 120, ty4, 2, true, 10, true);
-                        surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+                        int[] command = DrawCommand(g, LT("教育する"), 120, ty4, 2, true, 10, true);
+                        surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 					}
 					else if(type_==27 ){
 						g.SetColor( 60,100,200 );
-                        int[] ret1 = DrawCommand(g, LT("ﾚﾍﾞﾙｱｯﾌﾟ"), 120, ty4, 2, true, 10, true);
-                        surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+                        int[] command = DrawCommand(g, LT("ﾚﾍﾞﾙｱｯﾌﾟ"), 120, ty4, 2, true, 10, true);
+                        surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 					}
 					else if(type_== TYPE_ITEM_CHARA_SELECT ){
 
@@ -281,8 +281,8 @@ namespace form{
 						}else
 						{
 							g.SetColor(0,0,0);
-                            int[] ret1 = DrawCommand(g, LT("使う"), 120, ty4, 2, true, 10, true);
-                            surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+                            int[] command = DrawCommand(g, LT("使う"), 120, ty4, 2, true, 10, true);
+                            surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 						}
 					}
 					else if(type_== 20 ){
