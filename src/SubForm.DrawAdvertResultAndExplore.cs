@@ -77,9 +77,9 @@ private void _draw6(Graphics g) {
                     apdat_.DrawNumImage(g, AppData.RESCOM_NUM20, row[1], x_ + w1 - 26, ty + 3, 0, 4);
                     int f = row[2];
                     if(f != 0 && frame_ > 5) {
-                        int x_1 = x_ + w1 - 26 + 3 + Graph.Easing(-10, 0, 5, frame_ - 5, 80);
+                        int plusX = x_ + w1 - 26 + 3 + Graph.Easing(-10, 0, 5, frame_ - 5, 80);
                         g.SetColor(0, 0, 255);
-                        g.DrawString("+" + f, x_1, ty + 3);
+                        g.DrawString("+" + f, plusX, ty + 3);
                     }
                     int ratio = row[1] * 100 / spot.GetExpect();
                     if((ratio > 0) && (row[2] == 0)) {
@@ -495,7 +495,7 @@ private void _draw6(Graphics g) {
         int roadY = wnd[WNDRET_BOX_TOP] + 10 + 20;
         int roadW = wnd[WNDRET_BOX_WIDTH] - 20;
         int roadH = 42;
-        int roadY_ = roadY + roadH;
+        int roadBottom = roadY + roadH;
         int[] field = (int[])object_;
         int sx = field[2] - roadW / 2;
         g.SetClip(roadX, roadY, roadW, roadH);
@@ -511,7 +511,7 @@ private void _draw6(Graphics g) {
         }
         if(mode_ <= 2) {
             int x = roadX + field[2] - sx;
-            int y1 = roadY_ + field[3];
+            int y1 = roadBottom + field[3];
             apdat_.resGame_.DrawSeb(g, x, y1, 23);
         }
         bool flash = false;
@@ -522,7 +522,7 @@ private void _draw6(Graphics g) {
             }
             data.Character member = apdat_.characters_[apdat_.exploreMembers_[q][0]];
             int x = roadX + roadW / 2;
-            int y1 = roadY_ - 11;
+            int y1 = roadBottom - 11;
             int drct = 1;
             x = x + ((n % 2 * 2) - 1) * (18 + n / 2 * 12);
             y1 = y1 + (n / 2 * 6);
@@ -589,25 +589,25 @@ private void _draw6(Graphics g) {
             n++;
         }
         int spotX = roadX + field[2] - sx;
-        int spotY = roadY_ + field[3] - 10;
+        int spotY = roadBottom + field[3] - 10;
         if(list5_ != null) {
-            spotY = roadY_ + field[3] - list5_[0];
+            spotY = roadBottom + field[3] - list5_[0];
         }
         if(mode_ == 0) {
-            apdat_.resExplore_.DrawSeb(g, spotX, roadY_ + field[3], 19, 0);
+            apdat_.resExplore_.DrawSeb(g, spotX, roadBottom + field[3], 19, 0);
             apdat_.resExplore_.DrawSeb(g, spotX, spotY + main.Util.Around(FastMath.Sin(loopCounter_ * 20) * 1f), 12, 0);
         }
         else if(mode_ == 1) {
-            apdat_.resExplore_.DrawSeb(g, spotX, roadY_ + field[3], 19, 0);
+            apdat_.resExplore_.DrawSeb(g, spotX, roadBottom + field[3], 19, 0);
             apdat_.resExplore_.DrawSeb(g, spotX, spotY + (flash ? 1 : 0), 12, flash ? 1 : 0);
         }
         else if(mode_ == 2) {
-            int flash_ = 0;
+            int spotFrame = 0;
             if(list5_[3] > 0) {
-                flash_ = 2;
+                spotFrame = 2;
             }
-            apdat_.resExplore_.DrawSeb(g, spotX, roadY_ + field[3], 19, (flash_ == 2) ? 1 : 0);
-            apdat_.resExplore_.DrawSeb(g, spotX, spotY, 12, flash_);
+            apdat_.resExplore_.DrawSeb(g, spotX, roadBottom + field[3], 19, (spotFrame == 2) ? 1 : 0);
+            apdat_.resExplore_.DrawSeb(g, spotX, spotY, 12, spotFrame);
         }
         if(mode_ == 3) {
             apdat_.DrawExploreEvent(g, spotX, spotY, frame_, exploreEvent);
@@ -786,7 +786,7 @@ private void _draw6(Graphics g) {
         int max = 3;
         for(int i = 0; i < max; ++i) {
             int st_x0 = wnd[WNDRET_BOX_LEFT] + 10;
-            int st_x_ = wnd[WNDRET_BOX_RIGHT] - 10;
+            int valueRight = wnd[WNDRET_BOX_RIGHT] - 10;
             int push = 0;
             int ix = wnd[WNDRET_BOX_LEFT];
             int iy = y - 3;
@@ -810,26 +810,26 @@ private void _draw6(Graphics g) {
                 else {
                     g.SetColor(30, 30, 30);
                 }
-                g.DrawString(ratio + "%", st_x_, py, 4);
+                g.DrawString(ratio + "%", valueRight, py, 4);
             }
             if(i == (push++)) {
                 apdat_.resCom_.DrawSebAnchor(g, st_x0 + 3, py + 11, AppData.RESCOM_MONEY, loopCounter_ / 2 % apdat_.resCom_.seb[AppData.RESCOM_MONEY].GetMaxFrame(), 64);
                 g.SetColor(60, 100, 200);
                 g.DrawString(LT("取得金額"), st_x0 + 25, py);
                 g.SetColor(30, 30, 30);
-                g.DrawString(YEN(list1_[0]), st_x_, py, 4);
+                g.DrawString(YEN(list1_[0]), valueRight, py, 4);
             }
             if(i == (push++)) {
                 apdat_.resCom_.DrawSebAnchor(g, st_x0, py + 11 + 4, AppData.RESCOM_DATA, 0, 64);
                 g.SetColor(60, 100, 200);
                 g.DrawString(LT("取得ﾃﾞｰﾀ"), st_x0 + 25, py);
-                apdat_.DrawNumImage(g, AppData.RESCOM_NUM12, list1_[1], st_x_, py, 0, 4);
+                apdat_.DrawNumImage(g, AppData.RESCOM_NUM12, list1_[1], valueRight, py, 0, 4);
             }
             g.SetColor(64, 64, 64);
             if(select_ == i) {
-                int width_ = 4;
-                int height = Graph.Easing(width_, 0, 5, frame2_ - 5, 0);
-                for(py = 0; py < h1; py += width_) {
+                int stripe = 4;
+                int height = Graph.Easing(stripe, 0, 5, frame2_ - 5, 0);
+                for(py = 0; py < h1; py += stripe) {
                     g.FillRect(ix, iy + py, w1, height);
                 }
             }

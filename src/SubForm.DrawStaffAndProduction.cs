@@ -221,14 +221,14 @@ namespace form{
 						// figure and on the hire button.
 						if( !this.apdat_.CheckMoney( ch.GetContractCost() ) ) g.SetColor(255,0,0);
 
-						int x2_ = 0;
+						int costShift = 0;
 						// English text needs more room, so the cost figure moves 20 pixels to the
 						// right.
 						if( bririlin.unity.util.Language.GetLanguageCode()=="en-US"){
-							x2_ = 20;
+							costShift = 20;
 						}
 
-						g.DrawString( YEN( ch.GetContractCost() ), 130+x2_, ty4, 4 );
+						g.DrawString( YEN( ch.GetContractCost() ), 130+costShift, ty4, 4 );
 						g.SetColor(0,0,0);
 						if( !this.apdat_.CheckMoney( ch.GetContractCost() ) ) g.SetColor(255,0,0);
 
@@ -578,7 +578,7 @@ namespace form{
 					int w = tx3_-tx;
 					int strw = font.StringWidth(str);
 					int sw2 = (w-strw)/2;
-					int ty2_ = y3 + 13*i - meetingMan_.featureNameChange_;
+					int nameY = y3 + 13*i - meetingMan_.featureNameChange_;
 					// A title wider than the bar gets a 20-pixel gap and is tiled so that it
 					// scrolls; only the first title scrolls, moving one pixel per draw.
 					if( strw>w ){
@@ -589,10 +589,10 @@ namespace form{
 							meetingMan_.featureScroll_--;
 						}
 					}
-					if( strw<w ) g.DrawString(str, tx+sw2, ty2_);
+					if( strw<w ) g.DrawString(str, tx+sw2, nameY);
 					else{
 						while(sw2<w){
-							g.DrawString(str, tx+sw2, ty2_);
+							g.DrawString(str, tx+sw2, nameY);
 							sw2+=strw;
 						}
 					}
@@ -641,26 +641,26 @@ namespace form{
 				g.SetColor(104,151,240);
 				g.SetColor(66,125,237);
 
-				int x2_ = ret[WNDRET_BOX_LEFT]+2;
-				int y2_ = ty-4;
-				int w2_ = ret[WNDRET_BOX_WIDTH]-5;
-				int h2_ = 62;
-				g.SetClip( x2_,  y2_,  w2_, h2_ );
+				int clipX = ret[WNDRET_BOX_LEFT]+2;
+				int clipY = ty-4;
+				int clipW = ret[WNDRET_BOX_WIDTH]-5;
+				int clipH = 62;
+				g.SetClip( clipX,  clipY,  clipW, clipH );
 				int TILE = 10;
 
 				int cy = 0;
 				int n = 0;
 				// Fills the comment background with a 10-pixel checkerboard; every other row is
 				// shifted by one tile.
-				while(cy<h2_){
+				while(cy<clipH){
 					int x = 0 - (n%2)*TILE;
 					int j=0;
-					while(x<w2_){
+					while(x<clipW){
 						if(j%2==0)
 							g.SetColor(83,120,192);
 						else
 							g.SetColor(52,100,189);
-						g.FillRect( x2_+x, y2_+cy, TILE, TILE );
+						g.FillRect( clipX+x, clipY+cy, TILE, TILE );
 
 						x+=TILE;
 						j++;
@@ -671,7 +671,7 @@ namespace form{
 				g.ClearClip();
 
 				g.SetColor(main.AppData.COLOR_RULED_LINE);
-				g.DrawLine( ret[WNDRET_BOX_LEFT]+2, y2_+h2_, ret[WNDRET_BOX_RIGHT]-3, y2_+h2_, 1 );
+				g.DrawLine( ret[WNDRET_BOX_LEFT]+2, clipY+clipH, ret[WNDRET_BOX_RIGHT]-3, clipY+clipH, 1 );
 
 				g.SetClip( 0, ty,  240, comh );
 				// Scrolls the comments so the newest stay in view; once the content fits, the
@@ -745,13 +745,13 @@ namespace form{
 
 					int param_ = bl[0];
 					int x=bl[1], y=bl[2];
-					int px_ = game.Magazine.PARAMICONS[param_];
+					int paramIcon = game.Magazine.PARAMICONS[param_];
 
 					// State 0 moves inside the map view. Once it reaches the top edge it switches
 					// to state 1, takes its param's column x and starts at -50 above the icon row.
 					if(bl[4]==0){
 						g.SetClip( tx2, ty2, mw, mh );
-						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, px_,  66 );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, paramIcon,  66 );
 						g.ClearClip();
 
 						sb7 = java.lang.JSystem.CurrentTimeMillis()-tt1;
@@ -765,7 +765,7 @@ namespace form{
 					else if(bl[4]==1){
 						y = qlist2_[param_][1] + bl[2];
 						g.SetClip( x2, y2, w2, h2 );
-						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, px_,  2 );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, paramIcon,  2 );
 						g.ClearClip();
 						sb8 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 					}
@@ -889,30 +889,30 @@ namespace form{
 					px3 = px3 + 0;
 					py3 = py3 + 16;
 					apdat_.resChip_[0].DrawSeb( g, px3, py3, md2.seb_, onDir );
-					int[] lxx = md2.GetDeskToolPosition(onDir);
+					int[] toolPos = md2.GetDeskToolPosition(onDir);
 
-					int frm_ = 12;
-					int frm2_ = 6;
+					int body = 12;
+					int pose = 6;
 					int moveFlag = list2_[0];
 					int loopCount = list2_[1];
 					if(moveFlag==0){
-						if(loopCount<4) frm2_ = 0;
+						if(loopCount<4) pose = 0;
 					}
 					else if(moveFlag==2 ){
-						if(loopCount==0 ) frm2_ = 8;
+						if(loopCount==0 ) pose = 8;
 					}else if(moveFlag==99 ){
-						frm2_ = 0;
+						pose = 0;
 					}
 
 					// The desk tool is drawn in two parts, before and after the character, so that
 					// the character sits between its layers.
 					if(type_==33)
-						apdat_.resGame_.DrawSeb( g, px3+lxx[0], py3+lxx[1]-md2.GetOnHeight(onDir), 4, onDir, 1 );
+						apdat_.resGame_.DrawSeb( g, px3+toolPos[0], py3+toolPos[1]-md2.GetOnHeight(onDir), 4, onDir, 1 );
 
-					this.apdat_.DrawHuman( g,  tx2, ty2 - md.GetOnHeight(onDir), frm_, frm2_,  chara_.id_ );
+					this.apdat_.DrawHuman( g,  tx2, ty2 - md.GetOnHeight(onDir), body, pose,  chara_.id_ );
 
 					if(type_==33)
-						apdat_.resGame_.DrawSeb( g, px3+lxx[0], py3+lxx[1]-md2.GetOnHeight(onDir), 4, onDir, 3 );
+						apdat_.resGame_.DrawSeb( g, px3+toolPos[0], py3+toolPos[1]-md2.GetOnHeight(onDir), 4, onDir, 3 );
 
 					surface.GameView.AddTouch( 5, 20 );
 				}
