@@ -66,7 +66,7 @@ namespace form{
 				// is read before the null check on list1_ further down, so list1_ must not be null
 				// when this line runs.
 				int[] ret = DrawWindow( g, width, height, titleStr, 8, 24, 21, WNDFLAG_BOX, page_, list1_.Length);
-				if( tabs_!=null ) DrawScroll( g, ret, tabs_.Length, 1, 0, 262144 );
+				if( tabs_!=null ) DrawScroll( g, ret, tabs_.Length, 1, 0, TOUCHKEY_SCROLL );
 
 				// With no tabs there is only mode 0. Otherwise scrollValue_ picks the tab, and its
 				// value chooses between the status view (0) and the job history (1).
@@ -78,7 +78,7 @@ namespace form{
 				// page maps to a character id through list1_.
 				data.Character ch = list1_==null ? chara_ : this.apdat_.characters_[list1_[page_]];
 				if(mode==0){
-					int x2 = ret[WNDRET_BOX_RIGHT] - TYPE_NEXT_STAGE;
+					int x2 = ret[WNDRET_BOX_RIGHT] - 90;
 
 					g.SetColor(30,30,30);
 					g.DrawString(LF( "11,," ), ch.name_, 83, ty, 2 );
@@ -87,16 +87,16 @@ namespace form{
 						// The "previous" marker appears only on the reporter whose id matches the
 						// one stored in the save ints, using one slot for reporting and another
 						// for writing.
-						if(  (type_==30 && ch.id_==this.apdat_.save_.ints[TYPE_ADVERTISE_RESULT]) 
-						  || (type_==31 && ch.id_==this.apdat_.save_.ints[TYPE_EXPLORE_AREA]) )
+						if(  (type_==30 && ch.id_==this.apdat_.save_.ints[main.AppData.SAVEI_LAST_COVER]) 
+						  || (type_==31 && ch.id_==this.apdat_.save_.ints[main.AppData.SAVEI_LAST_WRITER]) )
 						{
-							g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
+							g.SetColor(60,100,200);
 							g.DrawString( LF("11,,"), LT("前回"),   ret[WNDRET_BOX_RIGHT]-5,  ty, 4 );
 						}
 					}
 					else{
-						g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
-						g.DrawString( LF("11,,"), LT("年俸"),   ret[WNDRET_BOX_RIGHT]-TYPE_MAGAZINE_FINISH,   ty, 4 );
+						g.SetColor(60,100,200);
+						g.DrawString( LF("11,,"), LT("年俸"),   ret[WNDRET_BOX_RIGHT]-50,   ty, 4 );
 						g.SetColor(30,30,30);
 						g.DrawString( LF("11,,"), YEN(ch.cost_),   ret[WNDRET_BOX_RIGHT],   ty, 4 );
 					}
@@ -111,7 +111,7 @@ namespace form{
 					int tx3 = tx2 + (x2-tx2)/2;
 					int ty2 = ty3;
 
-					int HEIGHT = TYPE_TOWNSPOT_SELECT;
+					int HEIGHT = 60;
 					tx3 -= 10;
 					ty2 += HEIGHT - 7;
 					int FRAME = 4;
@@ -129,45 +129,45 @@ namespace form{
 					ty3 = ty;
 					ty3 += 4;
 					data.JobData jbd = ch.GetJob();
-					g.SetColor( TYPE_TOWNSPOT_SELECT, 100, 200 );
-					g.DrawString( LF("10,-5,+1"), jbd.name_, (int)(ret[WNDRET_BOX_LEFT] +10), (int)(ty3) );
+					g.SetColor( 60, 100, 200 );
+					g.DrawString( LF("10,-5,+1"), jbd.name_, ret[WNDRET_BOX_LEFT] +10, ty3 );
 
-					apdat_.resCom_.DrawSebAnchor( g, (float)(x2-5-12 + (!Jp() ? 6 : 0)),  (float)(ty3) +4, 14, 4, 4 );
+					apdat_.resCom_.DrawSebAnchor( g, x2-5-12 + (!Jp() ? 6 : 0),  ty3 +4, main.AppData.RESCOM_LEVEL, 4, 4 );
 					apdat_.DrawJobLevel( g, x2-5 + (!Jp() ? 6 : 0), ty3, ch.GetJobLevel(), 4 );
 
 					// Places the power gauge three rows below the top; with UNIT_HEIGHT 18 that is
 					// ty + 54 + 7.
 					ty3 = ty + UNIT_HEIGHT*2 + UNIT_HEIGHT;
 					ty3 += 7;
-					apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_LEFT]+7, ty3,  TYPE_ADVERTISE_SELECT );
+					apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_LEFT]+7, ty3,  main.AppData.RESCOM_POWER_STR );
 					apdat_.DrawPowerGauge( g, ret[WNDRET_BOX_LEFT]+7+28,  ty3,  ch.energy_,  ch.GetStatus(0) );
 
 					ty3 = ty;
 
 					for(int ui=0;ui< data.Character.MAIN_STATUS.Length;ui++){
-						int n2 = data.Character.MAIN_STATUS[ui];
+						int status = data.Character.MAIN_STATUS[ui];
 						// Highlights the stat that matters for the chosen task: stat 2 when asking
 						// for reporting (30) and stat 1 when asking for writing (31).
-						if( (type_==30 && n2==2) || (type_==31 && n2==1) ){
+						if( (type_==30 && status==2) || (type_==31 && status==1) ){
 							g.SetColor(0,255,128);
 							g.DrawRect2( x2+5- 4,  ty3-3,   ret[WNDRET_BOX_RIGHT]-10 - ( x2+5 )  +8 + (!Jp() ? 6 : 0),  UNIT_HEIGHT );
 							
 						}
-						int n = data.Character.GetStatusIcon(n2);
+						int icon = data.Character.GetStatusIcon(status);
 						// A status with no icon returns -1, and then only its name and value are
 						// drawn.
-						if( n!= -1 ){
-							apdat_.resCom_.DrawSeb( g, x2+5,  ty3-2,   13,  n);
+						if( icon!= -1 ){
+							apdat_.resCom_.DrawSeb( g, x2+5,  ty3-2,   main.AppData.RESCOM_ICON,  icon);
 						}
 
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
-						g.DrawString( LF("10,-3,+1"), data.Character.STATUSNAME[n2], x2+5+20,  ty3 );
-						this.apdat_.DrawNumImage(  g ,  34, ch.GetStatus(n2),  ret[WNDRET_BOX_RIGHT]-10   + (!Jp() ? 7 : 0),   ty3 +1,  0,  4 );
+						g.SetColor( 60,100,200 );
+						g.DrawString( LF("10,-3,+1"), data.Character.STATUSNAME[status], x2+5+20,  ty3 );
+						this.apdat_.DrawNumImage(  g ,  main.AppData.RESCOM_NUM17, ch.GetStatus(status),  ret[WNDRET_BOX_RIGHT]-10   + (!Jp() ? 7 : 0),   ty3 +1,  0,  4 );
 						
 						ty3 += UNIT_HEIGHT;
 					}
 					ty3 = ret[WNDRET_BOX_BOTTOM] - 20;
-					g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+					g.SetColor( 60,100,200 );
 					if(type_==21 || type_==22){
 						string str = type_==21 ? ch.employComment_ : ch.layoffComment_;
 						g.DrawString2( str,  120, ty3,  2 );
@@ -184,13 +184,13 @@ namespace form{
 							cost = ch.GetLevelUpCost();
 							g.DrawString( LF("11,-13,"), LT("Lvｱｯﾌﾟに"),  ret[WNDRET_BOX_LEFT]+20,   ty3 );
 							g.DrawString( LF("11,+10,"), LT("使用"),  ret[WNDRET_BOX_RIGHT]-20,   ty3,  4 );
-							apdat_.resCom_.DrawSebAnchor( g,ret[WNDRET_BOX_RIGHT]-TYPE_USE_TECHNOROGY - (!Jp() ? 5 : 0),  ty3-4,  TYPE_RECRUIT_SELECT,0,4 );
+							apdat_.resCom_.DrawSebAnchor( g,ret[WNDRET_BOX_RIGHT]-85 - (!Jp() ? 5 : 0),  ty3-4,  main.AppData.RESCOM_DATA,0,4 );
 
 							FRAME = 32;
 							// If the cost is more than the value in save slot 15, a different
 							// number image is used so the shortage stands out.
-							if( cost > apdat_.save_.ints[15] ) FRAME = TYPE_NEW_AREA;
-							apdat_.DrawNumImage( g, FRAME, cost,   ret[WNDRET_BOX_RIGHT]-TYPE_PUBLICITY_SELECT - (!Jp() ? 5 : 0),  ty3,  0,  4 );
+							if( cost > apdat_.save_.ints[15] ) FRAME = 39;
+							apdat_.DrawNumImage( g, FRAME, cost,   ret[WNDRET_BOX_RIGHT]-55 - (!Jp() ? 5 : 0),  ty3,  0,  4 );
 						}
 					}
 					else if(type_ == 24 ){
@@ -214,84 +214,84 @@ namespace form{
 					tx = ret[WNDRET_BOX_LEFT] + 5;
 					int ty4 = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
 					if(type_==21){
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+						g.SetColor( 60,100,200 );
 						g.DrawString( LF(",-10,"), LT("契約金"), ret[WNDRET_BOX_LEFT]+10, ty4 );
 						g.SetColor(30,30,30);
 						// The contract cost turns red when the player cannot pay it, both in the
 						// figure and on the hire button.
 						if( !this.apdat_.CheckMoney( ch.GetContractCost() ) ) g.SetColor(255,0,0);
 
-						int x2_ = 0;
+						int costShift = 0;
 						// English text needs more room, so the cost figure moves 20 pixels to the
 						// right.
 						if( bririlin.unity.util.Language.GetLanguageCode()=="en-US"){
-							x2_ = 20;
+							costShift = 20;
 						}
 
-						g.DrawString( YEN( ch.GetContractCost() ), 130+x2_, ty4, 4 );
+						g.DrawString( YEN( ch.GetContractCost() ), 130+costShift, ty4, 4 );
 						g.SetColor(0,0,0);
 						if( !this.apdat_.CheckMoney( ch.GetContractCost() ) ) g.SetColor(255,0,0);
 
-                        int[] ret1 = DrawCommand(g, LT("雇用する"), ret[WNDRET_BOX_RIGHT] - 5 -15, ty4, 4, true, 5, true);
+                        int[] command = DrawCommand(g, LT("雇用する"), ret[WNDRET_BOX_RIGHT] - 5 -15, ty4, 4, true, 5, true);
 						// Every action button registers touch id 2 with the rectangle that
 						// DrawCommand returns, so one handler deals with hiring, firing, starting,
 						// training and using items.
-						surface.GameView.AddTouch(  g, 2, ret1[0], ret1[1], ret1[2], ret1[3] );
+						surface.GameView.AddTouch(  g, 2, command[0], command[1], command[2], command[3] );
 					}
 					else if(type_==22){
 						// An exploring reporter cannot be fired; the area being explored is shown
 						// in place of the button.
 						if(ch.CheckExplorer() ){
-							g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+							g.SetColor( 60,100,200 );
 							g.DrawString( LT("<0>を探検中です", this.apdat_.areaData_[this.apdat_.exploreArea_].name_ ),  120,  ty4,  2 );
 						}
 						else{
-							g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
-                            int[] ret1 = DrawCommand(g, LT("解雇する"), 120, ty4, 2, true, 10, true);
-                            surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+							g.SetColor( 60,100,200 );
+                            int[] command = DrawCommand(g, LT("解雇する"), 120, ty4, 2, true, 10, true);
+                            surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 						}
 					}
 					else if(type_==30){
 						g.SetColor(0,0,0);
-                        int[] ret1 = DrawCommand(g, LT("取材開始"), 120, ty4, 2, true, 10, true);
-                        surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+                        int[] command = DrawCommand(g, LT("取材開始"), 120, ty4, 2, true, 10, true);
+                        surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 					}
 					else if(type_==31){
 						g.SetColor(0,0,0);
-                        int[] ret1 = DrawCommand(g, LT("執筆開始"), 120, ty4, 2, true, 10, true);
-                        surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+                        int[] command = DrawCommand(g, LT("執筆開始"), 120, ty4, 2, true, 10, true);
+                        surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 					}
 					else if(type_==24 ){
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
-                        int[] ret1 = DrawCommand(g, LT("教育する"), 120, ty4, 2, true, 10, true);
-                        surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+						g.SetColor( 60,100,200 );
+                        int[] command = DrawCommand(g, LT("教育する"), 120, ty4, 2, true, 10, true);
+                        surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 					}
 					else if(type_==27 ){
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
-                        int[] ret1 = DrawCommand(g, LT("ﾚﾍﾞﾙｱｯﾌﾟ"), 120, ty4, 2, true, 10, true);
-                        surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+						g.SetColor( 60,100,200 );
+                        int[] command = DrawCommand(g, LT("ﾚﾍﾞﾙｱｯﾌﾟ"), 120, ty4, 2, true, 10, true);
+                        surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 					}
 					else if(type_== TYPE_ITEM_CHARA_SELECT ){
 
 						// A reporter whose stat 0 is already 30 or more gets a message instead of
 						// the use button when item 10 is chosen.
 						if( this.item_.itemId_==10 && ch.GetStatus(0)>=30 ){
-							g.SetColor( TYPE_TOWNSPOT_SELECT, 100, 200 );
+							g.SetColor( 60, 100, 200 );
 							g.DrawString( LT("これ以上体力アップ出来ません"),  120,  ty4,  2 );
 						}else
 						{
 							g.SetColor(0,0,0);
-                            int[] ret1 = DrawCommand(g, LT("使う"), 120, ty4, 2, true, 10, true);
-                            surface.GameView.AddTouch(g, 2, ret1[0], ret1[1], ret1[2], ret1[3]);
+                            int[] command = DrawCommand(g, LT("使う"), 120, ty4, 2, true, 10, true);
+                            surface.GameView.AddTouch(g, 2, command[0], command[1], command[2], command[3]);
 						}
 					}
 					else if(type_== 20 ){
-						g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+						g.SetColor( 60,100,200 );
 						g.DrawString(  LT("<0>の記者", apdat_.save_.strs[0]), 120, ty4,  2 );
 					}
 
 					if(ch.new_){
-						this.apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_LEFT]+3,  ret[WNDRET_BOX_TOP]+3,  19 );
+						this.apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_LEFT]+3,  ret[WNDRET_BOX_TOP]+3,  main.AppData.RESCOM_NEW );
 					}
 					// This counts the views of this character on every redraw; list2_ has to be
 					// indexable by character id.
@@ -328,7 +328,7 @@ namespace form{
 
 						int ty2 = y+2;
 						if(ch.job_ == i){
-							g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
+							g.SetColor(60,100,200);
 						}
 						else{
 							g.SetColor(128,128,128);
@@ -336,12 +336,12 @@ namespace form{
 						g.DrawString( LF("10,,+1"), jbd.name_,  lx[0]+2, ty2 );
 
 						if(ch.jobLevels_[i]>0){
-							apdat_.resCom_.DrawSebAnchor( g,  lx[1]-14,  ty2+4,  14, 4, 4 );
+							apdat_.resCom_.DrawSebAnchor( g,  lx[1]-14,  ty2+4,  main.AppData.RESCOM_LEVEL, 4, 4 );
 							apdat_.DrawJobLevel( g, lx[1]-2, ty2, ch.jobLevels_[i], 4 );
 						}
 
 						if(ch.jobNew_[i]){
-							this.apdat_.resCom_.DrawSeb( g, lx[0]-3, ty2-6, 19);
+							this.apdat_.resCom_.DrawSeb( g, lx[0]-3, ty2-6, main.AppData.RESCOM_NEW);
 							// Marks the job's "new" flag to be cleared once it has been shown;
 							// jobNewErase_ is indexed first by character id and then by job.
 							this.jobNewErase_[ch.id_][i] = true;
@@ -350,7 +350,7 @@ namespace form{
 
 					tx = ret[WNDRET_BOX_LEFT] + 5;
 					ty = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
-					g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+					g.SetColor( 60,100,200 );
 					g.DrawString(  LT("アイテムを使うと転職出来ます"), 120, ty,  2 );
 	
 				}
@@ -364,11 +364,11 @@ namespace form{
 				this.DrawCharaList( g, ret, tabs_[tab_], list1_, 7 );
 
 				ty = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
-				g.SetColor( TYPE_TOWNSPOT_SELECT,100,200 );
+				g.SetColor( 60,100,200 );
 				g.DrawString(  LT("タッチで詳細を確認します"),120,  ty,  2 );
-				// The touch value carries the current tab with bit 131072 set, so the handler can
+				// The touch value carries the current tab with TOUCHKEY_SELECT set, so the handler can
 				// tell which list was touched.
-				surface.GameView.AddTouch(  g, 10, tx, ty, ret[WNDRET_BOX_RIGHT]-25, 10,  131072|tabs_[tab_] );
+				surface.GameView.AddTouch(  g, 10, tx, ty, ret[WNDRET_BOX_RIGHT]-25, 10,  TOUCHKEY_SELECT|tabs_[tab_] );
 			}
 			else if( type_==29 ){
 				// These sb values store elapsed milliseconds at each stage and are shown only by
@@ -447,7 +447,7 @@ namespace form{
 				// The view's left edge is worked out back from the clamped right edge (maxx -
 				// 107), so the width stays fixed unless the clamp to the map view cuts it.
 				minx = maxx - 230+93+30; minx = main.AppData.Clamp(minx, mp.viewX_, mp.viewX_+mp.viewW_);
-				miny = maxy - TYPE_CITY_INFO; miny = main.AppData.Clamp(miny, mp.viewY_, mp.viewY_+mp.viewH_);
+				miny = maxy - 93; miny = main.AppData.Clamp(miny, mp.viewY_, mp.viewY_+mp.viewH_);
 
 				int mw = maxx-minx;
 				int mh = maxy-miny;
@@ -559,7 +559,7 @@ namespace form{
 
 				g.SetColor(0,0,0);
 				g.DrawRect2(tx-1,  ty2-1, tx3_-tx+2,  mh+2 );
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
+				g.SetColor(60,100,200);
 				g.FillRect( tx, ty2, tx3_-tx, 17);
 				g.SetColor(0,0,0);
 				g.DrawRect2(tx-1,  ty2-1, tx3_-tx+2,  17+1 );
@@ -578,7 +578,7 @@ namespace form{
 					int w = tx3_-tx;
 					int strw = font.StringWidth(str);
 					int sw2 = (w-strw)/2;
-					int ty2_ = y3 + 13*i - meetingMan_.featureNameChange_;
+					int nameY = y3 + 13*i - meetingMan_.featureNameChange_;
 					// A title wider than the bar gets a 20-pixel gap and is tiled so that it
 					// scrolls; only the first title scrolls, moving one pixel per draw.
 					if( strw>w ){
@@ -589,10 +589,10 @@ namespace form{
 							meetingMan_.featureScroll_--;
 						}
 					}
-					if( strw<w ) g.DrawString(str, tx+sw2, ty2_);
+					if( strw<w ) g.DrawString(str, tx+sw2, nameY);
 					else{
 						while(sw2<w){
-							g.DrawString(str, tx+sw2, ty2_);
+							g.DrawString(str, tx+sw2, nameY);
 							sw2+=strw;
 						}
 					}
@@ -613,7 +613,7 @@ namespace form{
 					int[] p = apdat_.GetEvenlyDivisionArea(tx, tx3_, 0, i, paramNum);
 
 					px = p[2];
-					py = ty2+mh- TYPE_NEW_BANK;
+					py = ty2+mh- 42;
 
 					// qlist2_ is created once with paramNum rows and indexed by param id, so the
 					// param ids must be lower than paramNum.
@@ -628,39 +628,39 @@ namespace form{
 					if( meetingMan_.featureParam_[ param_ ][1] != 0 ){
 						div = ARTICLE_PARAM_ANIM[ meetingMan_.featureParam_[ param_ ][1]-1 ];
 					}
-					apdat_.DrawArticleNum( g, TYPE_TOWN_CHANGE, meetingMan_.featureParam_[ param_ ][0], p[2], py+23, 2 );
+					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, meetingMan_.featureParam_[ param_ ][0], p[2], py+23, 2 );
 					sb2 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 
-					apdat_.resCom_.DrawSebAnchor( g, (float)px, (float)py+div, 13, game.Magazine.PARAMICONS[param_],  2 );
+					apdat_.resCom_.DrawSebAnchor( g, px, py+div, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[param_],  2 );
 					sb3 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 				}
 
 				//@comment
 				ty = ret[WNDRET_BOX_TOP]+6;
-				int comh = TYPE_PUBLICITY_SELECT;
+				int comh = 55;
 				g.SetColor(104,151,240);
-				g.SetColor(TYPE_MERGER_SELECT,125,237);
+				g.SetColor(66,125,237);
 
-				int x2_ = ret[WNDRET_BOX_LEFT]+2;
-				int y2_ = ty-4;
-				int w2_ = ret[WNDRET_BOX_WIDTH]-5;
-				int h2_ = TYPE_PROJECT_LIST;
-				g.SetClip( x2_,  y2_,  w2_, h2_ );
+				int clipX = ret[WNDRET_BOX_LEFT]+2;
+				int clipY = ty-4;
+				int clipW = ret[WNDRET_BOX_WIDTH]-5;
+				int clipH = 62;
+				g.SetClip( clipX,  clipY,  clipW, clipH );
 				int TILE = 10;
 
 				int cy = 0;
 				int n = 0;
 				// Fills the comment background with a 10-pixel checkerboard; every other row is
 				// shifted by one tile.
-				while(cy<h2_){
+				while(cy<clipH){
 					int x = 0 - (n%2)*TILE;
 					int j=0;
-					while(x<w2_){
+					while(x<clipW){
 						if(j%2==0)
-							g.SetColor(TYPE_ITEM_CHARA_SELECT,120,192);
+							g.SetColor(83,120,192);
 						else
-							g.SetColor(TYPE_PRODUCE_AREA,100,189);
-						g.FillRect( x2_+x, y2_+cy, TILE, TILE );
+							g.SetColor(52,100,189);
+						g.FillRect( clipX+x, clipY+cy, TILE, TILE );
 
 						x+=TILE;
 						j++;
@@ -671,7 +671,7 @@ namespace form{
 				g.ClearClip();
 
 				g.SetColor(main.AppData.COLOR_RULED_LINE);
-				g.DrawLine( ret[WNDRET_BOX_LEFT]+2, y2_+h2_, ret[WNDRET_BOX_RIGHT]-3, y2_+h2_, 1 );
+				g.DrawLine( ret[WNDRET_BOX_LEFT]+2, clipY+clipH, ret[WNDRET_BOX_RIGHT]-3, clipY+clipH, 1 );
 
 				g.SetClip( 0, ty,  240, comh );
 				// Scrolls the comments so the newest stay in view; once the content fits, the
@@ -745,13 +745,13 @@ namespace form{
 
 					int param_ = bl[0];
 					int x=bl[1], y=bl[2];
-					int px_ = game.Magazine.PARAMICONS[param_];
+					int paramIcon = game.Magazine.PARAMICONS[param_];
 
 					// State 0 moves inside the map view. Once it reaches the top edge it switches
 					// to state 1, takes its param's column x and starts at -50 above the icon row.
 					if(bl[4]==0){
 						g.SetClip( tx2, ty2, mw, mh );
-						apdat_.resCom_.DrawSebAnchor( g, (float)x, (float)y, 13, px_,  TYPE_MERGER_SELECT );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, paramIcon,  66 );
 						g.ClearClip();
 
 						sb7 = java.lang.JSystem.CurrentTimeMillis()-tt1;
@@ -765,7 +765,7 @@ namespace form{
 					else if(bl[4]==1){
 						y = qlist2_[param_][1] + bl[2];
 						g.SetClip( x2, y2, w2, h2 );
-						apdat_.resCom_.DrawSebAnchor( g, (float)x, (float)y, 13, px_,  2 );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, paramIcon,  2 );
 						g.ClearClip();
 						sb8 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 					}
@@ -774,11 +774,10 @@ namespace form{
 				//@titlebar
 				tx = tx2 + mw + 5;
 				tx3_ = ret[WNDRET_BOX_RIGHT]-5;
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
-				string str2 = meetingMan_.paramHeaderText_;
+				g.SetColor(60,100,200);
 
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
-				g.DrawString(  str2, tx + ( tx3_ - tx ) /2,  ty2+mh- TYPE_TOWN_CHANGE, 2  );
+				g.SetColor(60,100,200);
+				g.DrawString(  meetingMan_.paramHeaderText_, tx + ( tx3_ - tx ) /2,  ty2+mh- 64, 2  );
 				sb9 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 
 				surface.GameView.AddTouch( 5, 20 );
@@ -818,15 +817,15 @@ namespace form{
 				int ty = GetBoxHeaderY( ret[WNDRET_BOX_TOP] );
 
 				ty = GetBoxHeaderY( ret[WNDRET_BOX_TOP] );
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
+				g.SetColor(60,100,200);
 				if(type_ == 32 )
 					g.DrawString( LT("取材中"), 120, ty,  2 );
 				else if(type_==33)
 					g.DrawString( LT("執筆中"), 120, ty,  2 );
 
 				ty = ret[WNDRET_BOX_TOP]+12;
-				int pw = TYPE_EXPLORE_CHARA;
-				int ph = TYPE_PROJECT_LIST;
+				int pw = 72;
+				int ph = 62;
 				int px = ret[WNDRET_BOX_LEFT]+10;
 				int py = ret[WNDRET_BOX_BOTTOM]-30+10-ph;
 				int tx2 = 0;
@@ -890,30 +889,30 @@ namespace form{
 					px3 = px3 + 0;
 					py3 = py3 + 16;
 					apdat_.resChip_[0].DrawSeb( g, px3, py3, md2.seb_, onDir );
-					int[] lxx = md2.GetDeskToolPosition(onDir);
+					int[] toolPos = md2.GetDeskToolPosition(onDir);
 
-					int frm_ = 12;
-					int frm2_ = 6;
+					int body = 12;
+					int pose = 6;
 					int moveFlag = list2_[0];
 					int loopCount = list2_[1];
 					if(moveFlag==0){
-						if(loopCount<4) frm2_ = 0;
+						if(loopCount<4) pose = 0;
 					}
 					else if(moveFlag==2 ){
-						if(loopCount==0 ) frm2_ = 8;
+						if(loopCount==0 ) pose = 8;
 					}else if(moveFlag==99 ){
-						frm2_ = 0;
+						pose = 0;
 					}
 
 					// The desk tool is drawn in two parts, before and after the character, so that
 					// the character sits between its layers.
 					if(type_==33)
-						apdat_.resGame_.DrawSeb( g, px3+lxx[0], py3+lxx[1]-md2.GetOnHeight(onDir), 4, onDir, 1 );
+						apdat_.resGame_.DrawSeb( g, px3+toolPos[0], py3+toolPos[1]-md2.GetOnHeight(onDir), 4, onDir, 1 );
 
-					this.apdat_.DrawHuman( g,  tx2, ty2 - md.GetOnHeight(onDir), frm_, frm2_,  chara_.id_ );
+					this.apdat_.DrawHuman( g,  tx2, ty2 - md.GetOnHeight(onDir), body, pose,  chara_.id_ );
 
 					if(type_==33)
-						apdat_.resGame_.DrawSeb( g, px3+lxx[0], py3+lxx[1]-md2.GetOnHeight(onDir), 4, onDir, 3 );
+						apdat_.resGame_.DrawSeb( g, px3+toolPos[0], py3+toolPos[1]-md2.GetOnHeight(onDir), 4, onDir, 3 );
 
 					surface.GameView.AddTouch( 5, 20 );
 				}
@@ -933,8 +932,8 @@ namespace form{
 					}
 
 					int[] p = apdat_.GetEvenlyDivisionArea(px, ret[WNDRET_BOX_RIGHT]-10, 0, i, FPP);
-					apdat_.DrawArticleNum( g, TYPE_TOWN_CHANGE, qlist1_[param_][0], p[2], py, 2 );
-					apdat_.resCom_.DrawSebAnchor( g, p[2], py- 23   +div,    13, game.Magazine.PARAMICONS[param_],  2 );
+					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, qlist1_[param_][0], p[2], py, 2 );
+					apdat_.resCom_.DrawSebAnchor( g, p[2], py- 23   +div,    main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[param_],  2 );
 				}
 
 				//@parammovies
@@ -953,14 +952,14 @@ namespace form{
 						x = tx2;
 						y = ty2-28+n[js];
 
-						apdat_.resCom_.DrawSebAnchor( g, x, y, 13, game.Magazine.PARAMICONS[ n[is_] ], TYPE_MERGER_SELECT );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[ n[is_] ], 66 );
 					}
 					else{
 						int[] pp = apdat_.GetEvenlyDivisionArea(px, ret[WNDRET_BOX_RIGHT]-10, 0, main.Util.Search(game.Magazine.MAIN_PARAMS, n[0] ), game.Magazine.MAIN_PARAMS.Length);
 						x = pp[2];
 						y = py- 23   + n[js];
 
-						apdat_.resCom_.DrawSebAnchor( g, x, y, 13, game.Magazine.PARAMICONS[ n[is_] ], 2 );
+						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[ n[is_] ], 2 );
 					}
 				}
 				g.ClearClip();
@@ -971,8 +970,8 @@ namespace form{
 				// once switch1_ is set.
 				if( list1_[0]>=2 ) str = LT("<0>回目", list1_[0] );
 				if(switch1_) str = LT("完了");
-				g.SetColor(TYPE_TOWNSPOT_SELECT,100,200);
-				g.DrawString( str, px+ (ret[WNDRET_BOX_RIGHT]-10-px)/2, py- TYPE_TOWN_ACCOUNTS,  2 );
+				g.SetColor(60,100,200);
+				g.DrawString( str, px+ (ret[WNDRET_BOX_RIGHT]-10-px)/2, py- 48,  2 );
 
 				ty = GetBoxFooterY( ret[WNDRET_BOX_BOTTOM] );
 				if(this.text_!=null ){
@@ -980,8 +979,8 @@ namespace form{
 					g.DrawString( text_, 120, ty,  2 );
 				}
 				if(switch1_){
-					this.apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_RIGHT]-5,  ret[WNDRET_BOTTOM]-3,  TYPE_NEW_THEME );
-					this.apdat_.resCom_.seb[ TYPE_NEW_THEME ].Frame();
+					this.apdat_.resCom_.DrawSeb( g, ret[WNDRET_BOX_RIGHT]-5,  ret[WNDRET_BOTTOM]-3,  main.AppData.RESCOM_PUSH );
+					this.apdat_.resCom_.seb[ main.AppData.RESCOM_PUSH ].Frame();
 					surface.GameView.AddTouch( 4, 20 );
 				}
 			}

@@ -20,12 +20,12 @@ namespace form {
 			if (untilActiveHide_ || wait_ > 0) {
 				return;
 			}
-			// A non-menu form that is not on top still draws when the top form is a sub-form of id
-			// 4 that is a menu or has the same type_. Every form stacked between this one and the
+			// A non-menu form that is not on top still draws when the top form is a sub-form
+			// (FORMID_SUB) that is a menu or has the same type_. Every form stacked between this one and the
 			// top must also be a menu sub-form, otherwise this form is hidden.
 			if (!IsMenu() && apdat_.IsTopForm(this) == false) {
 				FormBase f = formMan_.GetTopForm();
-				if (f.GetId() != 4) {
+				if (f.GetId() != AppData.FORMID_SUB) {
 					return;
 				}
 				SubForm sf = (SubForm)f;
@@ -39,7 +39,7 @@ namespace form {
 					if (f == this) {
 						break;
 					}
-					if (f.GetId() != 4 || ((SubForm)f).IsMenu() == false) {
+					if (f.GetId() != AppData.FORMID_SUB || ((SubForm)f).IsMenu() == false) {
 						return;
 					}
 				}
@@ -59,7 +59,7 @@ namespace form {
 				type_ == TYPE_COMMITTEE_DIALOG
 			) {
 				apdat_.DrawWindow(g, 210, 110, 0, LT("メッセージ"));
-				apdat_.DrawBox(g, 26, TYPE_NEXT_STAGE, 213, 158 -10);
+				apdat_.DrawBox(g, 26, 90, 213, 158 -10);
 				TextLayout.Draw(g, text_, 26, 88 + 17, 187, 32, Graphics.GetColorOfRGB(6, 6, 6), 6, 34);
 
 				// For type 13 the buttons appear only once saveState_ reaches 2.
@@ -74,7 +74,7 @@ namespace form {
 					// All buttons use the widest label plus 2, so the highlights are equal in
 					// size.
 					maxSw += 2;
-					int space = TYPE_EXCHANGE_SELECT;
+					int space = 65;
 					for (int i = 0; i < selectButtons_.Length; i++) {
 						// Buttons are spaced evenly and centred on x = 120. For example, with
 						// three buttons the offsets are -space, 0 and +space.
@@ -89,14 +89,14 @@ namespace form {
 						}
 						g.DrawString(selectButtons_[i], sx, 155, 2);
 						// A single button registers a whole-screen touch, so any tap confirms it.
-						// With several buttons, each gets its own rectangle, tagged 0x20000 |
+						// With several buttons, each gets its own rectangle, tagged TOUCHKEY_SELECT |
 						// index.
 						if (selectButtons_.Length == 1) {
 							//ok
 							surface.GameView.AddTouch(2);
 						}
 						else {
-							surface.GameView.AddTouch(g, 2, sx - maxSw / 2 - 5, 154, maxSw + 10, 14, 0x20000 | i);
+							surface.GameView.AddTouch(g, 2, sx - maxSw / 2 - 5, 154, maxSw + 10, 14, TOUCHKEY_SELECT | i);
 						}
 					}
 				}
@@ -115,7 +115,7 @@ namespace form {
 						if (menus_[i][0] == 25) { explorMenu = i; }
 						if (menus_[i][0] == 31) { projectMenu = i; }
 					}
-					int mx = TYPE_USE_TECHNOROGY;
+					int mx = 85;
 					if (view_.GetGameWidth() > 240) {
 						mx += 5;
 					}
@@ -126,17 +126,17 @@ namespace form {
 
 					// A stored value of -1 means there is no recruit in progress. The percentage
 					// divides by the stored maximum, so that value must not be zero.
-					if (researchMenu != -1 && apdat_.save_.ints[TYPE_NEW_KEYWORD] != -1) {
+					if (researchMenu != -1 && apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID] != -1) {
 						int m_v = 8 + my * researchMenu;
-						RecruitData data = apdat_.recruitData_[apdat_.save_.ints[TYPE_NEW_KEYWORD]];
+						RecruitData data = apdat_.recruitData_[apdat_.save_.ints[AppData.SAVEI_RECRUIT_ID]];
 						apdat_.DrawSebScale(g, mx, m_v - 4, apdat_.resGame_.seb[2], 0, mw);
 						g.SetColor(255, 255, 255);
 						if (!Language.Japanese()) {
 							// Non-Japanese text is laid out in a wrapping box, while Japanese text
 							// is drawn as a single centred string.
-							TextLayout.Draw(LF("10,,+1"), g, data.name_ + " " + (apdat_.save_.ints[TYPE_NEW_BANK] * 100 / apdat_.save_.ints[TYPE_NEW_SERIAL]) + "%", 90, m_v, 140, 11, Graphics.GetColorOfRGB(255, 255, 255), 0, 34);
+							TextLayout.Draw(LF("10,,+1"), g, data.name_ + " " + (apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] * 100 / apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX]) + "%", 90, m_v, 140, 11, Graphics.GetColorOfRGB(255, 255, 255), 0, 34);
 						} else {
-							g.DrawString(LF("10,,+1"), data.name_ + " " + (apdat_.save_.ints[TYPE_NEW_BANK] * 100 / apdat_.save_.ints[TYPE_NEW_SERIAL]) + "%", 151, m_v, 2);
+							g.DrawString(LF("10,,+1"), data.name_ + " " + (apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIME] * 100 / apdat_.save_.ints[AppData.SAVEI_RECRUIT_TIMEMAX]) + "%", 151, m_v, 2);
 						}
 					}
 					if (itemMenu != -1) {
@@ -229,18 +229,18 @@ namespace form {
 				DrawMenu(g, 0, mode_ == 0);
 				surface.GameView.AddTouch(4, 22, TouchOption.Create(2));
 				Image img;
-				int sx = view_.GetGameWidth() - TYPE_MAGAZINE_FINISH;
+				int sx = view_.GetGameWidth() - 50;
 				img = apdat_.resCom_.img[114];
 				// The two shortcut buttons are drawn at 20% scale from 215-pixel source images,
 				// and their touch areas are added only when the buttons are shown.
 				if (GameDefines.isshowbutton) {
 					g.DrawScaledImage(img, sx, 50, 215 * 0.2f, 215 * 0.2f, 0, 0, 215, 215);
-					surface.GameView.AddTouch(g, 4, sx, TYPE_MAGAZINE_FINISH, TYPE_NEW_SERIAL, TYPE_NEW_SERIAL, 0x130000);
+					surface.GameView.AddTouch(g, 4, sx, 50, 43, 43, 0x130000);
 				}
 				img = apdat_.resCom_.img[113];
 				if (GameDefines.isshowbutton) {
 					g.DrawScaledImage(img, sx, 100, 215 * 0.2f, 215 * 0.2f, 0, 0, 215, 215);
-					surface.GameView.AddTouch(g, 4, sx, 100, TYPE_NEW_SERIAL, TYPE_NEW_SERIAL, 0x110000);
+					surface.GameView.AddTouch(g, 4, sx, 100, 43, 43, 0x110000);
 				}
 			}
 			else if (type_ == 3) {
@@ -283,7 +283,7 @@ namespace form {
 					c = apdat_.characters_[humanCharaIndex_];
 				}
 				apdat_.DrawWindow(g, 204, 132, 0, LT("会話ウィンドウ"));
-				apdat_.DrawBox(g, 26, TYPE_USE_ITEM_SELECT, 213, 158);
+				apdat_.DrawBox(g, 26, 81, 213, 158);
 				int w = 0;
 				int[] chrs = null;
 				if (talkType_ == 1)
@@ -335,12 +335,12 @@ namespace form {
 					// centred. For example, 3 speakers give w = -30.
 					w = (chrs.Length - 1) * -15;
 				}
-				apdat_.resCom_.seb[12].Draw(g, 122 + 40 + w, 158, apdat_.resCom_.img);
+				apdat_.resCom_.seb[AppData.RESCOM_FUKITAIL].Draw(g, 122 + 40 + w, 158, apdat_.resCom_.img);
 
 				textLay_.Draw(g, 36, 88 + 2);
 				// The continue marker appears only when the text has fully printed and mode_ is 0.
 				if (textLay_.IsEnd() && mode_ == 0) {
-					apdat_.resCom_.seb[TYPE_NEW_THEME].Draw(g, 201, 151, apdat_.resCom_.img);
+					apdat_.resCom_.seb[AppData.RESCOM_PUSH].Draw(g, 201, 151, apdat_.resCom_.img);
 				}
 				string title = string.Empty;
 				if (talkType_ == 2 || talkType_ == 9) {
@@ -361,7 +361,7 @@ namespace form {
 				else if (talkType_ == 6 || talkType_ == 7 || talkType_ == 8) {
 					title = LT("ｸﾏｯｸｽ工務店");
 					// The shop-scene title moves the name plate further left.
-					w -= TYPE_TOWNSPOT_SELECT;
+					w -= 60;
 				}
 				else if (c != null) {
 					title = c.name_;
@@ -410,13 +410,13 @@ namespace form {
 					if (talkType_ == 7) {
 						// The shop sprite eases in from 220 pixels left for talk type 7, and eases
 						// out to the right for talk type 8.
-						x += Graph.Easing(-220, 0, 12, frame_, TYPE_SHOP);
+						x += Graph.Easing(-220, 0, 12, frame_, 80);
 					}
 					else if (talkType_ == 8) {
 						x += Graph.Easing(0, 220, 12, frame2_, -80);
 					}
 					g.SetClip(120 - maskH / 2, 0, maskH, 240);
-					apdat_.resGame_.DrawSeb(g, x, 179, TYPE_NEW_CITY, state / 3 % apdat_.resGame_.seb[TYPE_NEW_CITY].GetMaxFrame());
+					apdat_.resGame_.DrawSeb(g, x, 179, 44, state / 3 % apdat_.resGame_.seb[44].GetMaxFrame());
 					g.ClearClip();
 				}
 				else if (chrs != null) {
@@ -445,32 +445,32 @@ namespace form {
 					return;
 				}
 				apdat_.DrawWindow(g, 200, 170, 0, LT("イベント"));
-				apdat_.DrawBox(g, 26, TYPE_KEYWORD_SELECT, 212, 199);
-				int i = eventIds_[page_];
-				int sy = TYPE_CITY_PLANNING;
+				apdat_.DrawBox(g, 26, 54, 212, 199);
+				int eventId = eventIds_[page_];
+				int sy = 56;
 				int ox = 29;
 				int oy = sy + 2;
-				int f2 = frame2_;
+				int frame = frame2_;
 				// Events 3 and 7 do not use frame2_: event 3 holds its first frame, and event 7
 				// blinks every 10 ticks.
-				if (i == 3) {
-					f2 = 0;
+				if (eventId == 3) {
+					frame = 0;
 				}
-				if (i == 7) {
-					f2 = loopCounter_ / 10 % 2;
+				if (eventId == 7) {
+					frame = loopCounter_ / 10 % 2;
 				}
-				resEvents_[i].seb[0].DrawFrame(g, ox, oy, resEvents_[i].img, f2);
+				resEvents_[eventId].seb[0].DrawFrame(g, ox, oy, resEvents_[eventId].img, frame);
 				// Event 5 composes several animated layers inside the picture frame, clipped one
 				// pixel inside its bounds.
-				if (i == 5) {
-					int[] rect = resEvents_[i].seb[0].GetBoundingRect();
+				if (eventId == 5) {
+					int[] rect = resEvents_[eventId].seb[0].GetBoundingRect();
 					//クリッピング
 					g.SetClip(ox + rect[0] + 1, oy + rect[1] + 1, rect[2] - 2, rect[3] - 2);
 					int state = 0;
 					if (frame_ >= 20) {
 						state = 1;
 					}
-					resEvents_[i].DrawSeb(g, ox + TYPE_BACKNUMBER, oy + 17, 3, state);
+					resEvents_[eventId].DrawSeb(g, ox + 92, oy + 17, 3, state);
 
 					for (int ix = 0; ix < 4; ix++) {
 						state = ix * 10;
@@ -483,7 +483,7 @@ namespace form {
 						else {
 							// After frame 30 the animation cycles through phases based on a
 							// position within a repeating period.
-							int s = (frame_ - 30) % TYPE_NEW_CITY;
+							int s = (frame_ - 30) % 44;
 							if (s < 10) {
 								state += 2;
 							}
@@ -500,12 +500,12 @@ namespace form {
 								state += 2;
 							}
 						}
-						resEvents_[i].DrawSeb(g, ox + TYPE_KEYWORD_SELECT + 25 * ix, oy + TYPE_TOWNSPOT_SELECT, 1, state);
+						resEvents_[eventId].DrawSeb(g, ox + 54 + 25 * ix, oy + 60, 1, state);
 					}
 					if (ary1_ != null) {
 						for (int j = 0; j < ary1_.Size(); j++) {
-							int[] ia = (int[])ary1_.ElementAt(j);
-							apdat_.resGame_.DrawSeb(g, ox + ia[0], oy + ia[1], 17, ia[2]);
+							int[] piece = (int[])ary1_.ElementAt(j);
+							apdat_.resGame_.DrawSeb(g, ox + piece[0], oy + piece[1], 17, piece[2]);
 						}
 					}
 
@@ -516,9 +516,9 @@ namespace form {
 					else if (frame_ < 30) {
 						state = 1;
 					}
-					resEvents_[i].DrawSeb(g, ox, oy, 4, state);
+					resEvents_[eventId].DrawSeb(g, ox, oy, 4, state);
 
-					int gap = (frame_ - TYPE_PROJECT_LIST) % TYPE_NEW_CITY;
+					int gap = (frame_ - 62) % 44;
 					int adj = 0;
 					state = 0;
 					if (gap < 2) {
@@ -531,9 +531,9 @@ namespace form {
 						state += 1;
 						adj = -1;
 					}
-					resEvents_[i].DrawSeb(g, ox + 8, oy + TYPE_OFFICE_INFO + adj, 2, state);
+					resEvents_[eventId].DrawSeb(g, ox + 8, oy + 86 + adj, 2, state);
 
-					gap = (frame_ - TYPE_PROJECT_LIST) % TYPE_NEW_CITY;
+					gap = (frame_ - 62) % 44;
 					state = 2;
 					if (gap < 2) {
 						state = 2;
@@ -544,32 +544,32 @@ namespace form {
 					else if (gap < 14) {
 						state += 1;
 					}
-					resEvents_[i].DrawSeb(g, ox, oy + TYPE_OFFICE_INFO + 4, 2, state);
+					resEvents_[eventId].DrawSeb(g, ox, oy + 86 + 4, 2, state);
 					g.ClearClip();
 				}
 
 				// frame2_ wraps at the base animation's frame count, and frame_ keeps growing.
 				frame2_++;
-				frame2_ %= resEvents_[i].seb[0].GetMaxFrame();
+				frame2_ %= resEvents_[eventId].seb[0].GetMaxFrame();
 				frame_++;
 				// The text is revealed top-down at 3 pixels per frame, up to the clip height
 				// limit.
 				int x = frame_ * 3;
-				if (x >= TYPE_MAKE_MAGAZINE) {
-					x = TYPE_MAKE_MAGAZINE;
+				if (x >= 49) {
+					x = 49;
 				}
-				g.SetClip(28, sy + TYPE_NEXT_STAGE, 182, x);
-				TextLayout.Draw(g, eventTexts_[page_], 28, sy + TYPE_NEXT_STAGE, 182, 44, Graphics.GetColorOfRGB(TYPE_NEWGAME, 35, TYPE_KEYWORD_SELECT), 4, 34);
+				g.SetClip(28, sy + 90, 182, x);
+				TextLayout.Draw(g, eventTexts_[page_], 28, sy + 90, 182, 44, Graphics.GetColorOfRGB(37, 35, 54), 4, 34);
 
 				//文字の描画
 				g.SetClip(30, oy + 1, 178, 79);
-				int eventTextX = TYPE_KEYWORD_SELECT;
+				int eventTextX = 54;
 				// Events 0 and 1 bounce their title letters. Each letter's y offset is looked up
 				// from its own counter halved, and counters past the end of the table hold the
 				// last offset.
-				if (i == 0 || i == 1) {
+				if (eventId == 0 || eventId == 1) {
 					int[] rest;
-					if (i == 0) {
+					if (eventId == 0) {
 						rest = new int[] { 10, 9, 8, 7, 6, 5, 4, 3, 2, 1, 0, 0, 0, 0, 0, 0, 1, 2, 3, 4, 4, 3, 2, 1, 0 };
 					}
 					else {
@@ -586,7 +586,7 @@ namespace form {
 								restY = rest[rest.Length - 1];
 							}
 						}
-						resEvents_[i].seb[1].DrawFrame(g, 120 - eventTextX + x * eventTextX, sy + TYPE_RESEARCH + restY, resEvents_[i].img, x);
+						resEvents_[eventId].seb[1].DrawFrame(g, 120 - eventTextX + x * eventTextX, sy + 82 + restY, resEvents_[eventId].img, x);
 						eventAnim_[x]++;
 					}
 				}
@@ -594,24 +594,24 @@ namespace form {
 
 				// The continue marker appears after 17 frames.
 				if (frame_ >= 17) {
-					apdat_.resCom_.seb[TYPE_NEW_THEME].Draw(g, 203, sy + 138, apdat_.resCom_.img);
+					apdat_.resCom_.seb[AppData.RESCOM_PUSH].Draw(g, 203, sy + 138, apdat_.resCom_.img);
 				}
 				surface.GameView.AddTouch(2);
 			}
 			else if (type_ == 11) {
 				//ウィンドウ
-				int[] ws = DrawWindow(g, 210, 163, LT("設定"), 4, 4, TYPE_NEW_AREA, TYPE_SHOP, WNDFLAG_BOX);
+				int[] ws = DrawWindow(g, 210, 163, LT("設定"), 4, 4, 39, 80, WNDFLAG_BOX);
 				int left = ws[WNDRET_BOX_LEFT] + 10;
 				int top = ws[WNDRET_BOX_TOP] + 10;
 				int ry = 24;
-				int x1 = left + TYPE_EXCHANGE_SELECT;
+				int x1 = left + 65;
 				int x2 = ws[WNDRET_BOX_RIGHT] - 15;
 
 				for (int i = 0; i < CONFIG_NAMES.Length; i++) {
 					int width = 36;
 					// Volume rows use a wider label highlight than the other rows.
 					if (i == CONFIG_BGM || i == CONFIG_SE) {
-						width = TYPE_KEYWORD_SELECT;
+						width = 54;
 					}
 					if (select_ == i) {
 						g.SetColor(159, 189, 255);
@@ -623,7 +623,7 @@ namespace form {
 						}
 					}
 					int nameright = left + 30;
-					surface.GameView.AddTouch(g, 6, -120, top - 6, 120 + nameright, ry, 0x20000 | i);
+					surface.GameView.AddTouch(g, 6, -120, top - 6, 120 + nameright, ry, TOUCHKEY_SELECT | i);
 					g.SetColor(30, 30, 30);
 					g.DrawString(CONFIG_NAMES[i], left, top);
 					int v = GetTouchValue(CONFIG_VALUES[i]);
@@ -634,13 +634,13 @@ namespace form {
 					}
 					if (i == CONFIG_BGM || i == CONFIG_SE) {
 						g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
-						g.DrawString((long)v, x1 - 12, top, 4);
-						surface.GameView.AddTouch(g, 21, nameright, top - 6, x1 + 20 - nameright, ry, 0x20000 | i, TouchOption.Create().ExtendValues(0x10010));
-						surface.GameView.AddTouch(g, 20, x2 - 20, top - 6, 240, ry, 0x20000 | i, TouchOption.Create().ExtendValues(0x10012));
+						g.DrawString(v, x1 - 12, top, 4);
+						surface.GameView.AddTouch(g, 21, nameright, top - 6, x1 + 20 - nameright, ry, TOUCHKEY_SELECT | i, TouchOption.Create().ExtendValues(0x10010));
+						surface.GameView.AddTouch(g, 20, x2 - 20, top - 6, 240, ry, TOUCHKEY_SELECT | i, TouchOption.Create().ExtendValues(0x10012));
 
 						// The slider's drag range runs from x1 + 25 over the track width, and the
-						// drag is reported with the row's 0x20000 | i tag.
-						surface.GameView.AddTouch(g, 19, x1 + 25, top - 6, x2 - x1 - TYPE_MAGAZINE_FINISH, ry, CONFIG_VALUES[i], TouchOption.Drag(g.GetOriginX() + x1 + 25, g.GetOriginY(), x2 - x1 - TYPE_MAGAZINE_FINISH, 0, 6, 0).Flag(4).ExtendValues(0x20000 | i));
+						// drag is reported with the row's TOUCHKEY_SELECT | i tag.
+						surface.GameView.AddTouch(g, 19, x1 + 25, top - 6, x2 - x1 - 50, ry, CONFIG_VALUES[i], TouchOption.Drag(g.GetOriginX() + x1 + 25, g.GetOriginY(), x2 - x1 - 50, 0, 6, 0).Flag(4).ExtendValues(TOUCHKEY_SELECT | i));
 					}
 					else {
 						for (int j = 0; j < CONFIG_VALUE_NAMES[i].Length; j++) {
@@ -662,7 +662,7 @@ namespace form {
 								}
 							}
 							if (sel) {
-								int width2 = TYPE_TOWN_ACCOUNTS;
+								int width2 = 48;
 								if (CONFIG_VALUE_NAMES[i].Length == 3) {
 									width2 = 24;
 								}
@@ -697,17 +697,17 @@ namespace form {
 							// The first and last choices extend their touch areas to the row's
 							// edges, which makes them easier to hit.
 							if (j == 0) {
-								surface.GameView.AddTouch(g, 6, nameright, top - 6, xs[1] + 2 - nameright, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(0x20000 | i));
+								surface.GameView.AddTouch(g, 6, nameright, top - 6, xs[1] + 2 - nameright, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(TOUCHKEY_SELECT | i));
 							}
 							else if (j == CONFIG_VALUE_NAMES[i].Length - 1) {
-								surface.GameView.AddTouch(g, 6, xs[0] - 2, top - 6, 240, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(0x20000 | i));
+								surface.GameView.AddTouch(g, 6, xs[0] - 2, top - 6, 240, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(TOUCHKEY_SELECT | i));
 							}
 							else {
-								surface.GameView.AddTouch(g, 6, xs[0] - 2, top - 6, xs[1] - xs[0] + 4, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(0x20000 | i));
+								surface.GameView.AddTouch(g, 6, xs[0] - 2, top - 6, xs[1] - xs[0] + 4, ry, Tv(CONFIG_VALUES[i], touchVal), TouchOption.Create().ExtendValues(TOUCHKEY_SELECT | i));
 							}
 						}
-						apdat_.resCom_.DrawSeb(g, x1 - 7 - (loopCounter_ % 20 / 5), top + 4, 0, 3);
-						apdat_.resCom_.DrawSeb(g, x2 + 0 + (loopCounter_ % 20 / 5), top + 4, 0, 1);
+						apdat_.resCom_.DrawSeb(g, x1 - 7 - (loopCounter_ % 20 / 5), top + 4, AppData.RESCOM_BARW, 3);
+						apdat_.resCom_.DrawSeb(g, x2 + 0 + (loopCounter_ % 20 / 5), top + 4, AppData.RESCOM_BARW, 1);
 					}
 					top += ry;
 				}
@@ -734,29 +734,29 @@ namespace form {
 			else if (type_ == 12) {
 				int off = 0;
 				if (!Jp()) {
-					off = TYPE_NEW_THEME;
+					off = 40;
 				}
 				// Non-Japanese help pages widen the window, and shift the arrows and text half of
 				// that widening outward.
 				apdat_.DrawWindow(g, 180 + off, 180, 0, LT("遊び方 <0>/<1>", (page_ + 1) + "\t" + apdat_.manualTexts_.Length));
-				surface.GameView.AddTouch(g, 1, TYPE_NEW_CITY - frame_ % 20 / 5 - off / 2, TYPE_NEWGAME, apdat_.resCom_.seb[0], 3, 16);
-				surface.GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5 + off / 2, TYPE_NEWGAME, apdat_.resCom_.seb[0], 1, 18);
-				apdat_.DrawBox(g, TYPE_NEWGAME - (Jp() ? 0 : off / 2), TYPE_PUBLICITY_SELECT, 203 + (Jp() ? 0 : off / 2), 202);
+				surface.GameView.AddTouch(g, 1, 44 - frame_ % 20 / 5 - off / 2, 37, apdat_.resCom_.seb[AppData.RESCOM_BARW], 3, 16);
+				surface.GameView.AddTouch(g, 1, 193 + frame_ % 20 / 5 + off / 2, 37, apdat_.resCom_.seb[AppData.RESCOM_BARW], 1, 18);
+				apdat_.DrawBox(g, 37 - (Jp() ? 0 : off / 2), 55, 203 + (Jp() ? 0 : off / 2), 202);
 				// The last help page is the credits page, with a clipped staff scene drawn instead
 				// of text.
 				if (page_ == apdat_.manualTexts_.Length - 1) {
 					g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 					g.DrawString(LT("このゲームについて"), 120, 70, 2);
-					int x = TYPE_GIFT;
+					int x = 47;
 					int y = 103;
 					int w = 146;
-					int h = TYPE_NEW_BANK;
-					g.SetColor(TYPE_SERIAL_LIST, 19, 21);
+					int h = 42;
+					g.SetColor(68, 19, 21);
 					g.DrawRect2(x - 1, y - 1, w + 2, h + 2);
 					ResourceManager res = resEvents_[7];
 					g.SetClip(x, y, w, h);
-					res.DrawSebAnchor(g, x + w / 2, y + h + 10, 0, 0, 0, TYPE_MERGER_SELECT);
-					apdat_.DrawHuman(g, TYPE_NEXT_STAGE, 136, 25, apdat_.GetBodyFrame(25, loopCounter_), 13);
+					res.DrawSebAnchor(g, x + w / 2, y + h + 10, 0, 0, 0, 66);
+					apdat_.DrawHuman(g, 90, 136, 25, apdat_.GetBodyFrame(25, loopCounter_), 13);
 					apdat_.DrawHuman(g, 120, 136, 25, apdat_.GetBodyFrame(25, loopCounter_), 19);
 					apdat_.DrawHuman(g, 150, 136, 25, apdat_.GetBodyFrame(25, loopCounter_), 26);
 					apdat_.DrawHuman(g, 120 - 16, 120 + 24, 29, apdat_.GetBodyFrame(29, loopCounter_), 1, 640);
@@ -766,14 +766,14 @@ namespace form {
 					g.DrawString(LT("(C)カイロソフト"), 120, 178, 2);
 				}
 				else {
-					textLay_.Draw(g, TYPE_TOWN_ACCOUNTS - (Jp() ? 0 : off / 2), 70);
+					textLay_.Draw(g, 48 - (Jp() ? 0 : off / 2), 70);
 				}
 				surface.GameView.AddTouch(2, TouchOption.Create(2));
 			}
 			else if (type_ == 14) {
-				int[] ws = DrawWindow(g, 183, 180, LT("TM通信"), 8, TYPE_NEWGAME, 8, WNDFLAG_BOX, page_, pagesNum_);
+				int[] ws = DrawWindow(g, 183, 180, LT("TM通信"), 8, 37, 8, WNDFLAG_BOX, page_, pagesNum_);
 				int y = GetBoxHeaderY(ws[WNDRET_BOX_TOP]);
-				apdat_.resCom_.DrawSeb(g, 29, y + 16, 20);
+				apdat_.resCom_.DrawSeb(g, 29, y + 16, AppData.RESCOM_NEWS);
 				g.SetColor(Graphics.GetColorOfRGB(30, 30, 30));
 				string text = LT("<0>月 <1>週", (apdat_.save_.ints[1] + 1) + "\t" + (apdat_.save_.ints[2] + 1));
 				g.DrawString(text, 180, y + 3, 4);
@@ -806,13 +806,13 @@ namespace form {
 						g.DrawString(edItems_[start], 120, GetBoxFooterY(ws[WNDRET_BOX_BOTTOM]), 2);
 						break;
 					}
-					g.SetColor(Graphics.GetColorOfRGB(TYPE_TOWNSPOT_SELECT, 100, 200));
+					g.SetColor(Graphics.GetColorOfRGB(60, 100, 200));
 					g.DrawString(edItems_[start], x1, my + n * h);
 					// Items marked with 2 lines put their value on the next row.
 					if (POINT_LINES[start] == 2) {
 						n++;
 					}
-					g.SetColor(Graphics.GetColorOfRGB(0, 0, TYPE_TOWNSPOT_SELECT));
+					g.SetColor(Graphics.GetColorOfRGB(0, 0, 60));
 					string param = "0,0,60";
 					if (edEffectPoints_[start] < 0) {
 						param = "255,0,0";
