@@ -34,7 +34,7 @@ private void _draw6(Graphics g) {
         st_x = wnd[WNDRET_BOX_LEFT] + 10;
         y = wnd[WNDRET_BOX_TOP] + 12;
         for(int q = 0; q < size; ++q) {
-            int y_ = y;
+            int lineY = y;
             int[] row = (q < clist1_[page_].Length) ? clist1_[page_][q] : null;
             if(row != null) {
                 int x1 = st_x + 20;
@@ -45,48 +45,48 @@ private void _draw6(Graphics g) {
                 g.DrawString(spot.name_, x1 + 24, y);
                 if(page_ == 0) {
                     g.SetColor(60, 100, 200);
-                    g.DrawString(LT("広告料"), wnd[WNDRET_BOX_RIGHT] - 20, y_, 4);
-                    y_ += 17;
+                    g.DrawString(LT("広告料"), wnd[WNDRET_BOX_RIGHT] - 20, lineY, 4);
+                    lineY += 17;
                     g.SetColor(30, 30, 30);
                     if(row[1] >= spot.GetExpect()) {
                         g.SetColor(0, 0, 255);
                     }
-                    g.DrawString(YEN(row[3], false), wnd[WNDRET_BOX_RIGHT] - 20, y_, 4);
-                    int x_ = x1;
-                    int ty = y_ - 2;
+                    g.DrawString(YEN(row[3], false), wnd[WNDRET_BOX_RIGHT] - 20, lineY, 4);
+                    int gaugeX = x1;
+                    int ty = lineY - 2;
                     int w1 = x2 - x1;
-                    apdat_.resCom_.DrawSeb(g, x_, ty, AppData.RESCOM_POWER_GAUGE, 2);
-                    apdat_.DrawSebRepeat(g, apdat_.resCom_, x_ + 3, ty, AppData.RESCOM_POWER_GAUGE, 3, w1 - (2 + 2));
-                    apdat_.resCom_.DrawSeb(g, x_ + w1 - 1, ty, AppData.RESCOM_POWER_GAUGE, 4);
+                    apdat_.resCom_.DrawSeb(g, gaugeX, ty, AppData.RESCOM_POWER_GAUGE, 2);
+                    apdat_.DrawSebRepeat(g, apdat_.resCom_, gaugeX + 3, ty, AppData.RESCOM_POWER_GAUGE, 3, w1 - (2 + 2));
+                    apdat_.resCom_.DrawSeb(g, gaugeX + w1 - 1, ty, AppData.RESCOM_POWER_GAUGE, 4);
                     int dig = row[1] * (w1 - 2) / spot.GetExpect();
                     if(dig > 0) {
                         int[] sprite = apdat_.resCom_.seb[AppData.RESCOM_POWER_GAUGE].GetSprite(5, 0);
-                        g.DrawImage(apdat_.resCom_.img[sprite[1]], x_, ty, sprite[2], sprite[3], 1, sprite[5]);
+                        g.DrawImage(apdat_.resCom_.img[sprite[1]], gaugeX, ty, sprite[2], sprite[3], 1, sprite[5]);
                         int x3 = AppData.ClampMax(dig, sprite[4] - 1);
                         if(x3 > 0) {
-                            g.DrawImage(apdat_.resCom_.img[sprite[1]], x_ + 1, ty, sprite[2] + 1, sprite[3], x3, sprite[5]);
+                            g.DrawImage(apdat_.resCom_.img[sprite[1]], gaugeX + 1, ty, sprite[2] + 1, sprite[3], x3, sprite[5]);
                         }
                         dig -= x3;
                     }
                     if(dig > 0) {
-                        apdat_.DrawSebRepeat(g, apdat_.resCom_, x_ + 3, ty, AppData.RESCOM_POWER_GAUGE, 6, dig);
+                        apdat_.DrawSebRepeat(g, apdat_.resCom_, gaugeX + 3, ty, AppData.RESCOM_POWER_GAUGE, 6, dig);
                     }
                     if(row[1] >= spot.GetExpect()) {
-                        apdat_.resCom_.DrawSeb(g, x_ + w1 - 1, ty, AppData.RESCOM_POWER_GAUGE, 7);
+                        apdat_.resCom_.DrawSeb(g, gaugeX + w1 - 1, ty, AppData.RESCOM_POWER_GAUGE, 7);
                     }
-                    apdat_.DrawNumImage(g, AppData.RESCOM_NUM20, row[1], x_ + w1 - 26, ty + 3, 0, 4);
+                    apdat_.DrawNumImage(g, AppData.RESCOM_NUM20, row[1], gaugeX + w1 - 26, ty + 3, 0, 4);
                     int f = row[2];
                     if(f != 0 && frame_ > 5) {
-                        int plusX = x_ + w1 - 26 + 3 + Graph.Easing(-10, 0, 5, frame_ - 5, 80);
+                        int plusX = gaugeX + w1 - 26 + 3 + Graph.Easing(-10, 0, 5, frame_ - 5, 80);
                         g.SetColor(0, 0, 255);
                         g.DrawString("+" + f, plusX, ty + 3);
                     }
                     int ratio = row[1] * 100 / spot.GetExpect();
                     if((ratio > 0) && (row[2] == 0)) {
                         x1 = wnd[WNDRET_BOX_RIGHT] - 10;
-                        y_ = y + 17 + 4 + Graph.Easing(3, 0, 2, row[9], 0);
-                        apdat_.DrawNumImage(g, AppData.RESCOM_NUM2, string.Empty, ratio, ":", x1, y_, 0, 2);
-                        apdat_.resCom_.DrawSebAnchor(g, x1, y_ - 9, AppData.RESCOM_PARAM_UP_DOWN, 0, 2);
+                        lineY = y + 17 + 4 + Graph.Easing(3, 0, 2, row[9], 0);
+                        apdat_.DrawNumImage(g, AppData.RESCOM_NUM2, string.Empty, ratio, ":", x1, lineY, 0, 2);
+                        apdat_.resCom_.DrawSebAnchor(g, x1, lineY - 9, AppData.RESCOM_PARAM_UP_DOWN, 0, 2);
                     }
                     apdat_.DrawResident(g, st_x + 4, y + 34, 2, loopCounter_ / 10 % 2, apdat_.characters_[spot.chara_].talk_);
                     if((mode_ == 1) && (frame2_ < 14)) {
@@ -95,32 +95,32 @@ private void _draw6(Graphics g) {
                 }
                 else if(page_ == 1) {
                     int unit = (Language.GetLanguageCode() == "zh-CN") ? 0 : 3;
-                    apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - 33, y_, AppData.RESCOM_LEVEL, unit, 4);
-                    apdat_.DrawSpotLevel(g, wnd[WNDRET_BOX_RIGHT] - 33 + 5 - (spot.CheckLevelMax() ? 2 : 0), y_ + 1 - ((row[9] == 0) ? 0 : main.Util.Easing2(0, 8, 8, row[9] - 1, 80)), spot.level_);
+                    apdat_.resCom_.DrawSebAnchor(g, wnd[WNDRET_BOX_RIGHT] - 33, lineY, AppData.RESCOM_LEVEL, unit, 4);
+                    apdat_.DrawSpotLevel(g, wnd[WNDRET_BOX_RIGHT] - 33 + 5 - (spot.CheckLevelMax() ? 2 : 0), lineY + 1 - ((row[9] == 0) ? 0 : main.Util.Easing2(0, 8, 8, row[9] - 1, 80)), spot.level_);
                     if((row[9] != 0) && (row[9] - 1 < apdat_.resCom_.seb[AppData.RESCOM_FIREWORKS].GetMaxFrame())) {
-                        apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 33 + 10, y_ + 5, AppData.RESCOM_FIREWORKS, row[9] - 1);
+                        apdat_.resCom_.DrawSeb(g, wnd[WNDRET_BOX_RIGHT] - 33 + 10, lineY + 5, AppData.RESCOM_FIREWORKS, row[9] - 1);
                     }
-                    y_ += 17;
+                    lineY += 17;
                     int rx = wnd[WNDRET_BOX_RIGHT] - 5 - 24 - 2;
                     g.SetColor(30, 30, 30);
                     if(!spot.CheckLevelMax()) {
-                        g.DrawString((row[1] + "/") + spot.GetNextExp(), rx, y_, 4);
+                        g.DrawString((row[1] + "/") + spot.GetNextExp(), rx, lineY, 4);
                     }
                     int f = row[(2)];
                     if((f != 0) && (frame_ > 5)) {
-                        int x_ = rx + 2 + Graph.Easing(-10, 0, 5, frame_ - 5, 80);
+                        int plusX = rx + 2 + Graph.Easing(-10, 0, 5, frame_ - 5, 80);
                         g.SetColor(0, 0, 255);
-                        g.DrawString("+" + f, x_, y_);
+                        g.DrawString("+" + f, plusX, lineY);
                     }
                     int next = spot.GetNextExp();
                     if(next == -1) {
                         next = 100;
                     }
                     if(spot.CheckLevelMax()) {
-                        apdat_.DrawGauge(g, x1 - 2, y_, rx - 48 - x1 + 2, 100, 100, 2);
+                        apdat_.DrawGauge(g, x1 - 2, lineY, rx - 48 - x1 + 2, 100, 100, 2);
                     }
                     else {
-                        apdat_.DrawGauge(g, x1 - 2, y_, rx - 48 - x1 + 2, row[1], next, 3);
+                        apdat_.DrawGauge(g, x1 - 2, lineY, rx - 48 - x1 + 2, row[1], next, 3);
                     }
                     apdat_.DrawResident(g, st_x + 4, y + 34, 2, loopCounter_ / 10 % 2, apdat_.characters_[spot.chara_].talk_);
                     if(row[(7)] > 0) {
@@ -197,7 +197,7 @@ private void _draw6(Graphics g) {
             if(index >= qlist1_.Length) {
                 break;
             }
-            int areaid = qlist1_[index][0];
+            int areaId = qlist1_[index][0];
             int stage = qlist1_[index][1];
             if(select_ == index) {
                 g.SetColor(AppData.COLOR_SELECT_BG);
@@ -209,7 +209,7 @@ private void _draw6(Graphics g) {
                 clr = AppData.COLOR_SELECT_TEXT;
             }
             g.SetColor(clr);
-            data.AreaData area = apdat_.areaData_[areaid];
+            data.AreaData area = apdat_.areaData_[areaId];
             apdat_.DrawAreaIcon(g, st_x, y - 2, area.id_);
             g.DrawString(LF("10,,+1"), area.GetName(stage), st_x + 20, y);
             if(tabnum == 0) {

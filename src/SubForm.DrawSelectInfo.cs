@@ -949,14 +949,14 @@ namespace form
 					type_ == TYPE_EXPLORE_BONUS)
 			{
 				AreaData area = area_;
-				string name_ = LT("次のコースへ");
+				string title = LT("次のコースへ");
 
 				if (type_ == TYPE_EXPLORE_BONUS)
 				{
-					name_ = LT("踏破完了");
+					title = LT("踏破完了");
 				}
 
-				int[] infos = DrawWindow(g, 198, 150, name_,
+				int[] infos = DrawWindow(g, 198, 150, title,
 							4, 8, 8,
 							WNDFLAG_BOX);
 

@@ -555,27 +555,27 @@ namespace form{
 				int py=0;
 
 				tx = tx2 + mw + 5;
-				int tx3_ = ret[WNDRET_BOX_RIGHT]-5;
+				int boxRight = ret[WNDRET_BOX_RIGHT]-5;
 
 				g.SetColor(0,0,0);
-				g.DrawRect2(tx-1,  ty2-1, tx3_-tx+2,  mh+2 );
+				g.DrawRect2(tx-1,  ty2-1, boxRight-tx+2,  mh+2 );
 				g.SetColor(60,100,200);
-				g.FillRect( tx, ty2, tx3_-tx, 17);
+				g.FillRect( tx, ty2, boxRight-tx, 17);
 				g.SetColor(0,0,0);
-				g.DrawRect2(tx-1,  ty2-1, tx3_-tx+2,  17+1 );
+				g.DrawRect2(tx-1,  ty2-1, boxRight-tx+2,  17+1 );
 
 				//@title
 				int x3 = tx;
 				int y3 = ty2+2;
 
 				g.SetColor(255,255,255);
-				g.ClipRect( tx, y3-1, tx3_-tx, 14, true);
+				g.ClipRect( tx, y3-1, boxRight-tx, 14, true);
 
 				//@title>scroll
 				int tn = meetingMan_.featureNewName_==null? 1: 2;
 				for(int i=0;i<tn;i++){
 					string str = i==0 ? meetingMan_.featureName_ : meetingMan_.featureNewName_;
-					int w = tx3_-tx;
+					int w = boxRight-tx;
 					int strw = font.StringWidth(str);
 					int sw2 = (w-strw)/2;
 					int nameY = y3 + 13*i - meetingMan_.featureNameChange_;
@@ -601,16 +601,16 @@ namespace form{
 				g.PopClip();
 
 				x2 = tx;
-				w2 = tx3_-tx;
+				w2 = boxRight-tx;
 				y2 = y3+15;
 				h2 = ty2+mh-y2;
 
 				//@item
 				int paramNum = game.Magazine.MAIN_PARAMS.Length;
 				for(int i=0;i<paramNum;i++){
-					int param_ = game.Magazine.MAIN_PARAMS[i];
+					int param = game.Magazine.MAIN_PARAMS[i];
 
-					int[] p = apdat_.GetEvenlyDivisionArea(tx, tx3_, 0, i, paramNum);
+					int[] p = apdat_.GetEvenlyDivisionArea(tx, boxRight, 0, i, paramNum);
 
 					px = p[2];
 					py = ty2+mh- 42;
@@ -618,20 +618,20 @@ namespace form{
 					// qlist2_ is created once with paramNum rows and indexed by param id, so the
 					// param ids must be lower than paramNum.
 					if(qlist2_ == null) qlist2_ = java.util.JTool.MakeArray<int[][]>( new int[]{ paramNum, 2 } );
-					qlist2_[param_][0] = px;
-					qlist2_[param_][1] = py;
+					qlist2_[param][0] = px;
+					qlist2_[param][1] = py;
 
 
 					int div = 0;
 					// A non-zero second field is a 1-based step into ARTICLE_PARAM_ANIM, which
 					// gives the icon its vertical bounce.
-					if( meetingMan_.featureParam_[ param_ ][1] != 0 ){
-						div = ARTICLE_PARAM_ANIM[ meetingMan_.featureParam_[ param_ ][1]-1 ];
+					if( meetingMan_.featureParam_[ param ][1] != 0 ){
+						div = ARTICLE_PARAM_ANIM[ meetingMan_.featureParam_[ param ][1]-1 ];
 					}
-					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, meetingMan_.featureParam_[ param_ ][0], p[2], py+23, 2 );
+					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, meetingMan_.featureParam_[ param ][0], p[2], py+23, 2 );
 					sb2 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 
-					apdat_.resCom_.DrawSebAnchor( g, px, py+div, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[param_],  2 );
+					apdat_.resCom_.DrawSebAnchor( g, px, py+div, main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[param],  2 );
 					sb3 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 				}
 
@@ -743,9 +743,9 @@ namespace form{
 				for(int i=0;i<meetingMan_.balls_.Size();i++){
 					int[] bl = (int[])meetingMan_.balls_.ElementAt(i);
 
-					int param_ = bl[0];
+					int param = bl[0];
 					int x=bl[1], y=bl[2];
-					int paramIcon = game.Magazine.PARAMICONS[param_];
+					int paramIcon = game.Magazine.PARAMICONS[param];
 
 					// State 0 moves inside the map view. Once it reaches the top edge it switches
 					// to state 1, takes its param's column x and starts at -50 above the icon row.
@@ -758,12 +758,12 @@ namespace form{
 						if( y<= ty2+1 ){
 							bl[4]=1;
 
-							bl[1] = qlist2_[param_][0];
+							bl[1] = qlist2_[param][0];
 							bl[2] = -50;
 						}
 					}
 					else if(bl[4]==1){
-						y = qlist2_[param_][1] + bl[2];
+						y = qlist2_[param][1] + bl[2];
 						g.SetClip( x2, y2, w2, h2 );
 						apdat_.resCom_.DrawSebAnchor( g, x, y, main.AppData.RESCOM_ICON, paramIcon,  2 );
 						g.ClearClip();
@@ -773,11 +773,11 @@ namespace form{
 
 				//@titlebar
 				tx = tx2 + mw + 5;
-				tx3_ = ret[WNDRET_BOX_RIGHT]-5;
+				boxRight = ret[WNDRET_BOX_RIGHT]-5;
 				g.SetColor(60,100,200);
 
 				g.SetColor(60,100,200);
-				g.DrawString(  meetingMan_.paramHeaderText_, tx + ( tx3_ - tx ) /2,  ty2+mh- 64, 2  );
+				g.DrawString(  meetingMan_.paramHeaderText_, tx + ( boxRight - tx ) /2,  ty2+mh- 64, 2  );
 				sb9 = java.lang.JSystem.CurrentTimeMillis()-tt1;
 
 				surface.GameView.AddTouch( 5, 20 );
@@ -924,16 +924,16 @@ namespace form{
 				int FPP = game.Magazine.MAIN_PARAMS.Length;
 				for(int i=0;i<FPP;i++){
 
-					int param_ = game.Magazine.MAIN_PARAMS[i];
+					int param = game.Magazine.MAIN_PARAMS[i];
 					int div = 0;
 
-					if( qlist1_[param_][1] != 0 ){
-						div = ARTICLE_PARAM_ANIM[ qlist1_[param_][1]-1  ];
+					if( qlist1_[param][1] != 0 ){
+						div = ARTICLE_PARAM_ANIM[ qlist1_[param][1]-1  ];
 					}
 
 					int[] p = apdat_.GetEvenlyDivisionArea(px, ret[WNDRET_BOX_RIGHT]-10, 0, i, FPP);
-					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, qlist1_[param_][0], p[2], py, 2 );
-					apdat_.resCom_.DrawSebAnchor( g, p[2], py- 23   +div,    main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[param_],  2 );
+					apdat_.DrawArticleNum( g, main.AppData.RESCOM_NUM13, qlist1_[param][0], p[2], py, 2 );
+					apdat_.resCom_.DrawSebAnchor( g, p[2], py- 23   +div,    main.AppData.RESCOM_ICON, game.Magazine.PARAMICONS[param],  2 );
 				}
 
 				//@parammovies

@@ -1027,12 +1027,12 @@ namespace form
             
             else if (type_ == 32 || type_ == 33) {
                 bool ad = type_ == 32;
-                int sp_ = 1;
+                int steps = 1;
                 if (canvas_.CheckKeyState (Canvas.KEY_ENTER)) {
-                    sp_ = 3;
+                    steps = 3;
                 }
                 
-                for (int s = 0; s < sp_; s++) {
+                for (int s = 0; s < steps; s++) {
                     int jingle = -1;
                     if (switch1_) {
                         jingle = 6;
