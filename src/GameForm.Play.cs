@@ -27,7 +27,6 @@ namespace form
 		public const int TOWNLAND_NUM = 40;				// 土地の数（10 x 4）
 		public const int AWARDAUDIENCE_INTERVAL = 50;		// 表彰式の観客の間隔
 		public const int COMMENT_LINE_HEIGHT = 15;			// コメントの行の高さ
-		public const int COMMENT_HEIGHT = 27;				// コメントの高さ
 		public const int BOTTOM_INFO_BAR = 14;				// 下のお知らせバーの高さ
 		public const int VIEW_X = 0;						// 事務所の表示の左
 		public const int VIEW_Y = 22;						// 事務所の表示の上（トップバーの下）
